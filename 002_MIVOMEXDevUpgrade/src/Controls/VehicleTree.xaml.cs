@@ -1,0 +1,40 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace MIVOMEX.DevUpgrade.Controls
+{
+    /// <summary>
+    /// VehicleTree.xaml 的交互逻辑
+    /// </summary>
+    public partial class VehicleTree : UserControl
+    {
+        public VehicleTree()
+        {
+            InitializeComponent();
+            Loaded += VehicleTree_Loaded;
+        }
+        private bool _isFirstTime = true;
+        private void VehicleTree_Loaded(object sender, RoutedEventArgs e)
+        {
+            // This is an exact type match, so a subclass of VehicleTreeViewModel gets neither
+            // reference.
+            if (DataContext != null && DataContext.GetType() == typeof(VehicleTreeViewModel))
+            {
+                ((VehicleTreeViewModel)DataContext).tree = tree;
+                ((VehicleTreeViewModel)DataContext).SearchCombox = SearchCombox;
+            }
+        }
+        /// <summary>
+        /// The first selection always passes. After that, a change to nothing or from nothing is
+        /// marked handled.
+        /// </summary>
+        private void Tree_OnSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            if(e.NewValue == null || (!_isFirstTime && e.OldValue == null))
+            {
+                e.Handled = true;
+            }
+            else _isFirstTime = false;
+        }
+    }
+}

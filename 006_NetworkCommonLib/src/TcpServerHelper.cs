@@ -1,0 +1,275 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System.Threading;
+using System.IO;
+
+namespace NetworkCommonLib
+{
+    /// <summary>
+    /// Singleton TCP server. Each accepted socket gets its own background receive thread, and
+    /// messages are routed by Token to the socket and callback registered for it.
+    /// </summary>
+    public class TcpServerHelper
+    {
+        private delegate void ListenClientDelegate(out TcpClient client);
+
+        private delegate void ReceiveMessageDelegate(MapClient client, out string receiveMessage);
+
+        private delegate void SendToClientDelegate(MapClient client, string message);
+
+        public static readonly TcpServerHelper Instance = new TcpServerHelper();
+        /// <summary>
+        /// Token to socket. An entry is added only when a client sends EmbedMap.
+        /// </summary>
+        private static Dictionary<int, Socket> _clientConnectionItems = new Dictionary<int, Socket>();
+        private readonly Dictionary<int, Action<NetMessage>> _callBacks = new Dictionary<int, Action<NetMessage>>();
+        private readonly Socket _server;
+
+        /// <summary>
+        /// Socket handle to token, used to drop that token's socket and callback when the socket
+        /// fails.
+        /// </summary>
+        private static readonly Dictionary<int, int> _socketsHandles =
+            new Dictionary<int, int>();
+
+        private TcpServerHelper()
+        {
+            _clientConnectionItems = new Dictionary<int, Socket>();
+            _server = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        }
+
+        public void Listen(int port)
+        {
+            // Bound to loopback, so only processes on this machine can connect.
+            var point = new IPEndPoint(IPAddress.Parse("127.0.0.1"), port);
+            _server.Bind(point);
+            _server.Listen(20);
+            // Accept re-arms BeginAccept each time, so this single call keeps the server
+            // accepting.
+            _server.BeginAccept(Accept, _server);
+        }
+
+        private void Watchconnecting()
+        {
+            IAsyncResult result = _server.BeginAccept(Accept, _server);
+            while (true)
+                try
+                {
+                    if (result.IsCompleted) result = _server.BeginAccept(Accept, _server);
+                }
+                catch (Exception)
+                {
+                }
+        }
+
+        private void Accept(IAsyncResult iar)
+        {
+            var server = iar.AsyncState as Socket;
+            if (server == null) return;
+            try
+            {
+                var client = server.EndAccept(iar);
+                // Re-armed before the thread starts, so the next client can connect while this one
+                // is being set up. After Close, EndAccept throws and the exception is caught
+                // below.
+                _server.BeginAccept(Accept, _server);
+                var thread = new Thread(OnReceiveClientData) {IsBackground = true};
+                thread.Start(client);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void OnReceiveClientData(object socketclientpara)
+        {
+            var clientSocket = socketclientpara as Socket;
+            if (clientSocket == null) return;
+            // 20 MB buffer per connection. Each Receive must deliver one whole JSON message; text
+            // that does not parse is dropped.
+            var receiveBytes = new byte[20 * 1024 * 1024];
+            while (true)
+                try
+                {
+                    var receiveNumber = clientSocket.Receive(receiveBytes);
+                    // Zero bytes means the peer closed the connection.
+                    if (receiveNumber == 0) break;
+                    var receiveMessage = Encoding.UTF8.GetString(receiveBytes, 0, receiveNumber);
+                    var message= DeserializeJsonToObject<NetMessage>(receiveMessage);
+                    if(message==null)
+                        continue;
+                    // The first EmbedMap binds the token and the handle. Later EmbedMaps with an
+                    // already known token or handle keep the first binding.
+                    if (message.MsgType == CommandType.EmbedMap)
+                    {
+                        if(!_clientConnectionItems.ContainsKey(message.Token))
+                            _clientConnectionItems.Add(message.Token,clientSocket);
+                        if(!_socketsHandles.ContainsKey(clientSocket.Handle.ToInt32()))
+                            _socketsHandles.Add(clientSocket.Handle.ToInt32(),message.Token);
+                    }
+                    // The callback runs on this connection's receive thread, and an exception it
+                    // throws closes the socket.
+                    if (_callBacks.ContainsKey(message.Token)) _callBacks[message.Token].Invoke(message);
+                }
+                catch (Exception)
+                {
+                    if (clientSocket == null)
+                        break;
+                    clientSocket.Close();
+                    var socketId = clientSocket.Handle.ToInt32();
+                    // Removes the token's socket and callback, so after a reconnect the handler
+                    // must be registered again.
+                    CloseSocket(socketId);
+                    break;
+                }
+        }
+
+        private void NotifyClientEmbed(int token)
+        {
+            var message = new NetMessage
+            {
+                Token = token,
+                MsgType = CommandType.EmbedMapAck,
+                Result = SerializeObject(new ErrorMsg
+                {
+                    ErrorCode = 0
+                })
+            };
+            SendMessage(message);
+        }
+       
+        /// <summary>
+        /// 删除指定Socket
+        /// </summary>
+        private void CloseSocket(int handle)
+        {
+            if (_socketsHandles.ContainsKey(handle))
+            {
+                _clientConnectionItems.Remove(_socketsHandles[handle]);
+                _callBacks.Remove(_socketsHandles[handle]);
+                _socketsHandles.Remove(handle);
+            }
+        }
+        /// <summary>
+        /// The key is matched against NetMessage.Token. Registering the same key again replaces the
+        /// earlier handler.
+        /// </summary>
+        public void RegisterReceiveDataHander(int port, Action<NetMessage> callBack)
+        {
+            if (!_callBacks.ContainsKey(port))
+            {
+                _callBacks.Add(port, callBack);
+            }
+            else
+            {
+                _callBacks[port] = callBack;
+            }
+        }
+
+        /// <summary>
+        /// Does nothing when no socket is bound to the token, which is the case until that client
+        /// has sent EmbedMap. Send errors are swallowed.
+        /// </summary>
+        public void SendMessage(NetMessage message)
+        {
+            if (message == null)
+                return;
+            if (_clientConnectionItems.ContainsKey(message.Token))
+            {
+                var msg = SerializeObject(message);
+                if (!string.IsNullOrEmpty(msg))
+                    try
+                    {
+                        var bytes = Encoding.UTF8.GetBytes(msg);
+                        _clientConnectionItems[message.Token].Send(bytes);
+                    }
+                    catch (Exception)
+                    {
+                    }
+            }
+        }
+
+        /// <summary>
+        /// Reaches the client only if its token is already bound to a socket.
+        /// </summary>
+        public void InitSession(int token, HostModel model)
+        {
+            var message = new NetMessage
+            {
+                Token = token,
+                MsgType = CommandType.EmbedMap,
+                Data = SerializeObject(model)
+            };
+            SendMessage(message);
+        }
+
+        /// <summary>
+        /// Closes every client socket and then the listener, which ends the pending accept.
+        /// </summary>
+        public void Close()
+        {
+            _clientConnectionItems.Values.ToList().ForEach(s => { s.Close(); });
+            _server?.Close();
+        }
+
+        public void RemoveSocket(int token)
+        {
+            // An unknown token yields the default pair, so CloseSocket is called with handle 0.
+            var item = _socketsHandles.FirstOrDefault(s=>s.Value==token);
+            CloseSocket(item.Key);
+        }
+        private string SerializeObject(object o)
+        {
+            try
+            {
+                return JsonConvert.SerializeObject(o);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e);
+                // Rethrows after logging, so serialization errors reach the caller.
+                throw;
+            }
+        }
+
+        private T DeserializeJsonToObject<T>(string json) where T : class
+        {
+            // Null or empty text and JSON that fails to parse both return null.
+            if (string.IsNullOrEmpty(json)) return null;
+            var serializer = new JsonSerializer();
+            var sr = new StringReader(json);
+            try
+            {
+                var o = serializer.Deserialize(new JsonTextReader(sr), typeof(T)) as T;
+                return o;
+            }
+            catch (Exception)
+            {
+            }
+
+            return null;
+        }
+
+        private List<T> DeserializeJsonToList<T>(string json) where T : class
+        {
+            var serializer = new JsonSerializer();
+            var sr = new StringReader(json);
+            var o = serializer.Deserialize(new JsonTextReader(sr), typeof(List<T>)) as List<T>;
+            return o;
+        }
+
+        private object DeserializeJsonToObject(string json, Type type)
+        {
+            var serializer = new JsonSerializer();
+            var sr = new StringReader(json);
+            var o = serializer.Deserialize(new JsonTextReader(sr), type);
+            return o;
+        }
+    }
+}

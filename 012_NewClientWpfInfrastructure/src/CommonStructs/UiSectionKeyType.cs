@@ -1,0 +1,10 @@
+namespace NewClientWpf.Infrastructure.CommonStructs
+{
+    /// <summary>
+    /// Key names under the UI section of the settings.
+    /// </summary>
+    public static class UiSectionKeyType
+    {
+        public const string Theme = "THEME";
+    }
+}

@@ -1,0 +1,10 @@
+namespace NewClientWpf.Infrastructure.Interfaces
+{
+    /// <summary>
+    /// A view declares which Prism region it belongs to.
+    /// </summary>
+    public interface IViewRegionRegistration
+    {
+        string RegionName { get; }
+    }
+}

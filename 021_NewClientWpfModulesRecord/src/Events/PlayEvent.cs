@@ -1,0 +1,15 @@
+using Microsoft.Practices.Prism.PubSubEvents;
+using System;
+
+namespace NewClientWpf.Modules.Record.Events
+{
+    /// <summary>
+    /// Payload is the native window handle where playback should render.
+    /// </summary>
+    public class PlayEvent : PubSubEvent<IntPtr>
+    {
+        public PlayEvent()
+        {
+        }
+    }
+}

@@ -37,7 +37,7 @@ namespace MIVOMEX.DevUpgrade
             // ServiceLocator.Current call below.
             Bootstrapper bootstrapper = new Bootstrapper();
 
-            ILog devupgradeLogger = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ILog>();
+            ILog devupgradeLogger = CommonServiceLocator.ServiceLocator.Current.GetInstance<ILog>();
             devupgradeLogger?.Debug("command line params:\r\n" + e.Args.ToList().JoinTogether(' '));
 
             // Arguments are joined back and split on commas, so fields are positional: 0 theme, 1
@@ -52,8 +52,8 @@ namespace MIVOMEX.DevUpgrade
             {
                 try
                 {
-                    Model.AppDataContext appDataContext = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Model.AppDataContext>();
-                    MIVOMEX.Service.Impl.UserLogService userLogService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<MIVOMEX.Service.Interface.IUserLogService>() as MIVOMEX.Service.Impl.UserLogService;
+                    Model.AppDataContext appDataContext = CommonServiceLocator.ServiceLocator.Current.GetInstance<Model.AppDataContext>();
+                    MIVOMEX.Service.Impl.UserLogService userLogService = CommonServiceLocator.ServiceLocator.Current.GetInstance<MIVOMEX.Service.Interface.IUserLogService>() as MIVOMEX.Service.Impl.UserLogService;
 
                     // A non-numeric theme leaves the context's current value.
                     if (Int32.TryParse(cmdParams[0], out int uiTheme))
@@ -142,7 +142,7 @@ namespace MIVOMEX.DevUpgrade
 
                         if (dataObj != null)
                         {
-                            Service.DeviceManager devMgr = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Service.DeviceManager>();
+                            Service.DeviceManager devMgr = CommonServiceLocator.ServiceLocator.Current.GetInstance<Service.DeviceManager>();
                             devMgr.LoadVehicles(dataObj);
                         }
                     }
@@ -165,7 +165,7 @@ namespace MIVOMEX.DevUpgrade
 
         private void App_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            ILog devupgradeLogger = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ILog>();
+            ILog devupgradeLogger = CommonServiceLocator.ServiceLocator.Current.GetInstance<ILog>();
             devupgradeLogger?.Debug("diapatcher unhandled exception,error message: " + e.Exception.Message + ",stacktrace: " + e.Exception.StackTrace);
 
             // Marking it handled keeps the app running after a UI-thread error; the error is only
@@ -179,7 +179,7 @@ namespace MIVOMEX.DevUpgrade
             // handler only logs and does not stop the process from terminating.
             Exception exp = e.ExceptionObject as Exception;
 
-            ILog devupgradeLogger = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ILog>();
+            ILog devupgradeLogger = CommonServiceLocator.ServiceLocator.Current.GetInstance<ILog>();
             devupgradeLogger?.Error(exp?.Message + "," + exp?.StackTrace);
         }
     }

@@ -1,6 +1,6 @@
 using log4net;
 using log4net.Config;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using Prism.Mef;
 using System;
@@ -119,12 +119,12 @@ namespace MIVOMEX.DevUpgrade
 
         public void Run()
         {
-            Model.AppDataContext appDataContext = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Model.AppDataContext>();
-            Window mainWin = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<OfflineUpgradeView>();
+            Model.AppDataContext appDataContext = CommonServiceLocator.ServiceLocator.Current.GetInstance<Model.AppDataContext>();
+            Window mainWin = CommonServiceLocator.ServiceLocator.Current.GetInstance<OfflineUpgradeView>();
             // Any upgrade type other than 1, including an unparsed one, opens the offline view.
             if (appDataContext.UpgradeType == 1)
             {
-                mainWin = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<OnlineUpgradeView>();
+                mainWin = CommonServiceLocator.ServiceLocator.Current.GetInstance<OnlineUpgradeView>();
             }
 
             Application.Current.MainWindow = mainWin;

@@ -8,7 +8,7 @@ using MIVOMEX.ParamSet.Model;
 using MIVOMEX.Service.Impl;
 using MIVOMEX.Service.Interface;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Diagnostics;
 using System.Threading.Tasks;
 using MIVOMEX.Framework.Api;

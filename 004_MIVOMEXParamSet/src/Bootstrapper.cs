@@ -4,7 +4,7 @@ using MIVOMEX.ParamSet.Utilities;
 using MIVOMEX.Service.Impl;
 using MIVOMEX.Service.Interface;
 using log4net.Config;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using Prism.Mef;
 using System;

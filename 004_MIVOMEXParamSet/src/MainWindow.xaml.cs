@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using MIVOMEX.Framework.Api;
 using MIVOMEX.ParamSet.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace MIVOMEX.ParamSet
 {

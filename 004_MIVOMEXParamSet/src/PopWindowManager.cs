@@ -5,7 +5,7 @@ using MIVOMEX.ParamSet.Model;
 using MIVOMEX.ParamSet.View;
 using MIVOMEX.ParamSet.ViewModel;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using MIVOMEX.ParamSet.Controls;
 using MIVOMEX.Framework;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using System.Windows;
 using MIVOMEX.ParamSet.Events;

@@ -6,7 +6,7 @@ using MIVOMEX.Framework.Event;
 using MIVOMEX.ParamSet.ViewModel;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.Framework.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using Prism.Commands;
 using Prism.Events;

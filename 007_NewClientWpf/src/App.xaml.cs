@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Threading;
 using log4net;
 using log4net.Config;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Apis;
 using NewClientWpf.Model;
 using NewClientWpf.Util;

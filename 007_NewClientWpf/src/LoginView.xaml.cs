@@ -13,7 +13,7 @@ using NewClientWpf.Model;
 using NewClientWpf.Util;
 using Newtonsoft.Json;
 using NewClientWpf.DTO;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.ComponentModel.Composition;
 
 namespace NewClientWpf

@@ -24,7 +24,7 @@ using NewClientWpf.Model;
 using NewClientWpf.Service;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Infrastructure;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Threading.Tasks;
 
 namespace NewClientWpf

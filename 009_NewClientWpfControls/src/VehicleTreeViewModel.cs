@@ -9,7 +9,7 @@ using Prism.Events;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Controls.UserControls;

@@ -1,5 +1,5 @@
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Modularity;
 using Prism.Mef.Modularity;
 using Prism.Regions;

@@ -93,7 +93,7 @@ namespace NewClientWpf.Modules.EvidenceCenter
         {
             // The connection settings and the login identity both come from the shared application
             // data.
-            var app = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<AppGlobalData>();
+            var app = CommonServiceLocator.ServiceLocator.Current.GetInstance<AppGlobalData>();
             using (var client = new ClientWebSocket())
             {
                 var websocketUrl = app.UseSSL

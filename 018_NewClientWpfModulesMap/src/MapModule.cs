@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using Prism.Mef.Modularity;
 using Prism.Modularity;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Timers;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Apis.MediaNetLIB;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;

@@ -1,5 +1,5 @@
 using System.ComponentModel.Composition;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.MapMonitor.View;
 using NewClientWpf.PubStubEvents;

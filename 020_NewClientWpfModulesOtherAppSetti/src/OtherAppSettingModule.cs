@@ -4,7 +4,7 @@ using Prism.Events;
 using Prism.Mef.Modularity;
 using Prism.Modularity;
 using Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Modules.OtherAppSetting.Views;
 using NewClientWpf.Model;
 using NewClientWpf.PubStubEvents;

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows;
 using NewClientWpf.Modules.Statistatics.View;
 using NewClientWpf.Modules.Statistatics.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using Prism.Mef.Modularity;
 using Prism.Modularity;

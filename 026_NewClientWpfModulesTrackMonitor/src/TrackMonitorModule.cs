@@ -7,7 +7,7 @@ using NewClientWpf.Model;
 using NewClientWpf.Modules.TrackMonitor.View;
 using NewClientWpf.Util;
 using NewClientWpf.PubStubEvents;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace NewClientWpf.Modules.TrackMonitor
 {

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.TrackSideBar.View;
 using NewClientWpf.Modules.TrackSideBar.ViewModel;

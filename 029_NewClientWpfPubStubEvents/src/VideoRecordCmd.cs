@@ -1,5 +1,5 @@
 using NewClientWpf.Model;
-using Microsoft.Practices.Prism.PubSubEvents;
+using Prism.Events;
 
 namespace NewClientWpf.PubStubEvents
 {

@@ -3,7 +3,7 @@ using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Util;
 using System;
 using System.Configuration;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Infrastructure.Models;

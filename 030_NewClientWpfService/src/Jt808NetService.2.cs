@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Apis;
 using NewClientWpf.Data;
 using NewClientWpf.DTO;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;

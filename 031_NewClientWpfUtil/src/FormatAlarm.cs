@@ -5,7 +5,7 @@ using NewClientWpf.Data;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Util.Extensions;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Extensions;
 using NewClientWpf.PubStubEvents;

@@ -1,7 +1,7 @@
 using System.Windows;
 using MIVOMEX.DevUpgrade.Events;
 using MIVOMEX.Framework;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 
 namespace MIVOMEX.DevUpgrade.Controls

@@ -6,7 +6,7 @@ using MIVOMEX.Framework.Model;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.Framework.ViewModel;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using Prism.Commands;
 using Prism.Events;

@@ -1,7 +1,7 @@
 using MIVOMEX.DevUpgrade.Model;
 using MIVOMEX.DevUpgrade.Service;
 using MIVOMEX.Framework.Utilities;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using System;
 using System.Collections.Generic;

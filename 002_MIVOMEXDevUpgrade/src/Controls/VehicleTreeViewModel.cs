@@ -5,7 +5,7 @@ using MIVOMEX.DevUpgrade.Utilities;
 using MIVOMEX.Framework.Model;
 using MIVOMEX.Framework.Utilities;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

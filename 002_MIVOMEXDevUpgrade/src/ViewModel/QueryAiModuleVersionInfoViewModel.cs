@@ -18,7 +18,7 @@ using MIVOMEX.Framework.RelayCommand;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.Framework.ViewModel;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 using Prism.Commands;
 using Prism.Events;

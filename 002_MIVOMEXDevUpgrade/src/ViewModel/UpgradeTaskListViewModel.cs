@@ -10,7 +10,7 @@ using MIVOMEX.Framework.Utilities;
 using MIVOMEX.Framework.ViewModel;
 using Newtonsoft.Json;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;

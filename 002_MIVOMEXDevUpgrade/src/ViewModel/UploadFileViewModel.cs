@@ -8,7 +8,7 @@ using System.Windows.Input;
 using Microsoft.Win32;
 using System.IO;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using MIVOMEX.Service.Interface;
 using MIVOMEX.Entity;
 using MIVOMEX.DevUpgrade.Utilities;

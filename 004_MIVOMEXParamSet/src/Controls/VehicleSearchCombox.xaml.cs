@@ -1,6 +1,6 @@
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using System;
 using System.Collections.Generic;

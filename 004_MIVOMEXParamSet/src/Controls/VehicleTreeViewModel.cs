@@ -14,7 +14,7 @@ using MIVOMEX.ParamSet.Extension;
 using MIVOMEX.ParamSet.Model;
 using MIVOMEX.ParamSet.Utilities;
 using MIVOMEX.ParamSet.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using MIVOMEX.Framework.Utilities;
 
 namespace MIVOMEX.ParamSet.Controls

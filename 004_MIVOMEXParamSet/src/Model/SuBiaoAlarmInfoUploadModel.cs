@@ -314,7 +314,7 @@ namespace MIVOMEX.ParamSet.Model
         {
             Servers = new ObservableCollection<SuBiaoAlarmInfoUploadItemModel>();
             SuBiaoUploadSet = new SubiaoUploadSetModel();
-            _logger = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<log4net.ILog>();
+            _logger = CommonServiceLocator.ServiceLocator.Current.GetInstance<log4net.ILog>();
         }
 
         private bool _hasLoaded;

@@ -1,5 +1,5 @@
 using MIVOMEX.Framework.Utilities;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;

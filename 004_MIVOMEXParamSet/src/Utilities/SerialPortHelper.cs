@@ -1,5 +1,5 @@
 using MIVOMEX.ParamSet.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.IO;

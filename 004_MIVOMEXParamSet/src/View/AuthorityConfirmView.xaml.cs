@@ -1,6 +1,6 @@
 using MIVOMEX.Framework;
 using MIVOMEX.ParamSet.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using System;
 

@@ -2,7 +2,7 @@ using MIVOMEX.Framework;
 using MIVOMEX.ParamSet.Events;
 using Prism.Events;
 using System;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace MIVOMEX.ParamSet.View
 {

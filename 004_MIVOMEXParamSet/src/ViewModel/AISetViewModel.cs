@@ -5,7 +5,7 @@ using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Manager;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Commands;
 using Prism.Mef.Wpf;
 

@@ -9,7 +9,7 @@ using MIVOMEX.ParamSet.Model;
 using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Manager;
 using MIVOMEX.Framework.Utilities;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using MIVOMEX.ParamSet.Utilities;
 using MIVOMEX.ParamSet.Views.Communicator;

@@ -8,7 +8,7 @@ using MIVOMEX.ParamSet.Model;
 using Prism.Commands;
 using Prism.Events;
 using MIVOMEX.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Interactivity.InteractionRequest;
 using System.Windows;
 using System.Windows.Input;

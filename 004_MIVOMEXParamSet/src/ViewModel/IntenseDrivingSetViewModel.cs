@@ -2,7 +2,7 @@ using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.ParamSet.Events;
 using MIVOMEX.ParamSet.Model;
 using MIVOMEX.ParamSet.Utilities;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using Prism.Mvvm;
 using System;

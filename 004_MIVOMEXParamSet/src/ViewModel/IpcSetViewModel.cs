@@ -4,7 +4,7 @@ using MIVOMEX.Framework.Utilities;
 using MIVOMEX.Framework.ViewModel;
 using MIVOMEX.ParamSet.Events;
 using MIVOMEX.ParamSet.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;

@@ -55,8 +55,8 @@ namespace MIVOMEX.ParamSet.ViewModel
 
             // Dependencies come from the service locator, not the constructor, so the locator must
             // be set up before this view model is created.
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
-            _appDataContext = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<AppDataContext>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _appDataContext = CommonServiceLocator.ServiceLocator.Current.GetInstance<AppDataContext>();
 
             // The speed unit starts at 0 until a SpeedUnitChangedEvent arrives, and the unit text
             // is derived from it.

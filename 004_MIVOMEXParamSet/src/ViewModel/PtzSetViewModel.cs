@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using WPFUI;
 
 namespace MIVOMEX.ParamSet.ViewModel

@@ -7,7 +7,7 @@ using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Extension;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace MIVOMEX.ParamSet.ViewModel
 {

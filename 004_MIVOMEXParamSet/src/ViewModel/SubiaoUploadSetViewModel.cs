@@ -2,7 +2,7 @@ using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
 using MIVOMEX.ParamSet.Tools;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Commands;
 using System.Collections.Generic;
 using System.Windows.Input;

@@ -10,7 +10,7 @@ using MIVOMEX.ParamSet.Model;
 using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Manager;
 using MIVOMEX.Framework.Utilities;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Commands;

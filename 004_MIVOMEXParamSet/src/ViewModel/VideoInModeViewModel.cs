@@ -1,6 +1,6 @@
 using MIVOMEX.ParamSet.Model;
 using MIVOMEX.ParamSet.View;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Commands;
 using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Interactivity;

@@ -4,7 +4,7 @@ using NewClientWpf.Util;
 using Prism.Events;
 using Prism.Regions;
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace NewClientWpf.CommonView
 {

@@ -2,7 +2,7 @@ using NewClientWpf.Controls;
 using NewClientWpf.PubStubEvents;
 using Prism.Events;
 using System;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace NewClientWpf.CommonView
 {

@@ -26,7 +26,7 @@ namespace NewClientWpf.Modules.Device.MyWindow
         {
             this.InitializeComponent();
             this.Model = new CameraSnapshotViewMode(devID);
-            this._eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            this._eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
             this._closeToken = this._eventAggregator.GetEvent<CloseJt808CameraSnapshotWindowEvent>().Subscribe((data) =>
             {
                 this.Close();

@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using NewClientWpf.Controls;
 using NewClientWpf.PubStubEvents;

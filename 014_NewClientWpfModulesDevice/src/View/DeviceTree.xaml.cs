@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using NewClientWpf.Model;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Modules.Device.MyWindow;
 using NewClientWpf.Modules.Device.ViewModel;
 using NewClientWpf.Modules.Device.View.ParamConfig;

@@ -1,5 +1,5 @@
-using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.ServiceLocation;
+using Prism.Events;
+using CommonServiceLocator;
 using NewClientWpf.Controls;
 using NewClientWpf.PubStubEvents;
 using System;

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 using NewClientWpf.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.PubStubEvents;
 using Prism.Events;
 

@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.View.Jt808;
 using NewClientWpf.Modules.Device.ViewModel;

@@ -126,8 +126,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
         {
             this.LsHasFace = lsHasFace;
 
-            _appGlobalData = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<AppGlobalData>();
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _appGlobalData = CommonServiceLocator.ServiceLocator.Current.GetInstance<AppGlobalData>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
             Subscribe();
             InitCommand();
         }
@@ -155,7 +155,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
         public override void OnLoaded()
         {
-            var baseUrl = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<AppGlobalData>().UseSSL ? "https://" : "http://";
+            var baseUrl = CommonServiceLocator.ServiceLocator.Current.GetInstance<AppGlobalData>().UseSSL ? "https://" : "http://";
 
             currBaseUrl =
                     $"{baseUrl}{UserHelper.Instance.CurrentUser.ServerIp}:{_appGlobalData.WebPort}/";

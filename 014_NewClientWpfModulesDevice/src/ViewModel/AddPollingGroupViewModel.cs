@@ -5,7 +5,7 @@ using NewClientWpf.Modules.Device.Events;
 using NewClientWpf.Infrastructure;
 using Prism.Events;
 using Prism.Commands;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System;

@@ -1,6 +1,6 @@
-using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.ServiceLocation;
+using Prism.Commands;
+using Prism.Events;
+using CommonServiceLocator;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Model;

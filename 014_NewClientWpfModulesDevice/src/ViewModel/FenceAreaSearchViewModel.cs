@@ -5,7 +5,7 @@ using NewClientWpf.Infrastructure;
 using NewClientWpf.Controls;
 using NewClientWpf.Model;
 using NewClientWpf.Infrastructure.Interfaces;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using NewClientWpf.Util;
 using NewClientWpf.PubStubEvents;

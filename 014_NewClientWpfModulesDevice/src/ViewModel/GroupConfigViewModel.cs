@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Controls;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
@@ -34,13 +34,13 @@ namespace NewClientWpf.Modules.Device.ViewModel
             ShowChannel = showChannel;
             Init(showChannel);
             InitCmd();
-            _talkbackService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<NewClientWpf.Service.TalkBackNetService>();
+            _talkbackService = CommonServiceLocator.ServiceLocator.Current.GetInstance<NewClientWpf.Service.TalkBackNetService>();
         }
 
         private void Init(bool showChannel)
         {
             //event aggregator
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
 
 
             DeviceDataContext = new NewClientWpf.Controls.VehicleTreeViewModel();

@@ -5,7 +5,7 @@ using NewClientWpf.Model;
 using Prism.Events;
 using NewClientWpf.PubStubEvents;
 using System;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Util;
 
 namespace NewClientWpf.Modules.Device.ViewModel

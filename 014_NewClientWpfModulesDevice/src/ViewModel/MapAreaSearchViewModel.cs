@@ -11,7 +11,7 @@ using NewClientWpf.Infrastructure;
 using NewClientWpf.Controls;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Data;
 using NewClientWpf.Service;
 using Newtonsoft.Json;

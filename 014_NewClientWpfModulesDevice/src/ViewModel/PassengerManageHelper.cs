@@ -32,12 +32,12 @@ namespace NewClientWpf.Modules.Device.ViewModel
         public string CurrToken;
         public PassengerManageHelper()
         {
-            this._appGlobalData = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<AppGlobalData>();
-            this._eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            this._appGlobalData = CommonServiceLocator.ServiceLocator.Current.GetInstance<AppGlobalData>();
+            this._eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
         }
         public void GetToken(Action<bool> OnGetToken)
         {
-            var appGData = Microsoft.Practices.ServiceLocation.ServiceLocator.Current
+            var appGData = CommonServiceLocator.ServiceLocator.Current
               .GetInstance<AppGlobalData>();
             string strProtocol = appGData.UseSSL ? "https://" : "http://";
            

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using Prism.Commands;
 using NewClientWpf.Infrastructure.Interfaces;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Input;
 using NewClientWpf.Model;
 using Newtonsoft.Json;

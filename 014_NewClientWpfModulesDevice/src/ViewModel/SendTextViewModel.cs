@@ -17,7 +17,7 @@ using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using Prism.Commands;
 using Prism.Events;
-using ServiceLocator = Microsoft.Practices.ServiceLocation.ServiceLocator;
+using ServiceLocator = CommonServiceLocator.ServiceLocator;
 
 namespace NewClientWpf.Modules.Device.ViewModel
 {

@@ -70,10 +70,10 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
         private void InitIoc()
         {
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
-            _networkService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<INetworkService>();
-            _userLogService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IUserLogService>();
-            _appGlobalData = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<AppGlobalData>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _networkService = CommonServiceLocator.ServiceLocator.Current.GetInstance<INetworkService>();
+            _userLogService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IUserLogService>();
+            _appGlobalData = CommonServiceLocator.ServiceLocator.Current.GetInstance<AppGlobalData>();
         }
 
         private void InitCommand()

@@ -15,7 +15,7 @@ using System.ComponentModel.Composition;
 using System.Windows.Input;
 using NewClientWpf.Model.CommonModel;
 using NewClientWpf.Service.FingerprintServ.pageModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace NewClientWpf.Modules.Device.ViewModel
 {

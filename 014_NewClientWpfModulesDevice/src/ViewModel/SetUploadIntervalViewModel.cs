@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Input;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;

@@ -19,7 +19,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
         private string _identity = "Map.Vedio";
         public StatisticInfoViewModel(List<string> devIds)
         {
-            _appGlobalData = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<AppGlobalData>();
+            _appGlobalData = CommonServiceLocator.ServiceLocator.Current.GetInstance<AppGlobalData>();
             AlarmVm = new StatisticAlarmViewModel(devIds, _identity);
             OfflineVm = new StatisticOfflineViewModel(devIds, _identity);
             AccOffVm = new StatisticAccOffViewModel(devIds, _identity);

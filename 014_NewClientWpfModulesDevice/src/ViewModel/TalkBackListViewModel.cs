@@ -1,6 +1,6 @@
 using MahApps.Metro.Controls;
 using Microsoft.DirectX.DirectSound;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Apis;
 using Newtonsoft.Json;
 using NewClientWpf.Data;

@@ -9,7 +9,7 @@ using NewClientWpf.Infrastructure.Interfaces;
 using System.Runtime.InteropServices;
 using NewClientWpf.Data;
 using NewClientWpf.Util;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Apis.NetApi;
 using NewClientWpf.Util.Extensions;
 using NewClientWpf.Model.JsonModel;

@@ -53,9 +53,9 @@ namespace NewClientWpf.Modules.EvidenceCenter.View
         public AnalyseCenterView()
         {
             InitializeComponent();
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
-            _appSettingService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IAppSettingService>();
-            _mediaNetService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IMediaNetService>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _appSettingService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IAppSettingService>();
+            _mediaNetService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IMediaNetService>();
             _mapLoadTimeoutTimer = new Timer()
             {
                 Interval = TimeSpan.FromMilliseconds(AppHelper.Instance.GetMapLoadTimeoutInterval())

@@ -13,7 +13,7 @@ using NewClientWpf.Util.Extensions;
 using NewClientWpf.Service;
 using NewClientWpf.Modules.EvidenceCenter.Model;
 using System.Windows.Interop;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace NewClientWpf.Modules.EvidenceCenter.View
 {

@@ -20,7 +20,7 @@ using System.Xml;
 using LiveCharts;
 using LiveCharts.Configurations;
 using LiveCharts.Wpf;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs.AlarmBody;
 using NewClientWpf.Infrastructure.Interfaces;

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Controls;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;

@@ -13,7 +13,7 @@ using NewClientWpf.Infrastructure.Interfaces;
 using System.Windows.Input;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Forms.Integration;
 using NewClientWpf.Apis;
 using System.Windows;

@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Controls;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.PubStubEvents;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Modules.MapMonitor.ViewModel;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;

@@ -14,7 +14,7 @@ using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Util.Extensions;
 
 namespace NewClientWpf.Modules.MapMonitor.ViewModel

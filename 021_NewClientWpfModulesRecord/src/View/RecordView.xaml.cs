@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Forms.Integration;
 using System.Windows.Input;
 using System.Windows.Media;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Apis.MediaNetLIB;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure.Interfaces;

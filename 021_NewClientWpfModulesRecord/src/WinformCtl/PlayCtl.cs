@@ -12,7 +12,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;

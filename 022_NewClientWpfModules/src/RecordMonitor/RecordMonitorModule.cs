@@ -1,5 +1,5 @@
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Modules.RecordMonitor.Event;
 using NewClientWpf.Modules.RecordMonitor.View;

@@ -1,6 +1,6 @@
 using System.ComponentModel.Composition;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Modules.RecordSideBar.View;
 using NewClientWpf.Util;
 using Prism.Modularity;

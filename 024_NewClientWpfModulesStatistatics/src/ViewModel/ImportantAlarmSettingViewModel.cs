@@ -5,7 +5,7 @@ using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using System.Collections.Generic;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Commands;
 using Prism.Events;
 using NewClientWpf.Infrastructure.Interfaces;

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms.Integration;
 using System.Windows.Threading;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Modules.Track.Controls;
 using NewClientWpf.Modules.Track.ViewModel;
 using NewClientWpf.PubStubEvents;

@@ -8,7 +8,7 @@ using NewClientWpf.Model;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 
 namespace NewClientWpf.Modules.TrackMonitor.View

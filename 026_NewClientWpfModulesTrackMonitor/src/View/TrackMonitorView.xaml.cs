@@ -16,7 +16,7 @@ using NewClientWpf.Util;
 using Prism.Events;
 using Prism.Mef.Modularity;
 using Prism.Modularity;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Linq;
 
 namespace NewClientWpf.Modules.TrackMonitor.View

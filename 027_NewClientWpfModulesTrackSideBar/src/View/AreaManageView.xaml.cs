@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interop;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Controls;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Modules.TrackSideBar.Events;

@@ -3,7 +3,7 @@ using System.Windows;
 using NewClientWpf.Modules.TrackSideBar.ViewModel;
 using NewClientWpf.PubStubEvents;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Controls;
 
 namespace NewClientWpf.Modules.TrackSideBar.View

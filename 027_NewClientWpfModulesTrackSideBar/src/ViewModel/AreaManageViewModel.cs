@@ -18,7 +18,7 @@ using Prism.Events;
 using Prism.Mef.Modularity;
 using Prism.Modularity;
 using Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -15,7 +15,7 @@ using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using Prism.Commands;
 using Prism.Events;

@@ -8,7 +8,7 @@ using System.Linq;
 using System.Management;
 using System.Timers;
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Commands;
 using Prism.Events;
 using NewClientWpf.Infrastructure;

@@ -18,7 +18,7 @@ using NewClientWpf.Modules.Video.ViewModel;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Timer = System.Windows.Forms.Timer;
 using Application = System.Windows.Application;
 using MenuItem = System.Windows.Controls.MenuItem;

@@ -7,7 +7,7 @@ using NewClientWpf.Modules.Video.Event;
 using NewClientWpf.Modules.Video.Manage;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 
 namespace NewClientWpf.Modules.Video.View

@@ -7,7 +7,7 @@ using NewClientWpf.Service;
 using NewClientWpf.Controls;
 using System.Windows;
 using System.Threading;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure.Interfaces;
 
 namespace NewClientWpf.Modules.Video.WinformCtl

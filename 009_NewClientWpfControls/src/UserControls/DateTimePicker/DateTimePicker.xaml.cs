@@ -214,7 +214,7 @@ namespace NewClientWpf.Controls.UserControls.DateTimePicker
             txtDateTime.DataContext = VM;
 
             // ServiceLocator.Current must be configured before this control is constructed.
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
             //订阅主题切换事件
             _eventAggregator.GetEvent<PubStubEvents.ThemeChangedEvent>().Subscribe(OnChangedTheme, ThreadOption.UIThread);
             this.Loaded += DateTimePicker_Loaded;

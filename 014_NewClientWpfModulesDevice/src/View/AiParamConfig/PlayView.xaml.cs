@@ -35,7 +35,7 @@ namespace NewClientWpf.Modules.Device.View.AiParamConfig
             this.Activated -= PlayView_Activated;
             this.Activated += PlayView_Activated;
 
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
             _eventAggregator.GetEvent<GetLastScreenEvent>().Subscribe(ShellActive);
         }
 

@@ -1,7 +1,7 @@
 using NewClientWpf.Controls;
 using NewClientWpf.PubStubEvents;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows;
 
 namespace NewClientWpf.Modules.Device.View.Jt808

@@ -4,7 +4,7 @@ using NewClientWpf.Util;
 using NewClientWpf.Model;
 using NewClientWpf.PubStubEvents;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Globalization;
 using System.Linq;

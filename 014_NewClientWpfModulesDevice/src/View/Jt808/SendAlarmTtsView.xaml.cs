@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Controls;
 using NewClientWpf.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
 using NewClientWpf.ViewModel.Dialog;

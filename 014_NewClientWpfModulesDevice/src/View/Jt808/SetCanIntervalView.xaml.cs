@@ -1,6 +1,6 @@
 using System;
 using NewClientWpf.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
 using NewClientWpf.ViewModel.Dialog;

@@ -2,7 +2,7 @@ using NewClientWpf.Controls;
 using NewClientWpf.PubStubEvents;
 using Prism.Events;
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace NewClientWpf.Modules.Device.View.ParamConfig
 {

@@ -8,7 +8,7 @@ using LiveCharts;
 using LiveCharts.Wpf;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Apis;
 using NewClientWpf.Controls;
 using NewClientWpf.DTO;

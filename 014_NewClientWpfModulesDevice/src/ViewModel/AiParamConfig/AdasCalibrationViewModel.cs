@@ -18,7 +18,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 	using NewClientWpf.Util;
 	using NewClientWpf.Apis;
 	using NewClientWpf.PubStubEvents;
-	using Microsoft.Practices.ServiceLocation;
+	using CommonServiceLocator;
 
 	/// <summary>
 	/// ADAS标定

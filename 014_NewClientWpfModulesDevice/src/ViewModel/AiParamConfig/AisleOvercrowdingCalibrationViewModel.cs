@@ -37,7 +37,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 
         public AisleOvercrowdingCalibrationViewModel(string devId) {
             InitCommand();
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
             CurrParam = new Model.AiParamConfig.AisleOvercrowdingCalibrationModel();
             currDevId = devId;
         }

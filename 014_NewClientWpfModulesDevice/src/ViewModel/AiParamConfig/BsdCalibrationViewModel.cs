@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Data;
 using NewClientWpf.Helper;
 using NewClientWpf.Infrastructure;

@@ -8,7 +8,7 @@ using System.Collections.ObjectModel;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Util;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.PubStubEvents;
 using Prism.Commands;
 using NewClientWpf.Service;

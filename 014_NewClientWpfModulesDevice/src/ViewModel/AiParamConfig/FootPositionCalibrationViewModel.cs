@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.Model.AiParamConfig;

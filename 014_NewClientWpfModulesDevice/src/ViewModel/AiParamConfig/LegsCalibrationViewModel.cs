@@ -9,7 +9,7 @@ using System.Windows;
 using NewClientWpf.Util;
 using NewClientWpf.Model;
 using System.Net.Http;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Modules.Device.View.AiParamConfig;

@@ -17,7 +17,7 @@ using System.Windows.Interop;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Model.Enum;
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Infrastructure.Interfaces;

@@ -11,7 +11,7 @@ using Prism.Events;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Util.Extensions;
 
 namespace NewClientWpf.Modules.Device.ViewModel.Jt808

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.DTO.Video;
 using NewClientWpf.DTO.VideoControl;
 using NewClientWpf.Infrastructure;

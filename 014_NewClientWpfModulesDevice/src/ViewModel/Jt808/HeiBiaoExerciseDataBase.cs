@@ -9,7 +9,7 @@ using NewClientWpf.Infrastructure.Struct;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Model.JsonModel.GetBreakRule;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Util;
 using Prism.Events;
 using NewClientWpf.PubStubEvents;

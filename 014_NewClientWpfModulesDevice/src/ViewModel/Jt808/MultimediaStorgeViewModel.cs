@@ -2,7 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using NewClientWpf.Model;
 using NewClientWpf.Infrastructure;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure.Interfaces;
 using Newtonsoft.Json;
 using Prism.Events;

@@ -5,7 +5,7 @@ using NewClientWpf.Model;
 using System.Windows.Input;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Infrastructure.Interfaces;

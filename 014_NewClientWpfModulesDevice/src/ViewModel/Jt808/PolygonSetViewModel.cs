@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Apis;
 using NewClientWpf.Controls.UserControls.DateTimePicker;
 using NewClientWpf.Data;

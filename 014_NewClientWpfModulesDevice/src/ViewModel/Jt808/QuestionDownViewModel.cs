@@ -22,7 +22,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
     {
         private readonly IEventAggregator _eventAggregator;
 
-        private IJt808NetService jt808 = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IJt808NetService>();
+        private IJt808NetService jt808 = CommonServiceLocator.ServiceLocator.Current.GetInstance<IJt808NetService>();
 
         #region 数据双向绑定
 
@@ -100,7 +100,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
 
         public QuestionDownViewModel(string devId)
         {
-            this._eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            this._eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
 
             // The tree lists only online JT devices and shows checkboxes for picking several.
             this.VehicleTreeVm = new VehicleTreeViewModel()

@@ -72,8 +72,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             _eventAggregator = eventAggregator;
             RectangleDataSource = new ObservableCollection<MarkerModel>();
             CurrentData = new RectangleSetModel();
-            _userLogService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IUserLogService>();
-            _appGlobalData = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<AppGlobalData>();
+            _userLogService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IUserLogService>();
+            _appGlobalData = CommonServiceLocator.ServiceLocator.Current.GetInstance<AppGlobalData>();
             InitCommand();
             InitDataSource();
             Subscribe();

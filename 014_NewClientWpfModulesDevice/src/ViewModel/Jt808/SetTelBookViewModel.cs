@@ -4,7 +4,7 @@ using NewClientWpf.Model.JsonModel;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Input;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;

@@ -1,5 +1,5 @@
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.DTO.Video;
 using NewClientWpf.DTO.VideoControl;
 using NewClientWpf.Infrastructure;

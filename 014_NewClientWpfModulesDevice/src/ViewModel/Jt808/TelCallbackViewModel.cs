@@ -10,7 +10,7 @@ using Newtonsoft.Json;
 using Prism.Commands;
 using Prism.Events;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Util;
 
 namespace NewClientWpf.Modules.Device.ViewModel.Jt808

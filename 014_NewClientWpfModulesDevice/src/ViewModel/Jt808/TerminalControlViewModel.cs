@@ -410,8 +410,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
         public TerminalControlViewModel(string devID)
         {
             this.DevID = devID;
-            iJt808NetService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IJt808NetService>();
-            eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            iJt808NetService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IJt808NetService>();
+            eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
 
             this.InitCmd();
         }

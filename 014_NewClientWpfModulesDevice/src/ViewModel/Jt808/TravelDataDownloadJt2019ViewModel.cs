@@ -2,7 +2,7 @@ using System;
 using System.Windows.Input;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.PubStubEvents;

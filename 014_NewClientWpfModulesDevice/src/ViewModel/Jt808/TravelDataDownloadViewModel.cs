@@ -36,8 +36,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
         public TravelDataDownloadViewModel(string devID)
         {
             DevID = devID;
-            iJt808NetService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IJt808NetService>();
-            eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            iJt808NetService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IJt808NetService>();
+            eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
             InitCmd();
             // Both date pickers start at the current local time, so a picker the user never
             // touches still sends a real value instead of DateTime.MinValue.

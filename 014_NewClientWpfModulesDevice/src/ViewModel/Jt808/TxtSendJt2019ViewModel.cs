@@ -8,7 +8,7 @@ using NewClientWpf.Model.JsonModel;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Prism.Events;

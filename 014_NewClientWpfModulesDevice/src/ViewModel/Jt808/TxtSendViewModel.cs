@@ -28,8 +28,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
         public TxtSendViewModel(string devID)
         {
             DevID = devID;
-            iJt808NetService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IJt808NetService>();
-            eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            iJt808NetService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IJt808NetService>();
+            eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
 
             this.VehicleTreeVm = new VehicleTreeViewModel()
             {

@@ -14,7 +14,7 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Mef.Modularity;
 using Prism.Modularity;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Regions;
 
 namespace NewClientWpf.Modules.Device.ViewModel.Jt808

@@ -1,6 +1,6 @@
 using System.Windows.Input;
 using Newtonsoft.Json;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Model;

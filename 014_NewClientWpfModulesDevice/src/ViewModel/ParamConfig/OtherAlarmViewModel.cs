@@ -4,7 +4,7 @@ using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.Model.ParamConfig;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.PubStubEvents;
 using Prism.Events;
 

@@ -7,7 +7,7 @@ using Prism.Events;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Xml;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure;
 
 namespace NewClientWpf.Modules.Device.ViewModel.ParamConfig

@@ -19,7 +19,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.ParamConfig {
         private readonly IEventAggregator _eventAggregator;
         public UserManagementViewModel() {
             CurrentData = new SecuritySetModel();
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
             InitCommand();
             Subscribe();
         }

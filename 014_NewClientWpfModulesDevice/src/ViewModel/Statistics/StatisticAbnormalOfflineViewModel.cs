@@ -169,8 +169,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         /// </summary>
         private void InitIoc()
         {
-            _appSettingService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IAppSettingService>();
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _appSettingService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IAppSettingService>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
         }
         /// <summary>
         /// 初始化命令

@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Modules.Device.Model;

@@ -16,7 +16,7 @@ using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace NewClientWpf.Modules.Device.ViewModel.Statistics
 {

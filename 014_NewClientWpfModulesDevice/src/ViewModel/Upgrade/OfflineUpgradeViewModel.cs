@@ -10,7 +10,7 @@ using NewClientWpf.Service;
 using NewClientWpf.Util;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Linq;

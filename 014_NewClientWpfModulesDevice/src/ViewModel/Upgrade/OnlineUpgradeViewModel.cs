@@ -17,7 +17,7 @@ using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Forms;
 using KeyValue = NewClientWpf.Model.KeyValueModel;
 using System.IO;

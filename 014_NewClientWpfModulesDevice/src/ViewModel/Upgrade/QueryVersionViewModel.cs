@@ -16,7 +16,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Util.Extensions;
 using NewClientWpf.Modules.Device.Model.OfflineUpgrade;
 using NewClientWpf.Util.Output;

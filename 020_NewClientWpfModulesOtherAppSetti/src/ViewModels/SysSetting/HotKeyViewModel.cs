@@ -5,7 +5,7 @@ using NewClientWpf.Util;
 using Prism.Commands;
 using Prism.Events;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
 {

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Image = System.Drawing.Image;
 
 namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting

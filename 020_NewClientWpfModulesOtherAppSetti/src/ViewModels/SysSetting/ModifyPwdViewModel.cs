@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Apis;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;

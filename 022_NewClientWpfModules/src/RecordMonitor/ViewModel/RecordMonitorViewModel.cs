@@ -14,7 +14,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
     using System.Windows;
     using System.Windows.Forms;
     using System.Windows.Input;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using Microsoft.Win32;
     using NewClientWpf.Apis;
     using static NewClientWpf.Apis.MediaNetLIB;

@@ -4,7 +4,7 @@ using NewClientWpf.Util;
 using System;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows;
 using System.Windows.Forms;
 using NewClientWpf.Modules.RecordMonitor.Event;

@@ -1,6 +1,6 @@
 using System;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Commands;
 using NewClientWpf.Infrastructure;
 using System.Windows.Forms;

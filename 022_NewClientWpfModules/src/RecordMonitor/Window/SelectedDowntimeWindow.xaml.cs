@@ -4,7 +4,7 @@ using Prism.Events;
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Controls;
 using NewClientWpf.Util;
 using System.Windows.Forms;

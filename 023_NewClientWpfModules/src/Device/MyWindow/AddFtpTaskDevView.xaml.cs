@@ -4,7 +4,7 @@ using Prism.Events;
 using NewClientWpf.PubStubEvents;
 using System.Windows;
 using NewClientWpf.Modules.RecordSideBar.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Controls;
 using System.Windows.Controls;
 

@@ -20,7 +20,7 @@ namespace NewClientWpf.Modules.Device.MyWindow
         public AlarmTypeView()
         {
             InitializeComponent();
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
             _eventAggregator.GetEvent<CloseSelectDeviceEvent>().Subscribe((data) =>
             {
                 this.Close();

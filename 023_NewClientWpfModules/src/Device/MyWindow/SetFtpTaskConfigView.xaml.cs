@@ -1,5 +1,5 @@
 using NewClientWpf.Modules.RecordSideBar.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Controls;
 using Prism.Events;
 using System.Windows;

@@ -22,7 +22,7 @@ namespace NewClientWpf.Modules.Device.MyWindow
         {
             InitializeComponent();
             Owner = System.Windows.Application.Current.MainWindow;
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
             // CloseSelectDeviceEvent hides this window rather than closing it.
             _eventAggregator.GetEvent<CloseSelectDeviceEvent>().Subscribe((data) =>
             {

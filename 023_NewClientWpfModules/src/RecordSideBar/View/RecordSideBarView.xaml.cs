@@ -1,7 +1,7 @@
 using NewClientWpf.Modules.RecordSideBar.ViewModel;
 using NewClientWpf.PubStubEvents;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Controls;
 using System.ComponentModel.Composition;
 

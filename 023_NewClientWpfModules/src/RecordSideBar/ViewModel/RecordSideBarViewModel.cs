@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Apis;
 using static NewClientWpf.Apis.MediaNetLIB;
 using NewClientWpf.Data;

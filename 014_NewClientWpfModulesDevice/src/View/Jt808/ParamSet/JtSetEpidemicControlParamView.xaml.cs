@@ -1,5 +1,5 @@
 using NewClientWpf.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using System;
 using System.Windows;

@@ -11,7 +11,7 @@ using Prism.Commands;
 using Prism.Events;
 using System;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 
 namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet

@@ -38,8 +38,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
 
         public JK6AAlarmParamSetViewModel(string devId)
         {
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
-            _jt808NetService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IJt808NetService>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _jt808NetService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IJt808NetService>();
 
             _devId = devId;
             CurrentData = new Model.Jt808.JK6AAlarmParamModel();

@@ -10,7 +10,7 @@ using NewClientWpf.Modules.Device.View.Jt808.ParamSet;
 using NewClientWpf.Util.Extensions;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;

@@ -7,7 +7,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
     using System.Linq;
     using System.Text;
     using System.Windows.Input;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using NewClientWpf.Infrastructure;
     using NewClientWpf.Infrastructure.CommonStructs;
     using NewClientWpf.Infrastructure.Interfaces;

@@ -4,7 +4,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
     using System.Collections.Generic;
     using System.Linq;
     using System.Text;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using NewClientWpf.Infrastructure;
     using NewClientWpf.Infrastructure.CommonStructs;
     using NewClientWpf.Infrastructure.Interfaces;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;

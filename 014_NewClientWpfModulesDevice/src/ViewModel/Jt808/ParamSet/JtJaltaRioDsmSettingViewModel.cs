@@ -44,8 +44,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             // Must be assigned before InitDataSource, which copies it into each list.
             _byteMaxString = byte.MaxValue.ToString();
 
-            _jt808NetService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IJt808NetService>();
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Prism.Events.IEventAggregator>();
+            _jt808NetService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IJt808NetService>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<Prism.Events.IEventAggregator>();
 
             _defaultConfig = new JtJaltaRioDsmModel();
             CurrentData = new JtJaltaRioDsmModel();

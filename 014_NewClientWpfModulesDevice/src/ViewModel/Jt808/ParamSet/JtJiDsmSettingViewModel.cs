@@ -46,8 +46,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             // later, the "not modified" entries would carry a null Value.
             _byteMaxString = byte.MaxValue.ToString();
 
-            _jt808NetService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IJt808NetService>();
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Prism.Events.IEventAggregator>();
+            _jt808NetService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IJt808NetService>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<Prism.Events.IEventAggregator>();
 
             _defaultConfig = new JtJiDsmModel();
             CurrentData = new JtJiDsmModel();

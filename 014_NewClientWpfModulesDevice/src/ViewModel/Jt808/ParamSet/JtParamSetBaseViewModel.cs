@@ -21,7 +21,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
 
         public JtParamSetBaseViewModel()
         {
-            _eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+            _eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
             InitCommand();
             InitTimer();
         }

@@ -13,7 +13,7 @@ using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Linq;

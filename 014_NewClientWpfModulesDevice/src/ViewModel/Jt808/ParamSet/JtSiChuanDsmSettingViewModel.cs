@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using Prism.Events;
 

@@ -15,7 +15,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
     using System.Windows.Input;
     using Util;
     using Util.Extensions;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     /// <summary>
     /// 车辆参数设置

@@ -12,7 +12,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
     using System.Text;
     using Util;
     using Util.Extensions;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     /// <summary>
     /// 车辆状态参数设置

@@ -11,7 +11,7 @@ using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
 {

@@ -6,7 +6,7 @@ using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using Prism.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
 {

@@ -120,6 +120,10 @@ namespace MIVOMEX.DevUpgrade
         public void Run()
         {
             Model.AppDataContext appDataContext = CommonServiceLocator.ServiceLocator.Current.GetInstance<Model.AppDataContext>();
+            // The windows' native calls run on the client's session, and their dialogs open
+            // through the popup manager, so both come before the first window.
+            Utilities.CommonHelper.Login(appDataContext);
+            Service.PopupWindowManager.Instance.Initialize();
             Window mainWin = CommonServiceLocator.ServiceLocator.Current.GetInstance<OfflineUpgradeView>();
             // Any upgrade type other than 1, including an unparsed one, opens the offline view.
             if (appDataContext.UpgradeType == 1)

@@ -22,7 +22,16 @@ namespace MIVOMEX.DevUpgrade.Controls
             {
                 ((VehicleTreeViewModel)DataContext).tree = tree;
                 ((VehicleTreeViewModel)DataContext).SearchCombox = SearchCombox;
+                // A pick in the search box selects and ticks that vehicle in the tree.
+                SearchCombox.ItemSelected -= SearchCombox_ItemSelected;
+                SearchCombox.ItemSelected += SearchCombox_ItemSelected;
+                // Builds the tree once; later Loaded events do nothing (see OnLoaded).
+                ((VehicleTreeViewModel)DataContext).LoadedCommand.Execute(null);
             }
+        }
+        private void SearchCombox_ItemSelected(object sender, RoutedEventArgs e)
+        {
+            (DataContext as VehicleTreeViewModel)?.FuzzySearchCommand.Execute(e as ItemSelectedEventArgs);
         }
         /// <summary>
         /// The first selection always passes. After that, a change to nothing or from nothing is

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace MIVOMEX.DevUpgrade.Events
+{
+    /// <summary>
+    /// Closes the upload window.
+    /// </summary>
+    public class CloseUploadUpgradeFileWindowEvent : PubSubEvent<string>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace MIVOMEX.DevUpgrade.Events
+{
+    /// <summary>
+    /// Reloads the upgrade file list, e.g. after an upload.
+    /// </summary>
+    public class RefreshUpgradeFileListEvent : PubSubEvent<string>
+    {
+    }
+}

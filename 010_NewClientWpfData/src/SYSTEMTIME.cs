@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace NetworkCommonLib
+namespace NewClientWpf.Data
 {
     /// <summary>
     /// Field order and 16-bit width follow the Win32 SYSTEMTIME layout, eight fields in 16 bytes.
@@ -41,10 +41,9 @@ namespace NetworkCommonLib
         }
 
         /// <summary>
-        /// Does not use this instance; it builds the same struct as GetInstance without the
-        /// unmanaged copy.
+        /// Builds the same struct as GetInstance without the unmanaged copy.
         /// </summary>
-        public SYSTEMTIME GetSYSTEMTIME(DateTime dt)
+        public static SYSTEMTIME GetSYSTEMTIME(DateTime dt)
         {
             var systime = new SYSTEMTIME();
             systime.wYear = (ushort) dt.Year;

@@ -1,0 +1,26 @@
+// Stand-in for the XAML behaviors library: a command that runs an action and can always execute.
+using System;
+using System.Windows.Input;
+
+namespace Microsoft.Xaml.Behaviors.Core
+{
+    public sealed class ActionCommand : ICommand
+    {
+        private readonly Action _action;
+
+        public ActionCommand(Action action)
+        {
+            _action = action;
+        }
+
+        public event EventHandler CanExecuteChanged
+        {
+            add { }
+            remove { }
+        }
+
+        public bool CanExecute(object parameter) => true;
+
+        public void Execute(object parameter) => _action?.Invoke();
+    }
+}

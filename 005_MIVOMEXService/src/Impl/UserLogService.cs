@@ -1,4 +1,5 @@
-using MIVOMEX.API.LibnetClient.NetApi;
+using static MIVOMEX.API.LibnetClient.NetApi;
+using MIVOMEX.API.LibnetClient;
 using MIVOMEX.Framework.Extension;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.Service.Interface;

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace MIVOMEX.ParamSet.Events
+{
+    /// <summary>
+    /// Closes the device selection dialog.
+    /// </summary>
+    public class CloseSelectDeviceEvent : PubSubEvent<string>
+    {
+    }
+}

@@ -1401,5 +1401,67 @@ namespace NewClientWpf.Apis
         [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_SetDevFaceIdRelationHistoryQueryInfos")]
         public static extern int NETCLIENT_SetDevFaceIdRelationHistoryQueryInfos(int lpHandle, int nType, string szDevIDNO, IntPtr tmBeg, IntPtr tmEnd);
 
+        // Message and type codes of the callbacks above, as the callers compare them. Download
+        // callbacks report 1 for data, 2 for a failure or timeout and 3 for the end; message
+        // callbacks of a parameter transfer report 1 for a start error, 2 for a normal stop and
+        // 3 for a detail.
+        public const int FUN_MSG_START_ERR = 1;
+        public const int FUN_MSG_STOP_NORMAL = 2;
+        public const int FUN_MSG_STOP_DETAIL = 3;
+
+        public const int OFFLINE_TASK_MSG_CB_TYPE_PROGRESS = 1;
+        public const int OFFLINE_TASK_MSG_CB_TYPE_ERR = 2;
+        public const int OFFLINE_TASK_MSG_CB_TYPE_COMPLETE = 3;
+
+        public const int DOWNLOAD_TASK_MSG_CB_TYPE_MSG = 1;
+        public const int DOWNLOAD_TASK_MSG_CB_TYPE_ERR = 2;
+        public const int DOWNLOAD_TASK_MSG_CB_TYPE_COMPLETE = 3;
+
+        /// <summary>
+        /// nType of FUNDownJsonCB, and the main message type of the upgrade task list request.
+        /// </summary>
+        public enum DOWNTYPE
+        {
+            DOWN_JSON_OBJ = 1,
+            DOWN_JSON_TIMEOUT = 2,
+            DOWN_JSON_ERR = 3,
+            DOWN_JSON_14002 = 14002
+        }
+
+        /// <summary>
+        /// Sub request types of NETCLIENT_JsonOpenDown; the reply type is the request type plus one.
+        /// </summary>
+        public enum WEBCLIENT_REQJSON_TYPE
+        {
+            WEBCLIENT_REQTASKLIST = 108
+        }
+
+        /// <summary>
+        /// Main message types of NETCLIENT_JsonOpenDown for device data.
+        /// </summary>
+        public enum NETCLIENT_DeviceDownType
+        {
+            NETCLIENT_DOWN_TYPE_ABNORMAL_OFFLINE = 2
+        }
+
+        /// <summary>
+        /// nType of the JSON download callbacks.
+        /// </summary>
+        public enum NETCLIENT_DownStatus
+        {
+            NETCLIENT_DOWN_STATUS_DATA = 1,
+            NETCLIENT_DOWN_STATUS_FAILED = 2,
+            NETCLIENT_DOWN_STATUS_OVER = 3
+        }
+
+        /// <summary>
+        /// nType of FUNDownMapTabCB: 2 the end, 3 an error that stops the download, 4 a marker.
+        /// </summary>
+        public enum UPDOWNTYPE
+        {
+            UPDOWN_OVER = 2,
+            UPDOWN_STOP = 3,
+            UPDOWN_DATA = 4
+        }
     }
 }

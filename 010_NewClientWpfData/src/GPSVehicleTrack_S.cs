@@ -1,0 +1,8 @@
+namespace NewClientWpf.Data
+{
+    public struct GPSVehicleTrack_S
+    {
+        public int nType;
+        public GPSVehicleAlarm_S Alarm;
+    }
+}

@@ -8,6 +8,11 @@ namespace MIVOMEX.Framework.Extension
     {
         private static readonly ConditionalWeakTable<object, HandleHolder> Handles = new ConditionalWeakTable<object, HandleHolder>();
 
+        public static bool IsNull(this object obj)
+        {
+            return obj == null;
+        }
+
         /// <summary>
         /// A pointer that stands for the object, as the user pointer of native callbacks: the
         /// same for every call on one object, turned back into the object with

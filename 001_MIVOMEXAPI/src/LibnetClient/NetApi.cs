@@ -5040,5 +5040,25 @@ namespace MIVOMEX.API.LibnetClient
         /// </summary>
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         public delegate void FnOnFileReady(string szDevIDNO, string pszFileName, uint nFileID, int nState);
+
+        /// <summary>
+        /// Upgrade file types on the server that the AI module version query tells apart: the
+        /// main program (2) and the AI module (200).
+        /// </summary>
+        public enum FileType
+        {
+            MainModule = 2,
+            AiModule = 200
+        }
+
+        /// <summary>
+        /// nMsg of the message callback of an online device configuration upload.
+        /// </summary>
+        public enum EmNET_ULSetDevCfgMSG
+        {
+            ON_UL_SET_DC_FAIURE = 1,
+            ON_UL_SET_DC_FINISH = 2,
+            ON_UL_SET_DC_PROGRESS = 3
+        }
     }
 }

@@ -98,8 +98,9 @@ namespace NetworkCommonLib
                 try
                 {
                     var receiveNumber = clientSocket.Receive(receiveBytes);
-                    // Zero bytes means the peer closed the connection.
-                    if (receiveNumber == 0) break;
+                    // Zero bytes means the peer closed the connection; it is ended as a failed
+                    // receive is, below.
+                    if (receiveNumber == 0) throw new SocketException((int)SocketError.ConnectionReset);
                     var receiveMessage = Encoding.UTF8.GetString(receiveBytes, 0, receiveNumber);
                     var message= DeserializeJsonToObject<NetMessage>(receiveMessage);
                     if(message==null)

@@ -2,6 +2,7 @@ using MIVOMEX.API.LibnetClient;
 using MIVOMEX.DevUpgrade.Model;
 using MIVOMEX.DevUpgrade.Utilities;
 using MIVOMEX.Entity;
+using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Extension;
 using MIVOMEX.Framework.Model;
 using MIVOMEX.Framework.Utilities;

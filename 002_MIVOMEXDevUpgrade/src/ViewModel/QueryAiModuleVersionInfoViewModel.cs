@@ -14,7 +14,6 @@ using MIVOMEX.Framework.Event;
 using MIVOMEX.Framework.Extension;
 using MIVOMEX.Framework.Model;
 using MIVOMEX.Framework.Model.UIKit;
-using MIVOMEX.Framework.RelayCommand;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.Framework.ViewModel;
 using log4net;
@@ -210,13 +209,13 @@ namespace MIVOMEX.DevUpgrade.ViewModel
         }
 
         /// <summary>
-        /// level is 1 to 5, the values offered in TaskLevelDataSource; nDevCount must equal
-        /// pDevice's length.
+        /// level is 0 to 4, TaskLevel less one: the server counts levels from 0 (the task list shows
+        /// 1 + level); nDevCount must equal pDevice's length.
         /// </summary>
         private void BatchSetTask(GPSDeviceIDNO_S[] pDevice, uint nDevCount, int nFileId, int nFileType, int level)
         {
             NetApi.NETCLIENT_MCSetMulDevOflTaskAndLevel(pDevice, nDevCount, nFileId, nFileType, level, this.GetHandle(),
-                _funDownDataCb, out _setMultiTaskAndLevelHandle);
+                _funDownDataCb, ref _setMultiTaskAndLevelHandle);
         }
 
         /// <summary>
@@ -385,7 +384,7 @@ namespace MIVOMEX.DevUpgrade.ViewModel
 
             // Opens a fresh query handle on every search and overwrites the field; the handle from
             // a prior search is only released by its end or error callback, or on unload.
-            NetApi.NETCLIENT_OpenDevHardWareInfo(out _devHardwareHandle, MatchState, AiModuleVersion,
+            NetApi.NETCLIENT_OpenDevHardWareInfo(ref _devHardwareHandle, MatchState, AiModuleVersion,
                 MainModuleVersion);
 
             // Filter slots 0 to 3 are ROM, MCU, APK and hardware in that order; the lengths are
@@ -431,7 +430,7 @@ namespace MIVOMEX.DevUpgrade.ViewModel
                         // TaskLevel is read when the user confirms, not when the dialog opens, so
                         // a level changed in between is the one sent.
                         BatchSetTask(devs.ToArray(), (uint) devs.Count, _upgradeFile.FileId, (int) _upgradeFile.FileType,
-                            TaskLevel);
+                            TaskLevel - 1);
                     })
                 },
                 WindowType = DialogType.ConfirmCancel

@@ -1,5 +1,4 @@
 using MIVOMEX.Framework.Extension;
-using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Dto;
 using MIVOMEX.ParamSet.Model;
 using log4net;

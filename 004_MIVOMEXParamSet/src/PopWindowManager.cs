@@ -1,5 +1,3 @@
-using MIVOMEX.Framework.Extension;
-using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Events;
 using MIVOMEX.ParamSet.Model;
 using MIVOMEX.ParamSet.View;

@@ -23,7 +23,6 @@ using MIVOMEX.Framework.Extension;
 using MIVOMEX.Framework.Model;
 using MIVOMEX.Framework.ViewModel;
 using System.Text.RegularExpressions;
-using MIVOMEX.Framework;
 
 namespace MIVOMEX.ParamSet
 {

@@ -1,6 +1,3 @@
-using MIVOMEX.Framework.Event;
-using MIVOMEX.Framework.Model;
-using MIVOMEX.Framework.ViewModel;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Prism.Commands;

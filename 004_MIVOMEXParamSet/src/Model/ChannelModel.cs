@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MIVOMEX.Framework.Model;
 using MIVOMEX.ParamSet.Interface;
 using MIVOMEX.ParamSet.CommonStructs;
 

@@ -1,4 +1,3 @@
-using MIVOMEX.Framework.Model;
 using MIVOMEX.ParamSet.Interface;
 
 namespace MIVOMEX.ParamSet.Model

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using MIVOMEX.Framework.Model;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Interface;
 using MIVOMEX.ParamSet.CommonStructs;

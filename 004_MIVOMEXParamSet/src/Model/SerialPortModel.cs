@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.CommonStructs;
 using MIVOMEX.ParamSet.Utilities;
 // ReSharper restore RedundantUsingDirective

@@ -4,7 +4,6 @@ using MIVOMEX.ParamSet.Interface;
 using System.Linq;
 using System.Collections.Generic;
 using System.Reflection;
-using MIVOMEX.Framework.Utilities;
 using System.Text;
 
 namespace MIVOMEX.ParamSet.Model

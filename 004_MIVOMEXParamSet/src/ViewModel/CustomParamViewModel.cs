@@ -1,5 +1,4 @@
 using MIVOMEX.Framework.CommonStructs;
-using MIVOMEX.Framework.Model;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.ParamSet.Events;
 using MIVOMEX.ParamSet.Model;
 using MIVOMEX.ParamSet.Utilities;

@@ -1,4 +1,3 @@
-using MIVOMEX.Entity.Abstract;
 using MIVOMEX.ParamSet.Model;
 using MIVOMEX.ParamSet.Utilities;
 using MIVOMEX.Service.Impl;

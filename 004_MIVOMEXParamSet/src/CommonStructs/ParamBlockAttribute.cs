@@ -6,7 +6,7 @@ namespace MIVOMEX.ParamSet.CommonStructs
     /// Names the "[Block]" section of the device parameter text that a model, or one of its
     /// properties, is read from and written to.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false)]
     public class ParamBlockAttribute : Attribute
     {
         public ParamBlockAttribute(string paramBlock)

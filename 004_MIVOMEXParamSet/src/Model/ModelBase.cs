@@ -51,6 +51,31 @@ namespace MIVOMEX.ParamSet.Model
         }
 
         /// <summary>
+        /// Raises PropertyChanged for the named property, also from outside the model.
+        /// </summary>
+        public new void RaisePropertyChanged(string propertyName)
+        {
+            base.RaisePropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// A new model of the same type holding the same public values; the copy counts them as
+        /// loaded.
+        /// </summary>
+        public object Clone()
+        {
+            var clone = Activator.CreateInstance(GetType());
+            foreach (var p in GetType().GetProperties())
+            {
+                if (p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0)
+                {
+                    p.SetValue(clone, p.GetValue(this));
+                }
+            }
+            return clone;
+        }
+
+        /// <summary>
         /// Value of the named property as written to the parameter text; null stays null.
         /// </summary>
         public string GetObjectPropertyValue<T>(T obj, string propertyName)

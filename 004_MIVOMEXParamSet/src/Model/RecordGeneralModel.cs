@@ -9,13 +9,7 @@ using System.Windows.Input;
 using Prism.Commands;
 using System.Text;
 using System.Windows;
-using MIVOMEX.Framework.CommonLib.DataEntity;
-using MIVOMEX.Framework.Events;
-using MIVOMEX.Service.Terminal;
-using MIVOMEX.API.ParamSet;
-using MIVOMEX.Framework.ViewModels;
 using Prism.Events;
-using MIVOMEX.ParamSet.ViewModels;
 using MIVOMEX.Framework.Utilities;
 
 namespace MIVOMEX.ParamSet.Model

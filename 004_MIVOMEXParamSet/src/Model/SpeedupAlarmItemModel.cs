@@ -1,4 +1,3 @@
-using MIVOMEX.Framework.Base;
 using System;
 using System.Linq;
 using MIVOMEX.ParamSet.CommonStructs;

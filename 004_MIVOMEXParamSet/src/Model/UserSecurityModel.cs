@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace MIVOMEX.ParamSet.Model
@@ -122,22 +121,6 @@ namespace MIVOMEX.ParamSet.Model
                     GetType().GetProperty(name).SetValue(this, value);
                 }
             }
-        }
-
-        /// <summary>
-        /// A copy of the same type with the same values, for editing in the user dialog; the copy
-        /// counts its values as loaded.
-        /// </summary>
-        public object Clone()
-        {
-            var clone = (UserSecurityModel)Activator.CreateInstance(GetType());
-            clone.UserIndex = UserIndex;
-            foreach (var name in ValueNames())
-            {
-                var p = GetType().GetProperty(name);
-                p.SetValue(clone, p.GetValue(this));
-            }
-            return clone;
         }
     }
 }

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using MIVOMEX.Framework.Utilities;
-using MIVOMEX.Framework.Utilities.ValidationRule;
 using MIVOMEX.ParamSet.CommonStructs;
 using MIVOMEX.ParamSet.Interface;
 

@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Xml.Linq;
 using MIVOMEX.Framework.Utilities;
-using MIVOMEX.Framework.Utilities.ValidationRule;
 using MIVOMEX.ParamSet.CommonStructs;
 using MIVOMEX.ParamSet.Interface;
 using MIVOMEX.ParamSet.Utilities;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 using MIVOMEX.Framework.Utilities;
-using MIVOMEX.Framework.Utilities.ValidationRule;
 using MIVOMEX.ParamSet.CommonStructs;
 using MIVOMEX.ParamSet.Interface;
 

@@ -7,7 +7,6 @@ using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
 using CommonServiceLocator;
 using Prism.Commands;
-using Prism.Mef.Wpf;
 
 namespace MIVOMEX.ParamSet.ViewModel
 {

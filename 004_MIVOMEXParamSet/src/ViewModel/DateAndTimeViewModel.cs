@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MIVOMEX.Entity.ActiveD;
 using MIVOMEX.ParamSet.Model;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.Framework.CommonStructs;

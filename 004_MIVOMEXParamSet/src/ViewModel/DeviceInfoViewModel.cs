@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MIVOMEX.Framework.Std;
-using MIVOMEX.Controls.ValidationRules;
 using System.Windows.Controls;
 using Prism.Modularity;
 using MIVOMEX.ParamSet.Model;
@@ -12,9 +10,7 @@ using MIVOMEX.Framework.Utilities;
 using CommonServiceLocator;
 using Prism.Events;
 using MIVOMEX.ParamSet.Utilities;
-using MIVOMEX.ParamSet.Views.Communicator;
 using MIVOMEX.API;
-using MIVOMEX.API.ProtoBuf;
 using System.Windows;
 using MIVOMEX.Entity;
 using MIVOMEX.ParamSet.Events;

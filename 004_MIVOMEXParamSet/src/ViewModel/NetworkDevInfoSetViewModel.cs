@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
-using WPFUI;
 
 namespace MIVOMEX.ParamSet.ViewModel
 {

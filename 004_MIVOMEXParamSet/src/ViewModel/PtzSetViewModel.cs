@@ -3,7 +3,6 @@ using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
 using CommonServiceLocator;
-using WPFUI;
 
 namespace MIVOMEX.ParamSet.ViewModel
 {

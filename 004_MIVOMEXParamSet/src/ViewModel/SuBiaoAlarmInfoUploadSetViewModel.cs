@@ -1,7 +1,6 @@
 using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
-using MIVOMEX.ParamSet.Tools;
 using System.Collections.Generic;
 
 namespace MIVOMEX.ParamSet.ViewModel

@@ -1,7 +1,6 @@
 using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
-using MIVOMEX.ParamSet.Tools;
 using CommonServiceLocator;
 using Prism.Commands;
 using System.Collections.Generic;

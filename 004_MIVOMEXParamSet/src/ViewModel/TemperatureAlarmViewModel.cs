@@ -2,7 +2,6 @@ using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Extension;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.Model;
-using MIVOMEX.ParamSet.Tools;
 using System.Collections.Generic;
 using System.Linq;
 

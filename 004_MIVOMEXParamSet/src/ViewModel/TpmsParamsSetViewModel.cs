@@ -2,7 +2,6 @@ using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Utilities;
 using System.Collections.Generic;
 using MIVOMEX.ParamSet.Model;
-using MIVOMEX.ParamSet.Tools;
 
 
 namespace MIVOMEX.ParamSet.ViewModel

@@ -14,7 +14,6 @@ using CommonServiceLocator;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Commands;
-using MIVOMEX.Framework.Dialog;
 
 namespace MIVOMEX.ParamSet.ViewModel
 {

@@ -3,7 +3,6 @@ using MIVOMEX.ParamSet.View;
 using CommonServiceLocator;
 using Prism.Commands;
 using MIVOMEX.Framework.CommonStructs;
-using MIVOMEX.Framework.Interactivity;
 using MIVOMEX.Framework.Manager;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.ParamModels;

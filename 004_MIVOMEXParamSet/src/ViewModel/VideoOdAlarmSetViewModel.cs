@@ -1,7 +1,6 @@
 using MIVOMEX.ParamSet.Model;
 using Prism.Commands;
 using MIVOMEX.Framework.CommonStructs;
-using MIVOMEX.Framework.Interactivity;
 using MIVOMEX.Framework.Manager;
 using MIVOMEX.Framework.Utilities;
 using System.Collections.Generic;

@@ -1,0 +1,143 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using MIVOMEX.ParamSet.Interface;
+using MIVOMEX.ParamSet.Model;
+
+namespace MIVOMEX.ParamSet.View
+{
+    /// <summary>
+    /// The page of any parameter view model: a button per command of the page and an edit box per
+    /// value of its models (the CurrentData properties), rows of lists included. Each box is bound
+    /// two-way to the value, so edits go straight into the model.
+    /// </summary>
+    public partial class ParamPageView : UserControl
+    {
+        private const int MaxDepth = 3;
+
+        public ParamPageView()
+        {
+            InitializeComponent();
+            DataContextChanged += (s, e) => Build();
+        }
+
+        private void Build()
+        {
+            commandPanel.Children.Clear();
+            valuePanel.Children.Clear();
+            var page = DataContext;
+            if (page == null)
+            {
+                return;
+            }
+            foreach (var p in page.GetType().GetProperties().Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType)))
+            {
+                commandPanel.Children.Add(new Button
+                {
+                    Content = p.Name.Replace("Command", string.Empty),
+                    Margin = new Thickness(2),
+                    Command = p.GetValue(page) as ICommand
+                });
+            }
+            foreach (var p in page.GetType().GetProperties().Where(p => typeof(IOperateParams).IsAssignableFrom(p.PropertyType)))
+            {
+                var model = p.GetValue(page);
+                if (model != null)
+                {
+                    AddObject(model, 0);
+                }
+            }
+        }
+
+        private void AddObject(object model, int depth)
+        {
+            if (model is BlockParamModel block)
+            {
+                foreach (var item in block.Items)
+                {
+                    AddRow(item.Key, item, nameof(ParamItemModel.Value), depth);
+                }
+            }
+            foreach (var p in model.GetType().GetProperties())
+            {
+                if (p.GetIndexParameters().Length > 0 || p.Name.EndsWith("DataSource") || p.DeclaringType == typeof(ModelBase)
+                    || (model is BlockParamModel && p.DeclaringType != typeof(BlockParamModel) && IsValueType(p.PropertyType)))
+                {
+                    continue;
+                }
+                if (IsValueType(p.PropertyType))
+                {
+                    if (p.CanWrite && p.GetSetMethod() != null)
+                    {
+                        AddRow(p.Name, model, p.Name, depth);
+                    }
+                }
+                else if (depth < MaxDepth && p.GetValue(model) is IEnumerable list && !(list is string) && p.Name != nameof(BlockParamModel.Items))
+                {
+                    foreach (var item in list)
+                    {
+                        if (item != null && !IsValueType(item.GetType()))
+                        {
+                            AddHeader(item, depth);
+                            AddObject(item, depth + 1);
+                        }
+                    }
+                }
+                else if (depth < MaxDepth && p.PropertyType.IsClass && p.PropertyType.Namespace == typeof(ModelBase).Namespace)
+                {
+                    var child = p.GetValue(model);
+                    if (child != null)
+                    {
+                        AddHeader(p.Name, depth);
+                        AddObject(child, depth + 1);
+                    }
+                }
+            }
+        }
+
+        private static bool IsValueType(Type type)
+        {
+            return type == typeof(string) || type.IsPrimitive || type == typeof(DateTime) || type.IsEnum;
+        }
+
+        private void AddHeader(object item, int depth)
+        {
+            valuePanel.Children.Add(new TextBlock
+            {
+                Text = item as string ?? NameOf(item),
+                FontWeight = FontWeights.Bold,
+                Margin = new Thickness(depth * 16, 6, 0, 2)
+            });
+        }
+
+        /// <summary>
+        /// The row's own name if it has one, else its type.
+        /// </summary>
+        private static string NameOf(object item)
+        {
+            foreach (var name in new[] { "Alias", "SensorName", "DeviceName", "ChName", "ChnName", "UserName", "DayOfWeek", "ParamName" })
+            {
+                var value = item.GetType().GetProperty(name)?.GetValue(item)?.ToString();
+                if (!string.IsNullOrEmpty(value))
+                {
+                    return value;
+                }
+            }
+            return item.GetType().Name;
+        }
+
+        private void AddRow(string label, object source, string path, int depth)
+        {
+            var row = new DockPanel { Margin = new Thickness(depth * 16, 1, 0, 1) };
+            row.Children.Add(new TextBlock { Text = label, Width = 220 });
+            var box = new TextBox();
+            box.SetBinding(TextBox.TextProperty, new Binding(path) { Source = source, Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.LostFocus });
+            row.Children.Add(box);
+            valuePanel.Children.Add(row);
+        }
+    }
+}

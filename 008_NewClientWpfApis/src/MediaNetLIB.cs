@@ -1518,5 +1518,91 @@ namespace NewClientWpf.Apis
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_QTSendTranData", CharSet = CharSet.Ansi)]
         public static extern int NETMEDIA_QTSendTranData(int lQueryTransparent, String szTranData);
         #endregion
+
+        /// <summary>
+        /// nMsg of the download message callback, under the NETMEDIA_REAL_MSG_* codes above.
+        /// </summary>
+        public enum NETMEDIA_DOWNLOAD_FILE_MSG
+        {
+            NETMEDIA_REAL_MSG_CNT_DS_FD = MediaNetLIB.NETMEDIA_REAL_MSG_CNT_DS_FD,
+            NETMEDIA_REAL_MSG_MS_EMPTY = MediaNetLIB.NETMEDIA_REAL_MSG_MS_EMPTY,
+            NETMEDIA_REAL_MSG_CNT_MS_FD = MediaNetLIB.NETMEDIA_REAL_MSG_CNT_MS_FD,
+            NETMEDIA_REAL_MSG_CNT_MS_SUC = MediaNetLIB.NETMEDIA_REAL_MSG_CNT_MS_SUC,
+            NETMEDIA_REAL_MSG_CNT_DEV_FD = MediaNetLIB.NETMEDIA_REAL_MSG_CNT_DEV_FD,
+            NETMEDIA_REAL_MSG_CNT_DEV_SUC = MediaNetLIB.NETMEDIA_REAL_MSG_CNT_DEV_SUC,
+            NETMEDIA_REAL_MSG_MS_DISCONNECT = MediaNetLIB.NETMEDIA_REAL_MSG_MS_DISCONNECT,
+            NETMEDIA_REAL_MSG_USR_FULL_ERROR = MediaNetLIB.NETMEDIA_REAL_MSG_USR_FULL_ERROR,
+            NETMEDIA_REAL_MSG_USR_ERROR = MediaNetLIB.NETMEDIA_REAL_MSG_USR_ERROR,
+            NETMEDIA_REAL_MSG_UNKNOW = MediaNetLIB.NETMEDIA_REAL_MSG_UNKNOW,
+            NETMEDIA_REAL_MSG_SESSION_END = MediaNetLIB.NETMEDIA_REAL_MSG_SESSION_END,
+            NETMEDIA_REAL_MSG_DEV_USED = MediaNetLIB.NETMEDIA_REAL_MSG_DEV_USED,
+            NETMEDIA_REAL_MSG_PLAY_FINISHED = MediaNetLIB.NETMEDIA_REAL_MSG_PLAY_FINISHED,
+            NETMEDIA_REAL_MSG_DEV_CHN_UINOPEN = -17,
+            NETMEDIA_REAL_MSG_CNT_DUPLEX = -19,
+            NETMEDIA_REAL_MSG_USER_NETWORK_TRAFFIC_LIMITED = MediaNetLIB.NETMEDIA_REAL_MSG_USER_NETWORK_TRAFFIC_LIMITED
+        }
+
+        public enum NETMEDIA_FILE_PLAYBACK
+        {
+            NETMEDIA_FILE_PLAYBACK_FINISHED = MediaNetLIB.NETMEDIA_REAL_MSG_PLAY_FINISHED
+        }
+
+        /// <summary>
+        /// Download error codes (nParam of a failed download) that mean the target disk or the
+        /// temporary playback file went away.
+        /// </summary>
+        public enum CodeError
+        {
+            NETMEDIA_ERROR_DISC_FAILED = 25,
+            NETMEDIA_ERROR_FILE_PLAYBACK_FLAG_ERROR = 26
+        }
+
+        /// <summary>
+        /// nMsg of a playback, under the NETMEDIA_REAL_MSG_* codes above.
+        /// </summary>
+        public enum GPSRealMsgEnum
+        {
+            MsgErr = MediaNetLIB.NETMEDIA_REAL_MSG_UNKNOW,
+            MsgFinished = MediaNetLIB.NETMEDIA_REAL_MSG_FINISHED,
+            MsgPlayFinished = MediaNetLIB.NETMEDIA_REAL_MSG_PLAY_FINISHED,
+            MsgPswd = MediaNetLIB.NETMEDIA_REAL_MSG_PWD_ERROR,
+            MsgStreamArrived = MediaNetLIB.NETMEDIA_REAL_MSG_LOADING_FINISHED,
+            MsgSessLimit = MediaNetLIB.NETMEDIA_REAL_MSG_SESSION_LIMITED
+        }
+
+        /// <summary>
+        /// Play types for NETMEDIA_PBSetPlayType, under the MEDIA_DOWNLOAD_TYPE_* values above.
+        /// </summary>
+        public enum GPSPlayTpyeEnum
+        {
+            StoreServerPlayBack = MediaNetLIB.MEDIA_DOWNLOAD_TYPE_PLAYBACK,
+            UsrPkt = MediaNetLIB.MEDIA_DOWNLOAD_TYPE_PLAYBACK_1078,
+            StoreServerDatPlayBack = MediaNetLIB.MEDIA_DOWNLOAD_TYPE_REC_PLAYBACK_DAT
+        }
+
+        /// <summary>
+        /// Base added to a playback message code to find its error text.
+        /// </summary>
+        public enum GPSNetSdkError
+        {
+            PLAY_ERR_STORE_NET_ERROR = 10000
+        }
+
+        /// <summary>
+        /// nMsg of a snapshot: -12 ends it with the picture written; the others only report
+        /// progress.
+        /// </summary>
+        public enum FunMsgType
+        {
+            MEIAPLAY_MSG_TSNOTFOUND = 0,
+            MEDIAPLAY_MSG_PROGRESS_PLAY = MediaNetLIB.NETMEDIA_REAL_MSG_CNT_MS_SUC,
+            MEDIAPLAY_MSG_PROGRESS_BACKPLAY = MediaNetLIB.NETMEDIA_REAL_MSG_CNT_DEV_SUC,
+            MEIAPLAY_MSG_SNAPEND = MediaNetLIB.NETMEDIA_REAL_MSG_FINISHED
+        }
+
+        public enum MediaNetMsg
+        {
+            MEDIA_SCREENSHOT_OK = MediaNetLIB.NETMEDIA_REAL_MSG_FINISHED
+        }
     }
 }

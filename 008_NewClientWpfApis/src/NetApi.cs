@@ -1463,5 +1463,67 @@ namespace NewClientWpf.Apis
             UPDOWN_STOP = 3,
             UPDOWN_DATA = 4
         }
+
+        /// <summary>
+        /// nMsg of the upload and upgrade message callbacks of an online upgrade.
+        /// </summary>
+        public enum FUNMsgCB_Error
+        {
+            MSGCB_UPLOADFILE_ERROR = 1,
+            MSGCB_PROMOTE_DEVTOCOMPLETED_ERROR = 1,
+            MSGCB_PROMOTE_DEVTOCOMPLETED_SUCCESS = 2
+        }
+
+        public enum FUNMsgCB_Info
+        {
+            MSGCB_UPLOADFILE_COMPLETED = 2,
+            MSGCB_UPLOADFILE_PROGRESS = 3,
+            MSGCB_PROMOTE_DEVTOCOMPLETED_PROGRESS = 3
+        }
+
+        /// <summary>
+        /// nMsg of the message callback of a file upload to the server.
+        /// </summary>
+        public enum JT_MSG_TYPE
+        {
+            E_CLIENT_MSG_ERROR = 1,
+            E_CLIENT_MSG_STOP_TRANS = 2
+        }
+
+        /// <summary>
+        /// nMsg of a parameter file upload (MSG_UL*) and nType of the offline task that applies it
+        /// (MSG_SETTASK*), with the same codes as FUN_MSG_* and OFFLINE_TASK_MSG_CB_TYPE_*.
+        /// </summary>
+        public enum EMessage
+        {
+            MSG_ULFILEERROR = 1,
+            MSG_ULComplete = 2,
+            MSG_ULStart = 3,
+            MSG_SETTASKSUCCEED = 1,
+            MSG_SETTASKFAILED = 2,
+            MSG_SETTASKFINISH = 3
+        }
+
+        /// <summary>
+        /// nMsg of the message callback of an online upgrade with a file on the server.
+        /// </summary>
+        public enum NETCLIENT_ONLINEUPGRADE_MSG
+        {
+            NOT_ONLINEUPGRADE_MSG_FAIL = 1,
+            NOT_ONLINEUPGRADE_MSG_FINISH = 2,
+            NOT_ONLINEUPGRADE_MSG_PROGRESS = 3
+        }
+
+        /// <summary>
+        /// nType of FUNDownMapTabCB under the names the polygon page uses: the end, a message that
+        /// stops the download, a marker, a line.
+        /// </summary>
+        public enum EnumMapKey
+        {
+            _OVER = 2,
+            _MESSGE = 3,
+            _MARKER = 4,
+            _LINE = 5
+        }
     }
 }

@@ -86,7 +86,7 @@ namespace MIVOMEX.ParamSet.Model
             }
             var attr = GetType().GetCustomAttributes(typeof(ParamBlockAttribute), true).FirstOrDefault() as ParamBlockAttribute;
             var sb = new StringBuilder();
-            sb.AppendLine("[" + attr?.ParamBlock + "]");
+            sb.Append("[" + attr?.ParamBlock + "]\r\n");
             sb.Append(string.Join(",", entries));
             sb.Append("\r\n");
             return sb.ToString();

@@ -51,7 +51,7 @@ namespace MIVOMEX.ParamSet.Model
                 return string.Empty;
             }
             var sb = new StringBuilder();
-            sb.AppendLine("[GB28181_ChnInfoSet]");
+            sb.Append("[GB28181_ChnInfoSet]\r\n");
             sb.Append(string.Concat(entries).TrimEnd(','));
             sb.Append("\r\n");
             return sb.ToString();

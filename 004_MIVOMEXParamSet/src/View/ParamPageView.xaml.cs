@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -19,6 +20,11 @@ namespace MIVOMEX.ParamSet.View
     {
         private const int MaxDepth = 3;
 
+        /// <summary>
+        /// The page's commands that take a row, with the row type they take.
+        /// </summary>
+        private readonly List<Tuple<string, Type, ICommand>> _itemCommands = new List<Tuple<string, Type, ICommand>>();
+
         public ParamPageView()
         {
             InitializeComponent();
@@ -29,6 +35,7 @@ namespace MIVOMEX.ParamSet.View
         {
             commandPanel.Children.Clear();
             valuePanel.Children.Clear();
+            _itemCommands.Clear();
             var page = DataContext;
             if (page == null)
             {
@@ -36,12 +43,18 @@ namespace MIVOMEX.ParamSet.View
             }
             foreach (var p in page.GetType().GetProperties().Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType)))
             {
-                commandPanel.Children.Add(new Button
+                if (!(p.GetValue(page) is ICommand command))
                 {
-                    Content = p.Name.Replace("Command", string.Empty),
-                    Margin = new Thickness(2),
-                    Command = p.GetValue(page) as ICommand
-                });
+                    continue;
+                }
+                var commandType = command.GetType();
+                if (commandType.IsGenericType)
+                {
+                    // A command taking a value is offered on the rows of that type.
+                    _itemCommands.Add(Tuple.Create(p.Name, commandType.GetGenericArguments()[0], command));
+                    continue;
+                }
+                commandPanel.Children.Add(NewButton(p.Name, command, null));
             }
             foreach (var p in page.GetType().GetProperties().Where(p => typeof(IOperateParams).IsAssignableFrom(p.PropertyType)))
             {
@@ -51,6 +64,17 @@ namespace MIVOMEX.ParamSet.View
                     AddObject(model, 0);
                 }
             }
+        }
+
+        private static Button NewButton(string name, ICommand command, object parameter)
+        {
+            return new Button
+            {
+                Content = name.Replace("Command", string.Empty),
+                Margin = new Thickness(2),
+                Command = command,
+                CommandParameter = parameter
+            };
         }
 
         private void AddObject(object model, int depth)
@@ -106,12 +130,13 @@ namespace MIVOMEX.ParamSet.View
 
         private void AddHeader(object item, int depth)
         {
-            valuePanel.Children.Add(new TextBlock
+            var header = new WrapPanel { Margin = new Thickness(depth * 16, 6, 0, 2) };
+            header.Children.Add(new TextBlock { Text = item as string ?? NameOf(item), FontWeight = FontWeights.Bold, VerticalAlignment = VerticalAlignment.Center });
+            foreach (var command in _itemCommands.Where(c => c.Item2.IsInstanceOfType(item)))
             {
-                Text = item as string ?? NameOf(item),
-                FontWeight = FontWeights.Bold,
-                Margin = new Thickness(depth * 16, 6, 0, 2)
-            });
+                header.Children.Add(NewButton(command.Item1, command.Item3, item));
+            }
+            valuePanel.Children.Add(header);
         }
 
         /// <summary>

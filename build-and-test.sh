@@ -7,8 +7,8 @@ export MONO_IOMAP=all
 dotnet build NewClientWpf.sln -c Debug -nologo -v q
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 status=0
-for proj in tests/*/*.Tests.csproj; do
-  [ -e "$proj" ] || continue
+# The test projects that the solution holds (the others are work in progress).
+for proj in $(grep -oE 'tests\\[^"]+\.Tests\.csproj' NewClientWpf.sln | tr '\\' /); do
   name="$(basename "$proj" .csproj)"
   dll="$(dirname "$proj")/bin/Debug/$name.dll"
   echo "== $name"

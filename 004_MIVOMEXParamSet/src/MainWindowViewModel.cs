@@ -226,7 +226,13 @@ namespace MIVOMEX.ParamSet
                 new PageDefinition("AIParams", "AdasDsmPara", "ADASDSMPara", () => new AdasDsmParaViewModel()),
                 new PageDefinition("AIParams", "AdasPara", "AdasPara", () => new ParamPageViewModel<AdasParamModel>()),
                 new PageDefinition("AIParams", "FaceRecognitionSet", "FaceRecognitionSet", () => new FaceRecognitionSetViewModel()),
-                new PageDefinition("AIParams", "SerialPortSet", "SerialPort", () => new ParamPageViewModel<SerialPortSettingModel>())
+                new PageDefinition("AIParams", "SerialPortSet", "SerialPort", () =>
+                {
+                    // The port list comes from the catalogue of serial devices beside the exe.
+                    SerialPortHelper.Instance.ReadSerialPortSettingFromXml(isJtDev, app.Lang == "zh-CN" ? "1" : "0",
+                        ParamBlockHelper.GetBlockBody(cfgStr, "ADASDSMPara") != null);
+                    return new ParamPageViewModel<SerialPortSettingModel>();
+                })
             };
         }
 
@@ -271,10 +277,34 @@ namespace MIVOMEX.ParamSet
                 node.PropertyChanged += (s, e) => OnNodePropertyChanged(node, page, e);
                 group.ChildNodes.Add(node);
             }
+            // The pages that show speeds follow the unit of the speed page.
+            var speedPage = Pages.OfType<ParamPageViewModel<SpeedAlarmModel>>().FirstOrDefault();
+            if (speedPage != null)
+            {
+                PublishSpeedUnit(speedPage.CurrentData.SpeedUnit);
+                speedPage.CurrentData.PropertyChanged += (s, e) =>
+                {
+                    if (e.PropertyName == nameof(SpeedAlarmModel.SpeedUnit))
+                    {
+                        PublishSpeedUnit(speedPage.CurrentData.SpeedUnit);
+                    }
+                };
+            }
             var first = TreeNodes.FirstOrDefault()?.ChildNodes.FirstOrDefault();
             if (first != null)
             {
                 first.IsSelected = true;
+            }
+        }
+
+        /// <summary>
+        /// 0 km/h, 1 mph, 2 knots; a unit that is no number is not sent.
+        /// </summary>
+        private void PublishSpeedUnit(string speedUnit)
+        {
+            if (int.TryParse(speedUnit, out var unit))
+            {
+                _eventAggregator.GetEvent<SpeedUnitChangedEvent>().Publish(unit);
             }
         }
 

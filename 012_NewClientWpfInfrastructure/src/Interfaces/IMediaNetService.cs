@@ -1,5 +1,5 @@
-using NewClientWpf.Apis.MediaNetLIB;
-using NewClientWpf.Apis.NetApi;
+using static NewClientWpf.Apis.MediaNetLIB;
+using FUNDownDataCB = NewClientWpf.Apis.NetApi.FUNDownDataCB;
 using System;
 
 namespace NewClientWpf.Infrastructure.Interfaces

@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using NewClientWpf.Infrastructure.Enums;
-using NewClientWpf.Model.DbModel;
 
 namespace NewClientWpf.Model.JsonModel
 {

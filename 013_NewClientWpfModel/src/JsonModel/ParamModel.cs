@@ -1,9 +1,5 @@
 using Newtonsoft.Json;
 using NewClientWpf.Infrastructure.CommonStructs;
-using NewClientWpf.Infrastructure.Enums;
-using NewClientWpf.Infrastructure.Models;
-using NewClientWpf.Model.DBModel;
-using static NewClientWpf.Infrastructure.CommonStructs.DownLoadModel;
 
 namespace NewClientWpf.Model.JsonModel
 {

@@ -1,0 +1,6 @@
+namespace NewClientWpf.Infrastructure.CommonStructs
+{
+    public class PopupWindowType
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace NewClientWpf.Infrastructure
+{
+    public class FuncModule
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace NewClientWpf.Model
+{
+    /// <summary>
+    /// Settings of a remote playback: time range, seconds into the file, type and speed.
+    /// </summary>
+    public class RecordPlaySetObj_1078
+    {
+        public DateTime StartTime { get; set; }
+        public DateTime EndTime { get; set; }
+        public long StartSec { get; set; }
+        public long EndSec { get; set; }
+        public int PlayBackType { get; set; }
+        public int PlaySpeed { get; set; }
+    }
+}

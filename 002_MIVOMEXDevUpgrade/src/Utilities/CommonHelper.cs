@@ -35,7 +35,7 @@ namespace MIVOMEX.DevUpgrade.Utilities
 
         /// <summary>
         /// Signs in to the server with the session the client handed over, so the native calls of
-        /// this process run on that login.
+        /// this process run on that login (the same sign-in as the parameter tool's).
         /// </summary>
         public static int Login(AppDataContext context)
         {

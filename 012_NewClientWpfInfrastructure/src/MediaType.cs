@@ -1,6 +1,15 @@
 namespace NewClientWpf.Infrastructure
 {
-    public class MediaType
+    /// <summary>
+    /// Kinds of media the media view shows.
+    /// </summary>
+    public enum MediaType
     {
+        Picture,
+        Image,
+        Audio,
+        Video,
+        Music,
+        Recording
     }
 }

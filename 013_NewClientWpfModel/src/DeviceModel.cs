@@ -89,7 +89,7 @@ namespace NewClientWpf.Model
         public string TimeGPS { get; set; }
         public string Spd { get; set; }
         public string LiCheng { get; set; }
-        public string YouLiang { get; set; }
+        public uint YouLiang { get; set; }
         public string Location { get; set; }
         /// <summary>Longitude text.</summary>
         public string nJingDu { get; set; }
@@ -110,7 +110,7 @@ namespace NewClientWpf.Model
         public string MapOBDStatus { get; set; }
         public string MapTpmsStatus { get; set; }
         public uint? NoRecordingAlarmFlag { get; set; }
-        public int VideoLostFlag { get; set; }
+        public uint VideoLostFlag { get; set; }
         public int LogisticsAlarm { get; set; }
         public string LogisticsAlarmInfo { get; set; }
         public string LogisticsLockSn { get; set; }

@@ -10,8 +10,8 @@ namespace NewClientWpf.Model
     {
         private int _index;
         public int Index { get => _index; set => Set(() => Index, ref _index, value); }
-        private string _devId;
-        public string DevId { get => _devId; set => Set(() => DevId, ref _devId, value); }
+        private int _devId;
+        public int DevId { get => _devId; set => Set(() => DevId, ref _devId, value); }
         private string _devName;
         public string DevName { get => _devName; set => Set(() => DevName, ref _devName, value); }
         private string _vehicleName;

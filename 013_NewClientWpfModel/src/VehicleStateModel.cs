@@ -21,7 +21,7 @@ namespace NewClientWpf.Model
         public int MapLongitude { get; set; }
         public int MapLatitude { get; set; }
         public uint MapType { get; set; }
-        public int Altitude { get; set; }
+        public long Altitude { get; set; }
         public uint Direction { get; set; }
         /// <summary>Tenths of km/h.</summary>
         public uint Speed { get; set; }
@@ -30,7 +30,7 @@ namespace NewClientWpf.Model
         /// <summary>Fuel in tenths of a litre.</summary>
         public uint YouLiang { get; set; }
         /// <summary>Seconds parked.</summary>
-        public int nParkTime { get; set; }
+        public long nParkTime { get; set; }
         public uint GpsStatus { get; set; }
         public uint AccSattus { get; set; }
         public uint OilStatus { get; set; }

@@ -75,7 +75,52 @@ namespace NewClientWpf.Model
         ClientCapture,
 
         /// <summary>马赛克</summary>
-        Mosaic
+        Mosaic,
+
+        // The commands of the video and record windows.
+        OpenVideo,
+        CloseVideo,
+        Full,
+        OriginalMode,
+        WideScreen,
+        EnableVoice,
+        DisableVoice,
+        StartAll,
+        StopAll,
+        Stop,
+        StartTreeDoubleClick,
+        CaptureShow,
+        StartSingle,
+        StopSingle,
+        ClearSingle,
+        StartMosaic,
+        FULLCMD,
+        FORTH_EIGHTCMD,
+        SIXTEENANDNINECMD,
+        SnapCmd,
+        Start,
+        Volume,
+        PlayFlast,
+        CurrentFlast,
+        Mask,
+        FullSize,
+        VedioFull,
+        VedioFourToThree,
+        VedioSixteenToNine,
+        SlowPlay,
+        FastPlay,
+        Play,
+        DrayPlay,
+        VoiceClose,
+        VoiceOpen,
+        VoiceFor,
+        FastForword,
+        MoveForword,
+        IFramePlay,
+        CloseCurrentPlay,
+        CloseSelectedPlay,
+        Snapshot,
+        StartDevPreview
     }
 
     /// <summary>

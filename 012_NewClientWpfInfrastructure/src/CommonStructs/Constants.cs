@@ -265,6 +265,7 @@ namespace NewClientWpf.Infrastructure.CommonStructs
         /// 线路
         /// </summary>
         public const int Line = 5;
+        public const int Rect = Rectangle;
     }
     /// <summary>
     /// 端口状态
@@ -810,6 +811,18 @@ namespace NewClientWpf.Infrastructure.CommonStructs
         /// GPS_ALARM_TYPE_ELECTRONIC_LOCK 电子锁变更事件上报
         /// </summary>
         GPS_ALARM_TYPE_ELECTRONIC_LOCK = 54,
+        // The names the alarm formatting uses for the same sub-types.
+        DeviceRoaming = GPS_ALARM_TYPE_DEVICE_ROAMING,
+        StartFromAssignedStation = GPS_ALARM_TYPE_NOT_ON_SPECIFIED_ROUTE,
+        FatigueHigh = GPS_ALARM_TYPE_FATIGUE_DRIVING_HIGH_LEVEL,
+        NoDriverInVehicle = GPS_ALARM_TYPE_FATIGUE_DRIVING_NO_DRIVER,
+        PassengerCount = GPS_EVENT_TYPE_DONE_BPS_PASSENGER_COUNTER,
+        MagneticCardEvent = GPS_EVENT_TYPE_MAGNETIC_CARD_GENERAL,
+        CardSwipEvent = GPS_EVENT_TYPE_IC_CARD_EVENT,
+        LanZhouTaxiOvertimeEvent = GPS_ALARM_TYPE_LANZHOU_TAXI_OVER_TIME_RUN,
+        StudentIcCardEvent = GPS_EVENT_TYPE_STUDENT_ICCARD,
+        ElectonocLock = GPS_ALARM_TYPE_ELECTRONIC_LOCK,
+        ExtDiskInfoChanged = GPS_ALARM_TYPE_DISK_INFO,
     }
     /// <summary>
     /// Keys for feature switches and limits. As with the other key classes, the string is the

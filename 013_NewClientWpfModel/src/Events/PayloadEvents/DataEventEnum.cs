@@ -1,0 +1,17 @@
+namespace NewClientWpf.Model.Events.PayloadEvents
+{
+    /// <summary>
+    /// Sender of a DataEvent (DataObj.Module). UI and NormalDataType are both 1: the record search
+    /// results.
+    /// </summary>
+    public enum DataEventEnum
+    {
+        UI = 1,
+        NormalDataType = 1,
+        RecordList = 2,
+        Play = 3,
+        SpecialDataType = 4,
+        /// <summary>Asks to add an FTP download task for the file in DataObj.Obj.</summary>
+        CustomAddFTPTask = 19
+    }
+}

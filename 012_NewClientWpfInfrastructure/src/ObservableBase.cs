@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
 
 namespace NewClientWpf.Infrastructure
 {
@@ -44,6 +45,14 @@ namespace NewClientWpf.Infrastructure
             field = newValue;
             RaisePropertyChanged(propertyName);
             return true;
+        }
+
+        /// <summary>
+        /// Same as Set, for the setters that name the property by the caller or by a string.
+        /// </summary>
+        protected bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
+        {
+            return Set(propertyName, ref storage, value);
         }
 
         protected static string GetPropertyName<T>(Expression<Func<T>> propertyExpression)

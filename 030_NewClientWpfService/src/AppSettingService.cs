@@ -6,7 +6,6 @@ using System.Configuration;
 using CommonServiceLocator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using NewClientWpf.Infrastructure.Models;
 using System.IO;
 
 namespace NewClientWpf.Service

@@ -10,6 +10,7 @@ using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
+using NetworkCommonLib.Models;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;

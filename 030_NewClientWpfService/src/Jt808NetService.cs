@@ -12,7 +12,6 @@ using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using Prism.Events;
 using log4net;
-using NewClientWpf.Util.ProKeys;
 using WebSocketSharp;
 using System.Runtime.ExceptionServices;
 using System.Reflection;

@@ -1,0 +1,16 @@
+namespace NewClientWpf.Model.VehicleState
+{
+    /// <summary>
+    /// The vehicle status codes that pick a vehicle's icon (0 online, 3 alarm, 9 stopaccon, 10
+    /// stopaccoff, 2 parkaccon, any other offline).
+    /// </summary>
+    public enum VehicleStatus
+    {
+        Normal = 0,
+        Offline = 1,
+        InvalidGps = 2,
+        Alarm = 3,
+        Parking = 9,
+        Idling = 10
+    }
+}

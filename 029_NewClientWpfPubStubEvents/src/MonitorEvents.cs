@@ -1,3 +1,4 @@
+using NetworkCommonLib;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Model;

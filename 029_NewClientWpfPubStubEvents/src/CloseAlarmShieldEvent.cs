@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Closes the alarm shield dialog.
+    /// </summary>
+    public class CloseAlarmShieldEvent : PubSubEvent<string>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Closes the image window of the shell.
+    /// </summary>
+    public class CloseImageViewEvent : PubSubEvent<string>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Closes the media (picture, audio or video) window.
+    /// </summary>
+    public class CloseMediaViewEvent : PubSubEvent<string>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Closes the device selection dialog.
+    /// </summary>
+    public class CloseSelectDeviceEvent : PubSubEvent<string>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Closes the user setting dialog.
+    /// </summary>
+    public class CloseUserSettingEvent : PubSubEvent<string>
+    {
+    }
+}

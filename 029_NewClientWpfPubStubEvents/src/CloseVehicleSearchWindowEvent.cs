@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Closes the vehicle search dialog.
+    /// </summary>
+    public class CloseVehicleSearchWindowEvent : PubSubEvent<string>
+    {
+    }
+}

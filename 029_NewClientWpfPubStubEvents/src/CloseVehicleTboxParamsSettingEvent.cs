@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Closes the T-BOX parameter setting dialog.
+    /// </summary>
+    public class CloseVehicleTboxParamsSettingEvent : PubSubEvent<string>
+    {
+    }
+}

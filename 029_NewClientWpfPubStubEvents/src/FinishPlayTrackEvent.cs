@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Track playback reached the end.
+    /// </summary>
+    public class FinishPlayTrackEvent : PubSubEvent<string>
+    {
+    }
+}

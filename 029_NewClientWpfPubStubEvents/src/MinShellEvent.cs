@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// The main window is minimized.
+    /// </summary>
+    public class MinShellEvent : PubSubEvent<bool>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Pauses track playback on the map.
+    /// </summary>
+    public class PausePlayTrackEvent : PubSubEvent<string>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// A marker was saved.
+    /// </summary>
+    public class SaveMarkerEvent : PubSubEvent<string>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Scrolls the send text history to its end.
+    /// </summary>
+    public class ScrollToEndEvent : PubSubEvent<string>
+    {
+    }
+}

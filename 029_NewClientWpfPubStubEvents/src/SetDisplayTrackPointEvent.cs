@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Shows or hides the points of the track.
+    /// </summary>
+    public class SetDisplayTrackPointEvent : PubSubEvent<bool>
+    {
+    }
+}

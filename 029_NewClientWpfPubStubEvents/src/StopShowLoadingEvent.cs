@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace NewClientWpf.PubStubEvents
+{
+    /// <summary>
+    /// Ends a loading state; the add-marker dialog hides its busy indicator.
+    /// </summary>
+    public class StopShowLoadingEvent : PubSubEvent<string>
+    {
+    }
+}

@@ -112,6 +112,41 @@ namespace NewClientWpf.Util
         }
 
         /// <summary>
+        /// Builds the shield structure from the server's group config: a list, at the root or in
+        /// the first array of the root object, of {"groupId": n, "alarmTypes": [codes]}. Each
+        /// group becomes a group node named by GetAlarmShieldGroupDesc, its codes item nodes
+        /// named by GetGlobalAlarmTypeDesc.
+        /// </summary>
+        private static void LoadAlarmShieldsFromJson(string jsonStr)
+        {
+            try
+            {
+                var root = Newtonsoft.Json.Linq.JToken.Parse(jsonStr);
+                var items = root as Newtonsoft.Json.Linq.JArray ??
+                            root.Children<Newtonsoft.Json.Linq.JProperty>().Select(p => p.Value).OfType<Newtonsoft.Json.Linq.JArray>().FirstOrDefault();
+                if (items == null) return;
+                _alarmShieldStructure = items.OfType<Newtonsoft.Json.Linq.JObject>().Select(group => new AlarmShieldNode
+                {
+                    NodeName = GetAlarmShieldGroupDesc(group.GetToken<uint>("$.groupId")),
+                    NodeType = NodeTypeEnum.Group,
+                    NodeIcon = "pack://application:,,,/NewClientWpf.Resource;component/Resource/Img/Map/group.bmp",
+                    IsExpanded = true,
+                    ChildNodes = (group.GetToken<List<int>>("$.alarmTypes") ?? new List<int>()).Select(alarmType => new AlarmShieldNode
+                    {
+                        NodeName = GetGlobalAlarmTypeDesc(alarmType),
+                        NodeType = NodeTypeEnum.Item,
+                        NodeIcon = "pack://application:,,,/NewClientWpf.Resource;component/Resource/Img/Map/root.bmp",
+                        DataValue = alarmType.ToString()
+                    }).ToList()
+                }).ToList();
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.LogDebug($"parse alarm shield group config failed: {ex.Message}");
+            }
+        }
+
+        /// <summary>
         /// Loads muted alarm types from the comma-separated Shield value in the ALARM section of
         /// app.ini.
         /// </summary>

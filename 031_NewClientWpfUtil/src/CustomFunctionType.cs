@@ -88,6 +88,15 @@ namespace NewClientWpf.Util
         public static int Jt808_2019 = 50;//jt808-2019
 
         public static int Guangxi_seltelin = 51;
+
+        /// <summary>
+        /// The TSG Turkey build, BRARIMEX_tukey under the name the screens use.
+        /// </summary>
+        public static int TSG_tukey = BRARIMEX_tukey;
+
+        public static int TSG_daltario = 52;
+
+        public static int StdXiJiang = 53;
         
     }
 }

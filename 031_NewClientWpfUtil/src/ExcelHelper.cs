@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Text;
 using NPOI.HSSF.UserModel;
+using NPOI.SS;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 

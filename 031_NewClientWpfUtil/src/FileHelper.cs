@@ -18,7 +18,6 @@ using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
 using System.Windows.Interop;
 using System.Windows.Controls;
-using Prism.Logging;
 using System.Reflection.Emit;
 
 namespace NewClientWpf.Util

@@ -7,7 +7,6 @@ using NewClientWpf.Util.Extensions;
 using Prism.Events;
 using CommonServiceLocator;
 using NewClientWpf.Infrastructure.CommonStructs;
-using NewClientWpf.Infrastructure.Extensions;
 using NewClientWpf.PubStubEvents;
 
 namespace NewClientWpf.Util

@@ -5,6 +5,7 @@ using System.Net;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using NewClientWpf.Model;
 using NewClientWpf.Util.Extensions;
 
 namespace NewClientWpf.Util

@@ -345,5 +345,21 @@ namespace NewClientWpf.Util.Extensions
             Marshal.Copy(b.ToArray(), 0, ptr, b.Count);
             return ptr;
         }
+
+        /// <summary>
+        /// The time the text holds, or defaultValue when it holds none.
+        /// </summary>
+        public static DateTime ToDateTime(this string source, DateTime defaultValue = default(DateTime))
+        {
+            return DateTime.TryParse(source, out var value) ? value : defaultValue;
+        }
+
+        /// <summary>
+        /// The language text of this resource key (ResourceHelper.FindKey).
+        /// </summary>
+        public static string FindKey(this string resourceKey)
+        {
+            return ResourceHelper.FindKey(resourceKey);
+        }
     }
 }

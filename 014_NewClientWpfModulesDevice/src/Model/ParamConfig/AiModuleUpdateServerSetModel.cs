@@ -1,0 +1,12 @@
+namespace NewClientWpf.Modules.Device.Model.ParamConfig
+{
+    /// <summary>
+    /// Server the AI module fetches its updates from, the "[AiMoudleUpdateServer]" block.
+    /// </summary>
+    public class AiModuleUpdateServerSetModel : BlockParamModel
+    {
+        public AiModuleUpdateServerSetModel() : base("AiMoudleUpdateServer")
+        {
+        }
+    }
+}

@@ -13,7 +13,7 @@ using CommonServiceLocator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Controls.UserControls;
-using NewClientWpf.Infrastructure.Extensions;
+using CommonStructs = NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Util;

@@ -22,7 +22,7 @@ namespace NewClientWpf.Model
         public double LongitudeOrigin { get; set; }
         public double LatitudeOrigin { get; set; }
         public int Angle { get; set; }
-        public string VehiDirection { get; set; }
+        public int VehiDirection { get; set; }
         public double Speed { get; set; }
         public string Spd { get; set; }
         public double MileageOrigin { get; set; }

@@ -101,5 +101,10 @@ namespace NetworkCommonLib.Models
         /// </summary>
         public string[] ChNames { get; set; }
 
+        /// <summary>
+        /// The device is in arrears: it stays on the map without its menus.
+        /// </summary>
+        public bool HasArrear { get; set; }
+
     }
 }

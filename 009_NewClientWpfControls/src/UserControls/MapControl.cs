@@ -23,6 +23,8 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using NewClientWpf.PubStubEvents;
+using NetworkCommonLib.Models;
+using MapRectangleModel = NetworkCommonLib.MapRectangleModel;
 
 
 namespace NewClientWpf.Controls.UserControls
@@ -1306,7 +1308,7 @@ namespace NewClientWpf.Controls.UserControls
                     DevName = _vehicleIdToDevIds[nVehiId].DevName,
                     ChannelName = _vehicleIdToDevIds[nVehiId].ChNames[nPopid],
                     ChannelIndex = nPopid,
-                    IsJtDev = device.IsJtDev()
+                    IsJtDev = device.IsJtDev
                 });
             }
         }

@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using CommonServiceLocator;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.PubStubEvents;
@@ -409,7 +410,7 @@ namespace NewClientWpf.Controls.UserControls
                 int changeType = jsonObj.GetToken<int>("$.changeType");
                 uint msgType = jsonObj.GetToken<uint>("$.msgType");
 
-                if (msgType == (uint)WebMessageType.MSG_DEV_AUTH)
+                if (msgType == (uint)WebNotifyMsgType.WEB_NOTIFY_MSG_DEVICE_INFO_CHANGE)
                 {
                     DevJsonModel model = jsonObj.GetToken<DevJsonModel>("$.data");
                     if (model == null)
@@ -417,7 +418,7 @@ namespace NewClientWpf.Controls.UserControls
                     var device = _vehiclesCache.FirstOrDefault(v => v.DevId == model.DevId);
                     // ADD for an id already cached is treated as an info update so the id is not
                     // listed twice.
-                    if (changeType == (int)WebChangeType.ADD)
+                    if (changeType == (int)ChangeType.Add)
                     {
                         if (device != null)
                         {
@@ -429,11 +430,11 @@ namespace NewClientWpf.Controls.UserControls
                         }
 
                     }
-                    else if (changeType == (int)WebChangeType.INFO)
+                    else if (changeType == (int)ChangeType.Edit)
                     {
                         DoDevInfoChanged(model, device);
                     }
-                    else if (changeType == (int)WebChangeType.DEL)
+                    else if (changeType == (int)ChangeType.Delete)
                     {
                         DoDeleteDev(model.DevId);
                     }

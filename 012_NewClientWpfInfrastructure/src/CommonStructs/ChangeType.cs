@@ -1,6 +1,6 @@
 namespace NewClientWpf.Infrastructure.CommonStructs
 {
-    public static class WebConfigChangeType
+    public static class ChangeType
     {
         /// <summary>
         /// Change kinds start at 1, so 0 is not a valid change.

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using NewClientWpf.Modules.Device.Set.AiParam;
 
 namespace NewClientWpf.Modules.Device.Model.AiParamConfig
 {

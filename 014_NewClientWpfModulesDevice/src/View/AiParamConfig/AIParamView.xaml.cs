@@ -1,6 +1,4 @@
-using NewClientWpf.Infrastructure.Event.Biz.PubStubEvents;
 using NewClientWpf.Modules.Device.ViewModel.AiParamConfig;
-using NewClientWpf.PubStubEvents.Event;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,11 +1,9 @@
-using MahApps.Metro.Controls;
 using NewClientWpf.Modules.Device.ViewModel.AiParamConfig;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Shapes;
-using XmlFileHelper;
 
 namespace NewClientWpf.Modules.Device.View.AiParamConfig
 {

@@ -3,8 +3,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 	using NewClientWpf.Model;
 	using NewClientWpf.Infrastructure;
 	using NewClientWpf.Modules.Device.Model.AiParamConfig;
-	using NewClientWpf.Apis.Constant;
-	using Prism.Commands;
+		using Prism.Commands;
 	using Prism.Events;
 	using NewClientWpf.Service;
 	using System;

@@ -1,10 +1,8 @@
 using CommonServiceLocator;
 using NewClientWpf.Data;
-using NewClientWpf.Helper;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
-using NewClientWpf.Modules.Device.Helper;
 using NewClientWpf.Modules.Device.Model.AiParamConfig;
 using NewClientWpf.Modules.Device.View.AiParamConfig;
 using NewClientWpf.PubStubEvents;
@@ -17,7 +15,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using ImageCapture = NewClientWpf.Modules.Device.Helper.ImageCapture;
 
 namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 {

@@ -3,7 +3,6 @@ using NewClientWpf.Modules.Device.Model.AiParamConfig;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
-using NewClientWpf.View.RecordPlay;
 using Prism.Commands;
 using Prism.Events;
 using System;

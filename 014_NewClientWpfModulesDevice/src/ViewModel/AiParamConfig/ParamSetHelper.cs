@@ -18,11 +18,9 @@ using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using CommonServiceLocator;
-using NewClientWpf.Model.Enum;
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Infrastructure.Interfaces;
 using Prism.Events;
-using NewClientWpf.Service.V1_0;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Modules.Device.ViewModel.AiParamConfig;
 

@@ -1,4 +1,3 @@
-using NewClientWpf.Modules.Device.Common;
 using NewClientWpf.Modules.Device.Model.ParamConfig;
 
 namespace NewClientWpf.Modules.Device.ViewModel.ParamConfig

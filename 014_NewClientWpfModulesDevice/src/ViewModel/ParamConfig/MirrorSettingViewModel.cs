@@ -1,5 +1,4 @@
 using NewClientWpf.Model;
-using NewClientWpf.Modules.Device.Utils;
 using NewClientWpf.Modules.Device.Model.ParamConfig;
 using System.Collections.Generic;
 using NewClientWpf.Util;

@@ -2,7 +2,6 @@ using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.Model.ParamConfig;
 using NewClientWpf.Util;
 using NewClientWpf.DTO;
-using NewClientWpf.Modules.Device.Views;
 using System.Windows.Controls;
 using System.Windows;
 

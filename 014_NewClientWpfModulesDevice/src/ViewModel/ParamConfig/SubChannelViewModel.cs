@@ -6,13 +6,9 @@ using System.Linq;
 using Prism.Commands;
 using Prism.Events;
 using Newtonsoft.Json.Linq;
-using NewClientWpf.Infrastructure.Helper;
-using NewClientWpf.Infrastructure.Command.Command;
 using NewClientWpf.Model;
-using NewClientWpf.Model.LogModel;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
-using NewClientWpf.Services;
 using NewClientWpf.Modules.Device.Model.ParamConfig;
 
 namespace NewClientWpf.Modules.Device.ViewModel.ParamConfig

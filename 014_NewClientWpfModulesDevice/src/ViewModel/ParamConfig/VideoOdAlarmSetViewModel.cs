@@ -1,4 +1,3 @@
-using NewClientWpf.ExtendMethod;
 using NewClientWpf.Modules.Device.Model.ParamConfig;
 using NewClientWpf.Util;
 using System.Collections.Generic;

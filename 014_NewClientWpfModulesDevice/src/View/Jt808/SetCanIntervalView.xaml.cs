@@ -3,7 +3,6 @@ using NewClientWpf.Controls;
 using CommonServiceLocator;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
-using NewClientWpf.ViewModel.Dialog;
 using Prism.Events;
 
 namespace NewClientWpf.Modules.Device.View.Jt808

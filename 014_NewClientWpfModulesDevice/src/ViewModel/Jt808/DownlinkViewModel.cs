@@ -95,27 +95,27 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("TransportDataTypeGnss"),
-                    Value = ((int)MsgType.Gnss).ToString()
+                    Value = (TransparentPortDataType.GNSS_MDULE_GPS_DATA).ToString()
                 },
                  new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("TransportDataTypeIcCard"),
-                    Value = ((int)MsgType.IcCard).ToString()
+                    Value = (TransparentPortDataType.IC_CARD_DATA).ToString()
                 },
                   new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("TransportDataTypeSerialPort1"),
-                    Value = ((int)MsgType.SerialPort1).ToString()
+                    Value = (TransparentPortDataType.PORT1_TRANSPARENT_DATA).ToString()
                 },
                   new KeyValueModel
                   {
                       Name = ResourceHelper.FindKey("TransportDataTypeSerialPort2"),
-                      Value = ((int)MsgType.SerialPort2).ToString()
+                      Value = (TransparentPortDataType.PORT2_TRANSPARENT_DATA).ToString()
                   },
                    new KeyValueModel
                   {
                       Name = ResourceHelper.FindKey("TransportDataTypeCustom"),
-                      Value = ((int)MsgType.Custom).ToString()
+                      Value = (TransparentPortDataType.USER_CUSTOM_TRANSPARENT_DATA).ToString()
                   }
             };
         }
@@ -125,7 +125,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             this.LoadCommand = new DelegateCommand(() =>
             {
                 // Loading selects GNSS so that DataType is not empty on the first send.
-                this.DataType = ((int)MsgType.Gnss).ToString();
+                this.DataType = (TransparentPortDataType.GNSS_MDULE_GPS_DATA).ToString();
             });
 
             SetCommand = new DelegateCommand(() =>
@@ -145,7 +145,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                         requestModel.DataType = int.Parse(this.DataType);
                         // Custom is only a selector. The number actually sent is CustomDataType,
                         // which must fit in one byte (0 to 255).
-                        if (requestModel.DataType == (int)MsgType.Custom)
+                        if (requestModel.DataType == TransparentPortDataType.USER_CUSTOM_TRANSPARENT_DATA)
                         {
                             if (this.CustomDataType < 0 || this.CustomDataType > 255)
                             {

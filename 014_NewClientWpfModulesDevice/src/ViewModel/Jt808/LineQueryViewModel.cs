@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Input;
 using NewClientWpf.Infrastructure;
-using NewClientWpf.Infrastructure.Extensions;
 using NewClientWpf.Util.Extensions;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;

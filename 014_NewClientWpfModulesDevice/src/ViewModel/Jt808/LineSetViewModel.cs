@@ -477,7 +477,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
         {
             // ntype carries either an item type or a download state, so the state checks below are
             // a separate if, not an else.
-            if ((int)NET_TYPE.NET_GPSMAP_MARKER == ntype)
+            if ((int)NetApi.EnumMapKey._MARKER == ntype)
             {
                 var marker = pdata.IntPtrToStruct<GPSMapMarker_S>();
 
@@ -491,7 +491,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     DispatcherHelper.CheckBeginInvokeOnUI(() => { LineDataSource.Add(model); });
                 }
             }
-            else if ((int)NET_TYPE.NET_GPSMAP_LINE == ntype)
+            else if ((int)NetApi.EnumMapKey._LINE == ntype)
             {
                 var marker = pdata.IntPtrToStruct<GPSMapLine_S>();
                 var model = MarkerDto.ConvertDto(marker);
@@ -499,8 +499,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 DispatcherHelper.CheckBeginInvokeOnUI(() => { LineDataSource.Add(model); });
             }
 
-            // Both the end and the timeout state close the channel.
-            if ((int)TAB_MAP_DOWN.TAB_MAP_DOWN_END == ntype)
+            // Both the end and the message state close the channel.
+            if ((int)NetApi.EnumMapKey._OVER == ntype)
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
@@ -508,7 +508,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     ReleaseMapTabHandle();
                 });
             }
-            else if ((int)TAB_MAP_DOWN.TAB_MAP_DOWN_TIMEOUT == ntype)
+            else if ((int)NetApi.EnumMapKey._MESSGE == ntype)
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {

@@ -1,15 +1,12 @@
 using CommonServiceLocator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using NewClientWpf.Controls.SkinManage;
-using NewClientWpf.Controls.WindowManager;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
+using NetworkCommonLib;
 using NewClientWpf.Model.JsonModel;
-using NewClientWpf.Model.Settings;
-using NewClientWpf.Modules.Device.Helper.MapLoadStrategies;
 using NewClientWpf.Modules.Device.View.Jt808;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;

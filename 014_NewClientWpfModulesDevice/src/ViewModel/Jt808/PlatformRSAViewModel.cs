@@ -1,6 +1,5 @@
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
-using NewClientWpf.Infrastructure.Services;
 using NewClientWpf.Model;
 using System.Windows.Input;
 using Newtonsoft.Json.Linq;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
 using NewClientWpf.Infrastructure;
-using NewClientWpf.Infrastructure.Extensions;
 using NewClientWpf.Model;
 using Prism.Commands;
 using Prism.Events;

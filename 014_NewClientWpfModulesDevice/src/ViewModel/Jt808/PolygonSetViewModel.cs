@@ -267,7 +267,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             }
 
             // Only polygon markers go into this list; other marker types are ignored.
-            if (model.MarkerType == (int)Defines.MarkerType.MARKER_TYPE_POLYGON)
+            if (model.MarkerType == ConstDef.GPS_MAPMARKER_TYPE_POLYGON)
             {
                 MarkerModel cloneModel = new MarkerModel();
                 // Adds a copy, so later edits to the published marker do not change the list
@@ -361,9 +361,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
         {
             OperateTypeDataSource = new List<KeyValueModel>()
             {
-                new KeyValueModel(){Name=ResourceHelper.FindKey("SetAreaLineUpdateAreaHeader"), Value=((int)OperateType.UpdateArea).ToString() },
-                new KeyValueModel(){Name=ResourceHelper.FindKey("SetAreaLineAppendAreaHeader"), Value=((int)OperateType.AppendArea).ToString() },
-                new KeyValueModel(){Name=ResourceHelper.FindKey("SetAreaLineModifyAreaHeader"), Value=((int)OperateType.ModifyArea).ToString() }
+                new KeyValueModel(){Name=ResourceHelper.FindKey("SetAreaLineUpdateAreaHeader"), Value=(AreaOperType.Update).ToString() },
+                new KeyValueModel(){Name=ResourceHelper.FindKey("SetAreaLineAppendAreaHeader"), Value=(AreaOperType.Append).ToString() },
+                new KeyValueModel(){Name=ResourceHelper.FindKey("SetAreaLineModifyAreaHeader"), Value=(AreaOperType.Modify).ToString() }
             };
         }
 

@@ -509,17 +509,17 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("SetAreaLineUpdateAreaHeader"),
-                    Value = ((int) AreaAndLineOperateType.UpdateArea).ToString()
+                    Value = (AreaOperType.Update).ToString()
                 },
                 new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("SetAreaLineAppendAreaHeader"),
-                    Value = ((int) AreaAndLineOperateType.AddArea).ToString()
+                    Value = (AreaOperType.Append).ToString()
                 },
                 new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("SetAreaLineModifyAreaHeader"),
-                    Value = ((int) AreaAndLineOperateType.ModifyArea).ToString()
+                    Value = (AreaOperType.Modify).ToString()
                 }
             };
         }

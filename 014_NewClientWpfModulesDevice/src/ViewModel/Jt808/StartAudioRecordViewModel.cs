@@ -1,13 +1,9 @@
 using System.Windows.Input;
 using CommonServiceLocator;
-using NewClientWpf.DTO.Video;
-using NewClientWpf.DTO.VideoControl;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
-using NewClientWpf.Infrastructure.Profiles;
 using NewClientWpf.Model.JsonModel;
-using NewClientWpf.Model.VideoControlService;
 using NewClientWpf.Modules.Device.View.Jt808;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;

@@ -2,8 +2,6 @@ using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
-using NewClientWpf.Infrastructure.Jt808FtpService.Dto;
-using NewClientWpf.Modules.Device.ViewModel.LoginTab;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.PubStubEvents;
 using Newtonsoft.Json;

@@ -1,15 +1,12 @@
 using NewClientWpf.Controls;
 using NewClientWpf.Infrastructure;
-using NewClientWpf.Infrastructure.Attr;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
-using NewClientWpf.Infrastructure.Util;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Modules.Device.Model.Jt808;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
-using NewClientWpf.WpfUI.AutoComplete;
 using Newtonsoft.Json;
 using Prism.Commands;
 using Prism.Events;

@@ -1,8 +1,6 @@
 using NewClientWpf.Controls;
 using NewClientWpf.Infrastructure;
-using NewClientWpf.Infrastructure.Attr;
 using NewClientWpf.Infrastructure.Interfaces;
-using NewClientWpf.Infrastructure.Util;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Modules.Device.Model.Jt808;

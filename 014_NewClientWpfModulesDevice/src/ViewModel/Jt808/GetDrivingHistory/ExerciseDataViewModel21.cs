@@ -18,9 +18,9 @@ using LiveCharts.Wpf;
 using Newtonsoft.Json.Linq;
 using Prism.Commands;
 using NewClientWpf.Data.DrivingRecorder;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
-using NewClientWpf.Model.Resource;
 using NewClientWpf.Modules.Device.Events;
 using NewClientWpf.Modules.Device.Model.Jt808.GetDrivingHistory;
 using NewClientWpf.PubStubEvents;
@@ -486,13 +486,13 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             switch (message.UploadStatus)
             {
                     // 上传失败
-                case (int)RecorderFileUploadStatus.Fail:
+                case DrivingRecorderFileUploadMsgType.Failed:
                     {
                         UpdateProgress(0, $"{ResourceHelper.FindKey("UploadingFailed")}({ReportProgress:p0})");
                         break;
                     }
                 // 上传中
-                case (int)RecorderFileUploadStatus.Uploading:
+                case DrivingRecorderFileUploadMsgType.Uploading:
                     {
                         // 未开始
                         if (_fileLen == 0)
@@ -513,7 +513,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                         break;
                     }
                 // 开始上传
-                case (int)RecorderFileUploadStatus.StartUpload:
+                case DrivingRecorderFileUploadMsgType.StartUpload:
                     {
                         DispatcherHelper.CheckBeginInvokeOnUI(() =>
                         {
@@ -523,7 +523,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                         break;
                     }
                 // 上传完成
-                case (int)RecorderFileUploadStatus.UploadCompleted:
+                case DrivingRecorderFileUploadMsgType.Completed:
                     {
                         // 开始下载
                         UpdateProgress(0, ResourceHelper.FindKey("Downloading") ?? "");

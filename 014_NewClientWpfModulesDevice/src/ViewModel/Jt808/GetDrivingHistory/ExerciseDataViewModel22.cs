@@ -27,12 +27,10 @@ using Prism.Commands;
 using LiveCharts.Events;
 using NewClientWpf.Util;
 using System.Reflection;
-using NewClientWpf.Properties;
 using NewClientWpf.Controls;
 using Prism.Events;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Modules.Device.Events;
-using NewClientWpf.Util.Helpers;
 using NewClientWpf.Modules.Device.Model.Jt808.GetDrivingHistory;
 using NewClientWpf.Model;
 

@@ -1,4 +1,3 @@
-using NewClientWpf.Infrastructure.Commands;
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Modules.Device.Model.Jt808.GetDrivingHistory;
 using NewClientWpf.PubStubEvents;

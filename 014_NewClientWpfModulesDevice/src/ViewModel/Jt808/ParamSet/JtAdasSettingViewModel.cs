@@ -40,7 +40,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             _appSettingService = ServiceLocator.Current.GetInstance<IAppSettingService>();
             // The default speed unit here is km/h, while LoadParams falls back to 0; the two
             // defaults may differ.
-            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", ((int)SpeedUnitEnum.公里每小时).ToString()).ToInt();
+            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", ((int)NewClientWpf.Util.SpeedUnit.Kilometers).ToString()).ToInt();
             SpeedUnitDesc = CommonHelper.GetSpeedUnit(SpeedUnit);
             _defaultConfig = new JtAdasModel();
             CurrentData = new JtAdasModel();

@@ -161,7 +161,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             var device = DeviceManager.Instance.GetDevice(_devId);
             if (device != null)
             {
-                IsNewJt2019 = device.DevType == (int)JtDeviceType.NewJt2019;
+                IsNewJt2019 = device.DevType == (int)DevTypes.AtsCar;
             }
             // param.Data and Jt808ParamSetting are read without a null check, so they must be
             // present.

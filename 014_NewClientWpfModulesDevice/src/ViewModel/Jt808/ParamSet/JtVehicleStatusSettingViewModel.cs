@@ -2,9 +2,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
 {
     using Infrastructure;
     using Infrastructure.Interfaces;
-    using Model;
+    using NewClientWpf.Model;
     using Model.Jt808;
-    using Model.JsonModel;
+    using NewClientWpf.Model.JsonModel;
     using PubStubEvents;
     using Prism.Events;
     using System.Collections.Generic;

@@ -2,7 +2,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808 {
     /// <summary>
     ///     围栏区域类型
     /// </summary>
-    public enum FenceAreaType {
+    public enum HardMarkerType {
         /// <summary>
         ///     圆形区域
         /// </summary>

@@ -1,0 +1,11 @@
+namespace NewClientWpf.Modules.Device.ViewModel.Jt808
+{
+    /// <summary>
+    /// Area or route flag: speed limit in use.
+    /// </summary>
+    public enum UesSpeedLimit
+    {
+        Invalid = 0,
+        Valid = 1
+    }
+}

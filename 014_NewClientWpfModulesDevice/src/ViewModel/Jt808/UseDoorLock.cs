@@ -1,0 +1,11 @@
+namespace NewClientWpf.Modules.Device.ViewModel.Jt808
+{
+    /// <summary>
+    /// Area flag: door lock in use.
+    /// </summary>
+    public enum UseDoorLock
+    {
+        Invalid = 0,
+        Valid = 1
+    }
+}

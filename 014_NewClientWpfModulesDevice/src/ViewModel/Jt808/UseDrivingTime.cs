@@ -1,0 +1,11 @@
+namespace NewClientWpf.Modules.Device.ViewModel.Jt808
+{
+    /// <summary>
+    /// Route point flag: driving time limits in use.
+    /// </summary>
+    public enum UseDrivingTime
+    {
+        Invalid = 0,
+        Valid = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace NewClientWpf.Modules.Device.ViewModel.Jt808
+{
+    /// <summary>
+    /// Area flag: report to the platform on entering.
+    /// </summary>
+    public enum UseNotifyToPlatformWhenEntering
+    {
+        Invalid = 0,
+        Valid = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace NewClientWpf.Modules.Device.ViewModel.Jt808
+{
+    /// <summary>
+    /// Area flag: report to the platform on leaving.
+    /// </summary>
+    public enum UseNotifyToPlatformWhenLeaving
+    {
+        Invalid = 0,
+        Valid = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace NewClientWpf.Modules.Device.ViewModel.Jt808
+{
+    /// <summary>
+    /// Area flag: communication module on entering.
+    /// </summary>
+    public enum UseStartCommunication
+    {
+        Invalid = 0,
+        Valid = 1
+    }
+}

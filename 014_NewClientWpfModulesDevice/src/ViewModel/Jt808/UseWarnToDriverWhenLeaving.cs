@@ -1,0 +1,11 @@
+namespace NewClientWpf.Modules.Device.ViewModel.Jt808
+{
+    /// <summary>
+    /// Area flag: warn the driver on leaving.
+    /// </summary>
+    public enum UseWarnToDriverWhenLeaving
+    {
+        Invalid = 0,
+        Valid = 1
+    }
+}

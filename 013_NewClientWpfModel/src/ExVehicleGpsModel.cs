@@ -20,7 +20,7 @@ namespace NewClientWpf.Model
         public double LastValidLat { get; set; }
         public double LastValidLng { get; set; }
         public string Speed { get; set; }
-        public int Direction { get; set; }
+        public uint Direction { get; set; }
         public string AlarmInfo { get; set; }
         public string DataInfo { get; set; }
         public string LocationData { get; set; }

@@ -402,7 +402,7 @@ namespace NewClientWpf.Service
             });
             // The popup depends on CanShowMsg, but the sound is requested whatever the result. Any
             // muting of the sound is left to DoPlaySound.
-            var soundType = jsonModel.Online == 1 ? SoundType.DeviceOnLine : SoundType.DeviceOffLine;
+            var soundType = jsonModel.Online == 1 ? SoundType.DevOnLine : SoundType.DevOffLine;
             if (EventSoundHelper.Instance.CanShowMsg(soundType))
             {
                 // 33 is passed through as the alarm type for online/offline reminders.
@@ -460,12 +460,12 @@ namespace NewClientWpf.Service
 
             // As with the normal online/offline handler, the popup is gated but the sound request
             // always follows.
-            if (EventSoundHelper.Instance.CanShowMsg(SoundType.DeviceExceptionOffLine))
+            if (EventSoundHelper.Instance.CanShowMsg(SoundType.ExceptionOffLine))
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>()
                     .Publish(new PopupWindowModel
                     {
-                        WindowType = ShowPopupWindowType.Jt808SimpleWindow,
+                        WindowType = PopupWindowType.SimpleWindow,
                         Vm = new Infrastructure.SimplePopupDialogViewModel
                         {
                             Title = ResourceHelper.FindKey("Jt808EventExceptionOffLine"),
@@ -473,7 +473,7 @@ namespace NewClientWpf.Service
                         },
                     });
             }
-            EventSoundHelper.Instance.DoPlaySound(SoundType.DeviceExceptionOffLine);
+            EventSoundHelper.Instance.DoPlaySound(SoundType.ExceptionOffLine);
         }
 
         /// <summary>

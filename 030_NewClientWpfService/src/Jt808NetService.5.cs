@@ -9,7 +9,6 @@ using NewClientWpf.Model.JsonModel;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
-using Prism;
 using Prism.Events;
 using System;
 using System.Collections.Generic;
@@ -54,7 +53,7 @@ namespace NewClientWpf.Service
             // is shielded, before any device state is changed.
             if (pictureAttr == (int)RegisteredFacePicType.BlackListFaceId)
             {
-                var isShield = AlarmShieldHelper.IsAlarmShield((int)AlarmFlag.BlacklistFaceMatchingAlarm, false);
+                var isShield = AlarmShieldHelper.IsAlarmShield(Infrastructure.CommonStructs.DevAlarmType.CLIENT_ALARM_TYPE_BLACKLIST_MATCHING, false);
                 if (isShield)
                 {
                     return;

@@ -24,7 +24,6 @@ using System.Collections.Concurrent;
 using NewClientWpf.DTO;
 using System.IO;
 using Newtonsoft.Json.Linq;
-using Microsoft.DirectX.DirectSound;
 using System.Security.Authentication;
 using Newtonsoft.Json;
 
@@ -32,6 +31,221 @@ namespace NewClientWpf.Service
 {
     public partial class Jt808NetService : IJt808NetService
     {
+        /// <summary>
+        /// Seconds between two heartbeats on an open socket.
+        /// </summary>
+        private const int HeartBeatSeconds = 30;
+
+        private IEventAggregator _eventAggregator;
+        private ILog _loggerFacade;
+        private WebSocket _ws;
+        private string _session = Guid.NewGuid().ToString().Replace("-", "");
+        private volatile bool _hasClosed;
+        private volatile bool _hasLoseConnect;
+        private volatile bool _hasInitialize;
+        private int _loginedAtLeastOnTime;
+        private int _heartBeatTicks;
+        private Action<bool> _initializeCallback;
+        private Action _initializeFailedCallback;
+        private Action _reconnectCallback;
+
+        /// <summary>
+        /// Ticks every second while the socket lives: ends the requests whose time is up and sends
+        /// the heartbeat every HeartBeatSeconds.
+        /// </summary>
+        private readonly System.Timers.Timer _heatBeatTimer = new System.Timers.Timer(1000);
+
+        /// <summary>
+        /// The message handlers are the methods marked with JtMsgToken; when two share a message
+        /// type, the first one found handles it.
+        /// </summary>
+        public Jt808NetService()
+        {
+            lock (_messageHanderDict)
+            {
+                if (_messageHanderDict.Count == 0)
+                {
+                    foreach (var method in GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    {
+                        var token = method.GetCustomAttribute<JtMsgTokenAttribute>();
+                        if (token != null && !string.IsNullOrEmpty(token.MsgType) && !_messageHanderDict.ContainsKey(token.MsgType))
+                        {
+                            _messageHanderDict.Add(token.MsgType, method);
+                        }
+                    }
+                }
+            }
+
+            _heatBeatTimer.Elapsed += (s, e) => OnHeartBeatTimer();
+        }
+
+        private void Subscribe()
+        {
+            _eventAggregator.GetEvent<ClosingShellEvent>().Subscribe(p =>
+            {
+                // Set before closing, so messages and close events still arriving are ignored and
+                // no reconnect is tried.
+                _hasClosed = true;
+                WebSocketClose();
+            });
+        }
+
+        private void _ws_OnOpen(object sender, EventArgs e)
+        {
+            _heatBeatTimer.Start();
+            if (!_hasInitialize)
+            {
+                _hasInitialize = true;
+                _hasLoseConnect = false;
+                _initializeCallback?.Invoke(false);
+                return;
+            }
+
+            if (_hasLoseConnect)
+            {
+                _hasLoseConnect = false;
+                _session = Guid.NewGuid().ToString().Replace("-", "");
+                // Once a login has succeeded, the reconnect callback logs in again; before that
+                // the initialize callback runs again, told that it is a reconnect.
+                if (_loginedAtLeastOnTime > 0 && _reconnectCallback != null)
+                {
+                    _reconnectCallback();
+                }
+                else
+                {
+                    _initializeCallback?.Invoke(true);
+                }
+            }
+        }
+
+        private void _ws_OnError(object sender, WebSocketSharp.ErrorEventArgs e)
+        {
+            CommonHelper.LogDebug("websocket error: " + e.Message);
+        }
+
+        /// <summary>
+        /// A close before the first open means the initialization failed. A later close that is
+        /// not a normal one is retried every 10 seconds until the socket opens again or the
+        /// service is closed.
+        /// </summary>
+        private void _ws_OnClose(object sender, CloseEventArgs e)
+        {
+            if (_hasClosed)
+            {
+                return;
+            }
+
+            if (!_hasInitialize)
+            {
+                _initializeFailedCallback?.Invoke();
+                return;
+            }
+
+            if (e.Code == (ushort)CloseStatusCode.Normal)
+            {
+                return;
+            }
+
+            _hasLoseConnect = true;
+            CommonHelper.LogDebug($"websocket lose connection,reason is ({e.Reason}),reconnect later.");
+            var ws = _ws;
+            System.Threading.Tasks.Task.Delay(10000).ContinueWith(t =>
+            {
+                if (!_hasClosed && _hasLoseConnect && ws != null && ws == _ws)
+                {
+                    ws.ConnectAsync();
+                }
+            });
+        }
+
+        /// <summary>
+        /// A reply carries the command it answers in "orginalCmd" and the request's "crc32"; a push
+        /// carries its type in "cmd". The waiting request (by crc32, else by command) gets the
+        /// text, and so does the handler of that message type.
+        /// </summary>
+        private void _ws_OnMessage(object sender, MessageEventArgs e)
+        {
+            if (_hasClosed || !e.IsText || string.IsNullOrEmpty(e.Data))
+            {
+                return;
+            }
+
+            DispatchMessage(e.Data);
+        }
+
+        private void DispatchMessage(string jsonStr)
+        {
+            try
+            {
+                var jObj = JsonConvert.DeserializeObject<JObject>(jsonStr);
+                if (jObj == null)
+                {
+                    return;
+                }
+
+                var msgType = jObj.SelectToken("orginalCmd")?.ToString();
+                if (string.IsNullOrEmpty(msgType))
+                {
+                    msgType = jObj.SelectToken("cmd")?.ToString();
+                }
+
+                CallbackHandler handler = null;
+                uint.TryParse(jObj.SelectToken("crc32")?.ToString(), out uint crc32);
+                if (crc32 != 0)
+                {
+                    _requestsCrc32Dict.TryRemove(crc32, out handler);
+                }
+
+                if (handler == null && !string.IsNullOrEmpty(msgType))
+                {
+                    _requestsDict.TryRemove(msgType, out handler);
+                }
+
+                if (msgType == JtMsgType.Login && jObj.SelectToken("status")?.ToString() == "0")
+                {
+                    Interlocked.Increment(ref _loginedAtLeastOnTime);
+                }
+
+                if (!string.IsNullOrEmpty(msgType) && _messageHanderDict.TryGetValue(msgType, out MethodInfo method))
+                {
+                    method.Invoke(this, new object[] { jsonStr });
+                }
+
+                handler?.Callback?.Invoke(jsonStr);
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.LogDebug($"websocket message handling failed,msg is ({jsonStr}),error message: {(ex.InnerException ?? ex).Message}.");
+            }
+        }
+
+        private void OnHeartBeatTimer()
+        {
+            var now = DateTime.Now;
+            EndTimedOutRequests(_requestsCrc32Dict, now);
+            EndTimedOutRequests(_requestsDict, now);
+            if (++_heartBeatTicks % HeartBeatSeconds == 0 && _ws != null && _ws.ReadyState == WebSocketState.Open)
+            {
+                _ws.SendAsync(JsonConvert.SerializeObject(new HeartBeatRequest()), null);
+            }
+        }
+
+        /// <summary>
+        /// A request whose Timeout (ms) has passed since it was sent gets its timeout callback and
+        /// is forgotten; a reply coming later finds no request.
+        /// </summary>
+        private static void EndTimedOutRequests<TKey>(ConcurrentDictionary<TKey, CallbackHandler> requests, DateTime now)
+        {
+            foreach (var pair in requests.ToArray())
+            {
+                if ((now - pair.Value.RequestTime).TotalMilliseconds > pair.Value.Timeout
+                    && requests.TryRemove(pair.Key, out CallbackHandler handler))
+                {
+                    handler.TimeoutCallback?.Invoke();
+                }
+            }
+        }
+
         /// <summary>
         /// 报志锁状
         /// </summary>
@@ -82,7 +296,7 @@ namespace NewClientWpf.Service
             });
             // CanShowMsg only controls the popup. The sound below is still requested when the
             // popup is held back.
-            if (EventSoundHelper.Instance.CanShowMsg(SoundType.Internet1))
+            if (EventSoundHelper.Instance.CanShowMsg(SoundType.MainLinkConnection))
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(
                     new PopupWindowModel
@@ -97,7 +311,7 @@ namespace NewClientWpf.Service
             }
             // This call is outside the CanShowMsg check, so the sound is requested on every
             // connect notice that gets past ShowLinkNotice.
-            EventSoundHelper.Instance.DoPlaySound(SoundType.Internet1);
+            EventSoundHelper.Instance.DoPlaySound(SoundType.MainLinkConnection);
         }
 
         private void MainLinkDissConnectTip()
@@ -112,7 +326,7 @@ namespace NewClientWpf.Service
             });
             // Same pattern as the connect notice: the log entry is always written, the popup is
             // optional and the sound is always requested.
-            if (EventSoundHelper.Instance.CanShowMsg(SoundType.Internet0))
+            if (EventSoundHelper.Instance.CanShowMsg(SoundType.MainLinkDiscon))
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(
                                     new PopupWindowModel
@@ -125,7 +339,7 @@ namespace NewClientWpf.Service
                                         }
                                     });
             }
-            EventSoundHelper.Instance.DoPlaySound(SoundType.Internet0);
+            EventSoundHelper.Instance.DoPlaySound(SoundType.MainLinkDiscon);
         }
 
         private void SubLinkConnectTip()
@@ -141,7 +355,7 @@ namespace NewClientWpf.Service
 
             // The secondary link uses its own sound types (ViceInternet1/0), so its popup and
             // sound settings are separate from the main link's.
-            if (EventSoundHelper.Instance.CanShowMsg(SoundType.ViceInternet1))
+            if (EventSoundHelper.Instance.CanShowMsg(SoundType.ViceLinkConnection))
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(
                     new PopupWindowModel
@@ -154,7 +368,7 @@ namespace NewClientWpf.Service
                         }
                     });
             }
-            EventSoundHelper.Instance.DoPlaySound(SoundType.ViceInternet1);
+            EventSoundHelper.Instance.DoPlaySound(SoundType.ViceLinkConnection);
         }
 
         private void SubLinkDissConnectTip()
@@ -169,7 +383,7 @@ namespace NewClientWpf.Service
             });
 
 
-            if (EventSoundHelper.Instance.CanShowMsg(SoundType.ViceInternet0))
+            if (EventSoundHelper.Instance.CanShowMsg(SoundType.ViceLinkDiscon))
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(
                     new PopupWindowModel
@@ -183,7 +397,7 @@ namespace NewClientWpf.Service
                     });
             }
 
-            EventSoundHelper.Instance.DoPlaySound(SoundType.ViceInternet0);
+            EventSoundHelper.Instance.DoPlaySound(SoundType.ViceLinkDiscon);
         }
 
         private void ShowTip(string message)
@@ -776,6 +990,221 @@ namespace NewClientWpf.Service
             );
         }
 
+
+        #endregion
+
+        #region 状态与报警
+
+        /// <summary>
+        /// A timed status push: the JT/T 808 state of the device in "data" replaces the stored
+        /// one, its alarm list replaces the device's reported alarms, and a device that sends a
+        /// position is online.
+        /// </summary>
+        private void GetJtVehicleStatus(JObject jsonObject)
+        {
+            if (!(jsonObject.SelectToken("data") is JObject raw))
+                return;
+            var devId = raw.GetToken<string>("$.devIDNO");
+            var device = DeviceManager.Instance.GetDevice(devId);
+            if (device == null || !device.IsJtDev)
+                return;
+
+            var loc = raw.GetToken<LocModel>("$.loc") ?? new LocModel();
+            var vehicle = new JtVehicleStateModel { PlateNo = jsonObject.GetToken<string>("$.plateIdNo") };
+            GetVehicleStatusInfo(vehicle, devId, raw, loc, AppHelper.Instance.GetSpeedUnit(), device.DevType == 12);
+            vehicle.PlateColor = CommonHelper.GetPlateColor(jsonObject.GetToken<int>("$.plateColor"));
+            if (device.IOnline == 0)
+            {
+                device.IOnline = 1;
+                _eventAggregator.GetEvent<RefreshVehicleOnlineInfoEvent>().Publish(new List<VehicleOnlineParam>
+                {
+                    new VehicleOnlineParam { DevId = devId, Online = true, StateChanged = true }
+                });
+            }
+
+            JtVehicleStateManager.Instance.AddOrUpdate(devId, vehicle);
+            DeviceAlarmManager.Instance.ClearJtDevAlarms(devId);
+            DoJtDevAlarms(raw.GetToken<JArray>("$.status.alarms"), devId, loc, vehicle.PlateNo, vehicle.GpsTime, false);
+            _eventAggregator.GetEvent<ReportGpsUpdatedEvent>().Publish(devId);
+        }
+
+        /// <summary>
+        /// Fills the state from a JT/T 808 position ("data" of a status or report push): time,
+        /// position, speed and mileage in the configured unit, and the status texts joined in
+        /// VehicleStatus. The door states are shown for the bus transfer vehicles only.
+        /// </summary>
+        private void GetVehicleStatusInfo(JtVehicleStateModel vehicle, string devId, JObject raw, LocModel loc, int speedUnit, bool isBusTransferVehicle)
+        {
+            var speedText = CommonHelper.GetSpeedUnit(speedUnit);
+            var mileageText = CommonHelper.GetMileageUnit(speedUnit);
+            var statusWord = raw.GetToken<uint>("$.statusDWord");
+
+            vehicle.DevId = devId;
+            vehicle.SimNum = devId;
+            vehicle.GpsTime = (raw.SelectToken("dateTime") ?? raw.SelectToken("datetime") ?? raw.SelectToken("date"))?.ToString();
+            vehicle.Latitude = loc?.Latitude ?? 0;
+            vehicle.Longitude = loc?.Longitude ?? 0;
+            vehicle.Location = $"{vehicle.Latitude:f6},{vehicle.Longitude:f6}";
+            vehicle.Altitude = raw.GetToken<string>("$.altitude") + "m";
+            vehicle.Spd = $"{raw.GetToken<double>("$.speed"):f2}{speedText}";
+            vehicle.Direction = raw.GetToken<int>("$.angle");
+            vehicle.Angle = raw.GetToken<string>("$.angle") + "°";
+            vehicle.Mileage = $"{raw.GetToken<double>("$.mileage")}{mileageText}";
+            vehicle.Fuel = raw.GetToken<int>("$.fuel") + "L";
+            vehicle.ObdSpd = raw.GetToken<string>("$.odometerReadings") + speedText;
+            vehicle.StatusWord = statusWord.ToString();
+
+            vehicle.IsAccNormal = raw.GetToken<bool>("$.status.accOn");
+            vehicle.IsGnssValid = raw.GetToken<bool>("$.status.gnssValid");
+            vehicle.IsInService = raw.GetToken<bool>("$.status.inService");
+            vehicle.IsLatLngEncrypted = raw.GetToken<bool>("$.status.latLngEncrypted");
+            vehicle.IsFuelNormal = raw.GetToken<bool>("$.status.fuelNormal");
+            vehicle.IsElectricNormal = raw.GetToken<bool>("$.status.electricNormal");
+            vehicle.IsDoorLock = raw.GetToken<bool>("$.status.doorLocked");
+            vehicle.AccStatus = ResourceHelper.FindKey(vehicle.IsAccNormal ? "AccOpen" : "AccClose");
+            vehicle.GnssValidStatus = ResourceHelper.FindKey(vehicle.IsGnssValid ? "GpsValid" : "GpsInvalid");
+            vehicle.FuelStatus = ResourceHelper.FindKey(vehicle.IsFuelNormal ? "OilClose" : "OilOpen");
+            vehicle.DoorLockStatus = ResourceHelper.FindKey(vehicle.IsDoorLock ? "DoorLock" : "DoorUnlock");
+            vehicle.ElectricStatus = ResourceHelper.FindKey(vehicle.IsElectricNormal ? "ElectricClose" : "ElectricOpen");
+            vehicle.InServiceStatus = ResourceHelper.FindKey(vehicle.IsInService ? "OperateClose" : "OperateOpen");
+            vehicle.LatLngEncryptedStatus = ResourceHelper.FindKey(vehicle.IsLatLngEncrypted ? "Jt808_RollCall_LngLatEncrypted" : "Jt808_RollCall_LngLatNotEncrypted");
+
+            // Status word bit 22 is running, bit 7 the road offset warning, bit 6 the forward
+            // collision warning, bits 8-9 the carry state and bits 13-15 the front, middle and
+            // back doors.
+            vehicle.IsRunning = (statusWord >> 22 & 0x1) == 1;
+            vehicle.RunningStatus = ResourceHelper.FindKey(vehicle.IsRunning ? "JtStatusVehicleRunning" : "JtStatusVehicleStopped");
+            vehicle.IsOffsetRoadWarning = (statusWord >> 7 & 0x1) == 1;
+            vehicle.OffsetRoadWarningStatus = vehicle.IsOffsetRoadWarning ? ResourceHelper.FindKey("JtStatusOffsetRoadWarning") : "";
+            vehicle.IsForwardCollisionWarning = (statusWord >> 6 & 0x1) == 1;
+            vehicle.ForwardCollisionWarningStatus = vehicle.IsForwardCollisionWarning ? ResourceHelper.FindKey("JtStatusForwardCollisionWarning") : "";
+
+            var statusList = new List<string>
+            {
+                vehicle.AccStatus, vehicle.GnssValidStatus, vehicle.FuelStatus, vehicle.DoorLockStatus, vehicle.ElectricStatus,
+                vehicle.InServiceStatus, vehicle.LatLngEncryptedStatus, VehicleStatusHelper.GetCarryStatus(statusWord >> 8 & 0x3)
+            };
+            if (isBusTransferVehicle)
+            {
+                var doors = new[] { "FrontDoor", "MiddleDoor", "BackDoor" };
+                for (int i = 0; i < doors.Length; i++)
+                {
+                    statusList.Add(ResourceHelper.FindKey(doors[i]) + ResourceHelper.FindKey((statusWord >> (13 + i) & 0x1) == 1 ? "DoorOpen" : "DoorClose"));
+                }
+            }
+
+            statusList.Add(vehicle.RunningStatus);
+            statusList.Add(vehicle.OffsetRoadWarningStatus);
+            statusList.Add(vehicle.ForwardCollisionWarningStatus);
+            vehicle.VehicleStatus = statusList.JoinTogether(',');
+        }
+
+        /// <summary>
+        /// Records the JT/T 808 alarms a device reports (those of a report-now apart, until the
+        /// report ends) and, when showAlarm is set, adds each to the alarm list. Shielded alarm
+        /// types are left out.
+        /// </summary>
+        private void DoJtDevAlarms(JArray alarms, string devId, LocModel loc, string plateNo, string alarmTime, bool showAlarm = true, bool isReport = false)
+        {
+            if (alarms == null)
+                return;
+            var lat = loc?.Latitude ?? 0;
+            var lng = loc?.Longitude ?? 0;
+            foreach (var alarm in alarms)
+            {
+                var type = alarm.GetToken<int>("$.type");
+                if (AlarmShieldHelper.IsAlarmShield(type, true))
+                    continue;
+                var desc = CommonHelper.GetJt808AlarmType(type);
+                if (isReport)
+                    DeviceAlarmManager.Instance.AddOrUpdateJtDevReportAlarmStatus(devId, type.ToString(), desc, true);
+                else
+                    DeviceAlarmManager.Instance.AddOrUpdateJtDevAlarmStatus(devId, type.ToString(), desc, true);
+                if (!showAlarm)
+                    continue;
+                _eventAggregator.GetEvent<AddVehicleAlarmEvent>().Publish(new AddVehicleAlarmEventParam
+                {
+                    DevId = devId,
+                    DevName = plateNo,
+                    AlarmTime = alarmTime,
+                    AlarmType = desc,
+                    DevAlarmType = type,
+                    IsJtDevAlarm = true,
+                    IsStart = true,
+                    Latitude = lat,
+                    Longitude = lng,
+                    Lat_lng = $"{lat:f6},{lng:f6}",
+                    Location = CommonHelper.GetDefaultLocation(lat, lng)
+                });
+            }
+        }
+
+        /// <summary>
+        /// Records the platform alarms of a push and adds each to the alarm list; shielded alarm
+        /// types are left out.
+        /// </summary>
+        private void DoJtDevPlatformAlarms(PlatformAlarmPushModel platAlarmModel)
+        {
+            var device = DeviceManager.Instance.GetDevice(platAlarmModel.DevId);
+            var lat = platAlarmModel.Location?.Latitude ?? 0;
+            var lng = platAlarmModel.Location?.Longitude ?? 0;
+            foreach (var alarm in platAlarmModel.Alarms)
+            {
+                if (AlarmShieldHelper.IsAlarmShield(alarm.AlarmType, true))
+                    continue;
+                var desc = CommonHelper.GetPlatformAlarmTypeDesc(alarm.AlarmType, alarm.MarkerType);
+                DeviceAlarmManager.Instance.AddOrUpdateJtDevPlatformAlarmStatus(platAlarmModel.DevId, alarm.AlarmType.ToString(), desc, true);
+                _eventAggregator.GetEvent<AddVehicleAlarmEvent>().Publish(new AddVehicleAlarmEventParam
+                {
+                    AlarmGuid = alarm.AlarmGuid,
+                    DevId = platAlarmModel.DevId,
+                    DevName = string.IsNullOrEmpty(platAlarmModel.PlateIdNo) ? device?.DevName : platAlarmModel.PlateIdNo,
+                    AlarmTime = platAlarmModel.ReportTime,
+                    AlarmType = desc,
+                    DevAlarmType = alarm.AlarmType,
+                    AlarmContent = alarm.Desc,
+                    IsJtDevAlarm = true,
+                    IsStart = true,
+                    Latitude = lat,
+                    Longitude = lng,
+                    Lat_lng = $"{lat:f6},{lng:f6}",
+                    Location = CommonHelper.GetDefaultLocation(lat, lng)
+                });
+            }
+        }
+
+        /// <summary>
+        /// Shows a reminder that closes by itself, "plate time text"; a shielded alarm type shows
+        /// nothing.
+        /// </summary>
+        private void DoAlarmRemind(string devId, int alarmType, string plateNo, string reportTime, string desc)
+        {
+            if (AlarmShieldHelper.IsAlarmShield(alarmType, true))
+                return;
+            var name = string.IsNullOrEmpty(plateNo) ? DeviceManager.Instance.GetDevice(devId)?.DevName : plateNo;
+            _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
+            {
+                WindowType = PopupWindowType.RegularClose,
+                Vm = new SimplePopupDialogViewModel
+                {
+                    Title = name + desc,
+                    Message = $"{name} {reportTime.ToDateTime():yyyy-MM-dd HH:mm:ss} {desc}",
+                    IsAlarm = true
+                }
+            });
+        }
+
+        /// <summary>
+        /// The deal result (dealResult 0 is success), the other fields of the ETC record as
+        /// "name:value" text, and the row colour.
+        /// </summary>
+        private Tuple<string, string, System.Windows.Media.SolidColorBrush> GetEtcInfo(JToken etcInfo)
+        {
+            var success = etcInfo.GetToken<int>("$.dealResult") == 0;
+            var content = etcInfo.Children<JProperty>().Where(p => p.Name != "dealResult").Select(p => $"{p.Name}:{p.Value}").JoinTogether(',');
+            return Tuple.Create(ResourceHelper.FindKey(success ? "Success" : "Failed"), content,
+                success ? System.Windows.Media.Brushes.Green : System.Windows.Media.Brushes.Red);
+        }
 
         #endregion
     }

@@ -1,5 +1,6 @@
 using CommonServiceLocator;
 using Newtonsoft.Json.Linq;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.PubStubEvents;
@@ -45,24 +46,24 @@ namespace NewClientWpf.Service
             var cmdType = jObj.GetToken<int>("$.CmdType");
             switch (cmdType)
             {
-                case JsonTboxCmdTag.TBOX_ONLINE:
+                case TBoxCmdType.DevOnline:
                     DoDevOnline(jObj);
                     break;
 
-                case JsonTboxCmdTag.TBOX_OFFLINE:
+                case TBoxCmdType.DevOffline:
                     DoDevOffline(jObj);
                     break;
 
-                case JsonTboxCmdTag.TBOX_GPS:
-                case JsonTboxCmdTag.TBOX_EX_GPS:
+                case TBoxCmdType.Gps:
+                case TBoxCmdType.GpsBatch:
                     DoDevGps(jObj);
                     break;
 
-                case JsonTboxCmdTag.TBOX_PARAMS:
+                case TBoxCmdType.DevParams:
                     DoDevParams(jObj);
                     break;
 
-                case JsonTboxCmdTag.TBOX_COMMONRESP:
+                case TBoxCmdType.CommonResponse:
                     DoDevCommon(jObj);
                     break;
             }
@@ -335,10 +336,10 @@ namespace NewClientWpf.Service
             var queryToken = jObj.GetToken<string>("$.UniqueNO");
             switch (srcCmd)
             {
-                case JsonTboxCmdTag.TBOX_GET_PARAM:
+                case TBoxCmdType.QueryDevParams:
                     var queryParam = new ReceivedTboxParamEventParam
                     {
-                        CmdType = JsonTboxCmdTag.TBOX_COMMONRESP,
+                        CmdType = TBoxCmdType.CommonResponse,
                         SrcCmdType = srcCmd,
                         DevId = devId,
                         Result = result,
@@ -348,10 +349,10 @@ namespace NewClientWpf.Service
                         .Publish(queryParam);
                     break;
 
-                case JsonTboxCmdTag.TBOX_SET_PARAM:
+                case TBoxCmdType.SetDevParams:
                     var setParam = new ReceivedTboxParamEventParam
                     {
-                        CmdType = JsonTboxCmdTag.TBOX_COMMONRESP,
+                        CmdType = TBoxCmdType.CommonResponse,
                         SrcCmdType = srcCmd,
                         DevId = devId,
                         Result = result,
@@ -361,10 +362,10 @@ namespace NewClientWpf.Service
                         .Publish(setParam);
                     break;
 
-                case JsonTboxCmdTag.TBOX_CONTROL:
+                case TBoxCmdType.VehiControl:
                     var ctlParam = new ReceivedTboxParamEventParam
                     {
-                        CmdType = JsonTboxCmdTag.TBOX_COMMONRESP,
+                        CmdType = TBoxCmdType.CommonResponse,
                         SrcCmdType = srcCmd,
                         DevId = devId,
                         Result = result

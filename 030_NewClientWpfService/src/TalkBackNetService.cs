@@ -401,7 +401,7 @@ namespace NewClientWpf.Service
                                     _eventAggregator.GetEvent<CloseShellEvent>().Publish(true);
                                 })
                             },
-                            WindowType = WindowTypes.SimplePopupDialog
+                            WindowType = WindowType.SimplePopupDialog
                         });
                     }
                 });

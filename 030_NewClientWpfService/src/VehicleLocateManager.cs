@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using NewClientWpf.Model;
 using NewClientWpf.Util;
 
 namespace NewClientWpf.Service
@@ -66,7 +67,7 @@ namespace NewClientWpf.Service
                     // AMAP China map; otherwise the coordinate text is returned.
                     if (ConfigHelper.GetAppConfig(ConfigHelper.UseClientAddressrResolution) == 1.ToString()
                     && !string.IsNullOrEmpty(ConfigHelper.GetAppConfig(ConfigHelper.AMAP_Key))
-                    && AppHelper.Instance.GetMapType() == (int)MAP_STYLE.AMAP_CHINA)
+                    && AppHelper.Instance.GetMapType() == (int)MapType.MapType_Amap)
                     {
                         string latLng = string.Format("{0},{1}", lat, lng);
                         // Rounding through f6 makes the key match the six-decimal form stored in
@@ -102,7 +103,7 @@ namespace NewClientWpf.Service
 
                     #region 优先调用客户端查找地址信息
                     if (ConfigHelper.GetAppConfig(ConfigHelper.UseClientAddressrResolution) == 1.ToString()
-                    && AppHelper.Instance.GetMapType() == (int)MAP_STYLE.AMAP_CHINA)
+                    && AppHelper.Instance.GetMapType() == (int)MapType.MapType_Amap)
                     {
                         string latLng = string.Format("{0},{1}", lat, lng);
                         GetAddressByClient(Convert.ToDouble(string.Format("{0:f6}", lat)),

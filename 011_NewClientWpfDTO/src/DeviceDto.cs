@@ -37,7 +37,7 @@ namespace NewClientWpf.DTO {
             // Coordinates arrive as integer millionths of a degree, so 113500000 becomes 113.5
             // before FixGps adjusts them.
             CommonHelper.FixGps(entity.nJingDu / 1e6, entity.nWeiDu / 1e6,
-                               out jingDu, out weiDu);
+                               ref jingDu, ref weiDu);
             // Module bits: bit 0 or bit 7 means fuel sensor, bit 1 fuel control, bit 2 electric
             // control, bit 3 TTS, bit 10 AiVt. Example 0x409 sets fuel sensor, TTS and AiVt.
             dev.SupportFuelSensor = ((entity.uiModule >> 7 & 1) == 1) || ((entity.uiModule & 1) == 1);
@@ -148,7 +148,7 @@ namespace NewClientWpf.DTO {
             // JSON stores longitude and latitude as millionths of a degree too; longitude goes
             // first into FixGps.
             CommonHelper.FixGps(longitude / 1e6, latitude / 1e6,
-                               out jingDu, out weiDu);
+                               ref jingDu, ref weiDu);
             //special field process
 
             var flag = entity.GetToken<uint>("$.module");

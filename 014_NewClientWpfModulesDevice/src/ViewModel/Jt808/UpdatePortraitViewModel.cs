@@ -180,6 +180,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
 
         private void OnCancel()
         {
+            _eventAggregator.GetEvent<CloseUpdatePortraitWindowEvent>().Publish(string.Empty);
         }
 
         #endregion

@@ -345,6 +345,22 @@ namespace NewClientWpf.Service
         }
 
         /// <summary>
+        /// Keeps the online state that the tree last showed for the device.
+        /// </summary>
+        public void AddDeviceStatus(string devId, VehicleOnlineParam state)
+        {
+            if (string.IsNullOrEmpty(devId) || state == null)
+            {
+                return;
+            }
+
+            lock (DevLocker)
+            {
+                _devOnlineStateDict[devId] = state.Online;
+            }
+        }
+
+        /// <summary>
         /// Get GPS device model from device list using device ID.
         /// </summary>
         /// <param name="devId"></param>
@@ -2665,7 +2681,7 @@ namespace NewClientWpf.Service
             // Only a valid position goes through FixGps; an invalid one is sent as it is.
             if (CommonHelper.IsValidPosition(lon, lat))
             {
-                CommonHelper.FixGps(lon, lat, out lon, out lat);
+                CommonHelper.FixGps(lon, lat, ref lon, ref lat);
             }
 
             return new UpdateVehicleJsonParam
@@ -2702,7 +2718,7 @@ namespace NewClientWpf.Service
 
             if (CommonHelper.IsValidPosition(lon, lat))
             {
-                CommonHelper.FixGps(lon, lat, out lon, out lat);
+                CommonHelper.FixGps(lon, lat, ref lon, ref lat);
             }
 
             int vehicleStatus = Instance.GetTboxVehicleStatusIcon(device.IOnline, device.ExtVehiGps.GpsValid,
@@ -2758,7 +2774,7 @@ namespace NewClientWpf.Service
 
             if (CommonHelper.IsValidPosition(lon, lat))
             {
-                CommonHelper.FixGps(lon, lat, out lon, out lat);
+                CommonHelper.FixGps(lon, lat, ref lon, ref lat);
             }
 
             // vehicleStatus holds the direction at this point and only feeds MoveDirection. The
@@ -2899,7 +2915,7 @@ namespace NewClientWpf.Service
             double mapCenterLon = 0;
             double mapCenterLat = 0;
             // The centre is corrected from whatever position is held, valid or not.
-            CommonHelper.FixGps(naLng / 1000000.0, naLat / 1000000.0, out mapCenterLon, out mapCenterLat);
+            CommonHelper.FixGps(naLng / 1000000.0, naLat / 1000000.0, ref mapCenterLon, ref mapCenterLat);
 
             var module = (uint)model.module;
             // module bits: 0 or 7 for fuel sensor, 1 for fuel control, 2 for electric control, 3

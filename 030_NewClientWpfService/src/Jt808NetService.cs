@@ -805,7 +805,7 @@ namespace NewClientWpf.Service
                 // GeoDecodeFixGps receives the same variables as input and as ref output, so
                 // fixLng and fixLat are overwritten in place.
                 CommonHelper.GeoDecodeFixGps(fixLng, fixLat, ref fixLng, ref fixLat);
-                PositionManager.Instance.Register(new PositionParam { DevId = device.DevID, Id = device.nID, Longitude = $"{fixLat:f6}", Latitude = $"{fixLng:f6}" });
+                PositionManager.Instance.Register(new PositionParam { DevId = device.DevID, Id = device.nID, Longitude = $"{fixLng:f6}", Latitude = $"{fixLat:f6}" });
 
                 // 更新至双北斗状态管理
                 JtVehicleStateManager.Instance.AddOrUpdateReportData(mobile, vehicle);
@@ -874,7 +874,7 @@ namespace NewClientWpf.Service
                 double fixLng = vehicle.Longitude;
 
                 CommonHelper.GeoDecodeFixGps(fixLng, fixLat, ref fixLng, ref fixLat);
-                PositionManager.Instance.Register(new PositionParam { DevId = device.DevID, Id = device.nID, Longitude = $"{fixLat:f6}", Latitude = $"{fixLng:f6}" });
+                PositionManager.Instance.Register(new PositionParam { DevId = device.DevID, Id = device.nID, Longitude = $"{fixLng:f6}", Latitude = $"{fixLat:f6}" });
 
                 // 更新至双北斗状态管理
                 JtVehicleStateManager.Instance.AddOrUpdateReportData(mobile, vehicle);

@@ -313,6 +313,18 @@ namespace NewClientWpf.Util
 
         }
 
+        /// <summary>
+        /// The device alarm code of a JT/T 808 alarm bit, by the table above.
+        /// </summary>
+        internal static bool TryGetIvmsAlarmType(int jt808AlarmBit, out int alarmType)
+        {
+            lock (_jt808ToAlarmTypes)
+            {
+                if (_jt808ToAlarmTypes.Count == 0) InitJt808AlarmTypes();
+            }
+            return _jt808ToAlarmTypes.TryGetValue(jt808AlarmBit, out alarmType);
+        }
+
         private static int _userAlarmShieldHandle = 0;
         /// <summary>
         /// With isJt the code is first translated through the JT808 table, e.g. 29 checks key

@@ -121,7 +121,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             get
             {
                 var data = CurrentPage?.GetType().GetProperty("CurrentData")?.GetValue(CurrentPage);
-                return data == null ? new object[0] : new[] { data };
+                return data == null ? new List<object>() : new List<object> { data };
             }
         }
 

@@ -46,6 +46,7 @@ namespace NewClientWpf.Modules.Device.Model.ParamConfig
                 // still marks the model as loaded.
                 var node = doc.SelectSingleNode("REC_SD_BACKUP");
                 Enable = node.ReadAttribute("enable");
+                _isXmlParams = true;
             }
             catch (Exception e)
             {

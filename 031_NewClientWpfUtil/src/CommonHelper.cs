@@ -172,7 +172,7 @@ namespace NewClientWpf.Util
         /// <summary>
         /// The compressed track data of a track query, as UnzipBase64String.
         /// </summary>
-        public static string UnzipTrackBase64String(string base64)
+        public static string UnzipTrackBase64String(this string base64)
         {
             return UnzipBase64String(base64);
         }
@@ -437,7 +437,7 @@ namespace NewClientWpf.Util
             return GetTimeStamp(DateTime.Now);
         }
 
-        public static uint GetTimeStamp(DateTime time)
+        public static uint GetTimeStamp(this DateTime time)
         {
             return (uint)(time.ToMillisecondTimeStamp() / 1000);
         }
@@ -621,7 +621,7 @@ namespace NewClientWpf.Util
         /// <summary>
         /// The compass text of a heading in degrees.
         /// </summary>
-        public static string FormatGpsDirection(uint angle)
+        public static string FormatGpsDirection(this uint angle)
         {
             return ResourceHelper.FindKey(DirectionKeys[((int)(angle % 360)).GetVehicleDirection()]);
         }

@@ -19,11 +19,19 @@ namespace NewClientWpf.Util.Extensions
         }
 
         /// <summary>
+        /// The time as "yyyy-MM-dd HH:mm:ss".
+        /// </summary>
+        public static string GetLongStr(this DateTime time)
+        {
+            return time.ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        /// <summary>
         /// Milliseconds since 1970-01-01 UTC of a local time.
         /// </summary>
-        public static long ToMillisecondTimeStamp(this DateTime time)
+        public static ulong ToMillisecondTimeStamp(this DateTime time)
         {
-            return new DateTimeOffset(time.Kind == DateTimeKind.Utc ? time : DateTime.SpecifyKind(time, DateTimeKind.Local)).ToUnixTimeMilliseconds();
+            return (ulong)new DateTimeOffset(time.Kind == DateTimeKind.Utc ? time : DateTime.SpecifyKind(time, DateTimeKind.Local)).ToUnixTimeMilliseconds();
         }
     }
 }

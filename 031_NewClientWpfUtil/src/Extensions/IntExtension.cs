@@ -11,12 +11,21 @@ namespace NewClientWpf.Util.Extensions
         }
 
         /// <summary>
-        /// Whether channel index (0-based) is enabled in a channel mask. A mask of null means
-        /// every channel is enabled.
+        /// Whether alarms of this type are muted (AlarmShieldHelper.IsAlarmShield).
         /// </summary>
-        public static bool ChannelEnable(this uint? mask, int index)
+        public static bool IsAlarmShield(this int alarmType, bool isJt)
         {
-            return mask == null || mask.Value.ChannelEnable(index);
+            return AlarmShieldHelper.IsAlarmShield(alarmType, isJt);
+        }
+
+        /// <summary>
+        /// Whether bit index (0-based channel) of a channel mask is set. A null mask gives
+        /// whenNull: true for the enabled channels (no mask, every channel on), false for the
+        /// private ones.
+        /// </summary>
+        public static bool ChannelEnable(this uint? mask, int index, bool whenNull = true)
+        {
+            return mask == null ? whenNull : mask.Value.ChannelEnable(index);
         }
 
         public static bool ChannelEnable(this uint mask, int index)

@@ -123,7 +123,7 @@ namespace NewClientWpf.Util.Extensions
         /// <summary>
         /// Returns defaultValue for null, empty, non-numeric or out-of-range text.
         /// </summary>
-        public static int ToInt(this string source, int defaultValue)
+        public static int ToInt(this string source, int defaultValue = 0)
         {
             int res = defaultValue;
             if (int.TryParse(source, out int r))
@@ -133,7 +133,7 @@ namespace NewClientWpf.Util.Extensions
             return res;
         }
 
-        public static uint ToUint(this string source, uint defaultValue)
+        public static uint ToUint(this string source, uint defaultValue = 0)
         {
             if (uint.TryParse(source, out uint res))
             {
@@ -360,6 +360,19 @@ namespace NewClientWpf.Util.Extensions
         public static string FindKey(this string resourceKey)
         {
             return ResourceHelper.FindKey(resourceKey);
+        }
+
+        /// <summary>
+        /// A device time text, compact ("yyyyMMddHHmmss", "yyMMddHHmmss") or in any form DateTime
+        /// reads, or default(DateTime).
+        /// </summary>
+        public static DateTime ToNormalDateTime(this string source)
+        {
+            if (DateTime.TryParseExact(source, new[] { "yyyyMMddHHmmss", "yyMMddHHmmss" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out var value))
+            {
+                return value;
+            }
+            return source.ToDateTime();
         }
     }
 }

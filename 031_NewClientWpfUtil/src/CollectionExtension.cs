@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace NewClientWpf.Util.Extensions
+namespace NewClientWpf.Util
 {
     public static class CollectionExtension
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using NewClientWpf.Controls.Converts;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.Model.ParamConfig;
 

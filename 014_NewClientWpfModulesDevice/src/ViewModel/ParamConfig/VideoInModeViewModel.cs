@@ -47,10 +47,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.ParamConfig
         private  void InitDataSource()
         {
             CurrentData = new VideoInModeModel();
-            EnableDataSource = new List<Model.KeyValueModel>()
+            EnableDataSource = new List<NewClientWpf.Model.KeyValueModel>()
             {
-                new Model.KeyValueModel{Name = ResourceHelper.FindKey("Disable"), Value = "0"},
-                new Model.KeyValueModel{Name = ResourceHelper.FindKey("Enable"), Value = "1"},
+                new NewClientWpf.Model.KeyValueModel{Name = ResourceHelper.FindKey("Disable"), Value = "0"},
+                new NewClientWpf.Model.KeyValueModel{Name = ResourceHelper.FindKey("Enable"), Value = "1"},
             };
         }
 

@@ -30,24 +30,24 @@ namespace NewClientWpf.Modules.Device.ViewModel.ParamConfig
         {
             // Values "0" and "1" are what the model reads and writes; the names are display text
             // only.
-            AlarmTypeDataSource = new List<Model.KeyValueModel>()
+            AlarmTypeDataSource = new List<NewClientWpf.Model.KeyValueModel>()
             {
-                new Model.KeyValueModel{Name=ResourceHelper.FindKey("AlarmAlarmType"), Value="0"},
-                new Model.KeyValueModel{Name=ResourceHelper.FindKey("EventAlarmType"), Value="1"},
+                new NewClientWpf.Model.KeyValueModel{Name=ResourceHelper.FindKey("AlarmAlarmType"), Value="0"},
+                new NewClientWpf.Model.KeyValueModel{Name=ResourceHelper.FindKey("EventAlarmType"), Value="1"},
             };
 
-            EnableDataSource = new List<Model.KeyValueModel>()
+            EnableDataSource = new List<NewClientWpf.Model.KeyValueModel>()
             {
-                new Model.KeyValueModel{Name = ResourceHelper.FindKey("Disable"), Value = "0"},
-                new Model.KeyValueModel{Name = ResourceHelper.FindKey("Enable"), Value = "1"},
+                new NewClientWpf.Model.KeyValueModel{Name = ResourceHelper.FindKey("Disable"), Value = "0"},
+                new NewClientWpf.Model.KeyValueModel{Name = ResourceHelper.FindKey("Enable"), Value = "1"},
             };
 
             // Lower value means higher sensitivity: 0 is high, 2 is low.
-            SensitivityDataSource = new List<Model.KeyValueModel>()
+            SensitivityDataSource = new List<NewClientWpf.Model.KeyValueModel>()
             {
-                new Model.KeyValueModel{Name=ResourceHelper.FindKey("SensivitityHigh"), Value="0"},
-                new Model.KeyValueModel{Name=ResourceHelper.FindKey("SensivitityMiddle"), Value="1"},
-                new Model.KeyValueModel{Name=ResourceHelper.FindKey("SensivitityLow"), Value="2"},
+                new NewClientWpf.Model.KeyValueModel{Name=ResourceHelper.FindKey("SensivitityHigh"), Value="0"},
+                new NewClientWpf.Model.KeyValueModel{Name=ResourceHelper.FindKey("SensivitityMiddle"), Value="1"},
+                new NewClientWpf.Model.KeyValueModel{Name=ResourceHelper.FindKey("SensivitityLow"), Value="2"},
             };
         }
 

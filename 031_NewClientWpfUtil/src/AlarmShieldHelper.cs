@@ -59,6 +59,14 @@ namespace NewClientWpf.Util
         /// </summary>
         public static HashSet<string> AlarmShieldKeys { get; private set; }
 
+        /// <summary>
+        /// The JT/T 808 table is built once, when the helper is first used.
+        /// </summary>
+        static AlarmShieldHelper()
+        {
+            InitJt808AlarmTypes();
+        }
+
 
         /// <summary>
         /// Builds group and item nodes from AlarmShield.xml in the application directory. Returns
@@ -318,10 +326,6 @@ namespace NewClientWpf.Util
         /// </summary>
         internal static bool TryGetIvmsAlarmType(int jt808AlarmBit, out int alarmType)
         {
-            lock (_jt808ToAlarmTypes)
-            {
-                if (_jt808ToAlarmTypes.Count == 0) InitJt808AlarmTypes();
-            }
             return _jt808ToAlarmTypes.TryGetValue(jt808AlarmBit, out alarmType);
         }
 

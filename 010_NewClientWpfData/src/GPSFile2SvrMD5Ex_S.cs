@@ -15,8 +15,8 @@ namespace NewClientWpf.Data
         /// though a managed char is 2 bytes. Marshal.SizeOf counts them as 1 each.
         /// </summary>
         private readonly char nProtocol;
-        private readonly char nFactoryType;
-        private readonly char nDevType;
+        public char nFactoryType;
+        public char nDevType;
         public byte nDevSubType;
 
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 116)]

@@ -178,9 +178,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         private void InitCommand()
         {
             ExportCommand = new DelegateCommand(OnExport);
-            // Select and double-click take StatisticsAlarmModel, while the rows are
-            // StatisticsAbnormalOfflineModel. The command argument type decides what actually
-            // reaches these handlers.
+            // Select and double-click take StatisticsAlarmModel, the base of the
+            // StatisticsAbnormalOfflineModel rows.
             SelectCommand = new DelegateCommand<StatisticsAlarmModel>(OnSelect);
             MouseDoubleClickCommand = new DelegateCommand<StatisticsAlarmModel>(OnCheckDevice);
             ScrollChangedCommand = new DelegateCommand<ScrollChangedEventArgs>(OnScrollChanged);

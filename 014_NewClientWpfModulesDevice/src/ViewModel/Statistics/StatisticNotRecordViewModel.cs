@@ -160,9 +160,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         {
             LoadedCommand = new DelegateCommand(OnLoaded);
             ExportCommand = new DelegateCommand(OnExport);
-            // Both row commands take StatisticsAlarmModel, and a parameter of any other type, such
-            // as a StatisticsNoRecordingModel row, may fail the command's type check instead of
-            // reaching the handler.
+            // Both row handlers take StatisticsAlarmModel, the base of the StatisticsNoRecordingModel
+            // rows.
             SelectCommand = new DelegateCommand<StatisticsAlarmModel>(OnSelect);
             MouseDoubleClickCommand = new DelegateCommand<StatisticsNoRecordingModel>(OnCheckDevice);
             FilterCommand = new DelegateCommand(OnFilter);
@@ -213,7 +212,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
             devices.ForEach(device =>
             {
                 //Tbox设备不是录像
-                if (device.IsTboxDev() || device.IsJtDev())
+                if (device.IsTboxDev() || device.IsJtDev)
                     return;
                 VehicleStateModel state = DeviceManager.Instance.GetStatus(device.DevID);
                 if (state == null)

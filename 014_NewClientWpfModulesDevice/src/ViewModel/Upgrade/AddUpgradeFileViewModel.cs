@@ -20,7 +20,6 @@ using NewClientWpf.PubStubEvents;
 using System.IO;
 using System.Windows.Forms;
 using NewClientWpf.Util.Extensions;
-using NewClientWpf.Util.Output;
 using NewClientWpf.Modules.Device.Events;
 
 

@@ -19,12 +19,10 @@ using System.Windows;
 using CommonServiceLocator;
 using NewClientWpf.Util.Extensions;
 using NewClientWpf.Modules.Device.Model.OfflineUpgrade;
-using NewClientWpf.Util.Output;
 using NewClientWpf.Util.Extensions;
 
 using Newtonsoft.Json;
 using System.ComponentModel.Composition;
-using Prism;
 using System.Collections.Concurrent;
 
 

@@ -10,7 +10,6 @@ using NewClientWpf.Modules.Device.Events;
 using NewClientWpf.Modules.Device.Model.OfflineUpgrade;
 using NewClientWpf.Modules.Device.MyWindow;
 using NewClientWpf.Modules.Device.MyWindow.Upgrade;
-using NewClientWpf.Modules.Device.MyWindow.UpgradeRecord;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
 using NewClientWpf.Util;

@@ -8,7 +8,7 @@ using System.Windows.Documents;
 using Microsoft.Win32;
 
 using NewClientWpf.Apis;
-using NewClientWpf.Apis.MediaNetLIB;
+using static NewClientWpf.Apis.MediaNetLIB;
 using NewClientWpf.DTO;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;

@@ -15,16 +15,10 @@ using System.Linq;
 using NewClientWpf.Model;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model.JsonModel;
-using NewClientWpf.Model.PlaybackParam;
-using NewClientWpf.Model.Enum;
-using NewClientWpf.Properties;
 using NewClientWpf.Data;
 using NewClientWpf.Service;
 using NewClientWpf.DTO;
-using NewClientWpf.Model.ResultData;
-using NewClientWpf.Data.HttpClientService.Impl;
 using NewClientWpf.Util.Extensions;
-using NewClientWpf.Infrastructure.Handler;
 using System.Diagnostics;
 using System.Windows.Threading;
 using NewClientWpf.Apis;
@@ -438,7 +432,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                                     _eventAggregator.GetEvent<CloseShellEvent>().Publish(true);
                                 }),
                             },
-                            WindowType = Infrastructure.CommonStructs.PopupWindowType.KickUser
+                            WindowType = Infrastructure.PopupWindowType.KickUser
                         });
                     }
                 }

@@ -23,8 +23,6 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
-using Xceed.Wpf.Toolkit.Primitives;
-using MahApps.Metro.Controls.Dialogs;
 using System.Collections.Generic;
 
 namespace NewClientWpf.Modules.Device.ViewModel

@@ -1,22 +1,16 @@
 using CommonServiceLocator;
 using NewClientWpf.Controls;
-using NewClientWpf.Controls.MsgBox;
 using NewClientWpf.Controls.UserControls;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
-using NewClientWpf.Infrastructure.Enums;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
-using NewClientWpf.Model.JsonModel.JtDev;
-using NewClientWpf.Model.JsonModel.Requests;
+using NetworkCommonLib.Models;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
-using NewClientWpf.Util.Converters;
 using NewClientWpf.Util.Extensions;
-using NewClientWpf.Util.Serializer;
-using NewjtClient;
 using Prism.Regions;
 using System;
 using System.Collections.Generic;
@@ -228,16 +222,13 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         DeviceManager.Instance.AddDeviceStatus(state.DevId, state);
                         // The node is assigned only when the status has changed, which avoids
                         // needless change notifications on the tree.
-                        if (device.Status != state.OnlineStatus) {
-                            device.Status = state.OnlineStatus;
+                        var isOnline = state.Online ? 1 : 0;
+                        if (device.IsOnline != isOnline) {
+                            device.IsOnline = isOnline;
                         }
 
-                        var generalAlarm = new StandardAlarmParam { DevId = device.NodeId };
-                        // IsAlarm is nullable, and .Value throws on null. The catch below then
-                        // logs that and skips the remaining states.
-                        generalAlarm.AlarmType = state.IsAlarm. Value ? (int)VehicleAlarms.RmtAlarm : (int)VehicleAlarms.None;
-                        device.VehicleAlarm = generalAlarm;
-                        if (device.IsMonitor) {
+                        // A checked vehicle is one in the monitor list.
+                        if (device.IsChecked == true) {
                             monitorNodes.Add(device);
                         }
                     }

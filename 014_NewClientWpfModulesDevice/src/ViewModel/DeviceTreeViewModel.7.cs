@@ -11,6 +11,7 @@ using static NewClientWpf.Apis.MediaNetLIB;
 
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model;
+using NewClientWpf.Modules.Device.Model;
 using NewClientWpf.Modules.Device.MyWindow;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;

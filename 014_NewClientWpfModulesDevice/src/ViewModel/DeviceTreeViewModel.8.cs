@@ -1,14 +1,10 @@
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
-using NewClientWpf.Infrastructure.Dialogs;
-using NewClientWpf.Infrastructure.Services;
-using NewClientWpf.Infrastructure.Events;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.View;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
-using NewClientWpf.UI.Settings.Monitor;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -20,23 +16,8 @@ using CommonServiceLocator;
 using Prism.Events;
 using Prism.Modularity;
 using Xceed.Wpf.Toolkit;
-using MahApps.Metro.Controls;
-using NewClientWpf.Model.UiModel.Monitor;
 using NewClientWpf.Util.Extensions;
 using static NewClientWpf.Model.VehicleNode;
-using NewClientWpf.Infrastructure.CommonFunctions;
-using NewClientWpf.Model.UiModel.Monitor.Remote;
-using NewClientWpf.Model.UiModel.Config;
-using NewClientWpf.UI.Settings.Monitor.ChangeABNLinkCh;
-using NewClientWpf.Model.UiModel.Tools;
-using NewClientWpf.ViewModel;
-using NewClientWpf.Modules.Device.view.DeviceRoute;
-using NewClientWpf.Infrastructure.Extension;
-using NewClientWpf.Util.ConstSetting;
-using NewClientWpf.UI.Settings.DispatchCenter;
-using MahApps.Metro.Converters;
-using NewClientWpf.UI.Settings.Monitor.RemoteConfig;
-using NewClientWpf.UI.Settings.Monitor.AssemblyCarSettings;
 
 namespace NewClientWpf.Modules.Device.ViewModel
 {

@@ -2,6 +2,8 @@ using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
+using NewClientWpf.Modules.Device.Model;
+using NetworkCommonLib.Models;
 using NewClientWpf.Modules.Device.View;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;

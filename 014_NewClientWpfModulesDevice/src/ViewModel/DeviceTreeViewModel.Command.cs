@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.Model;
 using NewClientWpf.Modules.Device.View.AiParamConfig;
-using NewClientWpf.Modules.Device.ViewModel.Http;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
@@ -11,7 +10,6 @@ using NewClientWpf.Util.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using NewClientWpf.Util.Interfaces;
 using NewClientWpf.Modules.Device.MyWindow;
 namespace NewClientWpf.Modules.Device.ViewModel
 {

@@ -6,7 +6,7 @@ using NewClientWpf.Service;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using NewClientWpf.Apis;
-using NewClientWpf.Apis.MediaNetLIB;
+using static NewClientWpf.Apis.MediaNetLIB;
 using Prism.Events;
 using System;
 using System.Collections.Concurrent;

@@ -26,5 +26,7 @@ namespace NewClientWpf.Data
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
         public byte[] szReserve;
         public ushort usStructSize;
+        /// <summary>GPS report interval in seconds; 0 when the device does not report it.</summary>
+        public int gpsInterval;
     }
 }

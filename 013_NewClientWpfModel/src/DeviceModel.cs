@@ -28,6 +28,9 @@ namespace NewClientWpf.Model
         public string Remark { get; set; }
         /// <summary>1 online, 0 offline.</summary>
         public int IOnline { get; set; }
+        /// <summary>Talk-back state of the device in the intercom group list.</summary>
+        public bool IsTalking { get; set; }
+        public string TalkDes { get; set; }
         public int VehicleIcon { get; set; }
         public int VehicleStatus { get; set; }
         public string PlateColor { get; set; }

@@ -33,6 +33,8 @@ namespace NewClientWpf.Model
         public int ZoomLevel { get => _zoomLevel; set => Set(() => ZoomLevel, ref _zoomLevel, value); }
         private int _zoomMapType;
         public int ZoomMapType { get => _zoomMapType; set => Set(() => ZoomMapType, ref _zoomMapType, value); }
+        private int _markerHandle;
+        public int MarkerHandle { get => _markerHandle; set => Set(() => MarkerHandle, ref _markerHandle, value); }
         private bool _isChecked;
         public bool IsChecked { get => _isChecked; set => Set(() => IsChecked, ref _isChecked, value); }
     }

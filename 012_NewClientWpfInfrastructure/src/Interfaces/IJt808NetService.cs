@@ -22,7 +22,7 @@ namespace NewClientWpf.Infrastructure.Interfaces
         /// RequestBaseModel. The reply reaches sucCallback as a string, and failCallback gets
         /// nothing.
         /// </summary>
-        int WebSocketRequest<TRequest>(TRequest requestParam, Action<string> sucCallback, Action failCallback, uint timeout = 30000) where TRequest : RequestBaseModel;
+        int WebSocketRequest<TRequest>(TRequest requestParam, Action<string> sucCallback, Action failCallback, uint timeOut = 30000) where TRequest : RequestBaseModel;
 
         /// <summary>
         /// Subscribes to GPS data for the listed device IDs.

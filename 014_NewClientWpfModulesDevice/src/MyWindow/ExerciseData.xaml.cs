@@ -22,13 +22,13 @@ namespace NewClientWpf.Modules.Device.MyWindow
         /// Write-only; assigning replaces the DataContext that every binding in this window
         /// resolves against.
         /// </summary>
-        ExerciseDataViewModel VM { set => DataContext = value; }
+        Jt2019DrivingDataCollectionViewModel VM { set => DataContext = value; }
 
         public ExerciseData(string devID)
         {
             InitializeComponent();
             DevID = devID;
-            VM = new ExerciseDataViewModel(devID);
+            VM = new Jt2019DrivingDataCollectionViewModel(devID);
 
         }
 

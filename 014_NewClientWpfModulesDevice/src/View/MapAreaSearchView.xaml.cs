@@ -7,6 +7,7 @@ using System.Windows.Automation;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using CommonServiceLocator;
+using NetworkCommonLib;
 using NewClientWpf.Controls;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.Events;

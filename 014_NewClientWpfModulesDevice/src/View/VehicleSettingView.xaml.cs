@@ -2,7 +2,6 @@ using NewClientWpf.Modules.Device.View.ParamConfig;
 using NewClientWpf.Modules.Device.ViewModel;
 using NewClientWpf.Modules.Device.ViewModel.ParamConfig;
 using NewClientWpf.PubStubEvents;
-using MahApps.Metro.Controls;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

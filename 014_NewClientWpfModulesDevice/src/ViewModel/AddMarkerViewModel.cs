@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using NewClientWpf.Apis;
 using NewClientWpf.Data;
-using NewClientWpf.Data.DataSource;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
@@ -511,8 +510,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // tracked in fields so ReleasePtr can free them together.
             var cMDMapMarker = new CMDMapMarker
             {
-                pMarker = _markerDataPtr,
-                pLngLat = _lngLatDataPtr,
+                pMarker = (int)_markerDataPtr,
+                pLngLat = (int)_lngLatDataPtr,
                 nLngLatCount = (int)lngLatCount
             };
 

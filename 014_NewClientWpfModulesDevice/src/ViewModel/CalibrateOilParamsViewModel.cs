@@ -1,6 +1,5 @@
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
-using NewClientWpf.Infrastructure.Extensions;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.Model;

@@ -1,3 +1,4 @@
+using NetworkCommonLib;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;

@@ -9,16 +9,16 @@ using System.Text;
 using System.Windows;
 using CommonServiceLocator;
 using NewClientWpf.Apis;
-using NewClientWpf.Apis.MediaNetLIB;
-using NewClientWpf.Apis.NetApi;
+using static NewClientWpf.Apis.MediaNetLIB;
+using static NewClientWpf.Apis.NetApi;
+using FUNMsgCB = NewClientWpf.Apis.MediaNetLIB.FUNMsgCB;
+using FUNDataCB = NewClientWpf.Apis.MediaNetLIB.FUNDataCB;
 using NewClientWpf.Controls;
 using NewClientWpf.Data;
 using NewClientWpf.DTO;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
-using NewClientWpf.Infrastructure.Protocol;
 using NewClientWpf.Model;
-using NewClientWpf.Model.Statistics;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
@@ -269,7 +269,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 FUNMCMsgCB setMotionDetectMsgCb = SetMotionDetectMsgCb;
                 Ls_setMotionDetectMsgCb.Add(setMotionDetectMsgCb);
                 var result = _networkService.MCSetMotionParam(
-                    (CurrentChannel as DeviceNode)?.ParentNode?.NodeId, CurrentChannel.ChannelIndex, pParam,
+                    (CurrentChannel as DeviceNode)?.ParentNode?.NodeId, (int)CurrentChannel.ChannelIndex, pParam,
                     this.GetHandle(), setMotionDetectMsgCb, ref _motionDetectHandle);
                 // A nonzero return means the request was not sent, so no callback will arrive to
                 // report it.
@@ -417,7 +417,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     _userLogService.WriteLog(2, 7, (CurrentChannel as DeviceNode)?.ParentNode?.NodeId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, ResourceHelper.FindKey("MotionDetectionEnable") + $@":{CurrentData.Enable}," + ResourceHelper.FindKey("MotionDetectionSensitive") + $@":{CurrentData.Sensitive}", _appGlobalData.PcLoginUsrName, CurrentChannel?.ChannelIndex.ToString());
                     SnapShot(new SnapShotParamModel
                     {
-                        ChannelIndex = CurrentChannel.ChannelIndex,
+                        ChannelIndex = (int)CurrentChannel.ChannelIndex,
                         ChannelName = (CurrentChannel as DeviceNode)?.NodeName,
                         DevId = (CurrentChannel as DeviceNode).ParentNode.NodeId,
                         DevName = (CurrentChannel as DeviceNode).ParentNode.NodeName
@@ -540,7 +540,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
         {
             FUNMCMsgCB funmcMsgCb = MotionDetectionMsgCallback;
             Ls_funmcMsgCb.Add(funmcMsgCb);
-            var result = _networkService.MCReadMotionParam(((DeviceNode)CurrentChannel).ParentNode.NodeId, CurrentChannel.ChannelIndex,
+            var result = _networkService.MCReadMotionParam(((DeviceNode)CurrentChannel).ParentNode.NodeId, (int)CurrentChannel.ChannelIndex,
                 this.GetHandle(), funmcMsgCb, ref _motionDetectHandle);
             if (result != 0)
             {

@@ -7,6 +7,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
     {
         AddGroup,       // 判断当前的操作
         AddDev,
-        DeleteDev
+        DeleteDev,
+        Add = AddGroup
     } 
 }

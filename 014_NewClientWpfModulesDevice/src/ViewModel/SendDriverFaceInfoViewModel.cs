@@ -9,6 +9,7 @@ using NewClientWpf.Model;
 using Newtonsoft.Json;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Model.JsonModel;
+using NewClientWpf.Modules.Device.Model;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using System.Windows;

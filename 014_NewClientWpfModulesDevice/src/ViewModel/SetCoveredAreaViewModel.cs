@@ -20,7 +20,6 @@ using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.Model;
-using NewClientWpf.Apis.String;
 using static NewClientWpf.Apis.NetApi;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;

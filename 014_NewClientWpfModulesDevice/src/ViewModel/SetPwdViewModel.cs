@@ -1,7 +1,6 @@
 using NewClientWpf.Apis;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
-using NewClientWpf.Model.CommandInfoModel;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
@@ -13,8 +12,6 @@ using Prism.Events;
 using System;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
-using NewClientWpf.Model.CommonModel;
-using NewClientWpf.Service.FingerprintServ.pageModel;
 using CommonServiceLocator;
 
 namespace NewClientWpf.Modules.Device.ViewModel

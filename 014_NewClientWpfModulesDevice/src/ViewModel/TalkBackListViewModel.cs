@@ -1,13 +1,10 @@
-using MahApps.Metro.Controls;
 using Microsoft.DirectX.DirectSound;
 using CommonServiceLocator;
 using NewClientWpf.Apis;
 using Newtonsoft.Json;
 using NewClientWpf.Data;
-using NewClientWpf.Data.VO;
 using NewClientWpf.DTO;
 using NewClientWpf.Infrastructure;
-using NewClientWpf.Infrastructure.BaseViews;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Modules.Device.Events;

@@ -1,4 +1,4 @@
-using NewClientWpf.Apis.MediaNetLIB;
+using static NewClientWpf.Apis.MediaNetLIB;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;

@@ -855,8 +855,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
             _lngLatDataPtr = lngLatData.BytesToPtr(lngLatData.Length);
             CMDMapMarker pCmd = new CMDMapMarker
             {
-                pMarker = _markerDataPtr,
-                pLngLat = _lngLatDataPtr,
+                pMarker = (int)_markerDataPtr,
+                pLngLat = (int)_lngLatDataPtr,
                 nLngLatCount = (int)nCount
             };
             // The command struct points at the two buffers above; all three allocations must live

@@ -1,5 +1,5 @@
 using CommonServiceLocator;
-using NewClientWpf.Apis.MediaNetLIB;
+using static NewClientWpf.Apis.MediaNetLIB;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.PubStubEvents;

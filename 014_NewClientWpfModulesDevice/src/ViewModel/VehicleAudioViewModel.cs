@@ -1,9 +1,7 @@
 using NewClientWpf.Apis;
-using NewClientWpf.Apis.MediaNetLIB;
-using NewClientWpf.Data.Models;
+using static NewClientWpf.Apis.MediaNetLIB;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
-using NewClientWpf.Infrastructure.Enums;
 using NewClientWpf.Infrastructure.Interfaces;
 using Newtonsoft.Json;
 using Prism.Commands;

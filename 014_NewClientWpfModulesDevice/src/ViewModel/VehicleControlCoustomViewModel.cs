@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;
 using NewClientWpf.Data;
 using NewClientWpf.Util;
 using CommonServiceLocator;
-using NewClientWpf.Apis.NetApi;
+using static NewClientWpf.Apis.NetApi;
 using NewClientWpf.Util.Extensions;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Model;

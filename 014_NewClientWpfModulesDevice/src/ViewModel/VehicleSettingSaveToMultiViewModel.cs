@@ -18,14 +18,11 @@ using CommonServiceLocator;
 using Prism.Commands;
 using Prism.Events;
 using NewClientWpf.PubStubEvents;
-using NewClientWpf.Controls.Toast;
 using System.Net.NetworkInformation;
 using NewClientWpf.Apis;
 using static NewClientWpf.Apis.NetApi;
 using NewClientWpf.Util.Extensions;
-using Prism.Ioc;
 using NewClientWpf.Data;
-using MahApps.Metro.Controls;
 using NewClientWpf.Modules.Device.ViewModel.ParamConfig;
 using NewClientWpf.Model.JsonModel;
 

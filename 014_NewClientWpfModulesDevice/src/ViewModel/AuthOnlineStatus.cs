@@ -1,0 +1,11 @@
+namespace NewClientWpf.Modules.Device.ViewModel
+{
+    /// <summary>
+    /// DeviceModel.IOnline values.
+    /// </summary>
+    public enum AuthOnlineStatus
+    {
+        Offline = 0,
+        Online = 1
+    }
+}

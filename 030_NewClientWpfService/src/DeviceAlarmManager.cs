@@ -86,7 +86,7 @@ namespace NewClientWpf.Service
         /// </summary>
         public void AddOrUpdateJtDevAlarmStatus(string devId, string alarmType, string alarmDesc, bool isAdd)
         {
-            Update(_jtDevAlarms, devId, alarmType, DescOrName(alarmType, alarmDesc), isAdd);
+            Update(_jtDevAlarms, devId, alarmType, isAdd ? DescOrName(alarmType, alarmDesc) : null, isAdd);
         }
 
         /// <summary>
@@ -94,13 +94,13 @@ namespace NewClientWpf.Service
         /// </summary>
         public void AddOrUpdateJtDevReportAlarmStatus(string devId, string alarmType, string alarmDesc, bool isAdd)
         {
-            Update(_jtReportAlarms, devId, alarmType, DescOrName(alarmType, alarmDesc), isAdd);
+            Update(_jtReportAlarms, devId, alarmType, isAdd ? DescOrName(alarmType, alarmDesc) : null, isAdd);
         }
 
         public void AddOrUpdateJtDevPlatformAlarmStatus(string devId, string alarmType, string alarmDesc, bool isAdd)
         {
             Update(_jtPlatformAlarms, devId, alarmType,
-                string.IsNullOrEmpty(alarmDesc) && int.TryParse(alarmType, out int type) ? CommonHelper.GetPlatformAlarmTypeDesc(type, 0) : alarmDesc, isAdd);
+                isAdd && string.IsNullOrEmpty(alarmDesc) && int.TryParse(alarmType, out int type) ? CommonHelper.GetPlatformAlarmTypeDesc(type, 0) : alarmDesc, isAdd);
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace NewClientWpf.Service
         public void AddOrUpdateSecurityAlarmStatus(string devId, string alarmType, string alarmDesc, int alarmFlag)
         {
             Update(_securityAlarms, devId, alarmType,
-                string.IsNullOrEmpty(alarmDesc) && int.TryParse(alarmType, out int type) ? PeripheralAlarmHelper.GetPeripheralAlarmTypeDesc(type) : alarmDesc, alarmFlag == 1);
+                alarmFlag == 1 && string.IsNullOrEmpty(alarmDesc) && int.TryParse(alarmType, out int type) ? PeripheralAlarmHelper.GetPeripheralAlarmTypeDesc(type) : alarmDesc, alarmFlag == 1);
         }
 
         /// <summary>

@@ -51,13 +51,13 @@ public class DeviceBookkeepingTests
 
         Assert.Null(manager.GetStatus("state-unlisted"));
         Assert.Same(stored, manager.GetStatus("state-1"));
-        Assert.Equal(10, stored.Speed);
+        Assert.Equal(10u, stored.Speed);
         // The video lost flags are the low byte of the third status word.
         Assert.Equal(0x05u, manager.GetDevice("state-1").VideoLostFlag);
 
         manager.UpdateVehicleStatus(new VehicleStateModel { DevId = "state-1", GpsTime = time.AddMinutes(1), Speed = 30, uiStatus = new uint[4] });
         Assert.Same(stored, manager.GetStatus("state-1"));
-        Assert.Equal(30, stored.Speed);
+        Assert.Equal(30u, stored.Speed);
     }
 
     [Fact]

@@ -14,6 +14,17 @@ using Xunit;
 /// </summary>
 public class PrivilegeAndKeywordTests
 {
+    private readonly ScriptedSocket _socket;
+
+    /// <summary>
+    /// The locator is set before a test method is compiled, since the runtime may initialise the
+    /// managers it names at that point.
+    /// </summary>
+    public PrivilegeAndKeywordTests()
+    {
+        _socket = TestServices.Socket;
+    }
+
     [Fact]
     public void AppSettingsAreReadFromAppIniWithTheirDefaults()
     {
@@ -84,7 +95,7 @@ public class PrivilegeAndKeywordTests
     [Fact]
     public void KeywordLibraryIsFilledFromThePlatformReply()
     {
-        var socket = TestServices.Socket;
+        var socket = _socket;
         socket.Reply = r => "{\"status\":0,\"data\":{\"keywords\":[" +
                             "{\"id\":1,\"alarmType\":5,\"alarmLevel\":2,\"keyword\":\"smoke\",\"ttsText\":\"no smoking\",\"alarmName\":\"Smoking\"}," +
                             "{\"id\":2,\"alarmType\":5,\"alarmLevel\":1,\"keyword\":\"cigarette\",\"alarmName\":\"Smoking alarm\"}]}}";

@@ -5,10 +5,9 @@ namespace NewClientWpf.Data
     public struct	GPSDeviceIDNO_S
     {
         /// <summary>
-        /// ByValTStr keeps room for the terminator, so at most 31 characters of the ID survive
-        /// marshaling. Longer values are truncated.
+        /// The device ID as UTF-8 bytes in a fixed 32-byte buffer (see StringExtension.ToUtf8DevId).
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
-        public string szDevIDNO;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+        public byte[] szDevIDNO;
     }
 }

@@ -8,6 +8,6 @@ namespace NewClientWpf.Model
     public class DateModel
     {
         public DateTime RecordTime { get; set; }
-        public byte DataValue { get; set; }
+        public double DataValue { get; set; }
     }
 }

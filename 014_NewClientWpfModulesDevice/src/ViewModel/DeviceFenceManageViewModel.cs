@@ -908,7 +908,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         Array.Copy(byItem, byDevIdno, byItem.Length);
                         lsGpsDev.Add(new GPSDeviceIDNO_S()
                         {
-                            szDevIDNO = item
+                            szDevIDNO = byDevIdno
                         });
                     }
                     // The task file type must match the nFileType written into the upload header

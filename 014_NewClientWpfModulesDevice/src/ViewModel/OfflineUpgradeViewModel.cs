@@ -214,7 +214,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                             for (int i = 0; i < devCount; i++)
                             {
                                 GPSDeviceIDNO_S temp = new GPSDeviceIDNO_S();
-                                temp.szDevIDNO = p[i].NodeId;
+                                temp = p[i].NodeId.ToUtf8DevId();
                                 devices[i] = temp;
                             }
                             // This needs selFile to be set, which holds whenever the button is
@@ -245,7 +245,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             {
                 // Deletes this device's task only. Code 1 on OfflineUpgradeDelEvent clears the
                 // view.
-                GPSDeviceIDNO_S[] pDevice = new GPSDeviceIDNO_S[1] { new GPSDeviceIDNO_S { szDevIDNO = DevID } } ;
+                GPSDeviceIDNO_S[] pDevice = new GPSDeviceIDNO_S[1] { DevID.ToUtf8DevId() } ;
                 upgradeBLL.DelUpgradeTask(pDevice, 1);
             });
 

@@ -14,7 +14,6 @@ using NewClientWpf.Apis;
 using NewClientWpf.Data;
 using NewClientWpf.DTO;
 using NewClientWpf.Infrastructure;
-using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;

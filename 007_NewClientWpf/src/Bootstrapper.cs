@@ -7,7 +7,6 @@ using NewClientWpf.Model;
 using NewClientWpf.Properties;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
-using NewClientWpf.Util.Constants;
 using NewClientWpf.Util.Extensions;
 using Prism.Mef;
 using System;

@@ -26,6 +26,9 @@ using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Infrastructure;
 using CommonServiceLocator;
 using System.Threading.Tasks;
+using NewClientWpf.Controls;
+using NewClientWpf.Controls.UserControls;
+using Prism.Modularity;
 
 namespace NewClientWpf
 {
@@ -319,6 +322,7 @@ namespace NewClientWpf
             _eventAggregator.GetEvent<ShowSecondScreenWindowEvent>().Subscribe(p => OnShowSecondScreenWindow(), ThreadOption.UIThread, true);
             _eventAggregator.GetEvent<RefreshAppSetting>().Subscribe(OnAppSettingChanged, true);
             _eventAggregator.GetEvent<MaxMainContentRegionEvent>().Subscribe(OnMaxMainContentRegion, ThreadOption.UIThread, true);
+            _eventAggregator.GetEvent<LoadModuleEvent>().Subscribe(OnLoadModule);
             _eventAggregator.GetEvent<LoadModuleEvent>().Subscribe(OnRefreshLayout);
             _eventAggregator.GetEvent<ShowSoftwareAboutViewEvent>().Subscribe(OnShowAbout);
             _eventAggregator.GetEvent<ShowMediaViewEvent>().Subscribe(OnShowMediaWindow, ThreadOption.UIThread);
@@ -327,6 +331,7 @@ namespace NewClientWpf
             _eventAggregator.GetEvent<ExportDatasEvent>().Subscribe(OnMultiExportToExcel, ThreadOption.UIThread);
             _eventAggregator.GetEvent<EnableMainWindowEvent>().Subscribe(OnEnableMainWindow, ThreadOption.UIThread);
             _eventAggregator.GetEvent<ShowAnnouncementWindowEvent>().Subscribe(OnShowAnnouncementWindow, ThreadOption.UIThread);
+            _eventAggregator.GetEvent<ShowSelectDeviceEvent>().Subscribe(OnShowSelectDevice, ThreadOption.UIThread, true);
         }
 
         private void Shell_SizeChanged(object sender, SizeChangedEventArgs e)
@@ -828,6 +833,38 @@ namespace NewClientWpf
             window.ShowDialog();
         }
 
+        /// <summary>
+        /// Builds an OnDemand module (TrackModule, OtherAppSettingModule) the first time its name
+        /// is published; a module already running is left as it is, and a name that no module
+        /// exports is only logged.
+        /// </summary>
+        private void OnLoadModule(string moduleName)
+        {
+            try
+            {
+                ServiceLocator.Current.GetInstance<IModuleManager>().LoadModule(moduleName);
+            }
+            catch (InvalidOperationException ex)
+            {
+                CommonHelper.LogDebug("load module " + moduleName + ": " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The device picker: the callbacks of the request get the checked nodes when the user
+        /// confirms.
+        /// </summary>
+        private void OnShowSelectDevice(ShowSelectDeviceEventParam p)
+        {
+            var vm = new SelectDeviceViewModel(p.IsSupportCheck, p.ShowChannels, p.SelectBothDeviceAndChannel, p.DefSelectDev,
+                p.IsOnlyShowOnline, p.FilterDevType, p.SelectChannelsOnly, p.ShowTaskLevel, p.SpecificDevTypes)
+            {
+                SelectDeviceCallback = p.Callback,
+                SelectLevelCallback = p.CallbackEx
+            };
+            ShowDialog(new SelectDeviceView(), vm);
+        }
+
         private void OnRefreshLayout(string p)
         {
             this._currentModule = p;
@@ -1031,8 +1068,8 @@ namespace NewClientWpf
             else if (this._hasMapFullScreen)
             {
                 this._hasMapFullScreen = false;
-                // Leaving map full screen shows the AddRemovePoi toolbar item again.
-                _eventAggregator.GetEvent<ChangeToolBarEvent>().Publish(new ShowToolBarEventParam() { MenuItemIds = new List<int> { (int)ModuleFlags.AddRemovePoi }, Show = true });
+                // Leaving map full screen puts the map's full-screen tool bar item back to normal.
+                _eventAggregator.GetEvent<ChangeToolBarEvent>().Publish(new ShowToolBarEventParam() { MenuItemIds = new List<int> { (int)ToolBarMenu.FullScreen }, Show = true });
                 ExitFullScreen("MapView");
             }
             else if (this._hasRecordFullScreen)

@@ -29,7 +29,7 @@ namespace NewClientWpf.Infrastructure
         public bool IsAlarm { get => _isAlarm; set => Set(() => IsAlarm, ref _isAlarm, value); }
         private string _alarmId;
         public string AlarmId { get => _alarmId; set => Set(() => AlarmId, ref _alarmId, value); }
-        private bool _autoClosed;
+        private bool _autoClosed = true;
         public bool AutoClosed { get => _autoClosed; set => Set(() => AutoClosed, ref _autoClosed, value); }
         private bool _needRestart;
         public bool NeedRestart { get => _needRestart; set => Set(() => NeedRestart, ref _needRestart, value); }

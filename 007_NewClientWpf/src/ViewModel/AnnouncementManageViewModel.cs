@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using NewClientWpf.Controls;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model;
 using Prism.Commands;
 using Prism.Events;
@@ -521,6 +522,7 @@ namespace NewClientWpf.ViewModel
                             CreateTime = an.CreateTime,
                             PublishTime = an.PublishTime,
                             Publisher = an.Publisher,
+                            AnnouncementStatus = an.Status,
                             AnnouncementStatusDesc = GetAnnouncementStatusDesc(an.Status),
                             AnnouncementTypeDesc = GetAnnouncementTypeDesc(an.AnnouncementType)
                         };

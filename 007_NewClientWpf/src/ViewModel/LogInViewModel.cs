@@ -41,7 +41,7 @@ namespace NewClientWpf.ViewModel
         private static NetApi.FUNDownAppInfoCB _downAppInfoCallback;
         private static NetApi.FUNDownJsonCB _userPreferenceJsonCb;
         private int _appHandle;
-        private nint _appInfoDataPtr = IntPtr.Zero;
+        private IntPtr _appInfoDataPtr = IntPtr.Zero;
         private int _userPreferenceJsonHandle;
         private GPSAppInfo_S _appInfo;
         private bool _netInitialized;
@@ -1386,6 +1386,8 @@ namespace NewClientWpf.ViewModel
             }
 
             GetTalkBackServer();
+            // The user's disk and recording settings are applied once recording is initialized.
+            _eventAggregator.GetEvent<RecordInitEvents>().Publish(string.Empty);
         }
 
         private static void GetTalkBackServer()
@@ -1783,7 +1785,7 @@ namespace NewClientWpf.ViewModel
             CommonHelper.Info("load user preferences configuration");
             if (_networkService.NETCLIENT_JsonOpenDown(ref this._userPreferenceJsonHandle, 6, Convert.ToInt32(CmdConst.JT_DOWN_CFG_USER_PREFERENCE), 0x7D) == 0)
             {
-                this._networkService.NETCLIENT_JsonRegDownExCB(this._userPreferenceJsonHandle, this.GetHandle(), this._userPreferenceJsonCb);
+                this._networkService.NETCLIENT_JsonRegDownExCB(this._userPreferenceJsonHandle, this.GetHandle(), _userPreferenceJsonCb);
                 string input = JsonConvert.SerializeObject(JObject.FromObject(new { CfgType = new string[0] }));
                 this._networkService.NETCLIENT_JsonSetDownReq(this._userPreferenceJsonHandle, input, input.Length);
                 if (this._networkService.NETCLIENT_JsonStartDown(this._userPreferenceJsonHandle) != 0)

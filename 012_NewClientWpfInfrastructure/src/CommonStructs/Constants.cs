@@ -139,11 +139,11 @@ namespace NewClientWpf.Infrastructure.CommonStructs
         /// <summary>
         /// 未读
         /// </summary>
-        public const int NotRead = 0;
+        public const int Unread = 0;
         /// <summary>
         /// 已读
         /// </summary>
-        public const int Readed = 1;
+        public const int Read = 1;
     }
     /// <summary>
     /// 消息类型
@@ -157,11 +157,11 @@ namespace NewClientWpf.Infrastructure.CommonStructs
         /// <summary>
         /// 系统消息 
         /// </summary>
-        public const int System = 1;
+        public const int SystemMessage = 1;
         /// <summary>
         /// 通知消息
         /// </summary>
-        public const int Normal = 2;
+        public const int DynamicMessage = 2;
     }
     /// <summary>
     /// 消息有效类型

@@ -1259,19 +1259,21 @@ namespace NewClientWpf.Util
         }
 
         /// <summary>
-        /// A driving-recorder status signal: its bit and "on" or "off".
+        /// A driving-recorder status signal: its name and its "on" or "off" text.
         /// </summary>
-        public static Tuple<int, string> GetSignalDesc(int bitValue, int signalIndex)
+        public static Tuple<string, string> GetSignalDesc(int bitValue, int signalIndex)
         {
-            return Tuple.Create(bitValue, ResourceHelper.FindKey(bitValue == 1 ? "SignalOn" : "SignalOff"));
+            return Tuple.Create(ResourceHelper.FindKey($"SignalType{signalIndex}"),
+                ResourceHelper.FindKey($"SignalType{signalIndex}{(bitValue == 1 ? "On" : "Off")}"));
         }
 
         /// <summary>
-        /// A driving-recorder data status bit: its bit and "normal" or "abnormal".
+        /// A driving-recorder data status bit: its name and "normal" or "abnormal".
         /// </summary>
-        public static Tuple<int, string> GetDataStatusDesc(int statusIndex, int bitValue)
+        public static Tuple<string, string> GetDataStatusDesc(int statusIndex, int bitValue)
         {
-            return Tuple.Create(bitValue, ResourceHelper.FindKey(bitValue == 1 ? "StatusAbnormal" : "StatusNormal"));
+            return Tuple.Create(ResourceHelper.FindKey($"DataStatusType{statusIndex}"),
+                ResourceHelper.FindKey(bitValue == 1 ? "StatusAbnormal" : "StatusNormal"));
         }
 
         /// <summary>

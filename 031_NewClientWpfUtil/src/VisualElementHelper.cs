@@ -27,7 +27,7 @@ namespace NewClientWpf.Util
         /// <summary>
         /// Every visual descendant that is a T, depth first.
         /// </summary>
-        public static List<T> GetChildObjects<T>(DependencyObject parent) where T : DependencyObject
+        public static List<T> GetChildObjects<T>(this DependencyObject parent) where T : DependencyObject
         {
             return Descendants(parent).OfType<T>().ToList();
         }
@@ -35,7 +35,7 @@ namespace NewClientWpf.Util
         /// <summary>
         /// The first visual descendant that is a T, or null.
         /// </summary>
-        public static T GetVisualChild<T>(DependencyObject parent) where T : DependencyObject
+        public static T GetVisualChild<T>(this DependencyObject parent) where T : DependencyObject
         {
             return Descendants(parent).OfType<T>().FirstOrDefault();
         }

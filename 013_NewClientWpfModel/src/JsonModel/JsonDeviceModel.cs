@@ -731,7 +731,7 @@ namespace NewClientWpf.Model.JsonModel
         /// 发动机牵引力限值
         /// </summary>
         [JsonProperty("limitEngineTorque")]
-        public int LimitEngineToMetro { get; set; }
+        public int LimitEngineTorque { get; set; }
 
         /// <summary>
         /// 载荷Can ID1

@@ -76,6 +76,14 @@ namespace NewClientWpf.Util.Extensions
         }
 
         /// <summary>
+        /// DiffMemberClone with the two model types named by the caller.
+        /// </summary>
+        public static void DiffMemberClone<TTarget, TSource>(this TTarget target, TSource source)
+        {
+            CopyProperties(target, source, false);
+        }
+
+        /// <summary>
         /// As DiffMemberClone, copying nested objects and lists instead of sharing them.
         /// </summary>
         public static void DiffMemberDeepClone(this object target, object source)

@@ -10,6 +10,11 @@ namespace NewClientWpf.Controls.UserControls.DateTimePicker
         /// </summary>
         DateTime = 0,
         Date = 1,
-        Time = 2
+        Time = 2,
+        /// <summary>
+        /// Names the area pages use for a full date range and a daily time range.
+        /// </summary>
+        DateTimeSegmented = DateTime,
+        TimeSegmented = Time
     }
 }

@@ -9,7 +9,6 @@ using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
 using Prism.Events;
-using Xceed.Wpf.Toolkit.PropertyGrid;
 using Button = System.Windows.Controls.Button;
 using Grid = System.Windows.Controls.Grid;
 using UserControl = System.Windows.Controls.UserControl;

@@ -14,6 +14,7 @@ using NewClientWpf.Service;
 using NewClientWpf.Util;
 using NewClientWpf.Data;
 using NewClientWpf.Apis;
+using NetworkCommonLib;
 
 namespace NewClientWpf.Modules.TrackSideBar.ViewModel
 {

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Apis;
-using NewClientWpf.Apis.Extensions;
 using NewClientWpf.Controls.UserControls;
 using NewClientWpf.Data;
 using NewClientWpf.DTO;
@@ -19,8 +18,6 @@ using CommonServiceLocator;
 using Microsoft.Win32;
 using Prism.Commands;
 using Prism.Events;
-using Prism.Interactivity;
-using Prism.Logging;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -36,7 +33,6 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using ILogger = NewClientWpf.Infrastructure.Interfaces.ILogger;
 
 namespace NewClientWpf.Modules.TrackSideBar.ViewModel
 {
@@ -1146,7 +1142,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                 }
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                 {
-                    WindowType = WindowsType.PopupDialog,
+                    WindowType = PopupWindowType.SimpleWindow,
                     Vm = new SimplePopupDialogViewModel
                     {
                         Title = ResourceHelper.FindKey("MessageTitle"),

@@ -14,5 +14,19 @@ namespace NewClientWpf.Model
         public bool IsAlarmLink { get; set; }
         public bool IsDoubleClickGroup { get; set; }
         public long Ticks { get; set; }
+
+        /// <summary>
+        /// The same device, channel and stream: a window playing it is the window asked for,
+        /// whatever the play type or the way it was opened.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return obj is PlayInfoModel other && DevID == other.DevID && Channel == other.Channel && SteamMode == other.SteamMode;
+        }
+
+        public override int GetHashCode()
+        {
+            return ((DevID?.GetHashCode() ?? 0) * 31 + Channel) * 31 + SteamMode;
+        }
     }
 }

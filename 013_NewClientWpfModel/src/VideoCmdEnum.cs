@@ -88,16 +88,11 @@ namespace NewClientWpf.Model
         StartAll,
         StopAll,
         Stop,
-        StartTreeDoubleClick,
         CaptureShow,
         StartSingle,
         StopSingle,
         ClearSingle,
         StartMosaic,
-        FULLCMD,
-        FORTH_EIGHTCMD,
-        SIXTEENANDNINECMD,
-        SnapCmd,
         Start,
         Volume,
         PlayFlast,
@@ -120,7 +115,27 @@ namespace NewClientWpf.Model
         CloseCurrentPlay,
         CloseSelectedPlay,
         Snapshot,
-        StartDevPreview
+
+        // The names the video module's handlers use, each the command that the device tree, the
+        // map, the polling list, the video toolbar or a video window's menu sends for it.
+        PLAY = OpenVideo,
+        StartTreeDoubleClick = OpenVideo,
+        StartDevPreview = OpenVideo,
+        CLOSEPLAY = CloseVideo,
+        CURRENTRESTOREPLAY = StartSingle,
+        RESTOREALLPLAY = StartAll,
+        CURRENTCLOSEPLAY = StopSingle,
+        CLOSEALLPLAY = StopAll,
+        CURRENTCLOSEALARM = ClearSingle,
+        CLOSEALLALARM = ClearAll,
+        OPENSOUND = EnableVoice,
+        CLOSESOUND = DisableVoice,
+        TAKEPHOTO = CaptureShow,
+        SnapCmd = CaptureShow,
+        MANUALTAKEPHOTO = StartMosaic,
+        FULLCMD = Full,
+        FORTH_EIGHTCMD = OriginalMode,
+        SIXTEENANDNINECMD = WideScreen
     }
 
     /// <summary>

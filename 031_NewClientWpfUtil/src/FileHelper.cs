@@ -110,4 +110,82 @@ namespace NewClientWpf.Util
         CamelCase, // 将属性名称从帕斯卡命名修改为驼峰命名
         PascalCase, // 将属性名称从驼峰命名修改为帕斯卡命名
     }
+    /// <summary>
+    /// A text remark kept at the end of a file, after its own content (a snapshot keeps its note
+    /// this way): the UTF-8 text, its byte length (4 bytes, little-endian) and the tag "RMK1".
+    /// Image readers stop at the end of the image, so the picture stays readable.
+    /// </summary>
+    public static class FileHelper
+    {
+        private static readonly byte[] RemarkTag = System.Text.Encoding.ASCII.GetBytes("RMK1");
+
+        /// <summary>
+        /// Writes the remark at the end of the file, in place of the remark it already holds.
+        /// </summary>
+        public static void WriteStrToFileEnd(FileInfo file, string str)
+        {
+            using (var stream = new FileStream(file.FullName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+            {
+                stream.SetLength(RemarkStart(stream, out _));
+                stream.Seek(0, SeekOrigin.End);
+                var text = System.Text.Encoding.UTF8.GetBytes(str ?? string.Empty);
+                stream.Write(text, 0, text.Length);
+                stream.Write(System.BitConverter.GetBytes(text.Length), 0, 4);
+                stream.Write(RemarkTag, 0, RemarkTag.Length);
+            }
+        }
+
+        /// <summary>
+        /// The remark at the end of the file, or an empty string when it holds none.
+        /// </summary>
+        public static string ReadStrToFileEnd(FileInfo file)
+        {
+            if (!File.Exists(file.FullName))
+            {
+                return string.Empty;
+            }
+            using (var stream = new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                var start = RemarkStart(stream, out var length);
+                if (length == 0)
+                {
+                    return string.Empty;
+                }
+                var text = new byte[length];
+                stream.Seek(start, SeekOrigin.Begin);
+                stream.Read(text, 0, length);
+                return System.Text.Encoding.UTF8.GetString(text);
+            }
+        }
+
+        /// <summary>
+        /// Where the remark begins (the file's length when it holds none) and its byte length.
+        /// </summary>
+        private static long RemarkStart(FileStream stream, out int length)
+        {
+            length = 0;
+            var trailer = RemarkTag.Length + 4;
+            if (stream.Length < trailer)
+            {
+                return stream.Length;
+            }
+            var end = new byte[trailer];
+            stream.Seek(-trailer, SeekOrigin.End);
+            stream.Read(end, 0, trailer);
+            for (var i = 0; i < RemarkTag.Length; i++)
+            {
+                if (end[4 + i] != RemarkTag[i])
+                {
+                    return stream.Length;
+                }
+            }
+            var size = System.BitConverter.ToInt32(end, 0);
+            if (size < 0 || size > stream.Length - trailer)
+            {
+                return stream.Length;
+            }
+            length = size;
+            return stream.Length - trailer - size;
+        }
+    }
 }

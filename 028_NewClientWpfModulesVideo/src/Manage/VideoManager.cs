@@ -16,6 +16,7 @@ using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Modules.Video.Event;
 using NewClientWpf.Modules.Video.View;
 using NewClientWpf.Modules.Video.VidoeWindows;
+using NewClientWpf.Modules.Record.View;
 using NewClientWpf.Model;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
@@ -173,7 +174,7 @@ namespace NewClientWpf.Modules.Video.Manage
                 {
                     if (play != null)
                     {
-                        if ((play.playCtl.PlayInfoModel != null) && (play.playCtl._playStatu == ePlayStatus.PreviewStatus_Preview))
+                        if ((play.playCtl.PlayInfoModel != null) && (play.playCtl._playStatu == PlayStatuEnum.Play))
                         {
                             // Alarm-linked streams are never closed for inactivity.
                             if (!play.playCtl.PlayInfoModel.IsAlarmLink)
@@ -204,7 +205,7 @@ namespace NewClientWpf.Modules.Video.Manage
                 {
                     if ((play?.playCtl.PlayInfoModel != null))
                     {
-                        if ((play.playCtl._playStatu == ePlayStatus.PreviewStatus_Preview) && !play.playCtl.PlayInfoModel.IsAlarmLink)
+                        if ((play.playCtl._playStatu == PlayStatuEnum.Play) && !play.playCtl.PlayInfoModel.IsAlarmLink)
                         {
                             DispatcherHelper.CheckBeginInvokeOnUI(() =>
                             {

@@ -5,7 +5,6 @@ using NewClientWpf.Modules.Video.Manage;
 using NewClientWpf.Modules.Video.VidoeWindows;
 using NewClientWpf.Modules.Video.ViewModel;
 using NewClientWpf.PubStubEvents;
-using NewClientWpf.Controls.Utils;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;

@@ -31,7 +31,6 @@ using Image = System.Drawing.Image;
 using MessageBox = System.Windows.Forms.MessageBox;
 using Pen = System.Drawing.Pen;
 using Point = System.Drawing.Point;
-using ProgressBar = NewClientWpf.Controls.ProgressBar;
 using Size = System.Drawing.Size;
 using UserControl = System.Windows.Forms.UserControl;
 
@@ -132,7 +131,7 @@ namespace NewClientWpf.Modules.Video.WinformCtl
         /// </summary>
         public PlayStatuEnum _playStatu = PlayStatuEnum.NoStatu;
 
-        private int _currentTheme = (int)ThemeTypes.Blue;
+        private int _currentTheme = (int)Theme.Classic;
 
         public VideoCtl()
         {
@@ -486,7 +485,7 @@ namespace NewClientWpf.Modules.Video.WinformCtl
 
         private void Init()
         {
-            int.TryParse(_appSettingService.GetAppSetting("UI", "THEME", ((int)ThemeTypes.Blue).ToString()), out _currentTheme);
+            int.TryParse(_appSettingService.GetAppSetting("UI", "THEME", ((int)Theme.Classic).ToString()), out _currentTheme);
             DefaultVideoBackground = GetBackgroundImageByTheme(_currentTheme);
             BackgroundImageLayout = ImageLayout.Stretch;
             pcbPlay.Image = GetNormalPlayImageByTheme(_currentTheme);
@@ -1501,42 +1500,42 @@ namespace NewClientWpf.Modules.Video.WinformCtl
                 case "videoControlMenu1":
                     //关闭音视频输出
                     Show1078SelectedCmd(item.Name);
-                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)PlayControlCmd.CLOSE_AV);
+                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)AV_PLAY_CTRL_1078_TYPE_E.AV_PLAY_CTRL_CLOSE_AV);
                     break;
                 case "videoControlMenu2":
                     //关闭音频输出
                     Show1078SelectedCmd(item.Name);
-                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle,(int)PlayControlCmd.CLOSE_AUDIO);
+                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle,(int)AV_PLAY_CTRL_1078_TYPE_E.AV_PLAY_CTRL_CLOSE_AUDIO);
                     break;
                 case "videoControlMenu3":
                     //关闭视频输出
                     Show1078SelectedCmd(item.Name);
-                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)PlayControlCmd.CLOSE_VIDEO);
+                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)AV_PLAY_CTRL_1078_TYPE_E.AV_PLAY_CTRL_CLOSE_VIDEO);
                     break;
                 case "videoControlMenu4":
                     //切换码流至主（切换视频）
                     Show1078SelectedCmd(item.Name);
-                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)PlayControlCmd.SWITCH_MAIN);
+                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)AV_PLAY_CTRL_1078_TYPE_E.AV_PLAY_CTRL_MAIN_STREAM);
                     break;
                 case "videoControlMenu5":
                     //切换码流至子（切换视频）
                     Show1078SelectedCmd(item.Name);
-                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)PlayControlCmd.SWITCH_SUB);
+                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)AV_PLAY_CTRL_1078_TYPE_E.AV_PLAY_CTRL_SUB_STREAM);
                     break;
                 case "videoControlMenu6":
                     //暂停
                     Show1078SelectedCmd(item.Name);
-                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)PlayControlCmd.PAUSE);
+                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)AV_PLAY_CTRL_1078_TYPE_E.AV_PLAY_CTRL_PAUSE);
                     break;
                 case "videoControlMenu7":
                     //恢复
                     Show1078SelectedCmd(item.Name);
-                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)PlayControlCmd.RESUME);
+                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)AV_PLAY_CTRL_1078_TYPE_E.AV_PLAY_CTRL_RENEW);
                     break;
                 case "videoControlMenu8":
                     //停止回放
                     Show1078SelectedCmd(item.Name);
-                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)PlayControlCmd.STOP);
+                    MediaNetLIB.NETMEDIA_AVPlayCtrl1078(_playHandle, (int)AV_PLAY_CTRL_1078_TYPE_E.AV_PLAY_CTRL_CLOSE_TALKBACKS);
                     break;
                 case "SubtitleMenu":
                     SubtitleWindow win1 = new SubtitleWindow(_avdPlayHandle, PlayInfoModel.Channel, PlayInfoModel.DevID);
@@ -1762,7 +1761,7 @@ namespace NewClientWpf.Modules.Video.WinformCtl
             Bitmap image = VideoResource.video_bksmall;
             switch (theme)
             {
-                case (int)ThemeTypes.IOSLight:
+                case (int)Theme.IOS:
                     image = VideoResource.video_ios_bksmall;
                     break;
             }
@@ -1773,7 +1772,7 @@ namespace NewClientWpf.Modules.Video.WinformCtl
             Bitmap bmp = VideoResource.play_new;
             switch (theme)
             {
-                case (int)ThemeTypes.IOSLight:
+                case (int)Theme.IOS:
                     bmp = VideoResource.ios_play;
                     break;
             }
@@ -1786,7 +1785,7 @@ namespace NewClientWpf.Modules.Video.WinformCtl
             Bitmap bmp = VideoResource.play_2;
             switch (theme)
             {
-                case (int)ThemeTypes.IOSLight:
+                case (int)Theme.IOS:
                     bmp = VideoResource.ios_play_2;
                     break;
             }

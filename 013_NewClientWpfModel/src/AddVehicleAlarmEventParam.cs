@@ -6,7 +6,7 @@ namespace NewClientWpf.Model
     public class AddVehicleAlarmEventParam
     {
         public uint AlarmId { get; set; }
-        public int AlarmSn { get; set; }
+        public uint AlarmSn { get; set; }
         public string AlarmGuid { get; set; }
         public string DevId { get; set; }
         public string DevName { get; set; }

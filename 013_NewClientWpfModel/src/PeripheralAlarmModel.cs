@@ -181,8 +181,9 @@ namespace NewClientWpf.Model
         public bool IsChecked { get => _isChecked; set => Set(() => IsChecked, ref _isChecked, value); }
 
         /// <summary>
-        /// The key an uploaded attachment is matched by: the alarm's unique id.
+        /// The key an uploaded attachment is matched to its unsolved alarm by (AlarmInfoModel.UniqueKey):
+        /// device, main type, sub type and alarm time to the second.
         /// </summary>
-        public string UniqueKey => UniqueId;
+        public string UniqueKey => $"{DevId}_{MainType}_{SrcAlarmType}_{AlarmTime:yyyyMMddHHmmss}";
     }
 }

@@ -521,12 +521,13 @@ namespace NewClientWpf.Util
         }
 
         /// <summary>
-        /// The position of a device state in degrees, latitude first.
+        /// The position of a device state in millionths of a degree, latitude first (the form
+        /// VehicleLocateManager's int overload and the monitor rows take).
         /// </summary>
-        public static Tuple<double, double> GetIvmsVehiclePos(VehicleStateModel state)
+        public static Tuple<int, int> GetIvmsVehiclePos(VehicleStateModel state)
         {
-            if (state == null) return Tuple.Create(0.0, 0.0);
-            return Tuple.Create(state.Latitude / 1e6, state.Longitude / 1e6);
+            if (state == null) return Tuple.Create(0, 0);
+            return Tuple.Create(state.Latitude, state.Longitude);
         }
 
         /// <summary>

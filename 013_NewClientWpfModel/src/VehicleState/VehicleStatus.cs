@@ -7,6 +7,8 @@ namespace NewClientWpf.Model.VehicleState
     public enum VehicleStatus
     {
         Normal = 0,
+        /// <summary>Online, as the monitor's GPS list colours a newly added online vehicle.</summary>
+        DriverActive = Normal,
         Offline = 1,
         InvalidGps = 2,
         Alarm = 3,

@@ -13,6 +13,8 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
     using Infrastructure.Interfaces;
     using Microsoft.Win32;
     using Model;
+    using Model.VehicleState;
+    using NetworkCommonLib.Models;
     using Prism.Commands;
     using Prism.Events;
     using Prism.Mef.Modularity;

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Windows.Input;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Model;
-using NewClientWpf.Model.Monitor;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
 using Prism.Commands;

@@ -140,6 +140,11 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
         public int Longitude { get; set; }
 
         /// <summary>
+        /// When the detailed address was requested; MinValue when none is requested.
+        /// </summary>
+        public DateTime FirstTime { get; set; }
+
+        /// <summary>
         /// 构造
         /// </summary>
         public VehicleStateViewModel()

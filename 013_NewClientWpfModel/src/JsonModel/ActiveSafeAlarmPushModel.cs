@@ -1,0 +1,22 @@
+using Newtonsoft.Json;
+
+namespace NewClientWpf.Model.JsonModel
+{
+    /// <summary>
+    /// Active-safety alarm push ("peripheralActiveSafeAlarmNotify"); "data" carries the details.
+    /// </summary>
+    public class ActiveSafeAlarmPushModel
+    {
+        [JsonProperty("event")]
+        public string EventCmd { get; set; }
+
+        [JsonProperty("devIdno")]
+        public string DevId { get; set; }
+
+        [JsonProperty("plateIdNo")]
+        public string VehicleNo { get; set; }
+
+        [JsonProperty("data")]
+        public ActiveSafeAlarmParams ActiveSafe { get; set; }
+    }
+}

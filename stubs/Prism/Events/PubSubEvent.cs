@@ -11,6 +11,11 @@ namespace Prism.Events
             return InternalSubscribe(action, threadOption, false);
         }
 
+        public SubscriptionToken Subscribe(Action action, ThreadOption threadOption, bool keepSubscriberReferenceAlive)
+        {
+            return InternalSubscribe(action, threadOption, keepSubscriberReferenceAlive);
+        }
+
         public void Publish()
         {
             InternalPublish(d => ((Action)d)());

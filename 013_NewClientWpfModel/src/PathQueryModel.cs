@@ -18,8 +18,8 @@ namespace NewClientWpf.Model
         public DateTime EndTime { get => _endTime; set => Set(() => EndTime, ref _endTime, value); }
         private int _trackType;
         public int TrackType { get => _trackType; set => Set(() => TrackType, ref _trackType, value); }
-        private int _distance;
-        public int Distance { get => _distance; set => Set(() => Distance, ref _distance, value); }
+        private double _distance;
+        public double Distance { get => _distance; set => Set(() => Distance, ref _distance, value); }
         private int _parkTime;
         /// <summary>Minutes.</summary>
         public int ParkTime { get => _parkTime; set => Set(() => ParkTime, ref _parkTime, value); }

@@ -26,7 +26,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Xceed.Wpf.Toolkit;
 
 namespace NewClientWpf.Modules.TrackSideBar.ViewModel
 {

@@ -22,13 +22,16 @@ public class StartTests
     private static readonly string BaseDir = AppDomain.CurrentDomain.BaseDirectory;
 
     /// <summary>
-    /// Bootstrapper.LoadLangResource and LoadResources with the shipped app.ini beside the exe:
-    /// the language it names has both files in Language/, and every theme id has its compiled
-    /// dictionary in NewClientWpf.Resource.
+    /// App.OnStartup with the shipped files beside the exe: UserPrivilegeManager loads
+    /// ivmsCfg.xml and lets the normal login window open; Bootstrapper.LoadLangResource and
+    /// LoadResources find both files of the language app.ini names in Language/ and, for every
+    /// theme id, its compiled dictionary in NewClientWpf.Resource.
     /// </summary>
     [Fact]
-    public void ShippedSettingsNameALanguageAndThemeThatExist()
+    public void ShippedFilesLetTheStartLoadPrivilegesLanguageAndTheme()
     {
+        Assert.True(UserPrivilegeManager.Instance.HasXmlPermission("config.normalLogin"));
+
         var settings = new AppSettingService();
         var langKey = CommonHelper.GetLangResourceKey(settings.GetAppSetting("CONFIG", "LANG", "zh"));
         Assert.True(File.Exists(Path.Combine(BaseDir, "Language", langKey + ".xaml")), langKey);

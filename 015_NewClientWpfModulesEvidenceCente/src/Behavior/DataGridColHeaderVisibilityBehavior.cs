@@ -10,7 +10,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
     /// <summary>
     /// 根据查询条件（警情类型、警报类型），设置表格列头的显示/隐藏。
     /// </summary>
-    public class DataGridColHeaderVisibilityBehavior : Behavior<DataGrid>
+    public class DataGridColHeaderVisibilityBehavior : Microsoft.Xaml.Behaviors.Behavior<DataGrid>
     {
         // 列集合
         private readonly List<DataGridColumn> _dataGridColumns = new List<DataGridColumn>();

@@ -176,20 +176,20 @@ namespace NewClientWpf.Modules.EvidenceCenter.View
             {
                 attachment.Callback?.Invoke();
                 attachment.VideoPwd = _currentVideoPwd;
-                DateTime start, end;
+                DateTime start = default(DateTime), end = default(DateTime);
                 uint playTimeVal = 0;
-                _mediaNetService.AV_PLAYER_GetTimeRange(_aviPlayHandle, out start, out end);
+                _mediaNetService.AV_PLAYER_GetTimeRange(_aviPlayHandle, ref start, ref end);
                 var timeLong = end - start;
 
                 progress.Minimum = 0;
                 progress.Maximum = timeLong.TotalMilliseconds;
                 this.start.Text = "00:00:00";
                 this.end.Text = timeLong.ToString(@"hh\:mm\:ss");
-                _mediaNetService.AV_PLAYER_GetPlayTime(_aviPlayHandle, out playTimeVal);
+                _mediaNetService.AV_PLAYER_GetPlayTime(_aviPlayHandle, ref playTimeVal);
                 progress.Value = playTimeVal;
                 _mediaNetService.AV_PLAYER_SetVolume(_aviPlayHandle, 100);
                 int volume = 0;
-                _mediaNetService.AV_PLAYER_GetVolume(_aviPlayHandle, out volume);
+                _mediaNetService.AV_PLAYER_GetVolume(_aviPlayHandle, ref volume);
                 _mediaNetService.AV_PLAYER_Play(_aviPlayHandle);
                 _timer?.Start();
             }
@@ -257,20 +257,20 @@ namespace NewClientWpf.Modules.EvidenceCenter.View
                 _currentVideoPwd = pwd;
                 attachment.VideoPwd = pwd;
 
-                DateTime start, end;
+                DateTime start = default(DateTime), end = default(DateTime);
                 uint playTimeVal = 0;
-                _mediaNetService.AV_PLAYER_GetTimeRange(_aviPlayHandle, out start, out end);
+                _mediaNetService.AV_PLAYER_GetTimeRange(_aviPlayHandle, ref start, ref end);
                 var timeLong = end - start;
 
                 progress.Minimum = 0;
                 progress.Maximum = timeLong.TotalMilliseconds;
                 this.start.Text = "00:00:00";
                 this.end.Text = timeLong.ToString(@"hh\:mm\:ss");
-                _mediaNetService.AV_PLAYER_GetPlayTime(_aviPlayHandle, out playTimeVal);
+                _mediaNetService.AV_PLAYER_GetPlayTime(_aviPlayHandle, ref playTimeVal);
                 progress.Value = playTimeVal;
                 _mediaNetService.AV_PLAYER_SetVolume(_aviPlayHandle, 100);
                 int volume = 0;
-                _mediaNetService.AV_PLAYER_GetVolume(_aviPlayHandle, out volume);
+                _mediaNetService.AV_PLAYER_GetVolume(_aviPlayHandle, ref volume);
                 _mediaNetService.AV_PLAYER_Play(_aviPlayHandle);
                 _timer?.Start();
                 return true;
@@ -431,7 +431,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.View
                         return;
                     }
                     uint playTimeVal = 0;
-                    _mediaNetService.AV_PLAYER_GetPlayTime(_aviPlayHandle, out playTimeVal);
+                    _mediaNetService.AV_PLAYER_GetPlayTime(_aviPlayHandle, ref playTimeVal);
                     progress.Value = playTimeVal;
                     if (_trackDataCount > 0 && progress.Maximum > 0)
                     {

@@ -65,7 +65,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.View
                 // For JT devices, driver name and ID prefer the live status and fall back to the
                 // device record. Company comes from the status only and is null when there is no
                 // status.
-                if (device.IsJtDev())
+                if (device.IsJtDev)
                 {
                     var driver = JtVehicleStateManager.Instance.GetStatus(p.DevId);
                     vm.CurrentData.Tel = device?.DriverPhone;

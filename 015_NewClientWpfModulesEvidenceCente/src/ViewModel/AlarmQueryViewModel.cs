@@ -1650,7 +1650,8 @@ namespace NewClientWpf.Modules.EvidenceCenter.ViewModel
                         var lngFixed = data.Lng;
                         // The corrected coordinates go only into the request; the row keeps its
                         // original Lat and Lng.
-                        CommonHelper.GeoDecodeFixGps((double)lngFixed, (double)latFixed, out double lng, out double lat);
+                        double lng = 0, lat = 0;
+                        CommonHelper.GeoDecodeFixGps((double)lngFixed, (double)latFixed, ref lng, ref lat);
                         lngFixed = lng;
                         latFixed = lat;
 
@@ -2407,7 +2408,8 @@ namespace NewClientWpf.Modules.EvidenceCenter.ViewModel
             {
                 var latFixed = alarm.Lat;
                 var lngFixed = alarm.Lng;
-                CommonHelper.GeoDecodeFixGps((double)lngFixed, (double)latFixed, out double lng, out double lat);
+                double lng = 0, lat = 0;
+                CommonHelper.GeoDecodeFixGps((double)lngFixed, (double)latFixed, ref lng, ref lat);
                 lngFixed = lng;
                 latFixed = lat;
 

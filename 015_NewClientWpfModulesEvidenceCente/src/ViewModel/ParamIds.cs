@@ -2,12 +2,9 @@ using NewClientWpf.Modules.EvidenceCenter.Model;
 using System.Web;
 using log4net;
 using NewClientWpf.Util;
-using NewClientWpf.Util.Http;
-using NewClientWpf.Service.Http;
 using Newtonsoft.Json;
 using NewClientWpf.Model;
 using NewClientWpf.Util.Extensions;
-using NewClientWpf.Model.Common;
 
 namespace NewClientWpf.Modules.EvidenceCenter.ViewModel
 {

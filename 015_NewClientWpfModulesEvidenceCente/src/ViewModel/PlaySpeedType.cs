@@ -1,13 +1,9 @@
 using System.Windows;
 using System.Security.Cryptography;
 using System.Windows.Threading;
-using LiveCharts;
-using LiveCharts.Wpf;
 using Prism.Commands;
 using NewClientWpf.Model;
-using NewClientWpf.Events;
 
-using NewClientWpf.Infrastructure.Helper;
 using NewClientWpf.Controls;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 using NewClientWpf.Modules.EvidenceCenter.Model;

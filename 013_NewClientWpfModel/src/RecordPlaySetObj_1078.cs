@@ -9,8 +9,8 @@ namespace NewClientWpf.Model
     {
         public DateTime StartTime { get; set; }
         public DateTime EndTime { get; set; }
-        public long StartSec { get; set; }
-        public long EndSec { get; set; }
+        public int StartSec { get; set; }
+        public int EndSec { get; set; }
         public int PlayBackType { get; set; }
         public int PlaySpeed { get; set; }
     }

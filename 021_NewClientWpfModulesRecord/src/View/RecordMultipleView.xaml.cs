@@ -11,7 +11,6 @@ using System.Windows.Shapes;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Modules.Record.Enums;
 using NewClientWpf.Modules.Record.ViewModel;
-using NewClientWpf.Modules.Record.ViewModel.Record;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
 using Point = System.Windows.Point;
@@ -21,6 +20,7 @@ using NewClientWpf.Controls.UserControls;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
 using System.Windows.Threading;
+using NetworkCommonLib.Models;
 
 namespace NewClientWpf.Modules.Record.View
 {

@@ -8,7 +8,7 @@ using System.Windows.Forms.Integration;
 using System.Windows.Input;
 using System.Windows.Media;
 using CommonServiceLocator;
-using NewClientWpf.Apis.MediaNetLIB;
+using static NewClientWpf.Apis.MediaNetLIB;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;

@@ -26,6 +26,7 @@ using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
 using Prism.Events;
 using NewClientWpf.Modules.Record.Properties;
+using NetworkCommonLib.Models;
 using static NewClientWpf.Apis.MediaNetLIB;
 using Timer = System.Windows.Forms.Timer;
 
@@ -45,7 +46,7 @@ namespace NewClientWpf.Modules.Record.WinformCtl
         private FUNRealMsgCB _funRealMsgCb;
         private GPSFile_S _playFile;
         private GPSFileDat_S _playDatFile;
-        private Bitmap DefaultVideoBackground = Resource.video_bksmall;
+        private Bitmap DefaultVideoBackground = Resources.video_bksmall;
         private System.Threading.Timer getTimeTask;
         /// <summary>
         /// Static, so one collection is shared by every PlayCtl. Each decode callback can then

@@ -31,7 +31,7 @@ namespace NewClientWpf.Modules.Video.Manage
     {
         public int AspectRatio;
 
-        public bool EnableVideoVoice;
+        public bool EnableVideoVoice => VideoTabManager.Instance.EnableVideoVoice;
 
         public int CurrentLayout;
 
@@ -129,7 +129,6 @@ namespace NewClientWpf.Modules.Video.Manage
             var streamModeStr = _appSettingService.GetAppSetting("VIDEO", "VideoStreamMode", 2.ToString());
             VideoStreamMode = int.Parse(streamModeStr);
 
-            EnableVideoVoice = _appSettingService.GetAppSetting("VIDEO", "EnableVideoVoice", "0") == "1";
             var videoVoiceVolumeStr = _appSettingService.GetAppSetting("VIDEO", "VideoVoiceVolume", "10");
             VideoVoiceVolume = int.Parse(videoVoiceVolumeStr);
 

@@ -87,7 +87,6 @@ namespace NewClientWpf.Model
         DisableVoice,
         StartAll,
         StopAll,
-        Stop,
         CaptureShow,
         StartSingle,
         StopSingle,
@@ -95,26 +94,11 @@ namespace NewClientWpf.Model
         StartMosaic,
         Start,
         Volume,
-        PlayFlast,
         CurrentFlast,
         Mask,
         FullSize,
-        VedioFull,
-        VedioFourToThree,
-        VedioSixteenToNine,
         SlowPlay,
         FastPlay,
-        Play,
-        DrayPlay,
-        VoiceClose,
-        VoiceOpen,
-        VoiceFor,
-        FastForword,
-        MoveForword,
-        IFramePlay,
-        CloseCurrentPlay,
-        CloseSelectedPlay,
-        Snapshot,
 
         // The names the video module's handlers use, each the command that the device tree, the
         // map, the polling list, the video toolbar or a video window's menu sends for it.
@@ -135,7 +119,27 @@ namespace NewClientWpf.Model
         MANUALTAKEPHOTO = StartMosaic,
         FULLCMD = Full,
         FORTH_EIGHTCMD = OriginalMode,
-        SIXTEENANDNINECMD = WideScreen
+        SIXTEENANDNINECMD = WideScreen,
+
+        // The names the record player's handlers use (PlayCtl, RecordView), each the command that
+        // the record window's tool bar (RecordMultipleView and its view model) sends for it. The
+        // tool bar's single stop is the player's Pause, which stops the selected window.
+        Play = Start,
+        DrayPlay = StartAll,
+        Stop = StopAll,
+        CloseCurrentPlay = Clear,
+        CloseSelectedPlay = ClearAll,
+        VoiceOpen = OpenVoice,
+        VoiceClose = CloseVoice,
+        VoiceFor = Volume,
+        FastForword = FastPlay,
+        PlayFlast = FastPlay,
+        MoveForword = SlowPlay,
+        IFramePlay = CurrentFlast,
+        Snapshot = Mask,
+        VedioFull = FullSize,
+        VedioFourToThree = Size4,
+        VedioSixteenToNine = Size16
     }
 
     /// <summary>

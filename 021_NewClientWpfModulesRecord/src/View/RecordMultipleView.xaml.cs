@@ -626,7 +626,7 @@ namespace NewClientWpf.Modules.Record.View
             switch (lstr.Name)
             {
                 case "Stop":
-                    model.Cmd = VideoCmdEnum.Stop;
+                    model.Cmd = VideoCmdEnum.Pause;
                     break;
 
                 case "StopAll":
@@ -710,7 +710,16 @@ namespace NewClientWpf.Modules.Record.View
 
         private void ImgPlaySlow_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-
+            // The slow and fast buttons share this handler; each steps the speed its way.
+            var vm = (RecordMultipleViewModel)this.DataContext;
+            if (((Image)sender).Name == "ImgPlayFast")
+            {
+                vm.FastPlayCommand.Execute();
+            }
+            else
+            {
+                vm.SlowPlayCommand.Execute();
+            }
         }
 
         private void ListBoxItem_IsEnabledChanged(object sender, DependencyPropertyChangedEventArgs e)

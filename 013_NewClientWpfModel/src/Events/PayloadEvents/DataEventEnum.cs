@@ -10,7 +10,8 @@ namespace NewClientWpf.Model.Events.PayloadEvents
         NormalDataType = 1,
         RecordList = 2,
         Play = 3,
-        SpecialDataType = 4,
+        /// <summary>The record list opening files in the player (DataModule.RecordInfo).</summary>
+        SpecialDataType = 2,
         /// <summary>Asks to add an FTP download task for the file in DataObj.Obj.</summary>
         CustomAddFTPTask = 19
     }

@@ -30,7 +30,7 @@ namespace NewClientWpf.Util
         /// </summary>
         public static VideoFileModel DatToVedioFile(MediaNetLIB.GPSFileDat_S file, bool fromDevice = false, bool withActions = false, bool downloaded = false)
         {
-            var model = Create(file.szDevIDNO, null, file.nChn, file.nYear, file.nMonth, file.nDay,
+            var model = Create(file.szDevIDNO, file.szFile, file.nChn, file.nYear, file.nMonth, file.nDay,
                 (int)file.uiBegintime, (int)file.uiEndtime, (int)file.nFileLen, fromDevice, withActions);
             model.GpSFile = file;
             model.OpenFolderVisual = downloaded;
@@ -58,6 +58,8 @@ namespace NewClientWpf.Util
             {
                 DevIDNO = devId.BytesToString(),
                 FilePath = path.BytesToString(),
+                // The record list, the player windows and the downloads know a file by this name.
+                FileName = path.BytesToString(),
                 Chnanel = channel,
                 ChnanelName = $"CH{channel + 1}",
                 date = date.ToString("yyyy-MM-dd"),

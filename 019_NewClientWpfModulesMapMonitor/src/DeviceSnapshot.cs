@@ -103,6 +103,7 @@ namespace NewClientWpf.Modules.MapMonitor
                 AddClientLog(_tipPrefix + " snapshot failed...");
                 var strTip = _tipPrefix + ResourceHelper.FindKey("SnapshotFailedTip");
                 AddSysEvent(strTip);
+                _eventAggregator.GetEvent<SnapshotFinishedEvent>().Publish(true);
             }
         }
 

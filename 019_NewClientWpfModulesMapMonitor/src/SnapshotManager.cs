@@ -47,7 +47,7 @@ namespace NewClientWpf.Modules.MapMonitor
 
         /// <summary>
         /// Polls every 10 ms and, under the same lock the producer uses, dequeues one job and
-        /// starts it on its own task.
+        /// starts it on its own task once the previous job has ended (SnapshotFinishedEvent).
         /// </summary>
         public void StartSnapshotTask()
         {
@@ -58,7 +58,7 @@ namespace NewClientWpf.Modules.MapMonitor
                     if (_stopSnapshot) break;
                     lock (_snapshotQueue)
                     {
-                        if (!_snapshotQueue.IsEmpty)
+                        if (_canSnapshot && !_snapshotQueue.IsEmpty)
                         {
                             // The flag is cleared as each job is taken and is set again by
                             // SnapshotFinishedEvent.

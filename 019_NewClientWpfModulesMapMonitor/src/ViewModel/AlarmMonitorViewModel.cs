@@ -49,6 +49,7 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
         {
             var helper = AlarmMonitorHelper.Instance;
             _eventAggregator.GetEvent<AddVehicleAlarmEvent>().Subscribe(OnAddVehicleAlarm, ThreadOption.UIThread, true);
+            _eventAggregator.GetEvent<ClosingShellEvent>().Subscribe(p => helper.StopNoStateAlarmTimer(), ThreadOption.PublisherThread, true);
             _eventAggregator.GetEvent<DoIvmsAlarmsFromJsonPushEvent>().Subscribe(OnIvmsAlarms, ThreadOption.UIThread, true);
             _eventAggregator.GetEvent<AddAdasAlarmToMonitorListEvent>().Subscribe(helper.OnReceivedAdasAlarm, ThreadOption.UIThread, true);
             _eventAggregator.GetEvent<AddDsmAlarmToMonitorListEvent>().Subscribe(helper.OnReceivedDsmAlarm, ThreadOption.UIThread, true);

@@ -45,11 +45,12 @@ namespace NewClientWpf.Util
         }
 
         /// <summary>
-        /// An id for an address or position request.
+        /// An id for an address or position request. It comes back in VehicleAddrJsonModel.Id, an
+        /// int, so it is kept within the positive int range.
         /// </summary>
         public long GenerateUniqueId()
         {
-            return GetCrc32ByGuid();
+            return GetCrc32ByGuid() & 0x7FFFFFFF;
         }
     }
 }

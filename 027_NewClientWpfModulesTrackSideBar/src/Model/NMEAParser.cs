@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -46,13 +47,13 @@ namespace NewClientWpf.Modules.TrackSideBar.Model
         }
 
         /// <summary>
-        /// Parses with the current culture, so a comma-decimal locale can turn "12.5" into the
-        /// default or a wrong value.
+        /// NMEA numbers always use a dot, so they are read in the invariant culture whatever the
+        /// locale.
         /// </summary>
         public static Double StrToDoubleDef(string str, Double nDef = 0.0)
         {
             Double tmp = nDef;
-            if (Double.TryParse(str, out tmp))
+            if (Double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out tmp))
                 return tmp;
             else
                 return nDef;
@@ -216,8 +217,8 @@ namespace NewClientWpf.Modules.TrackSideBar.Model
             int nHour = StrToIntDef(values[0].Substring(0, 2));
             int nMinute = StrToIntDef(values[0].Substring(2, 2));
             int nSecond = StrToIntDef(values[0].Substring(4, 2));
-            // The fraction is read as an integer, so ".5" becomes 5 ms, not 500 ms.
-            int nMSecond = StrToIntDef(values[1]);
+            // The fraction is in parts of a second: ".5" is 500 ms and ".25" is 250 ms.
+            int nMSecond = StrToIntDef(values[1].PadRight(3, '0').Substring(0, 3));
 
             // Out-of-range parts such as month 0 from a bad field make the DateTime constructor
             // throw.

@@ -221,10 +221,10 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
             // AreaFlag. It is serialized to a JSON string and carried inside the request.
             var obj = JObject.FromObject(new
             {
-                AreaProperty = AreaProperty,
-                StartTime = StartTime,
-                EndTime = EndTime,
-                Points = points
+                property = AreaProperty,
+                startTime = StartTime,
+                endTime = EndTime,
+                inflectionPoints = points
             });
 
             var request = new EditAreaLineRequest()
@@ -445,10 +445,10 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
 
             var obj = JObject.FromObject(new
             {
-                AreaProperty = AreaProperty,
-                StartTime = StartTime,
-                EndTime = EndTime,
-                Points = points
+                property = AreaProperty,
+                startTime = StartTime,
+                endTime = EndTime,
+                inflectionPoints = points
             });
 
             // New routes are always sent with the line area type. Replacing an existing route goes

@@ -654,8 +654,8 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
 
                 this._eventAggregator.GetEvent<AddVehicleStatusToMap>().Publish(new MarkerJsonModel()
                 {
-                    Latitude = record.lat.ToString().Replace(",", "."),
-                    Longitude = record.lng.ToString().Replace(",", "."),
+                    Latitude = newLng.ToString().Replace(",", "."),
+                    Longitude = newLat.ToString().Replace(",", "."),
                     MapType = AppHelper.Instance.GetMapType(),
                     MarkerName = DeviceManager.Instance.GetDevice(CurrentData.DevId)?.DevName + "(" + ResourceHelper.FindKey("Track_VechileStop") + ")(" + record.Time + "—" + record.TimeEnd + ")",
                     MarkerId = stopMarkId,
@@ -757,7 +757,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                });
            });
             _eventAggregator.GetEvent<ExportTrackDataEvent>().Subscribe(OnExportTrackDatas);
-            _eventAggregator.GetEvent<SpeedUnitChangedNotifyEvent>().Subscribe(OnSpeedUnitChanged, ThreadOption.BackgroundThread);
+            _eventAggregator.GetEvent<SpeedUnitChangedFromWebEvent>().Subscribe(OnSpeedUnitChanged, ThreadOption.BackgroundThread);
             _eventAggregator.GetEvent<PausePlayTrackNotifyEvent>().Subscribe(p =>
             {
                 OnPausePlayTrack();
@@ -2982,7 +2982,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                 }
                 else if(traceModel?.TaxiStatus != null)
                 {
-                    gpsValid = !traceModel.TaxiStatus.GnssValid && CommonHelper.IsValidPosition(lng, lat);
+                    gpsValid = traceModel.TaxiStatus.GnssValid && CommonHelper.IsValidPosition(lng, lat);
                 }
                 else if (!string.IsNullOrEmpty(traceModel.SerialNumber))
                 {
@@ -3130,7 +3130,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
         private int GetPrevValidGps(List<TrackModel> gpsDatas)
         {
             int index = -1;
-            for (int i = gpsDatas.Count - 1; i > 0; i--)
+            for (int i = gpsDatas.Count - 1; i >= 0; i--)
             {
                 if (gpsDatas[i].IsGpsValid && gpsDatas[i].IsDuplicatePoint == false)
                 {

@@ -41,5 +41,9 @@ namespace NewClientWpf.Model
         public bool RemoteSinglePlaybackVisual { get => _remoteSinglePlaybackVisual; set => Set(() => RemoteSinglePlaybackVisual, ref _remoteSinglePlaybackVisual, value); }
         private bool _trackPlaybackVisual;
         public bool TrackPlaybackVisual { get => _trackPlaybackVisual; set => Set(() => TrackPlaybackVisual, ref _trackPlaybackVisual, value); }
+        private bool _recordDownloadVisual;
+        public bool RecordDownloadVisual { get => _recordDownloadVisual; set => Set(() => RecordDownloadVisual, ref _recordDownloadVisual, value); }
+        private bool _ftpTaskVisual;
+        public bool FtpTaskVisual { get => _ftpTaskVisual; set => Set(() => FtpTaskVisual, ref _ftpTaskVisual, value); }
     }
 }

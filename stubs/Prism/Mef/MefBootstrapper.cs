@@ -46,9 +46,10 @@ namespace Prism.Mef
             RegisterBootstrapperProvidedTypes();
         }
 
-        /// <summary>Exports the event aggregator, region manager, module manager and service locator.</summary>
+        /// <summary>Exports the catalog, event aggregator, region manager, module manager and service locator.</summary>
         protected virtual void RegisterBootstrapperProvidedTypes()
         {
+            Container.ComposeExportedValue(AggregateCatalog);
             Container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
             Container.ComposeExportedValue<IRegionManager>(new RegionManager());
             Container.ComposeExportedValue<IModuleManager>(new MefModuleManager(Container));

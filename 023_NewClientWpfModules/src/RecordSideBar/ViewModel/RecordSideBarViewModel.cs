@@ -12,7 +12,6 @@ using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
-using Prism;
 using Prism.Commands;
 using Prism.Events;
 using System;
@@ -1635,7 +1634,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
 
         private void OnLoad()
         {
-            if (AppHelper.Instance.GetSvrVersion() >= AppConst.SevVer_8220323)
+            if (AppHelper.Instance.GetSvrVersion() >= ConstDefExt.SupportRecordingDate)
             {
                 this.RecTalkbackVisual = Visibility.Visible;
             }
@@ -1861,7 +1860,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
 
             DevLicensePlate = DeviceManager.Instance.GetDevice(devId).DevName;
 
-            UseNewDat = AppHelper.Instance.GetSvrVersion() >= AppConst.SevVer_8231205
+            UseNewDat = AppHelper.Instance.GetSvrVersion() >= ConstDefExt.SupportRecordDat
                 && (deviceModel.RecSearchCmdVer == 1 || deviceModel.RecSearchCmdVer == 2);
 
             if (deviceModel.IOnline == 1 && DevIsCk && RecrodIsCk)
@@ -1983,7 +1982,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 return;
             }
 
-            if (AppHelper.Instance.GetSvrVersion() < AppConst.SevVer_8220323)
+            if (AppHelper.Instance.GetSvrVersion() < ConstDefExt.SupportRecordingDate)
             {
                 return;
             }
@@ -2609,6 +2608,34 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             });
 
 
+        }
+
+        /// <summary>
+        /// The dat search's file callback: as SearchData, for the dat file structure. The dat search
+        /// runs only for recordings on the device, and its rows pair with obcGpsFile_Dat by index.
+        /// </summary>
+        private void SearchDatData(IntPtr pFile, IntPtr pUsr)
+        {
+            GPSFileDat_S info = pFile.IntPtrToStruct<GPSFileDat_S>();
+            VideoFileModel file = ModelHelper.DatToVedioFile(info, DevIsCk, true);
+            var device = DeviceManager.Instance.GetDevice(file.DevIDNO);
+            if (device == null)
+            {
+                return;
+            }
+            file.LicensePlate = device.DevName;
+            file.ChnanelName = file.Chnanel >= device.Channels.Length
+                ? "CH" + (file.Chnanel + 1)
+                : device.Channels[Math.Max(file.Chnanel, 0)];
+            obcGpsFile_Dat.Add(info);
+            DispatcherHelper.UIDispatcher.Invoke(() =>
+            {
+                this.obcVFile.Add(file);
+                file.RemotePlaybackVisual = true;
+                file.RemoteSinglePlaybackVisual = true;
+                file.TrackPlaybackVisual = true;
+                file.RecordDownloadVisual = true;
+            });
         }
 
         private bool IsMatchSearchTime(string file, DateTime startTime, DateTime endTime, int chn)

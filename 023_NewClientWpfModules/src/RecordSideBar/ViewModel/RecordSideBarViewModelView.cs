@@ -15,8 +15,8 @@ using Prism.Commands;
 using Prism.Events;
 using CommonServiceLocator;
 using NewClientWpf.Apis;
-using NewClientWpf.Apis.MediaNetLIB;
-using NewClientWpf.Apis.NetApi;
+using static NewClientWpf.Apis.MediaNetLIB;
+using static NewClientWpf.Apis.NetApi;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
@@ -624,7 +624,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 FilterDevType = 11,
                 Callback = nodes =>
                 {
-                    DeviceNodeModel node = nodes.FirstOrDefault();
+                    DeviceNode node = nodes.FirstOrDefault();
                     if (node == null)
                     {
                         return;
@@ -647,7 +647,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                     }
                     if (node.NodeType == DeviceNodeType.Channel)
                     {
-                        ChannelIndex = (int)node.ChannelIndex;
+                        ChannelIndex = (int)((ChannelNode)node).ChannelIndex;
                         // The "parentId(channelName)" format is what the search splits at '(' to
                         // get the device id.
                         DevId = string.Format("{0}({1})", node.ParentNode.NodeId, node.NodeName);

@@ -1,0 +1,12 @@
+using NewClientWpf.Infrastructure;
+using Prism.Events;
+
+namespace NewClientWpf.Modules.RecordSideBar.ViewModel
+{
+    public class SetFtpTaskConfigViewModel : ObservableBase
+    {
+        public SetFtpTaskConfigViewModel(IEventAggregator eventAggregator)
+        {
+        }
+    }
+}

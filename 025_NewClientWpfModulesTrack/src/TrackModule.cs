@@ -10,6 +10,12 @@ using Prism.Mef.Modularity;
 using Prism.Modularity;
 using Prism.Regions;
 using CommonServiceLocator;
+using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.Behaviors;
+using NewClientWpf.Infrastructure.CommonStructs;
+
+[assembly: FuncModule(ModuleName = "TrackModule", ModuleUiNameKey = "ModuleTrack", ModuleDesc = "Track", ModuleType = 0,
+    Index = (int)MenuViewIndex.Track, PermissionCode = PermissionCode.Track, XmlCode = XmlCode.Track)]
 
 namespace NewClientWpf.Modules.Track
 {

@@ -87,6 +87,7 @@ namespace NewClientWpf.Modules.Track.View
         {
             this.Loaded += TrackView_Loaded;
             this.Unloaded += TrackView_Unloaded;
+            this.SizeChanged += TrackView_SizeChanged;
 
             //应用程序即将关闭事件
             _eventAggregator.GetEvent<ClosingShellEvent>().Subscribe(p =>

@@ -135,8 +135,15 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
         private List<PageDefinition> GetPageDefinitions(string cfgStr)
         {
-            var isJtDev = DeviceManager.Instance.GetDevice(_currentDeviceId)?.IsJtDev ?? false;
+            var device = DeviceManager.Instance.GetDevice(_currentDeviceId);
+            var isJtDev = device?.IsJtDev ?? false;
+            // The JT/T 1076 forms of the video and record blocks replace the plain ones when the
+            // device sends them.
             var hasJtRecord = GetBlockBody(cfgStr, "JT1076RecordSet") != null;
+            var hasJtMainEnc = GetBlockBody(cfgStr, "JT1076MainEncSet") != null;
+            var hasJtSubEnc = GetBlockBody(cfgStr, "JT1076SubEncSet") != null;
+            var hasJtMirror = GetBlockBody(cfgStr, "JT1076MirrorSet") != null;
+            int.TryParse(CommonHelper.GetSectionValue(GetBlockBody(cfgStr, "DEVPara"), "SubEncParamVer"), out var subEncParamVer);
             return new List<PageDefinition>
             {
                 new PageDefinition("SystemParams", "DeviceInfo", "BaseSetup", () => new DeviceInfoViewModel()),
@@ -149,12 +156,17 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 new PageDefinition("NetworkParams", "WirelessSet", "DialUpSet", () => new WirelessSetViewModel()),
                 new PageDefinition("NetworkParams", "WifiSet", "WifiSet", () => new WifiSetViewModel()),
                 new PageDefinition("NetworkParams", "AiModuleUpdateServer", "AiMoudleUpdateServer", () => new AiModuleUpdateServerViewModel()),
-                new PageDefinition("NetworkParams", "AlarmUploadInfo", "AlarmUploadInfo", () => new AlarmUploadInfoViewModel()),
+                new PageDefinition("NetworkParams", "AlarmUploadInfo", "AlarmUploadInfo", () => new AlarmUploadInfoViewModel { DevId = _currentDeviceId }),
                 new PageDefinition("NetworkParams", "SuBiaoAlarmInfoUploadSet", "SuBiaoAlarmInfoUploadSet", () => new SuBiaoAlarmInfoUploadSetViewModel()),
                 new PageDefinition("VideoParams", "VideoInMode", "VideoInMode", () => new VideoInModeViewModel { IsJtDev = isJtDev, DevId = _currentDeviceId }),
-                new PageDefinition("VideoParams", "MainChannel", "MainEncSet", () => new MainChannelViewModel()),
-                new PageDefinition("VideoParams", "SubChannel", "SubEncSet", () => new SubChannelViewModel()),
-                new PageDefinition("VideoParams", "MirrorSetting", "MirrorSet", () => new MirrorSettingViewModel()),
+                new PageDefinition("VideoParams", "MainChannel", hasJtMainEnc ? "JT1076MainEncSet" : "MainEncSet", () => new MainChannelViewModel { IsJtDev = hasJtMainEnc }),
+                new PageDefinition("VideoParams", "SubChannel", hasJtSubEnc ? "JT1076SubEncSet" : "SubEncSet", () => new SubChannelViewModel
+                {
+                    ShowJt1076SubChannel = hasJtSubEnc,
+                    ShowSubChannelV1 = !hasJtSubEnc && subEncParamVer >= 1,
+                    ShowSubChannelNormal = !hasJtSubEnc && subEncParamVer < 1
+                }),
+                new PageDefinition("VideoParams", "MirrorSetting", hasJtMirror ? "JT1076MirrorSet" : "MirrorSet", () => new MirrorSettingViewModel { IsJtDev = hasJtMirror }),
                 new PageDefinition("VideoParams", "ChannelName", "ChnNameSet", () => new ChannelSettingViewModel()),
                 new PageDefinition("VideoParams", "PtzSet", "PTZset", () => new PtzSetViewModel()),
                 new PageDefinition("RecordParams", "RecordGeneral", hasJtRecord ? "JT1076RecordSet" : "RecordSet", () => new RecordGeneralViewModel { IsJt = hasJtRecord }),
@@ -162,14 +174,17 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 new PageDefinition("RecordParams", "SdCardRecord", "BackUpSet", () => new SdCardRecordViewModel()),
                 new PageDefinition("AlarmParams", "SpeedAlarm", "BaseSetup,SpdSet", () => new SpeedAlarmViewModel()),
                 new PageDefinition("AlarmParams", "SpeedupAlarm", "Gsensors", () => new SpeedupAlarmViewModel()),
+                new PageDefinition("AlarmParams", "SensorAlarm", "SensorAlarmSet", () => new SensorAlarmViewModel { IsJtDev = isJtDev, AlarmLinkChNum = device?.ChannelNum ?? 0 }),
+                new PageDefinition("AlarmParams", "StorageAlarmSet", "StorageAlarmSet", () => new StorageAlarmSetViewModel()),
                 new PageDefinition("AlarmParams", "OtherAlarm", "OtherAlarmSet", () => new OtherAlarmViewModel()),
                 new PageDefinition("AlarmParams", "TemperatureAlarm", "TemperatureSet", () => new TemperatureAlarmViewModel { IsJtDev = isJtDev }),
                 new PageDefinition("AlarmParams", "VideoOdAlarmSet", "VideoODAlarmSet", () => new VideoOdAlarmSetViewModel()),
                 new PageDefinition("AlarmParams", "IntenseDrivingSet", "IntenseAlarmPara", () => new IntenseDrivingSetViewModel()),
+                new PageDefinition("AlarmParams", "MapLimitSpeedSet", "MapLimitSpeedSet", () => new MapLimitSpeedSetViewModel()),
                 new PageDefinition("AIParams", "AISet", "AISet", () => new AISetViewModel { IsJtDev = isJtDev }),
                 new PageDefinition("AIParams", "AdasDsmPara", "ADASDSMPara", () => new AdasDsmParaViewModel()),
                 new PageDefinition("AIParams", "FaceRecognitionSet", "FaceRecognitionSet", () => new FaceRecognitionSetViewModel()),
-                new PageDefinition("AIParams", "SerialPortSet", "SerialPort", () => new SerialDevSetViewModel())
+                new PageDefinition("AIParams", "SerialPortSet", "SerialPort", () => new SerialDevSetViewModel { IsJtDev = isJtDev })
             };
         }
 
@@ -397,6 +412,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             {
                 if (!page.CheckParamsValidation())
                 {
+                    SelectPage(page);
                     Message = page.ErrorMsg;
                     return;
                 }
@@ -481,6 +497,15 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         Tuple.Create<object, List<SavingDeviceModel>, string, string>(Pages.ToList(), savingDevices, _allParams, _currentDeviceId));
                 }
             });
+        }
+
+        private void SelectPage(ParamBaseViewModel page)
+        {
+            var node = TreeNodes.SelectMany(g => g.ChildNodes).ElementAtOrDefault(Pages.IndexOf(page));
+            if (node != null)
+            {
+                node.IsSelected = true;
+            }
         }
 
         #endregion

@@ -1,41 +1,28 @@
 using CommonServiceLocator;
 using NewClientWpf.Controls;
-using NewClientWpf.Infrastructure.CommonStructs;
-using NewClientWpf.Model;
+using NewClientWpf.Modules.Device.ViewModel.ParamConfig;
 using NewClientWpf.PubStubEvents;
-using NewClientWpf.Util;
 using Prism.Events;
-using System;
 
 namespace NewClientWpf.Modules.Device.View.ParamConfig
 {
     /// <summary>
-    /// Terminal control of a T-BOX device (device types 13 and 14): lists the results of the
-    /// vehicle control commands the device answers while the window is open.
+    /// Terminal control of a T-BOX device (device types 13 and 14). One such window is open at a
+    /// time: opening one closes the others.
     /// </summary>
     public partial class TerminalControlTbox : BaseDialog
     {
-        private readonly string _devId;
         private readonly IEventAggregator _eventAggregator;
-        private readonly SubscriptionToken _token;
+        private readonly SubscriptionToken _closeToken;
 
         public TerminalControlTbox(string devId)
         {
             InitializeComponent();
-            _devId = devId;
+            DataContext = new TerminalControlTboxViewModel(devId);
             _eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
-            _token = _eventAggregator.GetEvent<ReceivedTboxParamsEvent>().Subscribe(OnReceived, ThreadOption.UIThread);
-            Closed += (s, e) => _eventAggregator.GetEvent<ReceivedTboxParamsEvent>().Unsubscribe(_token);
-        }
-
-        private void OnReceived(ReceivedTboxParamEventParam param)
-        {
-            if (param == null || param.DevId != _devId || param.CmdType != TBoxCmdType.CommonResponse || param.SrcCmdType != TBoxCmdType.VehiControl)
-            {
-                return;
-            }
-            // Result 0 is success, any other value a failure.
-            results.Items.Insert(0, $"{DateTime.Now:yyyy-MM-dd HH:mm:ss} {ResourceHelper.FindKey(param.Result == 0 ? "Success" : "Failed")}");
+            _eventAggregator.GetEvent<TerminalControlTboxCloseEvent>().Publish(devId);
+            _closeToken = _eventAggregator.GetEvent<TerminalControlTboxCloseEvent>().Subscribe(p => Close(), ThreadOption.UIThread, true);
+            Closed += (s, e) => _eventAggregator.GetEvent<TerminalControlTboxCloseEvent>().Unsubscribe(_closeToken);
         }
     }
 }

@@ -1542,9 +1542,13 @@ namespace NewClientWpf.Apis
             NETMEDIA_REAL_MSG_USER_NETWORK_TRAFFIC_LIMITED = MediaNetLIB.NETMEDIA_REAL_MSG_USER_NETWORK_TRAFFIC_LIMITED
         }
 
+        /// <summary>
+        /// End of a part download on a playback handle: the session's FINISHED message (-12), not
+        /// the player's PLAY_FINISHED (-16), which the download handler only logs.
+        /// </summary>
         public enum NETMEDIA_FILE_PLAYBACK
         {
-            NETMEDIA_FILE_PLAYBACK_FINISHED = MediaNetLIB.NETMEDIA_REAL_MSG_PLAY_FINISHED
+            NETMEDIA_FILE_PLAYBACK_FINISHED = MediaNetLIB.NETMEDIA_REAL_MSG_FINISHED
         }
 
         /// <summary>

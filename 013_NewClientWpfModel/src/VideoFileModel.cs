@@ -41,6 +41,17 @@ namespace NewClientWpf.Model
         public bool RemoteSinglePlaybackVisual { get => _remoteSinglePlaybackVisual; set => Set(() => RemoteSinglePlaybackVisual, ref _remoteSinglePlaybackVisual, value); }
         private bool _trackPlaybackVisual;
         public bool TrackPlaybackVisual { get => _trackPlaybackVisual; set => Set(() => TrackPlaybackVisual, ref _trackPlaybackVisual, value); }
+        private bool _deleteRecordVisual;
+        public bool DeleteRecordVisual { get => _deleteRecordVisual; set => Set(() => DeleteRecordVisual, ref _deleteRecordVisual, value); }
+        private string _downSpeed;
+        /// <summary>Download speed shown in the download list, e.g. "512KB/S".</summary>
+        public string DownSpeed { get => _downSpeed; set => Set(() => DownSpeed, ref _downSpeed, value); }
+        private bool _downLoadFinished;
+        public bool DownLoadFinished { get => _downLoadFinished; set => Set(() => DownLoadFinished, ref _downLoadFinished, value); }
+        /// <summary>Error code of the last failed download (0 after a finished one).</summary>
+        public int DownLoadErrorCode { get; set; }
+        /// <summary>Bytes on disk at the last progress reading of a part download.</summary>
+        public int DownLoadLength { get; set; }
         private bool _recordDownloadVisual;
         public bool RecordDownloadVisual { get => _recordDownloadVisual; set => Set(() => RecordDownloadVisual, ref _recordDownloadVisual, value); }
         private bool _ftpTaskVisual;

@@ -22,6 +22,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
     using NewClientWpf.Infrastructure;
     using NewClientWpf.Infrastructure.Interfaces;
     using NewClientWpf.Model;
+    using NewClientWpf.Model.Events.PayloadEvents;
     using NewClientWpf.Modules.RecordMonitor.Event;
     using NewClientWpf.Modules.RecordMonitor.View;
     using NewClientWpf.PubStubEvents;
@@ -767,7 +768,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
 
             GetCurrDevice(ObcVFile[0].DevIDNO);
 
-            string route = Path.Combine(_strRecordDownPath ?? "", "{ReplaceChar(vechile.DevNameID)}");
+            string route = Path.Combine(_strRecordDownPath ?? "", ReplaceChar(CurrDeviceModel.DevName + "(" + CurrDeviceModel.DevID + ")"));
             if (!Directory.Exists(route))
             {
                 Directory.CreateDirectory(route);
@@ -2045,11 +2046,11 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                         item.OpenRecordVisual = true;
                     }
                 }
-                // Only clears the current list here.
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
                     //清除列表
                     ObcVFile.Clear();
+                    ShowFiles(temVFile);
                 });
             }
         }
@@ -3068,7 +3069,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
             // A 260-byte buffer receives the generated ANSI name; it is freed after the string is
             // copied.
             IntPtr pName = Marshal.AllocHGlobal(260);
-            int iAVDec = AvdecoderLIB.AVDEC_GetDecHandle();
+            IntPtr iAVDec = AvdecoderLIB.AVDEC_GetDecHandle();
             int nChnNum = file.nChn;//通道号
             AvdecoderLIB.AVDEC_MakeRecName(iAVDec, pBegin, pEnd, nChnNum, 1, pName);
             string fileName = Marshal.PtrToStringAnsi(pName);
@@ -3103,7 +3104,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                 wSecond = (UInt16)(m_uiEndTime % 60),
             });
             IntPtr pName = Marshal.AllocHGlobal(260);
-            int iAVDec = AvdecoderLIB.AVDEC_GetDecHandle();
+            IntPtr iAVDec = AvdecoderLIB.AVDEC_GetDecHandle();
             int nChnNum = file.nChn;//通道号
             AvdecoderLIB.AVDEC_MakeRecName(iAVDec, pBegin, pEnd, nChnNum, 1, pName);
             string fileName = Marshal.PtrToStringAnsi(pName);

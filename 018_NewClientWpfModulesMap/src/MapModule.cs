@@ -5,12 +5,20 @@ using Prism.Events;
 using Prism.Mef.Modularity;
 using Prism.Modularity;
 using Prism.Regions;
+using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.Behaviors;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Modules.Map.View;
 using NewClientWpf.PubStubEvents;
 using System.ComponentModel.Composition;
 using NewClientWpf.Model;
 using NewClientWpf.Util;
+
+// The map monitoring page is the tool bar's first page (selected when the tool bar loads), shown
+// from the start for users holding the map monitoring right.
+[assembly: FuncModule(ModuleName = "MapModule", ModuleUiNameKey = "ModuleMonitor", ModuleDesc = "Monitor", ModuleType = 0,
+    Index = (int)MenuViewIndex.Monitor, PermissionCode = PermissionCode.MapMonitor, XmlCode = XmlCode.Monitor)]
 
 namespace NewClientWpf.Modules.Map
 {

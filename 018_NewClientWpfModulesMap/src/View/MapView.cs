@@ -1,3 +1,4 @@
+using NetworkCommonLib.Models;
 using NewClientWpf.Apis;
 using NewClientWpf.Controls.UserControls;
 using NewClientWpf.Infrastructure;

@@ -20,6 +20,14 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Threading;
+using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.Behaviors;
+using NewClientWpf.Infrastructure.CommonStructs;
+
+// The web management pages: shown for users whose local config switches are on; the pages
+// check the user's rights themselves through the session, so no permission code gates the entry.
+[assembly: FuncModule(ModuleName = "ManageModule", ModuleUiNameKey = "ModuleManage", ModuleDesc = "Manage", ModuleType = 0,
+    Index = (int)MenuViewIndex.Manage, XmlCode = XmlCode.Config)]
 
 namespace NewClientWpf.Modules.Manage
 {

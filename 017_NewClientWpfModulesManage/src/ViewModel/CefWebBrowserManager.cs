@@ -66,6 +66,9 @@ namespace NewClientWpf.Modules.Manage.ViewModel
                 CefInit();
                 timer.Interval = 1000;
                 timer.Tick += Timer_Tick;
+                // The plugin is released when the client closes.
+                if (_eventAggregator == null) _eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
+                _eventAggregator.GetEvent<ClosingShellEvent>().Subscribe(OnCloseShell, ThreadOption.PublisherThread, true);
             }
 
         }

@@ -51,6 +51,7 @@ namespace NewClientWpf.Modules.Device.MyWindow
                     item.Content = string.Format(ResourceHelper.FindKey("Ftp_Channnel"), i + 1);
                     cbxChannel.Items.Add(item);
                 }
+                cbxChannel.SetBinding(ComboBox.SelectedIndexProperty, "ChanSelectIndex");
             }
         }
 

@@ -264,7 +264,7 @@ namespace NewClientWpf.Modules.Manage
             protocol = _appGlobalData.WebSvrEnableSsl ? "https://" : "http://";
             if (CommonHelper.IsIpV4(_appGlobalData.WebSvr))
                 return string.Format("{0}{1}:{2}/", protocol, _appGlobalData.WebSvr, _appGlobalData.WebPort);
-            return protocol + _appGlobalData.WebSvr;
+            return protocol + _appGlobalData.WebSvr + "/";
         }
 
         public void Initialize()

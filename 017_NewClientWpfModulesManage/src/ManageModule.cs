@@ -24,8 +24,9 @@ using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Behaviors;
 using NewClientWpf.Infrastructure.CommonStructs;
 
-// The web management pages: shown for users whose local config switches are on; the pages
-// check the user's rights themselves through the session, so no permission code gates the entry.
+// The web management pages: shown while the local config switches are on (the same switches,
+// config.openWebCef and config.jumpToNewWeb, pick how the pages open). No permission code names
+// these pages, so none gates the entry.
 [assembly: FuncModule(ModuleName = "ManageModule", ModuleUiNameKey = "ModuleManage", ModuleDesc = "Manage", ModuleType = 0,
     Index = (int)MenuViewIndex.Manage, XmlCode = XmlCode.Config)]
 

@@ -11,7 +11,6 @@ using Prism.Events;
 using System.IO;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Prism.Logging;
 
 namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
 {

@@ -23,6 +23,7 @@ using System.Diagnostics;
 using System.Windows.Threading;
 using NewClientWpf.Apis;
 using NewClientWpf.PubStubEvents;
+using NewClientWpf.Modules.Device.Events;
 
 namespace NewClientWpf.Modules.Device.ViewModel
 {
@@ -82,6 +83,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
             _eventAggregator.GetEvent<LocateVehicleInMapFromAlarmLinkEvent>().Subscribe(OnDoLocateVehicleInMapFromAlarmLink, ThreadOption.UIThread, true);
             _eventAggregator.GetEvent<DevInfoChangedEvent>().Subscribe(OnDevInfoChanged, ThreadOption.UIThread, true);      
             _eventAggregator.GetEvent<DeleteVehicleAckEvent>().Subscribe(OnDeleteVehicleAck, ThreadOption.BackgroundThread, true);
+            _eventAggregator.GetEvent<InsertVehicleAckEvent>().Subscribe(ids => ids.ForEach(id => { if (!_vehiclesInMap.Contains(id)) _vehiclesInMap.Add(id); }), ThreadOption.PublisherThread, true);
+            _eventAggregator.GetEvent<LocateTalkBackDeviceInMapEvent>().Subscribe(m => OnDoLocateVehicleInMapFromAlarmLink(m.DevId), ThreadOption.UIThread, true);
             _eventAggregator.GetEvent<RefreshOpenCloseVedioEvent>().Subscribe((data) =>
             {
                 // Runs on the publisher's thread and walks Vehicles under vedioLockObj; only the
@@ -400,6 +403,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         // The new unit is both announced to live views and saved to the
                         // MAP/SPEEDUNIT setting so it holds after restart.
                         var unit = rootObj.GetToken<int>(".data.value");
+                        AppHelper.Instance.SetSpeedUnit(unit);
                         _eventAggregator.GetEvent<SpeedUnitChangedFromWebEvent>().Publish(unit);
                         _appSettingService.SetAppSetting("MAP", "SPEEDUNIT", unit.ToString());
                     }

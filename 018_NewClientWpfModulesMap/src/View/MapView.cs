@@ -403,6 +403,7 @@ namespace NewClientWpf.Modules.Map.View
             this._eventAggregator.GetEvent<UnsubscribeJtDevGpsEvent>().Subscribe(OnUnscribeJtDevGps, ThreadOption.BackgroundThread, keepSubscriberReferenceAlive: true);
             this._eventAggregator.GetEvent<NotifyToControlMapToolBarEvent>().Subscribe(OnControlMapToolBar, ThreadOption.UIThread);
             this._eventAggregator.GetEvent<RefreshVehicleOnlineInfoEvent>().Subscribe(OnDevOnlineStatusChanged, ThreadOption.BackgroundThread);
+            this._eventAggregator.GetEvent<UpdateVehicleMenuEvent>().Subscribe(device => this.map.InsertVehicleMenus(device), ThreadOption.UIThread, keepSubscriberReferenceAlive: true);
         }
 
         private void OnDevOnlineStatusChanged(List<VehicleOnlineParam> param)

@@ -9,6 +9,13 @@ using NewClientWpf.Modules.OtherAppSetting.Views;
 using NewClientWpf.Model;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
+using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.Behaviors;
+using NewClientWpf.Infrastructure.CommonStructs;
+
+// The settings page: the client setting code of the settings permissions and the config switch.
+[assembly: FuncModule(ModuleName = "OtherAppSettingModule", ModuleUiNameKey = "ModuleSetting", ModuleDesc = "Setting", ModuleType = 0,
+    Index = (int)MenuViewIndex.Setting, PermissionCode = PermissionCode.ClientSetting, XmlCode = XmlCode.Config)]
 
 namespace NewClientWpf.Modules.OtherAppSetting
 {

@@ -1,5 +1,6 @@
 using NewClientWpf.Service;
 using NewClientWpf.Modules.OtherAppSetting.ViewModels;
+using NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting;
 using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
@@ -70,6 +71,29 @@ namespace NewClientWpf.Modules.OtherAppSetting.Views
                 {
                     model.SelectConfigBlockCommand.Execute(sysSetting.Tag);
                 }
+            }
+        }
+
+        /// <summary>
+        /// A PasswordBox offers no bindable password: each box of the password page hands its text
+        /// to the field its Tag names.
+        /// </summary>
+        private void PwdBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            var box = (PasswordBox)sender;
+            var data = (box.DataContext as ModifyPwdViewModel)?.CurrentData;
+            if (data == null) return;
+            switch ((string)box.Tag)
+            {
+                case "OldPwd":
+                    data.OldPwd = box.Password;
+                    break;
+                case "NewPwd":
+                    data.NewPwd = box.Password;
+                    break;
+                case "ConfirmPwd":
+                    data.ConfirmPwd = box.Password;
+                    break;
             }
         }
 

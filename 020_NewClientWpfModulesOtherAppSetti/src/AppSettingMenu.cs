@@ -1,12 +1,14 @@
+using NewClientWpf.Infrastructure.CommonStructs;
+
 namespace NewClientWpf.Modules.OtherAppSetting
 {
     /// <summary>
-    /// The pages of the settings block, the BlockType of their view models (the system
-    /// parameter page is 1).
+    /// The pages of the settings block, the BlockType of their view models, numbered as
+    /// SysSettingBlockType numbers the setting blocks.
     /// </summary>
     public enum AppSettingMenu
     {
-        SysParam = 1,
-        VideoSetting = 2
+        SysParam = SysSettingBlockType.Sys,
+        VideoSetting = SysSettingBlockType.Video
     }
 }

@@ -200,7 +200,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 var autoLogin = _appSettingService.GetAppSetting("LOGIN", "AUTO_LOGIN", "0");
                 CurrentData.EnableAutoLogin = autoLogin == "1";
 
-                CurrentData.SysLang = _appSettingService.GetAppSetting("CONFIG", "LANG", "0");
+                CurrentData.SysLang = _appSettingService.GetAppSetting("CONFIG", "LANG", "zh");
                 CurrentData.ExitSysOperate = _appSettingService.GetAppSetting("CONFIG", "TimeLogout", "0");
                 // The default folder sits on the root of the drive the app runs from, e.g.
                 // C:\GPS_DOWNLOAD\CAPTURE_IMAGE when the app lives on C:.
@@ -299,8 +299,8 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 // must mirror the division in OnLoaded.
                 _appSettingService.SetAppSetting("CONFIG", "GPS_UPDATE_TIME", (CurrentData.GpsUpdateTime*1000).ToString());
                 _appSettingService.SetAppSetting("CONFIG", "PARKING_TIME", (CurrentData.ParkingTime*1000).ToString());
-                // Takes the value in seconds, not the stored milliseconds.
-                AppHelper.Instance.SetParkingTime(CurrentData.ParkingTime);
+                // Takes the stored milliseconds, as GetParkingTime divides by 1000.
+                AppHelper.Instance.SetParkingTime(CurrentData.ParkingTime*1000);
                 // Called after GPS_UPDATE_TIME is written, so listeners get the value that was
                 // just stored.
                 NotifyResetGpsUpdateInterval();

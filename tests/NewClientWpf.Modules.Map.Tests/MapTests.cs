@@ -66,8 +66,8 @@ namespace NewClientWpf.Modules.Map.Tests
             Assert.Empty(tools);
 
             events.GetEvent<LoadModuleEvent>().Publish("MapModule");
-            Assert.True(SpinWait.SpinUntil(() => regions["RightSideBarRegion"].Active == video, 5000));
-            Assert.Same(map, regions["MainContentRegion"].Active);
+            Assert.True(SpinWait.SpinUntil(() => regions["RightSideBarRegion"].Active == video
+                && regions["MainContentRegion"].Active == map, 5000));
             Assert.Null(regions["MainContentRegion"].GetView("VideoView"));
             Assert.Null(regions["RightSideBarRegion"].GetView("MapView"));
             Assert.Equal(new[] { (int)ViewLocationEnum.FullScreen }, layouts);

@@ -79,7 +79,15 @@ namespace NewClientWpf.Modules.Track.Controls
                 CommonHelper.LogDebug("track map program not found: " + fileName);
                 return;
             }
-            Process.Start(new ProcessStartInfo(fileName, Port.ToString()) { UseShellExecute = false });
+            RegisterMapProcess(Process.Start(new ProcessStartInfo(fileName, Port.ToString()) { UseShellExecute = false }));
+        }
+
+        /// <summary>
+        /// The shell closes the map programs it was told of when it closes.
+        /// </summary>
+        private static void RegisterMapProcess(Process process)
+        {
+            UserHelper.Instance.AddMapClientProcessId(process.Id);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ using Prism.Modularity;
 using Prism.Regions;
 
 [assembly: FuncModule(ModuleName = "RecordModule", ModuleUiNameKey = "ModuleRecord", ModuleDesc = "Record", ModuleType = 0,
-    Index = (int)MenuViewIndex.Record, PermissionCode = PermissionCode.RecordPlayBack, XmlCode = "record")]
+    Index = (int)MenuViewIndex.Record, PermissionCode = PermissionCode.RecordPlayBack, XmlCode = XmlCode.Record)]
 
 namespace NewClientWpf.Modules.Record
 {

@@ -13,7 +13,7 @@ using Prism.Modularity;
 using Prism.Regions;
 
 [assembly: FuncModule(ModuleName = "VideoModule", ModuleUiNameKey = "ModuleVideo", ModuleDesc = "Video", ModuleType = 0,
-    Index = (int)MenuViewIndex.Videoplay, PermissionCode = PermissionCode.Video, XmlCode = "video")]
+    Index = (int)MenuViewIndex.Videoplay, PermissionCode = PermissionCode.Video, XmlCode = XmlCode.Video)]
 
 namespace NewClientWpf.Modules.Video
 {

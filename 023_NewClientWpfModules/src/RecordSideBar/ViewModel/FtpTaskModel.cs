@@ -16,7 +16,6 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
     public class FtpTaskModel : ObservableBase
     {
         public uint ID { get; private set; }
-        public string DevIDNO { get; private set; }
         public string Plate { get; private set; }
         /// <summary>Zero-based channel; -1 is every channel.</summary>
         public int Channel { get; private set; }
@@ -54,7 +53,6 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             return new FtpTaskModel
             {
                 ID = item.uID,
-                DevIDNO = item.szDevIDNO,
                 Plate = item.szPlate,
                 Channel = item.ucChannel,
                 StartTime = item.stStartTime.ToDt(),

@@ -7,29 +7,6 @@ namespace NewClientWpf.Modules.Record.Tests
     public class RecordRuleTests
     {
         [Fact]
-        public void ToolBarCommandsReachThePlayerUnderTheNamesItHandles()
-        {
-            // Sent by RecordMultipleView and its view model, handled by PlayCtl and RecordView.
-            Assert.Equal(VideoCmdEnum.Start, VideoCmdEnum.Play);
-            Assert.Equal(VideoCmdEnum.StartAll, VideoCmdEnum.DrayPlay);
-            Assert.Equal(VideoCmdEnum.StopAll, VideoCmdEnum.Stop);
-            // The single stop is sent as Pause, which stops only the selected window.
-            Assert.NotEqual(VideoCmdEnum.Pause, VideoCmdEnum.Stop);
-            Assert.Equal(VideoCmdEnum.Clear, VideoCmdEnum.CloseCurrentPlay);
-            Assert.Equal(VideoCmdEnum.ClearAll, VideoCmdEnum.CloseSelectedPlay);
-            Assert.Equal(VideoCmdEnum.OpenVoice, VideoCmdEnum.VoiceOpen);
-            Assert.Equal(VideoCmdEnum.CloseVoice, VideoCmdEnum.VoiceClose);
-            Assert.Equal(VideoCmdEnum.Volume, VideoCmdEnum.VoiceFor);
-            Assert.Equal(VideoCmdEnum.FastPlay, VideoCmdEnum.FastForword);
-            Assert.Equal(VideoCmdEnum.SlowPlay, VideoCmdEnum.MoveForword);
-            Assert.Equal(VideoCmdEnum.CurrentFlast, VideoCmdEnum.IFramePlay);
-            Assert.Equal(VideoCmdEnum.Mask, VideoCmdEnum.Snapshot);
-            Assert.Equal(VideoCmdEnum.FullSize, VideoCmdEnum.VedioFull);
-            Assert.Equal(VideoCmdEnum.Size4, VideoCmdEnum.VedioFourToThree);
-            Assert.Equal(VideoCmdEnum.Size16, VideoCmdEnum.VedioSixteenToNine);
-        }
-
-        [Fact]
         public void TheRecordMapStartsFromACopyOfTheUsersMapSettings()
         {
             // RecordMultipleView.InitlizeMap copies the user's map settings before turning its

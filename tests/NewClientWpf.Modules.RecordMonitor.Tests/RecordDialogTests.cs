@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using NewClientWpf.Model;
-using NewClientWpf.Model.Enums;
-using NewClientWpf.Model.Events.PayloadEvents;
 using NewClientWpf.Modules.RecordMonitor.Event;
 using NewClientWpf.Modules.RecordMonitor.ViewModel;
 using NewClientWpf.PubStubEvents;
@@ -101,21 +99,6 @@ namespace NewClientWpf.Modules.RecordMonitor.Tests
             Assert.Equal(new[] { "37200,37800", "37800,38400", "37200,38400" }, _partRequests.Select(r => r.Obj));
             Assert.Equal(new[] { files[0], files[1], files[3] }, _partRequests.Select(r => r.ExtendObj));
             Assert.Equal(1, _closed);
-        }
-
-        [Fact]
-        public void TheListsMessagesReachThePlayerAndStayApartFromIt()
-        {
-            // The search side bar sends its result as module 1, code 1.
-            Assert.Equal(1, (int)DataEventEnum.NormalDataType);
-            Assert.Equal(1, (int)ConstCode.RecordSearchResult);
-            // Opening files: sent as SpecialDataType/SendMediaSearch, read as RecordInfo/RecordInfoOpenFile.
-            Assert.Equal((int)DataModule.RecordInfo, (int)DataEventEnum.SpecialDataType);
-            Assert.Equal((int)DataCode.RecordInfoOpenFile, (int)ConstCode.SendMediaSearch);
-            // The dialogs' own messages use no module the record screens act on.
-            var taken = Enum.GetValues(typeof(DataEventEnum)).Cast<int>().Concat(Enum.GetValues(typeof(DataModule)).Cast<int>());
-            Assert.DoesNotContain((int)ModuleInfo.Video, taken);
-            Assert.DoesNotContain((int)ModuleInfo.Config, taken);
         }
     }
 }

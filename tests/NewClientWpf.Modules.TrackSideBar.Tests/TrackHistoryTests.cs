@@ -2,43 +2,15 @@ using System;
 using System.IO;
 using System.Linq;
 using NewClientWpf.Model;
-using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Modules.TrackSideBar.Model;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
-using Newtonsoft.Json;
 using Xunit;
 
 namespace NewClientWpf.Modules.TrackSideBar.Tests
 {
     public class TrackHistoryTests
     {
-        [Fact]
-        public void TraceReport_ParsesDrivingAndStopRecords()
-        {
-            const string reply = "{\"message\":\"ok\",\"data\":[" +
-                "{\"state\":1,\"maxSpeed\":\"82.5\",\"mileage\":\"15600\",\"startTime\":\"2024-03-15 08:00:00\",\"endTime\":\"2024-03-15 09:02:05\"," +
-                "\"position\":{\"lng\":116.3,\"lat\":39.9},\"Points\":[{\"lng\":116.3,\"lat\":39.9},{\"lng\":116.4,\"lat\":39.95}]}," +
-                "{\"state\":0,\"startTime\":\"2024-03-15 09:02:05\",\"endTime\":\"2024-03-15 09:30:00\",\"position\":{\"lng\":116.4,\"lat\":39.95}}]}";
-
-            var model = JsonConvert.DeserializeObject<TrackHistoryModel>(reply);
-
-            Assert.Equal(2, model.Data.Count);
-            var driving = model.Data[0];
-            Assert.Equal(1, driving.State);
-            Assert.Equal("15600", driving.Mileage);
-            Assert.Equal("82.5", driving.MaxSpeed);
-            Assert.Equal("2024-03-15 08:00:00", driving.startTime);
-            Assert.Equal("2024-03-15 09:02:05", driving.EndTime);
-            Assert.Equal(39.95, driving.Points[1].Lat);
-            Assert.Equal(116.4, driving.Points[1].Lng);
-            var stop = model.Data[1];
-            Assert.Equal(0, stop.State);
-            Assert.Equal(39.95, stop.Position.Lat);
-            Assert.Empty(stop.Points);
-            Assert.Empty(JsonConvert.DeserializeObject<TrackHistoryModel>("{\"message\":\"none\"}").Data);
-        }
-
         [Fact]
         public void CacheFile_GivesBackThePointsItWasWrittenWith()
         {

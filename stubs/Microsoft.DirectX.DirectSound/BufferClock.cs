@@ -31,8 +31,6 @@ namespace Microsoft.DirectX.DirectSound
 
         public bool Looping { get; private set; }
 
-        public int Position => (int)(TotalBytes() % Math.Max(1, Data.Length));
-
         public void Start(bool looping)
         {
             lock (_lock)
@@ -58,8 +56,6 @@ namespace Microsoft.DirectX.DirectSound
                 Running = false;
                 _timer?.Dispose();
                 _timer = null;
-                foreach (var n in _notifications.Where(n => n.Item1 == -1))
-                    n.Item2.Set();
             }
         }
 
@@ -94,7 +90,7 @@ namespace Microsoft.DirectX.DirectSound
                     stop = true;
                 }
                 // Signals each offset that the cursor passed since the last tick.
-                foreach (var n in _notifications.Where(n => n.Item1 >= 0))
+                foreach (var n in _notifications)
                     if (Passes(total, n.Item1) > Passes(_lastBytes, n.Item1))
                         n.Item2.Set();
                 _lastBytes = total;

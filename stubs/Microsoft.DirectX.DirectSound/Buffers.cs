@@ -10,23 +10,12 @@ namespace Microsoft.DirectX.DirectSound
 
         public CaptureBuffer(CaptureBufferDescription description, Capture capture)
         {
-            Format = description.Format;
             Clock = new BufferClock(description.Format, description.BufferBytes);
         }
-
-        public WaveFormat Format { get; }
-
-        public bool Capturing => Clock.Running;
 
         public void Start(bool looping) => Clock.Start(looping);
 
         public void Stop() => Clock.Stop();
-
-        public void GetCurrentPosition(out int capturePosition, out int readPosition)
-        {
-            capturePosition = Clock.Position;
-            readPosition = capturePosition;
-        }
 
         public object Read(int bufferStartingLocation, Type returnedDataType, LockFlag flag, params int[] ranks)
         {
@@ -50,27 +39,17 @@ namespace Microsoft.DirectX.DirectSound
 
         public SecondaryBuffer(BufferDescription description, Device device)
         {
-            Format = description.Format;
             Clock = new BufferClock(description.Format, description.BufferBytes);
         }
 
-        public WaveFormat Format { get; }
-
-        public int Volume { get; set; }
-
-        public int PlayPosition => Clock.Position;
-
-        public int WritePosition => Clock.Position;
-
-        public BufferStatus Status => new BufferStatus { Playing = Clock.Running, Looping = Clock.Running && Clock.Looping };
+        public BufferStatus Status => new BufferStatus { Playing = Clock.Running };
 
         public void Write(int bufferStartingLocation, Array data, LockFlag flag)
         {
             var bytes = new byte[Buffer.ByteLength(data)];
             Buffer.BlockCopy(data, 0, bytes, 0, bytes.Length);
-            int start = flag.HasFlag(LockFlag.FromWriteCursor) ? WritePosition : bufferStartingLocation;
             for (int i = 0; i < bytes.Length && Clock.Data.Length > 0; i++)
-                Clock.Data[(start + i) % Clock.Data.Length] = bytes[i];
+                Clock.Data[(bufferStartingLocation + i) % Clock.Data.Length] = bytes[i];
         }
 
         public void Play(int priority, BufferPlayFlags flags) => Clock.Start(flags.HasFlag(BufferPlayFlags.Looping));
@@ -88,13 +67,6 @@ namespace Microsoft.DirectX.DirectSound
         {
             _clock = buffer.Clock;
         }
-
-        public Notify(SecondaryBuffer buffer)
-        {
-            _clock = buffer.Clock;
-        }
-
-        public void SetNotificationPositions(BufferPositionNotify[] positions) => SetNotificationPositions(positions, positions.Length);
 
         public void SetNotificationPositions(BufferPositionNotify[] positions, int numberOfNotifications) => _clock.SetNotifications(positions, numberOfNotifications);
 

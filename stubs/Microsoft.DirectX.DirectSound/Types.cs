@@ -5,9 +5,7 @@ namespace Microsoft.DirectX.DirectSound
 {
     public enum CooperativeLevel
     {
-        Normal = 1,
-        Priority = 2,
-        WritePrimary = 4
+        Priority = 2
     }
 
     public enum WaveFormatTag : short
@@ -18,15 +16,12 @@ namespace Microsoft.DirectX.DirectSound
     [Flags]
     public enum LockFlag
     {
-        None = 0,
-        FromWriteCursor = 1,
-        EntireBuffer = 2
+        None = 0
     }
 
     [Flags]
     public enum BufferPlayFlags
     {
-        Default = 0,
         Looping = 1
     }
 
@@ -42,17 +37,12 @@ namespace Microsoft.DirectX.DirectSound
 
     public struct BufferPositionNotify
     {
-        // -1 is signalled when the buffer stops.
         public int Offset { get; set; }
         public IntPtr EventNotifyHandle { get; set; }
     }
 
     public class BufferDescription
     {
-        public BufferDescription()
-        {
-        }
-
         public BufferDescription(WaveFormat format)
         {
             Format = format;
@@ -60,8 +50,6 @@ namespace Microsoft.DirectX.DirectSound
 
         public WaveFormat Format { get; set; }
         public int BufferBytes { get; set; }
-        public bool ControlPositionNotify { get; set; }
-        public bool ControlVolume { get; set; }
         public bool GlobalFocus { get; set; }
         public bool CanGetCurrentPosition { get; set; }
     }
@@ -75,13 +63,5 @@ namespace Microsoft.DirectX.DirectSound
     public class BufferStatus
     {
         public bool Playing { get; internal set; }
-        public bool Looping { get; internal set; }
-    }
-
-    public class DeviceInformation
-    {
-        public Guid DriverGuid { get; internal set; }
-        public string Description { get; internal set; }
-        public string ModuleName { get; internal set; }
     }
 }

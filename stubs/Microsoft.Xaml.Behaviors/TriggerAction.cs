@@ -7,15 +7,6 @@ namespace Microsoft.Xaml.Behaviors
 {
     public abstract class TriggerAction : Animatable, IAttachedObject
     {
-        public static readonly DependencyProperty IsEnabledProperty =
-            DependencyProperty.Register("IsEnabled", typeof(bool), typeof(TriggerAction), new PropertyMetadata(true));
-
-        public bool IsEnabled
-        {
-            get { return (bool)GetValue(IsEnabledProperty); }
-            set { SetValue(IsEnabledProperty, value); }
-        }
-
         public DependencyObject AssociatedObject { get; private set; }
 
         public void Attach(DependencyObject dependencyObject)
@@ -25,32 +16,21 @@ namespace Microsoft.Xaml.Behaviors
             if (AssociatedObject != null)
                 throw new InvalidOperationException("The action is already attached to another element.");
             AssociatedObject = dependencyObject;
-            OnAttached();
         }
 
         public void Detach()
         {
             if (AssociatedObject == null)
                 return;
-            OnDetaching();
             AssociatedObject = null;
         }
 
         internal void CallInvoke(object parameter)
         {
-            if (IsEnabled)
-                Invoke(parameter);
+            Invoke(parameter);
         }
 
         protected abstract void Invoke(object parameter);
-
-        protected virtual void OnAttached()
-        {
-        }
-
-        protected virtual void OnDetaching()
-        {
-        }
 
         protected override Freezable CreateInstanceCore() => (Freezable)Activator.CreateInstance(GetType());
     }

@@ -46,14 +46,13 @@ namespace Prism.Mef
             RegisterBootstrapperProvidedTypes();
         }
 
-        /// <summary>Exports the catalog, event aggregator, region manager, module manager and service locator.</summary>
+        /// <summary>Exports the catalog, event aggregator, region manager and module manager.</summary>
         protected virtual void RegisterBootstrapperProvidedTypes()
         {
             Container.ComposeExportedValue(AggregateCatalog);
             Container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
             Container.ComposeExportedValue<IRegionManager>(new RegionManager());
             Container.ComposeExportedValue<IModuleManager>(new MefModuleManager(Container));
-            Container.ComposeExportedValue<IServiceLocator>(new MefServiceLocatorAdapter(Container));
         }
 
         protected abstract DependencyObject CreateShell();

@@ -4,7 +4,5 @@ namespace LiveCharts.Definitions.Series
     public interface ISeriesView
     {
         string Title { get; set; }
-
-        IChartValues Values { get; set; }
     }
 }

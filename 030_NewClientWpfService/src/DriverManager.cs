@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using CommonServiceLocator;
@@ -11,9 +10,9 @@ using Newtonsoft.Json;
 namespace NewClientWpf.Service
 {
     /// <summary>
-    /// The platform's face library, loaded once after the web login: the drivers (picture
-    /// attribute 0) and the blacklisted passengers (1), each keyed by face id, and the drivers on
-    /// duty on the JT/T 808 devices.
+    /// The platform's face library, loaded once after the web login into Driver_PassengerHelper,
+    /// where every screen looks it up by face id: the drivers (picture attribute 0) and the
+    /// blacklisted passengers (1); and the drivers on duty on the JT/T 808 devices.
     /// </summary>
     public class DriverManager
     {
@@ -21,21 +20,20 @@ namespace NewClientWpf.Service
 
         private const int PageSize = 500;
 
-        private readonly ConcurrentDictionary<string, DriverInfoLibraryItem> _drivers = new ConcurrentDictionary<string, DriverInfoLibraryItem>();
-        private readonly ConcurrentDictionary<string, DriverInfoLibraryItem> _passengers = new ConcurrentDictionary<string, DriverInfoLibraryItem>();
-
         private DriverManager()
         {
         }
 
         public void LoadDriverInfoLib(Action afterAction)
         {
-            LoadInfoLib((int)RegisteredFacePicType.DriverFaceId, _drivers, 1, afterAction);
+            LoadInfoLib((int)RegisteredFacePicType.DriverFaceId, new List<DriverInfoLibraryItem>(), 1,
+                items => Driver_PassengerHelper._AllDriverInfo = items, afterAction);
         }
 
         public void LoadPassengerInfoLib(Action afterAction)
         {
-            LoadInfoLib((int)RegisteredFacePicType.BlackListFaceId, _passengers, 1, afterAction);
+            LoadInfoLib((int)RegisteredFacePicType.BlackListFaceId, new List<DriverInfoLibraryItem>(), 1,
+                items => Driver_PassengerHelper._AllpassengerInfo = items, afterAction);
         }
 
         /// <summary>
@@ -43,12 +41,12 @@ namespace NewClientWpf.Service
         /// </summary>
         public DriverInfoLibraryItem GetDriverByFaceId(string faceId)
         {
-            return Get(_drivers, faceId);
+            return Driver_PassengerHelper.GetDriverByFaceId(faceId);
         }
 
         public DriverInfoLibraryItem GetPassengerByFaceId(string faceId)
         {
-            return Get(_passengers, faceId);
+            return Driver_PassengerHelper.GetPassengerByFaceId(faceId);
         }
 
         /// <summary>
@@ -85,9 +83,10 @@ namespace NewClientWpf.Service
         }
 
         /// <summary>
-        /// Reads the library page by page until the pages hold the total the platform reports.
+        /// Reads the library page by page until the pages hold the total the platform reports,
+        /// then hands the whole list on; a failed page keeps the list loaded before.
         /// </summary>
-        private void LoadInfoLib(int pictureAttr, ConcurrentDictionary<string, DriverInfoLibraryItem> library, int page, Action afterAction)
+        private void LoadInfoLib(int pictureAttr, List<DriverInfoLibraryItem> library, int page, Action<List<DriverInfoLibraryItem>> loaded, Action afterAction)
         {
             var request = new QueryDriverInfoLibraryModel
             {
@@ -100,26 +99,16 @@ namespace NewClientWpf.Service
             ServiceLocator.Current.GetInstance<IJt808NetService>().WebSocketRequest(request, p =>
             {
                 var reply = JsonConvert.DeserializeObject<QueryDriverInfoLibraryResultModel>(p);
-                reply?.Data?.Where(d => !string.IsNullOrEmpty(d.faceId)).ToList().ForEach(d => library[d.faceId] = d);
+                library.AddRange(reply?.Data?.Where(d => !string.IsNullOrEmpty(d.faceId)) ?? Enumerable.Empty<DriverInfoLibraryItem>());
                 if (reply?.Data != null && reply.Data.Count == PageSize && page * PageSize < reply.Total)
                 {
-                    LoadInfoLib(pictureAttr, library, page + 1, afterAction);
+                    LoadInfoLib(pictureAttr, library, page + 1, loaded, afterAction);
                     return;
                 }
 
+                loaded(library);
                 afterAction?.Invoke();
             }, () => afterAction?.Invoke());
-        }
-
-        private static DriverInfoLibraryItem Get(ConcurrentDictionary<string, DriverInfoLibraryItem> library, string faceId)
-        {
-            if (string.IsNullOrEmpty(faceId))
-            {
-                return null;
-            }
-
-            library.TryGetValue(faceId, out var item);
-            return item;
         }
     }
 }

@@ -1,16 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using CommonServiceLocator;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
+using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Service;
+using NewClientWpf.Util;
 using Xunit;
 
 /// <summary>
 /// The settings file app.ini and the local permission switches of ivmsCfg.xml beside the
-/// assembly (the test copy here), the server privilege codes, and the keyword library the
-/// platform sends over the web socket.
+/// assembly (the test copy here), the server privilege codes, and the keyword and face libraries
+/// the platform sends over the web socket.
 /// </summary>
 public class PrivilegeAndKeywordTests
 {
@@ -126,6 +129,31 @@ public class PrivilegeAndKeywordTests
         KeywordLibManager.Instance.LoadKeywords(() => done++);
         Assert.Equal(4, done);
         Assert.Equal("smoking", KeywordLibManager.Instance.GetKeyword(1).Keyword);
+    }
+
+    [Fact]
+    public void FaceLibraryIsReadPageByPageAndFoundByFaceId()
+    {
+        var socket = _socket;
+        socket.Reply = r => ((QueryDriverInfoLibraryModel)r).Page == 1
+            ? "{\"total\":501,\"data\":[" + string.Join(",", Enumerable.Range(0, 500).Select(i => "{\"faceId\":\"f" + i + "\"}")) + "]}"
+            : "{\"total\":501,\"data\":[{\"faceId\":\"last\",\"id\":\"7\"}]}";
+        var done = 0;
+
+        DriverManager.Instance.LoadDriverInfoLib(() => done++);
+
+        Assert.Equal(1, done);
+        Assert.Equal(2, ((QueryDriverInfoLibraryModel)socket.LastRequest).Page);
+        Assert.Equal("7", DriverManager.Instance.GetDriverByFaceId("last").Id);
+        // The screens look the library up through Driver_PassengerHelper.
+        Assert.Same(DriverManager.Instance.GetDriverByFaceId("f0"), Driver_PassengerHelper.GetDriverByFaceId("f0"));
+        Assert.Null(DriverManager.Instance.GetPassengerByFaceId("last"));
+
+        // A failed request keeps the library and still calls back.
+        socket.Reply = null;
+        DriverManager.Instance.LoadDriverInfoLib(() => done++);
+        Assert.Equal(2, done);
+        Assert.NotNull(DriverManager.Instance.GetDriverByFaceId("last"));
     }
 }
 

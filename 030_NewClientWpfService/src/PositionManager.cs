@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Threading.Tasks;
 using CommonServiceLocator;
 using NetworkCommonLib;
@@ -34,11 +35,11 @@ namespace NewClientWpf.Service
         /// <summary>
         /// The session of the signed-in user on the address service.
         /// </summary>
-        public string AddrSession { get; private set; }
+        private string _addrSession;
 
         public void SetAddrSession(string session)
         {
-            AddrSession = session;
+            _addrSession = session;
         }
 
         /// <summary>
@@ -94,8 +95,8 @@ namespace NewClientWpf.Service
         }
 
         /// <summary>
-        /// One address for a row; source (may be null), an address row or an alarm row, gets the
-        /// address in Location (and an address row HasGetDetailAddr set).
+        /// One address for a row; source (may be null), any row with a string Location, gets the
+        /// address there (and an address row HasGetDetailAddr set).
         /// </summary>
         public void AddInstantRequest(PositionParam param, object source)
         {
@@ -160,9 +161,9 @@ namespace NewClientWpf.Service
                 row.Location = address;
                 row.HasGetDetailAddr = true;
             }
-            else if (source is PeripheralAlarmModel alarm)
+            else if (source?.GetType().GetProperty("Location", typeof(string)) is PropertyInfo location && location.CanWrite)
             {
-                alarm.Location = address;
+                location.SetValue(source, address);
             }
 
             ServiceLocator.Current.GetInstance<IEventAggregator>().GetEvent<UpdateVehicleLocationEvent>()

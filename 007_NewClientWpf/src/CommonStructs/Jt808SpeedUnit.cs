@@ -6,8 +6,6 @@ namespace NewClientWpf
     /// </summary>
     public enum Jt808SpeedUnit
     {
-        Kmph = 0,
-        Mph = 1,
-        Knot = 2
+        Kmph = 0
     }
 }

@@ -6,17 +6,11 @@ using NewClientWpf.Controls.ViewModels;
 namespace NewClientWpf.Controls.UserControls
 {
     /// <summary>
-    /// Pager for a list of TotalCount rows shown PageSize at a time. PageIndex counts from 1.
-    /// Moving to another page raises PageChanging (which may cancel) and then PageChanged.
+    /// Pager for a list of TotalCount rows shown PageSize at a time. PageIndex counts from 1; the
+    /// page buttons set it, and the list's view model follows it through its binding.
     /// </summary>
     public partial class DataPager : UserControl
     {
-        public static readonly RoutedEvent PageChangingEvent =
-            EventManager.RegisterRoutedEvent("PageChanging", RoutingStrategy.Bubble, typeof(PageChangingRouteEventHandler), typeof(DataPager));
-
-        public static readonly RoutedEvent PageChangedEvent =
-            EventManager.RegisterRoutedEvent("PageChanged", RoutingStrategy.Bubble, typeof(PageChangedRouteEventHandler), typeof(DataPager));
-
         public static readonly DependencyProperty PageSizeProperty =
             DependencyProperty.Register("PageSize", typeof(int), typeof(DataPager), new PropertyMetadata(20, OnPagingChanged));
 
@@ -30,18 +24,6 @@ namespace NewClientWpf.Controls.UserControls
         {
             InitializeComponent();
             Refresh();
-        }
-
-        public event PageChangingRouteEventHandler PageChanging
-        {
-            add { AddHandler(PageChangingEvent, value); }
-            remove { RemoveHandler(PageChangingEvent, value); }
-        }
-
-        public event PageChangedRouteEventHandler PageChanged
-        {
-            add { AddHandler(PageChangedEvent, value); }
-            remove { RemoveHandler(PageChangedEvent, value); }
         }
 
         public int PageSize
@@ -98,19 +80,7 @@ namespace NewClientWpf.Controls.UserControls
 
         private void GoToPage(int newIndex)
         {
-            newIndex = Math.Max(1, Math.Min(newIndex, PageCount));
-            if (newIndex == PageIndex)
-            {
-                return;
-            }
-            var changing = new PageChangingEventArgs(PageChangingEvent, this) { OldPageIndex = PageIndex, NewPageIndex = newIndex };
-            RaiseEvent(changing);
-            if (changing.IsCancel)
-            {
-                return;
-            }
-            PageIndex = newIndex;
-            RaiseEvent(new PageChangedEventArgs(PageChangedEvent, this) { PageIndex = PageIndex, PageSize = PageSize, TotalPages = PageCount });
+            PageIndex = Math.Max(1, Math.Min(newIndex, PageCount));
         }
 
         private void BtnFirst_OnClick(object sender, RoutedEventArgs e) => GoToPage(1);

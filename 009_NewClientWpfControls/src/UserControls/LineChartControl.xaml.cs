@@ -73,7 +73,7 @@ namespace NewClientWpf.Controls.UserControls
 
         public void UpdateCurrentPoint(Point pt, DateTime time, string content, bool isAlarm)
         {
-            var point = new ChartPoint { Value = pt, Time = time, Content = content, IsAlarm = isAlarm };
+            var point = new ChartPoint { Value = pt, Content = content, IsAlarm = isAlarm };
             _points.Add(point);
             DrawPoint(point);
         }
@@ -131,7 +131,6 @@ namespace NewClientWpf.Controls.UserControls
         private class ChartPoint
         {
             public Point Value { get; set; }
-            public DateTime Time { get; set; }
             public string Content { get; set; }
             public bool IsAlarm { get; set; }
         }

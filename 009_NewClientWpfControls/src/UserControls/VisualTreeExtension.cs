@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
-using System.Windows.Media;
+using NewClientWpf.Util;
 
 namespace NewClientWpf.Controls.UserControls
 {
@@ -11,22 +11,7 @@ namespace NewClientWpf.Controls.UserControls
         /// </summary>
         public static IEnumerable<T> FindVisualChildren<T>(this DependencyObject parent) where T : DependencyObject
         {
-            if (parent == null)
-            {
-                yield break;
-            }
-            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
-            {
-                var child = VisualTreeHelper.GetChild(parent, i);
-                if (child is T)
-                {
-                    yield return (T)child;
-                }
-                foreach (var descendant in FindVisualChildren<T>(child))
-                {
-                    yield return descendant;
-                }
-            }
+            return parent.GetChildObjects<T>();
         }
     }
 }

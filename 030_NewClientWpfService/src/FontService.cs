@@ -6,7 +6,7 @@ namespace NewClientWpf.Service
 {
     /// <summary>
     /// Puts the named font into the application resources under "DefaultFontFamily", where the
-    /// screens and the drawing helpers look it up.
+    /// drawing helpers look it up.
     /// </summary>
     public class FontService : IFontService
     {

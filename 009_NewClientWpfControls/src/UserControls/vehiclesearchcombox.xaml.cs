@@ -399,8 +399,8 @@ namespace NewClientWpf.Controls.UserControls
         }
 
         /// <summary>
-        /// Handles only MSG_DEV_AUTH messages; other types and unparsable JSON are ignored, with
-        /// exceptions just logged.
+        /// Handles only device information changes; other types and unparsable JSON are ignored,
+        /// with exceptions just logged.
         /// </summary>
         private void OnWebConfigChanged(string jsonData)
         {

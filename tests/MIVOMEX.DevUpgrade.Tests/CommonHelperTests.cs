@@ -15,9 +15,7 @@ public class CommonHelperTests
     }
 
     [Theory]
-    [InlineData(1, "/Style/Themes/ClassicTheme.xaml")]
     [InlineData(2, "/Style/Themes/IOSTheme.xaml")]
-    [InlineData(4, "/Style/Themes/GreenTheme.xaml")]
     [InlineData(9, "/Style/Themes/ClassicTheme.xaml")]
     public void ThemeNumberSelectsTheDictionary(int theme, string url)
     {

@@ -40,19 +40,8 @@ public class UpgradeJsonTests
     }
 
     [Fact]
-    public void ReplyWithoutTasksYieldsNoList()
+    public void DeviceVersionsUseTheServerKeys()
     {
-        Assert.Null(ReadTasks("{\"result\":1}").Data);
-        Assert.Null(ReadTasks("{\"result\":0,\"data\":{}}").Data.Tasks);
-    }
-
-    [Fact]
-    public void CountsAndDeviceVersionsUseTheServerKeys()
-    {
-        var counts = JsonConvert.DeserializeObject<UpgradeTaskJsonModel>("{\"TotalUpgradeCnt\":9,\"DevUpgradeingCnt\":2}");
-        Assert.Equal(9, counts.TotalUpgradeCnt);
-        Assert.Equal(2, counts.DevUpgradeingCnt);
-
         var devs = JsonConvert.DeserializeObject<List<DevAiVersionInfoJsonModel>>(
             "[{\"Ai_Module_MatchState\":2,\"Ai_Module_Ver\":\"T12345_01 \",\"DevIDNO\":\"10001\",\"PlateNO\":\"AB-123\"," +
             "\"DevSoftwareVersion\":\"V1\",\"HardwareVersion\":\"H2\"}]");

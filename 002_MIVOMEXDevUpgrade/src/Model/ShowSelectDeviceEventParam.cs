@@ -9,10 +9,8 @@ namespace MIVOMEX.DevUpgrade.Model
     public class ShowSelectDeviceEventParam
     {
         public bool IsSupportCheck { get; set; }
-        public bool ShowChannels { get; set; }
         public string DefSelectDev { get; set; }
         public bool ShowTaskLevel { get; set; }
-        public Action<List<DevNode>> Callback { get; set; }
         public Action<List<DevNode>, int> CallbackEx { get; set; }
     }
 }

@@ -9,7 +9,6 @@ namespace MIVOMEX.DevUpgrade.Model
     [DataContract]
     public class TaskListObjDataModel
     {
-        [DataMember(Name = "result")] public int Result { get; set; }
         [DataMember(Name = "data")] public TaskListDataModel Data { get; set; }
     }
 

@@ -67,10 +67,9 @@ namespace MIVOMEX.DevUpgrade.Service
         {
             if (p == null)
                 return;
-            ShowDialog(new SelectDeviceView(), new SelectDeviceViewModel(p.IsSupportCheck, p.ShowChannels,
+            ShowDialog(new SelectDeviceView(), new SelectDeviceViewModel(p.IsSupportCheck, false,
                 defSelectDev: p.DefSelectDev, showTaslLevel: p.ShowTaskLevel)
             {
-                SelectDeviceCallback = p.Callback,
                 SelectLevelCallback = p.CallbackEx
             });
         }

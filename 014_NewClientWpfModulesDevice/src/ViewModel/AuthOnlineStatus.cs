@@ -5,7 +5,6 @@ namespace NewClientWpf.Modules.Device.ViewModel
     /// </summary>
     public enum AuthOnlineStatus
     {
-        Offline = 0,
-        Online = 1
+        Offline = 0
     }
 }

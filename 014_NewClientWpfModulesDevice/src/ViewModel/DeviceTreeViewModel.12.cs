@@ -1,4 +1,3 @@
-using CommonServiceLocator;
 using NewClientWpf.Controls;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;

@@ -1,4 +1,3 @@
-using CommonServiceLocator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Controls;

@@ -1,4 +1,3 @@
-using CommonServiceLocator;
 using NewClientWpf.Controls;
 using NewClientWpf.Controls.UserControls;
 using NewClientWpf.Infrastructure;

@@ -12,7 +12,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CommonServiceLocator;
 using Prism.Events;
 using Prism.Modularity;
 using Xceed.Wpf.Toolkit;

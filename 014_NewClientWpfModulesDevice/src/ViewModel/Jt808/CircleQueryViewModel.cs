@@ -1,5 +1,3 @@
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
@@ -13,8 +11,6 @@ using Prism.Events;
 using System;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
-using System.Windows.Threading;
-using SysTimer = System.Timers.Timer;
 using System.Collections.ObjectModel;
 
 namespace NewClientWpf.Modules.Device.ViewModel.Jt808
@@ -27,12 +23,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
     public class CircleQueryViewModel : ObservableBase
     {
         private readonly IJt808NetService _jt808NetService;
-        private readonly INetworkService _networkService;
         private readonly IEventAggregator _eventAggregator;
 
-        private bool _isBusy = false;
-
-        private MarkerModel _selectedMarkerModel;
         private bool _UseTimeSpan;
         private bool _UseSpeedLimit;
         private bool _WarnToDriverWhenEntering;
@@ -47,23 +39,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
         public bool HasLoadData { get; set; }
         private int _SearchId;
         public ObservableCollection<CircleSetModel> LsCircleModel { get; set; }
-        public bool IsBusy
-        {
-            get
-            {
-                return _isBusy;
-            }
-            set
-            {
-                this.Set(() => this.IsBusy, ref _isBusy, value);
-            }
-        }
 
         [ImportingConstructor]
-        public CircleQueryViewModel(IJt808NetService jt808NetService, INetworkService networkService, IEventAggregator eventAggregator)
+        public CircleQueryViewModel(IJt808NetService jt808NetService, IEventAggregator eventAggregator)
         {
             _jt808NetService = jt808NetService;
-            _networkService = networkService;
             _eventAggregator = eventAggregator;
             LsCircleModel = new ObservableCollection<CircleSetModel>();
             InitCommand();
@@ -81,11 +61,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             this.SearchCircleCommand = new DelegateCommand(SearchCircle);
         }
 
-        public MarkerModel SelectedMarkerModel
-        {
-            get { return this._selectedMarkerModel; }
-            set { this.Set(() => this.SelectedMarkerModel, ref this._selectedMarkerModel, value); }
-        }
         public bool UseTimeSpan
         {
             get { return this._UseTimeSpan; }

@@ -7,7 +7,6 @@ using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
-using CommonServiceLocator;
 using NewClientWpf.Util;
 using Prism.Events;
 using NewClientWpf.PubStubEvents;

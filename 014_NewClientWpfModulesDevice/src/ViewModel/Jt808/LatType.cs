@@ -5,7 +5,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
     /// </summary>
     public enum LatType
     {
-        NorthLatitude = 0,
-        SouthLatitude = 1
+        NorthLatitude = 0
     }
 }

@@ -1,4 +1,3 @@
-using CommonServiceLocator;
 using NewClientWpf.Apis;
 using NewClientWpf.Controls.UserControls.DateTimePicker;
 using NewClientWpf.Data;

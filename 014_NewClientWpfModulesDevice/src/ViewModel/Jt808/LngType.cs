@@ -5,7 +5,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
     /// </summary>
     public enum LngType
     {
-        EastLongitude = 0,
-        WestLongitude = 1
+        EastLongitude = 0
     }
 }

@@ -5,7 +5,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
     /// </summary>
     public enum UesSpeedLimit
     {
-        Invalid = 0,
         Valid = 1
     }
 }

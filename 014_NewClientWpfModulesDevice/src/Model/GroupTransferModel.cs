@@ -1,19 +1,11 @@
-using Newtonsoft.Json;
+using NewClientWpf.Model.JsonModel;
 
 namespace NewClientWpf.Modules.Device.Model
 {
     /// <summary>
-    /// One group of the tree handed to the tools (their GroupDataModel).
+    /// One group of the tree handed to the tools (their GroupDataModel): id, name and parentId.
     /// </summary>
-    public class GroupTransferModel
+    public class GroupTransferModel : DevGroupJsonModel
     {
-        [JsonProperty("id")]
-        public int Id { get; set; }
-
-        [JsonProperty("name")]
-        public string Name { get; set; }
-
-        [JsonProperty("parentId")]
-        public int ParentId { get; set; }
     }
 }

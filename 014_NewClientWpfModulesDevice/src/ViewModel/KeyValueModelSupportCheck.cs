@@ -6,21 +6,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
     /// <summary>
     /// A key/value entry with a check box; OnAction is told the new state each time the check changes.
     /// </summary>
-    public class KeyValueModelSupportCheck : KeyValueModel
+    public class KeyValueModelSupportCheck : CheckKeyValueModel
     {
-        private bool _isChecked;
-        public bool IsChecked
+        public Action<bool> OnAction
         {
-            get { return _isChecked; }
-            set
-            {
-                if (Set(() => IsChecked, ref _isChecked, value))
-                {
-                    OnAction?.Invoke(value);
-                }
-            }
+            set { OnChecked = value == null ? null : (Action<string, bool>)((key, isChecked) => value(isChecked)); }
         }
-
-        public Action<bool> OnAction { get; set; }
     }
 }

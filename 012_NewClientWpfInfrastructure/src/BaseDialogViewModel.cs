@@ -50,19 +50,12 @@ namespace NewClientWpf.Infrastructure
             return ErrorMsg == null;
         }
 
-        protected string ParamrterCheckPassedToString(object data)
-        {
-            ErrorMsg = Verify(data);
-            return ErrorMsg;
-        }
-
         /// <summary>
         /// Validates the public properties of data that carry a ValidationAttribute, in reflection
-        /// order, and returns the messages of the first property that fails (all of its messages
-        /// when returnAllError), or null. A message naming an application resource is shown as
-        /// that resource's text.
+        /// order, and returns the first message of the first property that fails, or null. A
+        /// message naming an application resource is shown as that resource's text.
         /// </summary>
-        public string Verify(object data, bool returnAllError = false)
+        public string Verify(object data)
         {
             var t = data.GetType();
             foreach (var propertyInfo in t.GetProperties().Where(p => Attribute.GetCustomAttributes(p, typeof(ValidationAttribute), true).Length > 0))
@@ -72,8 +65,6 @@ namespace NewClientWpf.Infrastructure
                 Validator.TryValidateProperty(propertyInfo.GetValue(data, null), validationContext, errors);
                 if (errors.Count > 0)
                 {
-                    if (returnAllError)
-                        return string.Join(Environment.NewLine, errors.Select(r => FindKey(r.ErrorMessage) ?? r.ErrorMessage).ToArray());
                     return FindKey(errors.First().ErrorMessage) ?? errors.First().ErrorMessage;
                 }
             }
@@ -86,15 +77,5 @@ namespace NewClientWpf.Infrastructure
                 return null;
             return Application.Current?.TryFindResource(resourceKey)?.ToString();
         }
-
-        /// <summary>
-        /// Releases the view model: subclasses clean up in OnDispose.
-        /// </summary>
-        public void Dispose()
-        {
-            OnDispose();
-        }
-
-        protected virtual void OnDispose() { }
     }
 }

@@ -3,15 +3,11 @@ using Newtonsoft.Json;
 namespace NewClientWpf.Infrastructure
 {
     /// <summary>
-    /// Common fields of a server reply: the command it answers ("orginalCmd", spelled as the server
-    /// sends it), the result code ("status", 0 is success), its text and the crc32 echoed from the
-    /// request.
+    /// Common fields of a server reply: the result code ("status", 0 is success), its text and the
+    /// crc32 echoed from the request.
     /// </summary>
     public class ResponseBaseModel
     {
-        [JsonProperty("orginalCmd")]
-        public string MsgType { get; set; }
-
         [JsonProperty("status")]
         public int ErrorCode { get; set; }
 

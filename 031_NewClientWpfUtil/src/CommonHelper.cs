@@ -298,21 +298,6 @@ namespace NewClientWpf.Util
         }
 
         /// <summary>
-        /// The inverse of ConvertBySpeedUnit.
-        /// </summary>
-        public static double ConvertBackBySpeedUnit(double speed, int speedUnit)
-        {
-            switch (speedUnit)
-            {
-                case 1:
-                    return speed * 1.609344027868;
-                case 2:
-                    return speed * 1.852;
-            }
-            return speed;
-        }
-
-        /// <summary>
         /// The speed unit text; any unit other than 1 or 2 is km/h.
         /// </summary>
         public static string GetSpeedUnit(int speedUnit)
@@ -991,8 +976,8 @@ namespace NewClientWpf.Util
 
         /// <summary>
         /// Alarms of a track point of a device that reports in the server format: the disk and
-        /// recording alarms, video lost channels (bits 0-7 of word 2), overspeed and the platform
-        /// alarm the point carries. isTag767Alarm is set when that alarm is an active-safety one
+        /// recording alarms, video lost channels (bits 0-7 of word 2) and the platform alarm the
+        /// point carries. isTag767Alarm is set when that alarm is an active-safety one
         /// (srcAlarmType 767), which the caller then doesn't add again.
         /// </summary>
         public static string GetIvmsTrackAlarmInfo(uint[] status, int diskType, double speed, DeviceModel device,

@@ -476,20 +476,21 @@ namespace NewClientWpf.Util
         /// </summary>
         public static string GetVehicleStoppedTime(uint[] status, int online, uint parkSeconds, int lat, int lng)
         {
-            return GetVehicleStoppedTime(Bit(status, 0, 13), online == 1, (int)parkSeconds, 0, CommonHelper.IsValidPosition(lng, lat));
+            return GetVehicleStoppedTime(Bit(status, 0, 13), Bit(status, 0, 1), online, (int)parkSeconds, CommonHelper.IsValidPosition(lng, lat));
         }
 
         public static string GetVehicleStoppedTime(uint[] status, int online, int parkSeconds, bool gpsValid)
         {
-            return GetVehicleStoppedTime(Bit(status, 0, 13), online == 1, parkSeconds, 0, gpsValid);
+            return GetVehicleStoppedTime(Bit(status, 0, 13), Bit(status, 0, 1), online, parkSeconds, gpsValid);
         }
 
         /// <summary>
-        /// "" unless the vehicle is parked, online and positioned.
+        /// "" unless the vehicle is parked, online (1) and positioned; the ACC state doesn't change
+        /// the text.
         /// </summary>
-        public static string GetVehicleStoppedTime(bool isParked, bool isOnline, int parkSeconds, int unused, bool gpsValid)
+        public static string GetVehicleStoppedTime(bool isParked, bool accOn, int online, int parkSeconds, bool gpsValid)
         {
-            if (!isParked || !isOnline || !gpsValid) return string.Empty;
+            if (!isParked || online != 1 || !gpsValid) return string.Empty;
             return GetJtVehicleStoppedStatus(true, parkSeconds);
         }
 

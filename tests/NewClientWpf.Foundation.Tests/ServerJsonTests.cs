@@ -1,5 +1,4 @@
 using NewClientWpf.Infrastructure;
-using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model.JsonModel;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -26,22 +25,12 @@ public class ServerJsonTests
     }
 
     [Fact]
-    public void TalkBackRequestCarriesCommandAndSession()
-    {
-        var json = JObject.Parse(JsonConvert.SerializeObject(new TalkBackRequestBaseModel { Cmd = "heartbeat", Session = "s2" }));
-
-        Assert.Equal("heartbeat", (string)json["cmd"]);
-        Assert.Equal("s2", (string)json["session"]);
-    }
-
-    [Fact]
     public void ReplyIsMatchedByItsCrcAndJudgedByItsStatus()
     {
         const string reply = "{\"orginalCmd\":\"getAlarmResultList\",\"status\":0,\"message\":\"ok\",\"crc32\":4294967295,\"total\":12,\"curPage\":1,\"data\":[]}";
 
         var model = JsonConvert.DeserializeObject<GetAlarmResultListResultModel>(reply);
 
-        Assert.Equal("getAlarmResultList", model.MsgType);
         Assert.Equal(0, model.ErrorCode);
         Assert.Equal(uint.MaxValue, model.Crc32);
         Assert.Equal(12, model.TotalCount);

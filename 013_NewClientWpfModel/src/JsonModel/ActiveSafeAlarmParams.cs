@@ -23,12 +23,6 @@ namespace NewClientWpf.Model.JsonModel
         [JsonProperty("alarmLevel")]
         public int AlarmLevel { get; set; }
 
-        [JsonProperty("vehicleSpeed")]
-        public int VehicleSpeed { get; set; }
-
-        [JsonProperty("vehicleAltitude")]
-        public int VehicleAltitude { get; set; }
-
         [JsonProperty("lat")]
         public uint Lat { get; set; }
 

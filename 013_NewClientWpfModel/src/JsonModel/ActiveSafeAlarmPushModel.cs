@@ -7,14 +7,8 @@ namespace NewClientWpf.Model.JsonModel
     /// </summary>
     public class ActiveSafeAlarmPushModel
     {
-        [JsonProperty("event")]
-        public string EventCmd { get; set; }
-
         [JsonProperty("devIdno")]
         public string DevId { get; set; }
-
-        [JsonProperty("plateIdNo")]
-        public string VehicleNo { get; set; }
 
         [JsonProperty("data")]
         public ActiveSafeAlarmParams ActiveSafe { get; set; }

@@ -3,8 +3,8 @@ using Newtonsoft.Json;
 namespace NewClientWpf.Model.JsonModel
 {
     /// <summary>
-    /// ADAS alarm details; the field set parallels DsmAlarmParams, with the lane departure type
-    /// and road sign type of the ADAS alarm.
+    /// ADAS alarm details, as DsmAlarmParams with the lane departure type and road sign type of
+    /// the ADAS alarm.
     /// </summary>
     public class AdasAlarmParams
     {
@@ -25,12 +25,6 @@ namespace NewClientWpf.Model.JsonModel
 
         [JsonProperty("roadSignType")]
         public int RoadSignType { get; set; }
-
-        [JsonProperty("vehicleSpeed")]
-        public int VehicleSpeed { get; set; }
-
-        [JsonProperty("vehicleAltitude")]
-        public int VehicleAltitude { get; set; }
 
         [JsonProperty("lat")]
         public uint Lat { get; set; }

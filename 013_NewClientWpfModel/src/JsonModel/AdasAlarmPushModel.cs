@@ -7,14 +7,8 @@ namespace NewClientWpf.Model.JsonModel
     /// </summary>
     public class AdasAlarmPushModel
     {
-        [JsonProperty("event")]
-        public string EventCmd { get; set; }
-
         [JsonProperty("devIdno")]
         public string DevId { get; set; }
-
-        [JsonProperty("plateIdNo")]
-        public string VehicleNo { get; set; }
 
         [JsonProperty("data")]
         public AdasAlarmParams Adas { get; set; }

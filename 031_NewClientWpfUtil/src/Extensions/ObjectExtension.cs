@@ -70,14 +70,6 @@ namespace NewClientWpf.Util.Extensions
         /// Copies the public properties of source onto the properties of target that have the same
         /// name and an assignable type; source may be of another type.
         /// </summary>
-        public static void DiffMemberClone(this object target, object source)
-        {
-            CopyProperties(target, source, false);
-        }
-
-        /// <summary>
-        /// DiffMemberClone with the two model types named by the caller.
-        /// </summary>
         public static void DiffMemberClone<TTarget, TSource>(this TTarget target, TSource source)
         {
             CopyProperties(target, source, false);
@@ -89,14 +81,6 @@ namespace NewClientWpf.Util.Extensions
         public static void DiffMemberDeepClone(this object target, object source)
         {
             CopyProperties(target, source, true);
-        }
-
-        /// <summary>
-        /// The value of the named public property of obj, or null when there is none.
-        /// </summary>
-        public static object GetObjectPropertyValue(this object self, object obj, string propertyName)
-        {
-            return obj?.GetType().GetProperty(propertyName)?.GetValue(obj);
         }
 
         private static void CopyProperties(object target, object source, bool deep)

@@ -708,9 +708,10 @@ namespace NewClientWpf.Util
         /// </summary>
         public static string GetLockStatusIcon(int lockStatus, string alarmInfo)
         {
-            var state = lockStatus == 2 ? "lock_close" : "lock_open";
-            if (!string.IsNullOrEmpty(alarmInfo)) state += "_alarm";
-            return $"pack://application:,,,/NewClientWpf.Resource;component/Resource/Img/Tree/{state}.png";
+            var alarm = !string.IsNullOrEmpty(alarmInfo);
+            if (lockStatus == 2)
+                return alarm ? Infrastructure.CommonStructs.ImgSourcePath.LockAlarm : Infrastructure.CommonStructs.ImgSourcePath.Lock;
+            return alarm ? Infrastructure.CommonStructs.ImgSourcePath.UnlockAlarm : Infrastructure.CommonStructs.ImgSourcePath.Unlock;
         }
 
         #endregion

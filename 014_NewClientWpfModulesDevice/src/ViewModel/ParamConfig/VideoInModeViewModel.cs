@@ -1,5 +1,6 @@
 using NewClientWpf.Modules.Device.Model.ParamConfig;
 using NewClientWpf.Util;
+using Prism.Commands;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,11 +37,19 @@ namespace NewClientWpf.Modules.Device.ViewModel.ParamConfig
      
         private  void InitCommand()
         {
+            ClearSelectionCommand = new DelegateCommand(OnClearSelection);
         }
 
 
+        /// <summary>
+        /// Unchecks every mode, so that no mode is written.
+        /// </summary>
         private void OnClearSelection()
         {
+            foreach (var node in CurrentData.ChannelNodes)
+            {
+                node.IsChecked = false;
+            }
         }        
 
 

@@ -114,12 +114,17 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
         }
 
         /// <summary>
-        /// The edited model of the current page, as a one-row list for the parameter grid.
+        /// The edited model of the current page, as a one-row list for the parameter grid; the
+        /// video channel page gives its channels, one row each.
         /// </summary>
         public IEnumerable CurrentPageData
         {
             get
             {
+                if (CurrentPage is Jt1076VideoChannelViewModel videoChannel)
+                {
+                    return videoChannel.Channels;
+                }
                 var data = CurrentPage?.GetType().GetProperty("CurrentData")?.GetValue(CurrentPage);
                 return data == null ? new List<object>() : new List<object> { data };
             }

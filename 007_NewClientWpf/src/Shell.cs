@@ -331,6 +331,8 @@ namespace NewClientWpf
             _eventAggregator.GetEvent<ExportDatasEvent>().Subscribe(OnMultiExportToExcel, ThreadOption.UIThread);
             _eventAggregator.GetEvent<EnableMainWindowEvent>().Subscribe(OnEnableMainWindow, ThreadOption.UIThread);
             _eventAggregator.GetEvent<ShowAnnouncementWindowEvent>().Subscribe(OnShowAnnouncementWindow, ThreadOption.UIThread);
+            // The server's announcement push opens the announcement window.
+            _eventAggregator.GetEvent<AnnouncementPublishNotifyEvent>().Subscribe(json => _eventAggregator.GetEvent<ShowAnnouncementWindowEvent>().Publish(true));
             _eventAggregator.GetEvent<ShowSelectDeviceEvent>().Subscribe(OnShowSelectDevice, ThreadOption.UIThread, true);
         }
 
@@ -1307,6 +1309,9 @@ namespace NewClientWpf
         private void OnShowAnnouncementWindow(bool show)
         {
             AnnouncementManageView view = ServiceLocator.Current.GetInstance<AnnouncementManageView>();
+            // A window shown before searches its list again; a new one searched when it was made.
+            if (show && view.IsLoaded)
+                ((AnnouncementManageViewModel)view.DataContext).SearchCommand.Execute(null);
             if(show)
                 view.Show();
             else

@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 using CommonServiceLocator;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.MapMonitor.View;
+using NewClientWpf.Modules.MapMonitor.ViewModel;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
 using Prism.Events;
@@ -46,6 +47,8 @@ namespace NewClientWpf.Modules.MapMonitor
         {
             _eventAggregator.GetEvent<AddClientLogEvent>().Publish(new ClientLog { Content = "MapMonitorModule initialized." });
             var v = ServiceLocator.Current.GetInstance<MapMonitorView>();
+            // Made now, so the first alarm to confirm is listed before its window is first shown.
+            ServiceLocator.Current.GetInstance<ConfirmAlarmViewModel>();
 
             _regionManager.Regions["MonitorRegion"].Add(v, "MapMonitorView");
             RegionHelper.AddView("MapMonitorView", v);

@@ -33,17 +33,15 @@ namespace NewClientWpf.Service
         }
 
         /// <summary>
-        /// The session of the signed-in user on the address service.
+        /// Called at login; the address lookup (PositionToAddressHelper) needs no session.
         /// </summary>
-        private string _addrSession;
-
         public void SetAddrSession(string session)
         {
-            _addrSession = session;
         }
 
         /// <summary>
-        /// Starts the worker once the map is up; requests made before it start it too.
+        /// Starts the worker once the map is up (the lookup needs no map handle); requests made
+        /// before it start it too.
         /// </summary>
         public void Initialize(int mapHandle)
         {

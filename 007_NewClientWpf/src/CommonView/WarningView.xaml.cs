@@ -5,7 +5,8 @@ using NewClientWpf.Infrastructure;
 namespace NewClientWpf.CommonView
 {
     /// <summary>
-    /// A warning popup: OK runs the model's confirm command, Cancel its cancel command.
+    /// A warning popup: OK (Yes) runs the model's confirm command, No its deny command, Cancel its
+    /// cancel command.
     /// </summary>
     public partial class WarningView : BaseDialog
     {
@@ -17,6 +18,12 @@ namespace NewClientWpf.CommonView
         private void OnConfirm(object sender, RoutedEventArgs e)
         {
             (DataContext as SimplePopupDialogViewModel)?.ConfirmCommand?.Execute(null);
+            Close();
+        }
+
+        private void OnDeny(object sender, RoutedEventArgs e)
+        {
+            (DataContext as SimplePopupDialogViewModel)?.DenyCommand?.Execute(null);
             Close();
         }
 

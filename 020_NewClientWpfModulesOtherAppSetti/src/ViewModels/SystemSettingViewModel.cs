@@ -1,14 +1,17 @@
 using System.ComponentModel.Composition;
 using System.Windows.Input;
+using CommonServiceLocator;
 using NewClientWpf.Infrastructure;
 using NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting;
+using NewClientWpf.PubStubEvents;
 using Prism.Commands;
+using Prism.Events;
 
 namespace NewClientWpf.Modules.OtherAppSetting.ViewModels
 {
     /// <summary>
-    /// The settings page: the block the user picks on the left (the Tag of its radio button) and
-    /// the pages of the system settings block.
+    /// The settings page: the block the user picks on the left (the Tag of its radio button), the
+    /// pages of the system settings block and the alarm shield page.
     /// </summary>
     [Export]
     public class SystemSettingViewModel : ObservableBase
@@ -17,6 +20,11 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels
         /// Tag of the system settings radio button; the only block whose pages this module holds.
         /// </summary>
         public const string SysSettingBlock = "SysSetting";
+
+        /// <summary>
+        /// Tag of the alarm shield radio button; the block opens the monitor's alarm shield page.
+        /// </summary>
+        public const string AlarmShieldBlock = "AlarmShield";
 
         private string _selectedBlock;
 
@@ -27,7 +35,13 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels
             HotKey = new HotKeyViewModel();
             LogoSetting = new LogoSettingViewModel();
             ModifyPwd = new ModifyPwdViewModel();
-            SelectConfigBlockCommand = new DelegateCommand<object>(tag => SelectedBlock = tag as string);
+            SelectConfigBlockCommand = new DelegateCommand<object>(tag =>
+            {
+                SelectedBlock = tag as string;
+                // The alarm shield block is the monitor's alarm shield page.
+                if (SelectedBlock == AlarmShieldBlock)
+                    ServiceLocator.Current.GetInstance<IEventAggregator>().GetEvent<PopupAlarmShieldEvent>().Publish(string.Empty);
+            });
         }
 
         public SysParamViewModel SysParam { get; }

@@ -11,6 +11,8 @@ namespace MIVOMEX.DevUpgrade
         public OfflineUpgradeView()
         {
             InitializeComponent();
+            // The file list is queried when this window is shown; the online mode builds it but shows the other.
+            Loaded += (s, e) => ((OfflineUpgradeViewModel)DataContext).SearchCommand.Execute(null);
         }
 
         /// <summary>

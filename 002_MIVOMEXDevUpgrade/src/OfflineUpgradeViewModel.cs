@@ -62,8 +62,6 @@ namespace MIVOMEX.DevUpgrade
             ShowTasksCommand = new DelegateCommand<UpgradeFileViewModel>(f => _eventAggregator.GetEvent<ShowUpgradeTaskListEvent>().Publish(f));
             QueryVersionCommand = new DelegateCommand<UpgradeFileViewModel>(f => _eventAggregator.GetEvent<ShowQueryAiModuleVersionEvent>().Publish(f));
             _eventAggregator.GetEvent<RefreshUpgradeFileListEvent>().Subscribe(p => LoadFiles(), ThreadOption.UIThread, true);
-
-            LoadFiles();
         }
 
         public ObservableCollection<UpgradeFileViewModel> Files { get; private set; }

@@ -1818,7 +1818,7 @@ namespace NewClientWpf.Util
         /// <summary>
         /// 1 means an alarm recording, and every other value means a normal recording.
         /// </summary>
-        private static string GetRecTypeStr(int nRecType)
+        internal static string GetRecTypeStr(int nRecType)
         {
             var strRecType = ResourceHelper.FindKey("RecSearchRecTypeNormal");
             if (nRecType == 1)

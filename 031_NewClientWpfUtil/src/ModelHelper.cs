@@ -19,7 +19,7 @@ namespace NewClientWpf.Util
         public static VideoFileModel ToVedioFile(this GPSFile_S file, bool fromDevice = false, bool withActions = false)
         {
             var model = Create(file.szDevIDNO, file.szFile, file.nChn, file.nYear, file.nMonth, file.nDay,
-                file.uiBegintime, file.uiEndtime, file.nFileLen, fromDevice, withActions);
+                file.uiBegintime, file.uiEndtime, file.nFileLen, file.nFileType, fromDevice, withActions);
             model.GpSFile = file;
             return model;
         }
@@ -31,7 +31,7 @@ namespace NewClientWpf.Util
         public static VideoFileModel DatToVedioFile(MediaNetLIB.GPSFileDat_S file, bool fromDevice = false, bool withActions = false, bool downloaded = false)
         {
             var model = Create(file.szDevIDNO, file.szFile, file.nChn, file.nYear, file.nMonth, file.nDay,
-                (int)file.uiBegintime, (int)file.uiEndtime, (int)file.nFileLen, fromDevice, withActions);
+                (int)file.uiBegintime, (int)file.uiEndtime, (int)file.nFileLen, file.nFileType, fromDevice, withActions);
             model.GpSFile = file;
             model.OpenFolderVisual = downloaded;
             return model;
@@ -43,13 +43,13 @@ namespace NewClientWpf.Util
         public static VideoFileModel LPIRECFileInfoToVideoData(LPIRECFileInfo_S file)
         {
             var model = Create(file.szDevIDNO, file.szFile, file.nChn, file.nYear, file.nMonth, file.nDay,
-                file.uiBegintime, file.uiEndtime, file.nFileLen, false, false);
+                file.uiBegintime, file.uiEndtime, file.nFileLen, file.nRecType, false, false);
             model.GpSFile = file;
             return model;
         }
 
         private static VideoFileModel Create(byte[] devId, byte[] path, int channel, int year, int month, int day,
-            int beginSecond, int endSecond, int fileLen, bool fromDevice, bool withActions)
+            int beginSecond, int endSecond, int fileLen, int fileType, bool fromDevice, bool withActions)
         {
             var date = year > 0 && month > 0 && day > 0 ? new DateTime(year < 100 ? 2000 + year : year, month, day) : DateTime.Today;
             var begin = date.AddSeconds(beginSecond);
@@ -60,6 +60,7 @@ namespace NewClientWpf.Util
                 FilePath = path.BytesToString(),
                 // The record list, the player windows and the downloads know a file by this name.
                 FileName = path.BytesToString(),
+                FileType = FormatAlarm.GetRecTypeStr(fileType),
                 Chnanel = channel,
                 ChnanelName = $"CH{channel + 1}",
                 date = date.ToString("yyyy-MM-dd"),

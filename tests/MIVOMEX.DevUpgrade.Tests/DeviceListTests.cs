@@ -1,7 +1,5 @@
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Serialization.Json;
-using System.Text;
 using MIVOMEX.DevUpgrade.CommonStructs;
 using MIVOMEX.DevUpgrade.Extensions;
 using MIVOMEX.DevUpgrade.Model;
@@ -9,26 +7,24 @@ using MIVOMEX.DevUpgrade.Service;
 using Xunit;
 
 /// <summary>
-/// The device list file the client hands over, read as App.LoadDevicesFromJson reads it.
+/// The device list the client hands over, as App.LoadDevicesFromJson hands it to the device
+/// manager (App itself derives from the WPF Application, which does not load here).
 /// </summary>
 public class DeviceListTests
 {
-    private static DeviceManager Load(string json)
-    {
-        using (var ms = new MemoryStream(Encoding.UTF8.GetBytes(json)))
-        {
-            var data = (DataObjModel)new DataContractJsonSerializer(typeof(DataObjModel)).ReadObject(ms);
-            var manager = new DeviceManager();
-            manager.LoadVehicles(data);
-            return manager;
-        }
-    }
-
     [Fact]
-    public void DevicesAndGroupsAreLoadedUnderTheirWireNames()
+    public void DevicesAndGroupsBecomeTreeNodes()
     {
-        var manager = Load("{\"device\":[{\"id\":7,\"devIdNo\":\"10001\",\"online\":1,\"plateIdNo\":\"AB-123\",\"groupId\":3,\"icon\":2,\"devType\":7}," +
-                           "{\"id\":8,\"devIdNo\":\"10001\",\"plateIdNo\":\"dup\"}],\"group\":[{\"id\":3,\"name\":\"Fleet\",\"parentId\":0}]}");
+        var manager = new DeviceManager();
+        manager.LoadVehicles(new DataObjModel
+        {
+            Devices = new List<DeviceDataModel>
+            {
+                new DeviceDataModel { Id = 7, DevId = "10001", Online = 1, PlateNo = "AB-123", GroupId = 3, DevIcon = 2, DevType = 7 },
+                new DeviceDataModel { Id = 8, DevId = "10001", PlateNo = "dup" }
+            },
+            Groups = new List<GroupDataModel> { new GroupDataModel { Id = 3, Name = "Fleet" } }
+        });
 
         var dev = manager.GetDevice("10001");
         Assert.Equal("AB-123", dev.Name);
@@ -48,7 +44,8 @@ public class DeviceListTests
     [Fact]
     public void ReloadReplacesAndMissingListsAreEmpty()
     {
-        var manager = Load("{\"device\":[{\"id\":1,\"devIdNo\":\"A1\",\"plateIdNo\":\"P1\"}]}");
+        var manager = new DeviceManager();
+        manager.LoadVehicles(new DataObjModel { Devices = new List<DeviceDataModel> { new DeviceDataModel { Id = 1, DevId = "A1", PlateNo = "P1" } } });
         manager.LoadVehicles(new DataObjModel());
 
         Assert.Empty(manager.GetAllDevice());

@@ -85,5 +85,13 @@ namespace NewClientWpf.Modules.Device.MyWindow
                 OnSelectTimeChannel?.Invoke(vm);
             }
         }
+
+        /// <summary>
+        /// A time picker wrote a new time to the view model, which re-checks the range at once.
+        /// </summary>
+        private void OnTimeChanged(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            _eventAggregator.GetEvent<TimeChangeEvent>().Publish(null);
+        }
     }
 }

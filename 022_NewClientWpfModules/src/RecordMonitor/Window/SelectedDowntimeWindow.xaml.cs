@@ -78,5 +78,13 @@ namespace NewClientWpf.Modules.RecordMonitor.Window
                  DispatcherHelper.CheckBeginInvokeOnUI(() => lbTip.Content = obj.ToString());
              });
         }
+
+        /// <summary>
+        /// A time picker wrote a new time to the view model, which re-checks the range at once.
+        /// </summary>
+        private void OnTimeChanged(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            EventAggregator.GetEvent<TimeChangeEvent>().Publish(null);
+        }
     }
 }

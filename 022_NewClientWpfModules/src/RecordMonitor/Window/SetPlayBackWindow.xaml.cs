@@ -59,5 +59,13 @@ namespace NewClientWpf.Modules.RecordMonitor.Window
                 });
             });
         }
+
+        /// <summary>
+        /// A time picker wrote a new time to the view model, which re-checks the range at once.
+        /// </summary>
+        private void OnTimeChanged(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            _eventAggregator.GetEvent<TimeChangeEvent>().Publish(null);
+        }
     }
 }

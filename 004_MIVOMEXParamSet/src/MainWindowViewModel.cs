@@ -72,7 +72,6 @@ namespace MIVOMEX.ParamSet
             SaveEncoding = Encoding.UTF8;
             SaveCommand = new DelegateCommand(OnSave);
             SaveToMultiCommand = new DelegateCommand(OnSaveToMulti);
-            RefreshCommand = new DelegateCommand(ReadDeviceParams);
             CloseCommand = new DelegateCommand(() => _eventAggregator.GetEvent<CloseVehicleParamsSettingEvent>().Publish(string.Empty));
             PopWindowManager.Instance.Initialize();
             Login();
@@ -125,8 +124,6 @@ namespace MIVOMEX.ParamSet
 
         public ICommand SaveToMultiCommand { get; }
 
-        public ICommand RefreshCommand { get; }
-
         public ICommand CloseCommand { get; }
 
         #region pages
@@ -161,7 +158,9 @@ namespace MIVOMEX.ParamSet
         private List<PageDefinition> GetPageDefinitions(string cfgStr)
         {
             var app = _appDataContext;
-            var isJtDev = ServiceLocator.Current.GetInstance<DeviceManager>().GetDevice(app.DevId).IsJtDev();
+            var device = ServiceLocator.Current.GetInstance<DeviceManager>().GetDevice(app.DevId);
+            app.DevType = device?.DevType ?? 0;
+            var isJtDev = device.IsJtDev();
             var hasJtRecord = ParamBlockHelper.GetBlockBody(cfgStr, "JT1076RecordSet") != null;
             var hasJtSubEnc = ParamBlockHelper.GetBlockBody(cfgStr, "JT1076SubEncSet") != null;
             return new List<PageDefinition>
@@ -246,9 +245,6 @@ namespace MIVOMEX.ParamSet
             _appDataContext.AllParamSetFileStr = cfgStr;
             LoadDevParams(cfgStr);
             VerInfo = ParamBlockHelper.GetBlocksText(cfgStr, "DEVPara");
-            Pages.Clear();
-            TreeNodes.Clear();
-            CurrentPage = null;
             foreach (var definition in GetPageDefinitions(cfgStr))
             {
                 if (UserRightToShowConfDlg.Instance.IsNoShowDlg(definition.Key))
@@ -378,10 +374,6 @@ namespace MIVOMEX.ParamSet
         /// </summary>
         private void ReadDeviceParams()
         {
-            if (IsBusy)
-            {
-                return;
-            }
             IsBusy = true;
             Message = ResourceHelper.FindKey("LoadingParams");
             lock (_dataLock)
@@ -510,9 +502,14 @@ namespace MIVOMEX.ParamSet
             var filePath = Path.GetTempFileName();
             File.WriteAllBytes(filePath, SaveEncoding.GetBytes(cfgStr));
 
+            if (NetApi.NETCLIENT_ULOpenDevParamFile(ref _uploadHandle, filePath) < 0)
+            {
+                _uploadHandle = IntPtr.Zero;
+                Message = ResourceHelper.FindKey("DownloadToDeviceFailed");
+                return;
+            }
             IsBusy = true;
             Message = ResourceHelper.FindKey("DownloadToDevice");
-            NetApi.NETCLIENT_ULOpenDevParamFile(ref _uploadHandle, filePath);
             _uploadMsgCb = OnUploadMsg;
             NetApi.NETCLIENT_ULSetUploadMsgCB(_uploadHandle, this.GetHandle(), _uploadMsgCb);
             NetApi.NETCLIENT_ULStartUpload(_uploadHandle);

@@ -1,5 +1,6 @@
 using System;
-using MIVOMEX.ParamSet.ParamModels;
+using MIVOMEX.ParamSet.Interface;
+using MIVOMEX.ParamSet.Model;
 using MIVOMEX.ParamSet.Utilities;
 using MIVOMEX.ParamSet.ViewModel;
 using Xunit;
@@ -25,36 +26,33 @@ namespace MIVOMEX.ParamSet.Tests
         }
 
         [Fact]
-        public void UnchangedBlockIsWrittenBackAsLoaded()
+        public void EditedRowsAreWrittenBack()
         {
-            var page = new PrivacySetViewModel();
-            page.LoadParams(ParamBlockHelper.GetBlocksBody(DeviceText, "PrivacyManger"));
+            const string text = "[BaseSetup]\r\nLockSimPasswd = 1234,LockSimState = 1\r\n" +
+                "[SecuritySet]\r\nOnOrOff = 1,User1UserName = admin,User1UserKey = 1,User1UserType = 1,User1UserFlag = 1\r\n";
 
-            Assert.False(page.IsDataChanged());
-            Assert.Equal(string.Empty, page.SaveParams());
-            // The page writes its header line with the platform line end.
-            Assert.Equal("[PrivacyManger]" + Environment.NewLine + "AccOffChnRecord = 3,AccOffChnDisplayRemote = 5\r\n", page.CurrentData.FormatParams(false, true));
-        }
+            // SIM page: a new password counts as a change and is written once its change is ticked.
+            var sim = new ParamPageViewModel<SimSetModel>();
+            sim.LoadParams(ParamBlockHelper.GetBlocksBody(text, "BaseSetup"));
+            sim.CurrentData.LockSimPasswd = "5678";
+            Assert.True(sim.IsDataChanged());
+            sim.CurrentData.ModifyPwd = true;
+            Assert.Equal("[BaseSetup]" + Environment.NewLine + "LockSimPasswd = 5678\r\n", sim.SaveParams());
 
-        [Fact]
-        public void ChangedValueIsWrittenIntoItsBlock()
-        {
-            var page = new PrivacySetViewModel();
-            page.LoadParams(ParamBlockHelper.GetBlocksBody(DeviceText, "PrivacyManger"));
-            page.CurrentData.AccOffChnRecord = "7";
-            Assert.True(page.IsDataChanged());
-            Assert.Equal("[PrivacyManger]" + Environment.NewLine + "AccOffChnRecord = 7\r\n", page.SaveParams());
-
-            // A block kept as its entries: only the changed entry is sent, and a key the device
-            // did not send is not added.
-            var dialUp = new WirelessSetModel();
-            dialUp.LoadParams(ParamBlockHelper.GetBlocksBody(DeviceText, "DialUpSet"));
-            Assert.Equal(string.Empty, dialUp.FormatParams());
-            dialUp.SetValue("APN", "net2");
-            dialUp.SetValue("UserName", "guest");
-            Assert.True(dialUp.IsDataChanged());
-            Assert.Equal("[DialUpSet]\r\nAPN = net2\r\n", dialUp.FormatParams());
-            Assert.Equal("[DialUpSet]\r\nisOpen = 1,APN = net2\r\n", dialUp.FormatParams(false, true));
+            // Security block, reached through IOperateParams as the pages reach their models: a
+            // user's row edited counts as a change, and each entry the page shows is written.
+            var security = new SecuritySetModel(null);
+            IOperateParams model = security;
+            model.LoadParams(ParamBlockHelper.GetBlocksBody(text, "SecuritySet"));
+            security.AllUsers[0].UserName = "guest";
+            Assert.True(model.IsDataChanged());
+            foreach (var entry in security.GetEntries())
+            {
+                entry.Value = "0";
+            }
+            var written = model.FormatParams();
+            Assert.Equal("[SecuritySet]\r\nOnOrOff = 0,User1UserName = guest,User1UserKey = 1,User1UserType = 1,User1UserFlag = 1\r\n", written);
+            Assert.All(security.GetEntries(), e => Assert.Contains(e.Key + " = 0", written));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
@@ -42,6 +43,15 @@ namespace MIVOMEX.ParamSet.Model
             {
                 item.Value = value;
             }
+        }
+
+        /// <summary>
+        /// The entries written as they are, which the page shows; a model that writes some keys
+        /// from its rows leaves those out.
+        /// </summary>
+        public virtual IEnumerable<ParamItemModel> GetEntries()
+        {
+            return Items;
         }
 
         /// <summary>
@@ -92,7 +102,7 @@ namespace MIVOMEX.ParamSet.Model
             return sb.ToString();
         }
 
-        public new bool IsDataChanged()
+        public new virtual bool IsDataChanged()
         {
             return base.IsDataChanged() || Items.Any(i => i.IsDataChanged());
         }

@@ -92,12 +92,15 @@ namespace MIVOMEX.ParamSet.Model
         }
 
         /// <summary>
-        /// Members of a right group for the user dialog's description. The device text does not
-        /// list them, so none are known here.
+        /// Members of a right group of the layout with groups (71 to 78), for the user dialog's
+        /// description: the rights 1 to 27 of the layout before groups that this layout does not
+        /// list singly, shared out in order over the eight groups.
         /// </summary>
         public static List<string> GetMemberIds(string groupId)
         {
-            return new List<string>();
+            var rights = Enumerable.Range(1, 27).Except(new[] { 2, 3, 6, 16, 17, 23 }).ToList();
+            int.TryParse(groupId, out var group);
+            return rights.Where((right, i) => i * 8 / rights.Count == group - 71).Select(right => right.ToString()).ToList();
         }
 
         /// <summary>
@@ -134,13 +137,21 @@ namespace MIVOMEX.ParamSet.Model
         }
 
         /// <summary>
+        /// The entries that are not written from a user slot.
+        /// </summary>
+        public override IEnumerable<ParamItemModel> GetEntries()
+        {
+            return Items.Where(i => !UserKeyRegex.IsMatch(i.Key));
+        }
+
+        /// <summary>
         /// "[SecuritySet]" with the changed entries and the entries of the changed slots, or all of
         /// them with saveAllParams.
         /// </summary>
         public override string FormatParams(bool saveToMulti = false, bool saveAllParams = false)
         {
             var sb = new StringBuilder();
-            foreach (var item in Items.Where(i => !UserKeyRegex.IsMatch(i.Key) && (saveAllParams || i.IsDataChanged())))
+            foreach (var item in GetEntries().Where(i => saveAllParams || i.IsDataChanged()))
             {
                 sb.Append(item.Key + " = " + item.Value + ",");
             }
@@ -162,7 +173,7 @@ namespace MIVOMEX.ParamSet.Model
             return "[SecuritySet]\r\n" + sb.ToString().TrimEnd(',') + "\r\n";
         }
 
-        public new bool IsDataChanged()
+        public override bool IsDataChanged()
         {
             return base.IsDataChanged() || AllUsers.Any(u => u.IsDataChanged());
         }

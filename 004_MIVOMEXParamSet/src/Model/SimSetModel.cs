@@ -17,9 +17,9 @@ namespace MIVOMEX.ParamSet.Model
         private string _prevCfgStr;
 
         /// <summary>
-        /// 修改SIM卡密码
+        /// 修改SIM卡密码; ticked, the password is to be written, so the model counts as changed.
         /// </summary>
-        public bool ModifyPwd { get; set; }
+        public bool ModifyPwd { get { return IsChanged; } set { IsChanged = value; } }
 
         /// <summary>
         /// ModifyPwd carries no ParamBlock and is never written; it only decides whether
@@ -33,7 +33,7 @@ namespace MIVOMEX.ParamSet.Model
         public string LockSimPasswd
         {
             get { return _lockSimPasswd; }
-            set { Set(() => LockSimPasswd, ref _lockSimPasswd, value); }
+            set { RaisePropertyChanged(() => LockSimPasswd, ref _lockSimPasswd, value); }
         }
 
         private string _lockSimState;

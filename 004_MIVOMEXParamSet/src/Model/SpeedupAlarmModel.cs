@@ -53,13 +53,21 @@ namespace MIVOMEX.ParamSet.Model
         }
 
         /// <summary>
+        /// The entries that are not written from an alarm row.
+        /// </summary>
+        public override IEnumerable<ParamItemModel> GetEntries()
+        {
+            var rowKeys = AlarmItems.SelectMany(a => a.MapRelation.Values).ToList();
+            return Items.Where(i => !rowKeys.Contains(i.Key));
+        }
+
+        /// <summary>
         /// "[Gsensors]" with the changed rows and entries, or all of them with saveAllParams.
         /// </summary>
         public override string FormatParams(bool saveToMulti = false, bool saveAllParams = false)
         {
-            var rowKeys = AlarmItems.SelectMany(a => a.MapRelation.Values).ToList();
             var sb = new StringBuilder();
-            foreach (var item in Items.Where(i => !rowKeys.Contains(i.Key) && (saveAllParams || i.IsDataChanged())))
+            foreach (var item in GetEntries().Where(i => saveAllParams || i.IsDataChanged()))
             {
                 sb.Append(item.Key + " = " + item.Value + ",");
             }
@@ -74,7 +82,7 @@ namespace MIVOMEX.ParamSet.Model
             return "[Gsensors]\r\n" + sb.ToString().TrimEnd(',') + "\r\n";
         }
 
-        public new bool IsDataChanged()
+        public override bool IsDataChanged()
         {
             return base.IsDataChanged() || AlarmItems.Any(a => a.IsDataChanged());
         }

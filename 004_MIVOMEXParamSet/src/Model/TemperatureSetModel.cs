@@ -62,15 +62,23 @@ namespace MIVOMEX.ParamSet.Model
         }
 
         /// <summary>
+        /// The entries that are not written from an alarm.
+        /// </summary>
+        public override IEnumerable<ParamItemModel> GetEntries()
+        {
+            var alarmKeys = TempSensors.SelectMany(s => s.AlarmItems).SelectMany(a => new[] { a.ParamName + "Alarm", a.ParamName + "AlarmType", a.ParamName + "AlarmValue" }).ToList();
+            return Items.Where(i => !alarmKeys.Contains(i.Key));
+        }
+
+        /// <summary>
         /// "[TemperatureSet]" with the changed alarms and entries, or all of them with
         /// saveAllParams.
         /// </summary>
         public override string FormatParams(bool saveToMulti = false, bool saveAllParams = false)
         {
             var alarms = TempSensors.SelectMany(s => s.AlarmItems).ToList();
-            var alarmKeys = alarms.SelectMany(a => new[] { a.ParamName + "Alarm", a.ParamName + "AlarmType", a.ParamName + "AlarmValue" }).ToList();
             var sb = new StringBuilder();
-            foreach (var item in Items.Where(i => !alarmKeys.Contains(i.Key) && (saveAllParams || i.IsDataChanged())))
+            foreach (var item in GetEntries().Where(i => saveAllParams || i.IsDataChanged()))
             {
                 sb.Append(item.Key + " = " + item.Value + ",");
             }
@@ -85,7 +93,7 @@ namespace MIVOMEX.ParamSet.Model
             return "[TemperatureSet]\r\n" + sb.ToString().TrimEnd(',') + "\r\n";
         }
 
-        public new bool IsDataChanged()
+        public override bool IsDataChanged()
         {
             return base.IsDataChanged() || TempSensors.SelectMany(s => s.AlarmItems).Any(a => a.IsDataChanged());
         }

@@ -15,7 +15,7 @@ namespace MIVOMEX.ParamSet.Model
         public string DayOfWeek
         {
             get { return _dayOfWeek; }
-            set
+            internal set
             {
                 _dayOfWeek = value;
                 TimeListOne = new TimeListModel(value);

@@ -64,7 +64,7 @@ namespace MIVOMEX.ParamSet.Model
         public string TTSEnable
         {
             get { return _tTSEnable; }
-            set { Set(() => TTSEnable, ref _tTSEnable, value); }
+            set { RaisePropertyChanged(() => TTSEnable, ref _tTSEnable, value); }
         }
 
         public void LoadParams(XmlNode doc)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -13,8 +14,9 @@ namespace MIVOMEX.ParamSet.View
 {
     /// <summary>
     /// The page of any parameter view model: a button per command of the page and an edit box per
-    /// value of its models (the CurrentData properties), rows of lists included. Each box is bound
-    /// two-way to the value, so edits go straight into the model.
+    /// value of its models (the CurrentData properties), rows of lists included, each model shown
+    /// once. Each box is bound two-way to the value, so edits go straight into the model; rows
+    /// added to a list later rebuild the page.
     /// </summary>
     public partial class ParamPageView : UserControl
     {
@@ -24,6 +26,10 @@ namespace MIVOMEX.ParamSet.View
         /// The page's commands that take a row, with the row type they take.
         /// </summary>
         private readonly List<Tuple<string, Type, ICommand>> _itemCommands = new List<Tuple<string, Type, ICommand>>();
+
+        private readonly HashSet<object> _shown = new HashSet<object>();
+
+        private readonly List<INotifyCollectionChanged> _lists = new List<INotifyCollectionChanged>();
 
         public ParamPageView()
         {
@@ -36,6 +42,9 @@ namespace MIVOMEX.ParamSet.View
             commandPanel.Children.Clear();
             valuePanel.Children.Clear();
             _itemCommands.Clear();
+            _shown.Clear();
+            _lists.ForEach(l => l.CollectionChanged -= OnRowsChanged);
+            _lists.Clear();
             var page = DataContext;
             if (page == null)
             {
@@ -77,11 +86,17 @@ namespace MIVOMEX.ParamSet.View
             };
         }
 
+        private void OnRowsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            Build();
+        }
+
         private void AddObject(object model, int depth)
         {
+            _shown.Add(model);
             if (model is BlockParamModel block)
             {
-                foreach (var item in block.Items)
+                foreach (var item in block.GetEntries())
                 {
                     AddRow(item.Key, item, nameof(ParamItemModel.Value), depth);
                 }
@@ -102,9 +117,14 @@ namespace MIVOMEX.ParamSet.View
                 }
                 else if (depth < MaxDepth && p.GetValue(model) is IEnumerable list && !(list is string) && p.Name != nameof(BlockParamModel.Items))
                 {
+                    if (list is INotifyCollectionChanged rows)
+                    {
+                        rows.CollectionChanged += OnRowsChanged;
+                        _lists.Add(rows);
+                    }
                     foreach (var item in list)
                     {
-                        if (item != null && !IsValueType(item.GetType()))
+                        if (item != null && !IsValueType(item.GetType()) && !_shown.Contains(item))
                         {
                             AddHeader(item, depth);
                             AddObject(item, depth + 1);
@@ -114,7 +134,7 @@ namespace MIVOMEX.ParamSet.View
                 else if (depth < MaxDepth && p.PropertyType.IsClass && p.PropertyType.Namespace == typeof(ModelBase).Namespace)
                 {
                     var child = p.GetValue(model);
-                    if (child != null)
+                    if (child != null && !_shown.Contains(child))
                     {
                         AddHeader(p.Name, depth);
                         AddObject(child, depth + 1);
@@ -125,7 +145,7 @@ namespace MIVOMEX.ParamSet.View
 
         private static bool IsValueType(Type type)
         {
-            return type == typeof(string) || type.IsPrimitive || type == typeof(DateTime) || type.IsEnum;
+            return type == typeof(string) || type.IsValueType;
         }
 
         private void AddHeader(object item, int depth)

@@ -190,9 +190,9 @@ namespace MIVOMEX.ParamSet.ViewModel
                         return;
                     }
 
-                    // An edit copies the dialog data into the matching Users entry; an add appends
-                    // the dialog model to Users and also copies it into the AllUsers slot with the
-                    // same UserIndex, so both lists agree.
+                    // An edit copies the dialog data into the matching Users entry; an add copies
+                    // it into the AllUsers slot with the same UserIndex and lists that slot in
+                    // Users, so both lists hold the one user that is written.
                     if (vm.IsEdit)
                     {
                         var user = CurrentData.Users.FirstOrDefault(u => u.UserIndex == vm.CurrentData.UserIndex);
@@ -200,10 +200,9 @@ namespace MIVOMEX.ParamSet.ViewModel
                     }
                     else
                     {
-                        CurrentData.Users.Add(vm.CurrentData);
-
                         var user = CurrentData.AllUsers.FirstOrDefault(usr => usr.UserIndex == vm.CurrentData.UserIndex);
                         user?.MemberClone(vm.CurrentData);
+                        CurrentData.Users.Add(user ?? vm.CurrentData);
                     }
 
                     RaisePropertyChanged(() => CurrentData);

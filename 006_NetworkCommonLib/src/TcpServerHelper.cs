@@ -32,8 +32,7 @@ namespace NetworkCommonLib
         private readonly Socket _server;
 
         /// <summary>
-        /// Socket handle to token, used to drop that token's socket and callback when the socket
-        /// fails.
+        /// Socket handle to token, used to drop that token's socket when the socket fails.
         /// </summary>
         private static readonly Dictionary<int, int> _socketsHandles =
             new Dictionary<int, int>();
@@ -124,8 +123,8 @@ namespace NetworkCommonLib
                         break;
                     clientSocket.Close();
                     var socketId = clientSocket.Handle.ToInt32();
-                    // Removes the token's socket and callback, so after a reconnect the handler
-                    // must be registered again.
+                    // Removes the token's socket; its handler stays, so a map program that
+                    // connects again under the token is answered.
                     CloseSocket(socketId);
                     break;
                 }
@@ -153,7 +152,6 @@ namespace NetworkCommonLib
             if (_socketsHandles.ContainsKey(handle))
             {
                 _clientConnectionItems.Remove(_socketsHandles[handle]);
-                _callBacks.Remove(_socketsHandles[handle]);
                 _socketsHandles.Remove(handle);
             }
         }

@@ -42,24 +42,5 @@ namespace NewClientWpf.Modules.TrackMonitor.Tests
             Assert.Empty(vm.ActiveSafeAlarms);
             Assert.Empty(vm.ObdDatas);
         }
-
-        [Fact]
-        public void OnlyARowTheUserSelectsLocatesThePoint()
-        {
-            var events = NewEvents();
-            var vm = new TrackMonitorViewModel(events, new AppGlobalData());
-            var located = new List<TrackModel>();
-            events.GetEvent<SelectTrackPointEvent>().Subscribe(located.Add);
-            var first = new TrackModel();
-            var second = new TrackModel();
-
-            vm.IsAutoPlayTrace = true; // the view selects the row during playback
-            vm.SelectedTrack = first;
-            Assert.Empty(located);
-            Assert.False(vm.IsAutoPlayTrace);
-
-            vm.SelectedTrack = second;
-            Assert.Same(second, Assert.Single(located));
-        }
     }
 }

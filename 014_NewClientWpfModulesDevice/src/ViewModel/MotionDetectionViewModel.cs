@@ -148,17 +148,32 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 return;
             }
 
-            // Each row of the grid is addressed in steps of 11 and spans two mask words. The
-            // remainder 0 maps to bit 10 of word "group", and remainders 1..10 map to bits 0..9 of
-            // word "group + 1". For example, cell 11 gives group 1, item 0, so bit 10 of
-            // MotionMask[1]. Cell 12 gives group 1, item 1, so bit 0 of MotionMask[2].
-            var group = cellColIndex.Value/11;
-            var item = cellColIndex.Value%11;
-
-            var itemIndex = item == 0 ? 10 : item - 1;
-            var motionMaskIndex = item == 0 ? group : group + 1;
-
+            var motionMaskIndex = GridCellWord(cellColIndex.Value, out var itemIndex);
             CurrentData.MotionMask[motionMaskIndex] = BitHelper.BitSet(itemIndex, CurrentData.MotionMask[motionMaskIndex]);
+        }
+
+        /// <summary>
+        /// The grid's cells are numbered from 1, 11 a row (GridColumns x GridRows). Remainder 0
+        /// maps to bit 10 of word "group", and remainders 1..10 map to bits 0..9 of word
+        /// "group + 1", so row r is mask word r + 1 and column c its bit c (cell 11 is bit 10 of
+        /// MotionMask[1], cell 12 bit 0 of MotionMask[2]).
+        /// </summary>
+        public static int GridCellWord(int cell, out int bit)
+        {
+            var group = cell / 11;
+            var item = cell % 11;
+            bit = item == 0 ? 10 : item - 1;
+            return item == 0 ? group : group + 1;
+        }
+
+        public const int GridColumns = 11;
+        public const int GridRows = 8;
+
+        /// <summary>Whether the device's mask has the cell's bit set (shown checked).</summary>
+        public static bool IsGridCellSet(int[] motionMask, int cell)
+        {
+            var word = GridCellWord(cell, out var bit);
+            return motionMask != null && BitHelper.BitGet(bit, motionMask[word]) != 0;
         }
 
         private void OnResetGridCell(int? cellColIndex)
@@ -170,14 +185,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     return;
                 }
 
-                // Same cell-to-bit mapping as OnSetGridCell; both must change together or setting
-                // and clearing would hit different bits.
-                var group = cellColIndex.Value / 11;
-                var item = cellColIndex.Value % 11;
-
-                var itemIndex = item == 0 ? 10 : item - 1;
-                var motionMaskIndex = item == 0 ? group : group + 1;
-
+                var motionMaskIndex = GridCellWord(cellColIndex.Value, out var itemIndex);
                 CurrentData.MotionMask[motionMaskIndex] =
                     BitHelper.BitClear(itemIndex, CurrentData.MotionMask[motionMaskIndex]);
             }
@@ -413,6 +421,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     CurrentData.Enable = data.Enable;
                     CurrentData.Sensitive = data.Sensitive;
                     CurrentData.MotionMask = data.MotionMask;
+                    // The view re-reads the values and checks the cells of the mask.
+                    DispatcherHelper.CheckBeginInvokeOnUI(new Action(() => RaisePropertyChanged(() => CurrentData)));
 
                     _userLogService.WriteLog(2, 7, (CurrentChannel as DeviceNode)?.ParentNode?.NodeId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, ResourceHelper.FindKey("MotionDetectionEnable") + $@":{CurrentData.Enable}," + ResourceHelper.FindKey("MotionDetectionSensitive") + $@":{CurrentData.Sensitive}", _appGlobalData.PcLoginUsrName, CurrentChannel?.ChannelIndex.ToString());
                     SnapShot(new SnapShotParamModel

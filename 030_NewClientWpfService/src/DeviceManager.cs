@@ -1604,6 +1604,7 @@ namespace NewClientWpf.Service
             }
             UpdateVehicleStatus(vehiState);
             _eventAggregator.GetEvent<ReportGpsUpdatedEvent>().Publish(devId);
+            _eventAggregator.GetEvent<RefreshVehicleGpsInfoEvent>().Publish(devId);
         }
 
         private void ReleaseJsonSubscribe()
@@ -2154,6 +2155,7 @@ namespace NewClientWpf.Service
             UpdateVehicleStatus(state);
 
             _eventAggregator.GetEvent<ReportGpsUpdatedEvent>().Publish(state.DevId);
+            _eventAggregator.GetEvent<RefreshVehicleGpsInfoEvent>().Publish(state.DevId);
 
             DeviceModel dev;
             // The steps below run only for known devices. The state itself has already gone
@@ -2557,6 +2559,7 @@ namespace NewClientWpf.Service
                 }
 
                 _eventAggregator.GetEvent<ReportGpsUpdatedEvent>().Publish(p.DevId);
+                _eventAggregator.GetEvent<RefreshVehicleGpsInfoEvent>().Publish(p.DevId);
             });
 
             _eventAggregator.GetEvent<ClosingShellEvent>().Subscribe(p =>

@@ -81,6 +81,12 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         }
 
 
+        private string _loadingMsg;
+        /// <summary>
+        /// What the device is being asked for (reading or saving), shown while IsLoading.
+        /// </summary>
+        public string LoadingMsg { get => _loadingMsg; set => Set(() => LoadingMsg, ref _loadingMsg, value); }
+
         private bool _IsLoading;
         /// <summary>
         /// 数据是否加载完毕
@@ -149,6 +155,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             ParamSetHelper.Instance.OnGetParam += OnGetPar;
             ParamSetHelper.Instance.OnSetParam -= OnSetPar;
             ParamSetHelper.Instance.OnSetParam += OnSetPar;
+            IsBusying = true;
+            LoadingMsg = ResourceHelper.FindKey("AI_paramGetting");
             // The helper answers through OnGetPar. 16 is the same parameter id that OnConfirm
             // writes.
             ParamSetHelper.Instance.GetAiParameter(currDevId, 16);
@@ -162,6 +170,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         void OnConfirm()
         {
             IsBusying = true;
+            LoadingMsg = ResourceHelper.FindKey("AI_paramSaving");
             // 2018-12-19  这里发送给下位机的一定要是1920分辨率下判断的规则。这里的数据都是P级使用的  NORLELIO_video_layout_t
             string par = JsonHelper.SerializeObject(new Model.AiParamConfig.AisleOvercrowdingCalibrationModel()
             {

@@ -76,6 +76,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
         {
             this.Channel = 1;
             this.Resolution = 2;
+            this.ResolutionIndex = this.ResolutionDataSource.FindIndex(r => r.Value == this.Resolution.ToString());
             this.SnapShotNum = 1;
             this.Brightness = 128;
             this.Chroma = 128;
@@ -143,7 +144,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             da.contrast = Contrast;
             da.interval = ShotInterval;
             da.number = SnapShotNum;
-            da.resolution = Resolution;
+            // The code of the chosen list entry (the list is longer for device type 12).
+            da.resolution = Convert.ToInt32(this.ResolutionDataSource[this.ResolutionIndex].Value);
             // The selected SnapshotIndex is used directly as the snapshot type and also written
             // back to SnapShotType, so the order of the choices must match the type codes.
             da.snapshotType = this.SnapShotType = this.SnapshotIndex;

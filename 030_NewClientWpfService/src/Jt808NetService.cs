@@ -1026,6 +1026,7 @@ namespace NewClientWpf.Service
             DeviceAlarmManager.Instance.ClearJtDevAlarms(devId);
             DoJtDevAlarms(raw.GetToken<JArray>("$.status.alarms"), devId, loc, vehicle.PlateNo, vehicle.GpsTime, false);
             _eventAggregator.GetEvent<ReportGpsUpdatedEvent>().Publish(devId);
+            _eventAggregator.GetEvent<RefreshVehicleGpsInfoEvent>().Publish(devId);
         }
 
         /// <summary>

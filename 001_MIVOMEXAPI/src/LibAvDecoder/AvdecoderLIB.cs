@@ -17,10 +17,10 @@ namespace MIVOMEX.API.LibAvDecoder
         /// it while native code still calls it.
         /// </summary>
         public delegate void DecCBFun(
-            [MarshalAs(UnmanagedType.LPStr)] string pY, // Y分量平面数据 
+            IntPtr pY, // Y分量平面数据 
             int nYStride, // Y分量平面数据行间隔 
-            [MarshalAs(UnmanagedType.LPStr)] string pU, // U分量平面数据 
-            [MarshalAs(UnmanagedType.LPStr)] string pV, // V分量平面数据 
+            IntPtr pU, // U分量平面数据 
+            IntPtr pV, // V分量平面数据 
             int nUVStride, // UV分量平面数据行间隔 
             int nWidth, // 图像宽度 
             int nHeight, // 图像高度 
@@ -29,7 +29,7 @@ namespace MIVOMEX.API.LibAvDecoder
             IntPtr pUsr // 用户参数，上层应用 
             );
         public delegate void FUNUsrDataCB(
-            [MarshalAs(UnmanagedType.LPStr)] string pUsrData, // 用户数据指针
+            IntPtr pUsrData, // 用户数据指针
             int nDataLen, // 用户数据长度
             int nDataType,
             IntPtr pUsr);
@@ -74,13 +74,13 @@ namespace MIVOMEX.API.LibAvDecoder
         //pReserved 保留
         public delegate void SourceBufCBFun(int dwBufSize, int dwUser, IntPtr pResvered);
         /// <summary>
-        /// The frame is marshalled as an ANSI string, so a zero byte inside the data cuts off what
-        /// the native side reads. nLen gives the intended length.
+        /// The frame is passed as a byte array, so zero bytes inside the data reach the native
+        /// side intact. nLen gives the intended length.
         /// </summary>
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_IFrameToBMP
         (IntPtr lHandle, // 解码器句柄
-            [MarshalAs(UnmanagedType.LPStr)]string pIFrame, // 帧数据
+            byte[] pIFrame, // 帧数据
             int nLen, // 数据长度
             [MarshalAs(UnmanagedType.LPStr)]string szBMPFile // 编码后的数据
         );
@@ -121,12 +121,12 @@ namespace MIVOMEX.API.LibAvDecoder
         public static extern int AVDEC_GetFileHeadLength(IntPtr hDec
             , ref int lpLength);
         /// <summary>
-        /// nLen goes in as the buffer length and may come back as the bytes written. An immutable
-        /// string parameter cannot receive output through marshalling.
+        /// nLen goes in as the buffer length and may come back as the bytes written. The byte array
+        /// receives the header data.
         /// </summary>
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_GetFileHead(IntPtr hDec
-            , [MarshalAs(UnmanagedType.LPStr)]string pHeadBuf
+            , [Out] byte[] pHeadBuf
             , ref int nLen);
         /// <summary>
         /// Selects whether decoding prefers RGB16 output. This sets the image type that decode
@@ -163,7 +163,7 @@ namespace MIVOMEX.API.LibAvDecoder
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_OpenStream(
             IntPtr lHandle
-            , [MarshalAs(UnmanagedType.LPStr)]string pFileHeadBuf
+            , byte[] pFileHeadBuf
             , UInt32 nSize, UInt32 nBufPoolSize
             , bool bPriorRGB16 = false);
         /*设置用于回放解码的缓冲区大小*/
@@ -178,17 +178,17 @@ namespace MIVOMEX.API.LibAvDecoder
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_SetStreamAttr(
             IntPtr lHandle
-            , [MarshalAs(UnmanagedType.LPStr)]string pFileHeadBuf
+            , byte[] pFileHeadBuf
             , UInt32 nSize);
         /*进入数据 传入文件头数据*/
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_InputStreamData(
             IntPtr lHandle
-            , [MarshalAs(UnmanagedType.LPStr)]string pBuf
+            , byte[] pBuf
             , UInt32 nSize);
         /// <summary>
-        /// Unlike the string-based inputs, this takes a raw pointer, so binary frames with zero
-        /// bytes pass intact. u64Stamp is the frame timestamp.
+        /// Takes a raw pointer, so binary frames with zero bytes pass intact. u64Stamp is the frame
+        /// timestamp.
         /// </summary>
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_InputFrameData(
@@ -449,7 +449,7 @@ namespace MIVOMEX.API.LibAvDecoder
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_SetFileHead(
             IntPtr lWriter
-            , [MarshalAs(UnmanagedType.LPStr)]string pHead // 头数据指针
+            , byte[] pHead // 头数据指针
             , int nLen); // 头数据长度
         /*名字:写入帧数据 
         输入参数:lWriter->写对象指针
@@ -467,7 +467,7 @@ namespace MIVOMEX.API.LibAvDecoder
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_WriteFrame(
             IntPtr lWriter
-            , [MarshalAs(UnmanagedType.LPStr)]string pFrame
+            , byte[] pFrame
             , int nFrmLen
             , int nFrmType
             , long ulPts
@@ -533,7 +533,7 @@ namespace MIVOMEX.API.LibAvDecoder
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_AudioDecoderHead(
             IntPtr lAudioDecoder
-            , [MarshalAs(UnmanagedType.LPStr)]string pInBuffer
+            , byte[] pInBuffer
             , int nInLen);
         /*名字:获取音频格式
         输入参数:lAudioDecoder->音频解码指针
@@ -562,9 +562,9 @@ namespace MIVOMEX.API.LibAvDecoder
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_AudioDecoderFrame(
             IntPtr lAudioDecoder
-            , [MarshalAs(UnmanagedType.LPStr)]string pInBuffer
+            , byte[] pInBuffer
             , int nInLen
-            , [MarshalAs(UnmanagedType.LPStr)]string pOutBuffer
+            , [Out] byte[] pOutBuffer
             , ref int lpOutLen);
         /*名字:关闭一个音频解码器
         输入参数:lAudioDecoder->音频解码指针
@@ -592,7 +592,7 @@ namespace MIVOMEX.API.LibAvDecoder
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_AudioEncoderHead(
             IntPtr lAudioEncoder
-            , [MarshalAs(UnmanagedType.LPStr)]string pOutBuffer
+            , [Out] byte[] pOutBuffer
             , ref int lpOutLen);
         /*名字:输入一帧音频，编码输出
         输入参数:lAudioDecoder->音频编码指针，pInBuffer->音频输入缓冲区，nInLen->音频输入缓冲区长度
@@ -604,9 +604,9 @@ namespace MIVOMEX.API.LibAvDecoder
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_AudioEncoderFrame(
             IntPtr lAudioEncoder
-            , [MarshalAs(UnmanagedType.LPStr)]string pInBuffer
+            , byte[] pInBuffer
             , int nInLen
-            , [MarshalAs(UnmanagedType.LPStr)]string pOutBuffer
+            , [Out] byte[] pOutBuffer
             , ref int lpOutLen);
         /*名字:输入一帧音频，编码输出
         输入参数:lAudioDecoder->音频编码指针，pInBuffer->音频输入缓冲区，lpInLen->音频输入缓冲区长度
@@ -619,9 +619,9 @@ namespace MIVOMEX.API.LibAvDecoder
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_AudioEncOneFrame(
             IntPtr lAudioEncoder
-            , [MarshalAs(UnmanagedType.LPStr)]string pInBuffer
+            , byte[] pInBuffer
             , ref int lpInLen
-            , [MarshalAs(UnmanagedType.LPStr)]string pOutBuffer
+            , [Out] byte[] pOutBuffer
             , ref int lpOutLen);
         /*名字:关闭音频编码器
         输入参数:lAudioDecoder->音频编码指针
@@ -651,7 +651,7 @@ namespace MIVOMEX.API.LibAvDecoder
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_InputAudioHead(
             IntPtr lAudioPlayer
-            , [MarshalAs(UnmanagedType.LPStr)]string pAudioData
+            , byte[] pAudioData
             , int nDataLen);
         /*名字:播放一帧音频
         输入参数:lAudioPlayer->播放器指针，pAudioData音频输入缓冲区，nDataLen音频输入缓冲区长度
@@ -662,7 +662,7 @@ namespace MIVOMEX.API.LibAvDecoder
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_InputAudioData(
             IntPtr lAudioPlayer
-            , [MarshalAs(UnmanagedType.LPStr)]string pAudioData
+            , byte[] pAudioData
             , int nDataLen
             , UInt64 u64Stamp);
         /*名字:设置软解码音频音量

@@ -31,7 +31,7 @@ namespace MIVOMEX.API.LibnetClient
         //   lenBids:
         //     [in]接收二级菜单的缓冲区大小
         [DllImport("libnetclient.dll")]
-        public static extern int NETCLIENT_GetRole(ref string szMids, int lenMids, ref string szBids, int lenBids);
+        public static extern int NETCLIENT_GetRole(System.Text.StringBuilder szMids, int lenMids, System.Text.StringBuilder szBids, int lenBids);
 
         //
         // Summary:
@@ -111,7 +111,7 @@ namespace MIVOMEX.API.LibnetClient
         // Returns:
         //     返回0, 表示成功
         [DllImport("libnetclient.dll")]
-        public static extern int NETCLIENT_Md5Encrypt(string szPwd, string szEncrypt, int nEncryLen);
+        public static extern int NETCLIENT_Md5Encrypt(string szPwd, System.Text.StringBuilder szEncrypt, int nEncryLen);
         //
         // Summary:
         //     获取会话码
@@ -823,7 +823,7 @@ namespace MIVOMEX.API.LibnetClient
         // Returns:
         //     返回0, 表示成功，负数，错误
         [DllImport("libnetclient.dll")]
-        public static extern int NETCLIENT_GetDirSvr(string pSvrIP, uint nIPLen, ref ushort pPort, string pSession, uint nSessionLen);
+        public static extern int NETCLIENT_GetDirSvr(System.Text.StringBuilder pSvrIP, uint nIPLen, ref ushort pPort, System.Text.StringBuilder pSession, uint nSessionLen);
         //
         // Summary:
         //     修改默认设置（如果配置退出时调用）
@@ -3191,8 +3191,8 @@ namespace MIVOMEX.API.LibnetClient
         //
         // Returns:
         //     负数，错误 大于或等于0，成功
-        [DllImport("libnetclient.dll")]
-        public static extern int NETCLIENT_GetDevUpgradeFileInfoExW(string wszFile, GPSDEVUpgradeFileEx_S pFileInfo);
+        [DllImport("libnetclient.dll", CharSet = CharSet.Unicode)]
+        public static extern int NETCLIENT_GetDevUpgradeFileInfoExW(string wszFile, ref GPSDEVUpgradeFileEx_S pFileInfo);
         //
         // Summary:
         //     获取设备升级文件信息
@@ -3224,8 +3224,8 @@ namespace MIVOMEX.API.LibnetClient
         //
         // Returns:
         //     负数，错误 大于或等于0，成功
-        [DllImport("libnetclient.dll")]
-        public static extern int NETCLIENT_ULOpenDevUpgradeFileExW(IntPtr lHandle, IntPtr pFile, string wszSrcFile);
+        [DllImport("libnetclient.dll", CharSet = CharSet.Unicode)]
+        public static extern int NETCLIENT_ULOpenDevUpgradeFileExW(ref IntPtr lHandle, IntPtr pFile, string wszSrcFile);
         //
         // Summary:
         //     初始化升级

@@ -91,10 +91,10 @@ namespace MIVOMEX.DevUpgrade
                         appDataContext.PcLoginUsrName = System.Environment.UserName;
                     }
 
-                    if (Int32.TryParse(cmdParams[11], out int upgradeType))
+                    if (cmdParams.Length > 11 && Int32.TryParse(cmdParams[11], out int upgradeType))
                         appDataContext.UpgradeType = upgradeType;
 
-                    if (Int32.TryParse(cmdParams[12], out int version))
+                    if (cmdParams.Length > 12 && Int32.TryParse(cmdParams[12], out int version))
                     {
                         appDataContext.AppVersion = version;
                     }

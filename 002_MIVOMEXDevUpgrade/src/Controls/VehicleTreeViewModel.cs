@@ -407,8 +407,8 @@ namespace MIVOMEX.DevUpgrade.Controls
                 IsChecked = CheckAll
             };
 
-            // Key 0 is taken by the root, so a group with id 0 here would make Add throw.
-            groupCache.Add(0, _root);
+            // Key 0 is taken by the root, which replaces any group with id 0 here.
+            groupCache[0] = _root;
 
             // Groups are attached in name order, so siblings end up sorted by name whatever order
             // the parent nodes were created in.
@@ -445,7 +445,8 @@ namespace MIVOMEX.DevUpgrade.Controls
 
             // Each vehicle lands under the root when its group id is 0, under its own group when
             // that group node exists, and under the root otherwise; a plate in LsHideVehicle is
-            // skipped in every branch, so it stays in vehicleCache but gets no parent.
+            // skipped in every branch, so it stays in vehicleCache but gets no parent, and it is
+            // unchecked when the tree is handed over, as it cannot be unchecked in the tree.
             foreach (DevNode node in vehicleCache.Values.Select(v => v.NodeTag).OfType<DevNode>().ToList())
             {
                 //根目录
@@ -500,6 +501,7 @@ namespace MIVOMEX.DevUpgrade.Controls
                 groups.ForEach(g => Vehicles.Add(g));
 
                 VehicleDevices = new List<TreeNodeViewModel>(vehicleCache.Values);
+                VehicleDevices.Where(v => v.ParentNode == null).ToList().ForEach(v => v.IsChecked = false);
 
                 VehicleGroups = new List<TreeNodeViewModel>(groupCache.Values);
                 //synchron with source bind items

@@ -46,6 +46,7 @@ namespace MIVOMEX.DevUpgrade.ViewModel
 
         private IntPtr _taskListHandle = IntPtr.Zero;
         private IntPtr _delTaskHandle = IntPtr.Zero;
+        private int _searchVersion;
         private int _taskStatus;
         private string _loadingTip;
         private bool _isBusy;
@@ -326,6 +327,7 @@ namespace MIVOMEX.DevUpgrade.ViewModel
         /// <param name="jsonData">json数据</param>
         private void GetTasks(string jsonData)
         {
+            var version = _searchVersion;
             TaskListObjDataModel taskData;
             // Parsed with DataContractJsonSerializer, while requests are built with Newtonsoft. A
             // malformed payload throws here, inside the native callback.
@@ -395,12 +397,19 @@ namespace MIVOMEX.DevUpgrade.ViewModel
                 // added.
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
-                    Tasks.Add(task);
+                    if (version == _searchVersion)
+                    {
+                        Tasks.Add(task);
+                    }
                 });
             });
 
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
+                if (version != _searchVersion)
+                {
+                    return;
+                }
                 // Percentages use integer division and truncate, so the three may not sum to 100;
                 // e.g. 1, 1 and 1 of 3 show 33% each. When TaskCount is 0, the "0 (0%)" text from
                 // OnSearch is kept, avoiding division by zero.
@@ -472,9 +481,10 @@ namespace MIVOMEX.DevUpgrade.ViewModel
         {
             // The handle is freed on the UI thread so it is serialized with OnSearch, which opens
             // and assigns the same field there.
+            var handle = _taskListHandle;
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
-                if (_taskListHandle != IntPtr.Zero)
+                if (handle != IntPtr.Zero && handle == _taskListHandle)
                 {
                     // The callback is unregistered first, so no further data arrives while the
                     // download is stopped and closed. The field is zeroed afterwards so a second
@@ -510,6 +520,15 @@ namespace MIVOMEX.DevUpgrade.ViewModel
             TaskComplete = $"{0} (0%)";
             TaskUpgrading = $"{0} (0%)";
             TaskNotComplete = $"{0} (0%)";
+            _searchVersion++;
+
+            if (_taskListHandle != IntPtr.Zero)
+            {
+                NetApi.NETCLIENT_JsonRegDownCB(_taskListHandle, this.GetHandle(), null);
+                NetApi.NETCLIENT_JsonStopDown(_taskListHandle);
+                NetApi.NETCLIENT_JsonCloseDown(_taskListHandle);
+                _taskListHandle = IntPtr.Zero;
+            }
 
             // The numeric arguments select the native query channel. A non-zero return means no
             // handle was opened, so only the busy state is cleared.

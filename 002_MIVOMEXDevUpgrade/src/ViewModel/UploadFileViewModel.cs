@@ -540,6 +540,7 @@ namespace MIVOMEX.DevUpgrade.ViewModel
                 }
                 var ptr = CommonHelper.GetStructPtr(ay);
                 NetApi.NETCLIENT_ULOpenFile2SvrJTDev(ref _uploadFileHandle);
+                UploadFileCommand.RaiseCanExecuteChanged();
                 var retVal = NetApi.NETCLIENT_ULOpenDevParamFileSetDevIDNO(_uploadFileHandle, _appDataContext.DevId);
                 //调用网络接口.
                 retVal = NetApi.NETCLIENT_ULSetFileInfoJTDevW(_uploadFileHandle, FilePath, ptr);
@@ -575,6 +576,7 @@ namespace MIVOMEX.DevUpgrade.ViewModel
             NetApi.NETCLIENT_ULStartUpload(_uploadFileHandle);
             // Cancel stays disabled from here until the callback reports completion or failure.
             _isUploading = true;
+            CancelCommand.RaiseCanExecuteChanged();
         }
 
         private byte[] GetBytes(int length, string msg)

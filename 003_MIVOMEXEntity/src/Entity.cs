@@ -246,7 +246,7 @@ namespace MIVOMEX.Entity
 
     public struct GPSDevTrackCountInfo_S
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
         public String szDevIDNO;
         public int nGPSValid;
         public int nCount;
@@ -291,7 +291,7 @@ namespace MIVOMEX.Entity
 
     public struct GPSDispatchCommand_S
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 40)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 40)]
         public String szGuid;   //调度指令任务GUID
         /// <summary>
         /// Same convention as ucMapType: 0 for raw GPS coordinates and -1 to ignore. The value is
@@ -311,19 +311,19 @@ namespace MIVOMEX.Entity
     public struct GPSDownFileInfo_S
     {
         public int nFileType;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
         public string szParam; //为data回调数据的标识，与回调数据对应，取值范围：“alarm_pic_，status_pic_，event_pic_，alarm_video_"，"event_video_”
         public int nFileID; //文件ID
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
         public string szFile; //文件路径
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
         public string szIP; //文件所在服务器地址
         /// <summary>
         /// usReserve follows as a pair, so that szMd5 starts on a 4-byte boundary.
         /// </summary>
         public ushort usPort;	//文件所在服务器端口
         public ushort usReserve;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 40)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 40)]
         public string szMd5; //文件md5
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
         public byte[] szReserve;
@@ -657,7 +657,7 @@ namespace MIVOMEX.Entity
 
     public struct GPSRecFile_S
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 232)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 232)]
         public String szFile;
         public Int32 nChnMask;
         public Int32 nAlarmInfo;
@@ -709,7 +709,7 @@ namespace MIVOMEX.Entity
 
     public struct GPSSvrAddr_S
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 80)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
         public String IPAddr;
         public ushort usPort;
         public ushort Reserve;
@@ -758,7 +758,7 @@ namespace MIVOMEX.Entity
     public struct GPSTranPortData_S
     {
         public Int32 nID;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
         public String szDevIDNO;
         public Int32 nType; 
         public SYSTEMTIME Time;
@@ -800,7 +800,7 @@ namespace MIVOMEX.Entity
         //129 注销日志最新online表 137 wifi属性《mapcache.mapmarker》  140 平台自动维护 hislog
         //判断来自设备指令 private_cmd[public_ordercommon]dispatch_cmddevice_cmd
         public Int32 nSubType;   //用户日志:1login,2logout,3alarm_look ,4vehistat,5modvehigrp,6modvehi 7远程消息  99上报给平台的日志
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 40)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 40)]
         public String szDevIDNO;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
         public byte[] szParam1;     //如果是login,此处表示IP地址; 如果是logout,则为空; 如果是alarm_look,则为IDentify

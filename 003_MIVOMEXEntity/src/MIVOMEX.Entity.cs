@@ -145,9 +145,9 @@ namespace MIVOMEX.Entity
     }
     public struct StudentInfo_S
     {
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
             public string szCarNum;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
             public string szName;
             public int nStudySection;
             public int nGrade;
@@ -158,11 +158,11 @@ namespace MIVOMEX.Entity
             /// </summary>
             private readonly ContactInfo_S Contact1;
             private readonly ContactInfo_S Contact2;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 0x40)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 0x40)]
             public string szEmail;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 0x100)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 0x100)]
             public string szAddress;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 0x100)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 0x100)]
             public string szRemark;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 0x100)]
             public byte[] szReserve;
@@ -171,7 +171,7 @@ namespace MIVOMEX.Entity
     public struct UserBasicInfo_S
     {
         public int nUserID;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 0x20)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 0x20)]
         public string szUserName;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 0x20)]
         public byte[] szReserve;

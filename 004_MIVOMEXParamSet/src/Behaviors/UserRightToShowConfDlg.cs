@@ -72,22 +72,40 @@ namespace MIVOMEX.ParamSet.Behaviors
         {
             // A listed menu code hides its page. For example, a string holding 615 hides "SimSet".
             // Pages whose code is absent stay visible.
-            if (strUserPrivilege.Contains(DEV_PARAM_CONF_DLG_DevInfo.ToString()))
+            if (ContainsMenuCode(strUserPrivilege, DEV_PARAM_CONF_DLG_DevInfo))
             {
                 m_dicNoShowConfDlg.Add(DEV_PARAM_CONF_DLG_NAME_DevInfo, DEV_PARAM_CONF_DLG_NAME_DevInfo);
             }
-            if (strUserPrivilege.Contains(DEV_PARAM_CONF_DLG_SimCarSet.ToString()))
+            if (ContainsMenuCode(strUserPrivilege, DEV_PARAM_CONF_DLG_SimCarSet))
             {
                 m_dicNoShowConfDlg.Add(DEV_PARAM_CONF_DLG_NAME_SimCarSet, DEV_PARAM_CONF_DLG_NAME_SimCarSet);
             }
-            if (strUserPrivilege.Contains(DEV_PARAM_CONF_DLG_UserMgr.ToString()))
+            if (ContainsMenuCode(strUserPrivilege, DEV_PARAM_CONF_DLG_UserMgr))
             {
                 m_dicNoShowConfDlg.Add(DEV_PARAM_CONF_DLG_NAME_UserMgr, DEV_PARAM_CONF_DLG_NAME_UserMgr);
             }
-            if (strUserPrivilege.Contains(DEV_PARAM_CONF_DLG_OtherAlarm.ToString()))
+            if (ContainsMenuCode(strUserPrivilege, DEV_PARAM_CONF_DLG_OtherAlarm))
             {
                 m_dicNoShowConfDlg.Add(DEV_PARAM_CONF_DLG_NAME_OtheAlarm, DEV_PARAM_CONF_DLG_NAME_OtheAlarm);
             }
+        }
+
+        private static bool ContainsMenuCode(string strUserPrivilege, int nCode)
+        {
+            string strCode = nCode.ToString();
+            int nIndex = strUserPrivilege.IndexOf(strCode, StringComparison.Ordinal);
+            while (nIndex >= 0)
+            {
+                int nEnd = nIndex + strCode.Length;
+                bool bStartOk = nIndex == 0 || !char.IsDigit(strUserPrivilege[nIndex - 1]);
+                bool bEndOk = nEnd == strUserPrivilege.Length || !char.IsDigit(strUserPrivilege[nEnd]);
+                if (bStartOk && bEndOk)
+                {
+                    return true;
+                }
+                nIndex = strUserPrivilege.IndexOf(strCode, nIndex + 1, StringComparison.Ordinal);
+            }
+            return false;
         }
 
         /// <summary>

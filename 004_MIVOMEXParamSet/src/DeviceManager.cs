@@ -186,7 +186,7 @@ namespace MIVOMEX.ParamSet
         }
         public void GenerateHierarchicalStructure()
         {
-            // Holds the group lock but reads the device index without taking _lockObj.
+            // Holds the group lock and reads the device index from a snapshot taken under _lockObj.
             lock (_lockGroupObj)
             {
                 foreach (var group in _devGroupDict.Values)
@@ -200,7 +200,12 @@ namespace MIVOMEX.ParamSet
                         parentGroup.ChildNodes.Add(group);
                     }
                 }
-                _devInIdsDict.Values.ToList().ForEach(d =>
+                List<DevNode> devices;
+                lock (_lockObj)
+                {
+                    devices = _devInIdsDict.Values.ToList();
+                }
+                devices.ForEach(d =>
                 {
                     // Devices whose GroupId matches no loaded group are not placed in the tree but
                     // stay retrievable by Id and DevId.

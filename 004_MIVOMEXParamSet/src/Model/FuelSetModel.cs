@@ -45,6 +45,7 @@ namespace MIVOMEX.ParamSet.Model
             // There is one "AlarmEnable" entry per device, and every device is taken to hold the
             // same number of entries.
             var deviceAlarmEnableCount = lstBodyParams.Count(p => p.Contains("AlarmEnable"));
+            if (deviceAlarmEnableCount == 0) return;
             // Example: 12 entries with 3 "AlarmEnable" entries give 4 per device, and device 2
             // starts at index 4. Entries left over by the integer division go to no device.
             var itemParamsCount = (lstBodyParams.Count / deviceAlarmEnableCount);
@@ -85,16 +86,16 @@ namespace MIVOMEX.ParamSet.Model
 
             if (!saveAllParams)
             {
-                // Each original entry is cut once, at its first match, so only entries whose text
-                // differs from the loaded text remain. This depends on devices formatting entries
-                // exactly as they were read.
+                // Each original entry is cut once, at its first match as a whole entry, so only
+                // entries whose text differs from the loaded text remain. This depends on devices
+                // formatting entries exactly as they were read.
                 var lstStr = _prevCfgStr.Split(',').ToList();
                 if (lstStr.Any())
                 {
                     //删除重复的参数
                     lstStr.ForEach(s =>
                     {
-                        var findIndex = currentCfgStr.IndexOf(s, StringComparison.Ordinal);
+                        var findIndex = IndexOfEntry(currentCfgStr, s);
                         if (findIndex < 0) return;
                         currentCfgStr = currentCfgStr.Remove(findIndex, s.Length);
                         // The separator after a cut entry is also removed, so commas do not pile
@@ -137,6 +138,20 @@ namespace MIVOMEX.ParamSet.Model
         public bool IsDataChanged()
         {
             return Devices.Count(c => c.IsDataChanged()) > 0;
+        }
+
+        private static int IndexOfEntry(string text, string entry)
+        {
+            var index = text.IndexOf(entry, StringComparison.Ordinal);
+            while (index >= 0 && entry.Length > 0)
+            {
+                var end = index + entry.Length;
+                var startOk = index == 0 || text[index - 1] == ',' || text[index - 1] == '\n';
+                var endOk = end == text.Length || text[end] == ',' || text[end] == '\r';
+                if (startOk && endOk) return index;
+                index = text.IndexOf(entry, index + 1, StringComparison.Ordinal);
+            }
+            return -1;
         }
 
         #endregion Implements of interface IOperateParams

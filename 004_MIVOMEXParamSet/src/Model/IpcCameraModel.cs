@@ -185,10 +185,11 @@ namespace MIVOMEX.ParamSet.Model
             Channel = new KeyValueModel();
             lsSrcParams.ForEach(s =>
              {
-                 string[] values = s.Split('=');
+                 string[] values = s.Split(new[] { '=' }, 2);
                  if (values.Length == 1)
                  {
-                     lsSrcParamDict.Add(values.First().Replace(strNoFormat, "").Trim(), "");
+                     var emptyKey = values.First().Replace(strNoFormat, "").Trim();
+                     if (!lsSrcParamDict.ContainsKey(emptyKey)) lsSrcParamDict.Add(emptyKey, "");
                      return;
                  }
                  else if (values.Length == 2 && !lsSrcParamDict.Keys.Contains(values.First().Replace(strNoFormat, "").Trim()))
@@ -239,7 +240,8 @@ namespace MIVOMEX.ParamSet.Model
                 string[] values = s.Split('=');
                 if (values.Length == 1)
                 {
-                    lsSrcParamDict.Add(values.First().Replace(strNoFormat, "").Trim(), "");
+                    var emptyKey = values.First().Replace(strNoFormat, "").Trim();
+                    if (!lsSrcParamDict.ContainsKey(emptyKey)) lsSrcParamDict.Add(emptyKey, "");
                     return;
                 }
                 else if (values.Length == 2)

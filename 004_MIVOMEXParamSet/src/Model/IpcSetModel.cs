@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace MIVOMEX.ParamSet.Model
 {
@@ -196,7 +197,7 @@ namespace MIVOMEX.ParamSet.Model
                         {
                             // The underscore marks renamed keys so a later replacement can't match
                             // them again. For ic 0, only ",IPC1" is marked.
-                            data = data.Replace(string.Format(",IPC{0}", ic), string.Format(",IPC_{0}", ic + 1));
+                            data = Regex.Replace(data, string.Format(@",IPC{0}(?!\d)", ic), string.Format(",IPC_{0}", ic + 1));
                         }
                     }
                     else
@@ -206,8 +207,8 @@ namespace MIVOMEX.ParamSet.Model
                 }
             }
 
-            // Every underscore in the text is removed, including any inside values.
-            return data.Replace("_", string.Empty);
+            // The underscore markers after ",IPC" are removed.
+            return data.Replace(",IPC_", ",IPC");
         }
 
         /// <summary>

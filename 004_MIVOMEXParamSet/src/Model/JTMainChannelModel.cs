@@ -95,15 +95,19 @@ namespace MIVOMEX.ParamSet.Model
                     sb1.Append(c.FormatParams(saveToMulti, saveAllParams));
                     return;
                 });
-            // Drops the last trailing comma; with no channels the builder is empty, and Remove
-            // would throw.
-            sb1 = sb1.Remove(sb1.Length - 1, 1).Append("\r\n");
+            // Drops the last trailing comma; with no channels the builder is empty, and nothing
+            // is removed.
+            if (sb1.Length > 0)
+            {
+                sb1 = sb1.Remove(sb1.Length - 1, 1);
+            }
+            sb1.Append("\r\n");
             var current = sb1.ToString();
 
             var srcParams = new Dictionary<string,string>();
             var compareParams = new Dictionary<string,string>();
 
-            GetSrcParamDict(this._prevCfgStr,srcParams);
+            GetSrcParamDict(this._prevCfgStr ?? string.Empty,srcParams);
             GetSrcParamDict(current, compareParams);
             
             string header = "[JT1076MainEncSet]";

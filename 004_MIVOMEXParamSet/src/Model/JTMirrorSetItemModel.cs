@@ -9,7 +9,7 @@ namespace MIVOMEX.ParamSet.Model
 
     /// <summary>
     /// Mirror-stream counterpart of JTMainChannelItemModel; only properties tagged with ParamBlock
-    /// are written, so BitRate, EncCtrlMode and EncodeOsd are read but never written back.
+    /// are written, including BitRate, EncCtrlMode and EncodeOsd.
     /// </summary>
     public class JTMirrorSetItemModel : ModelBase, IOperateParams
     {
@@ -109,18 +109,21 @@ namespace MIVOMEX.ParamSet.Model
             set { RaisePropertyChanged(() => Gop, ref _gop, value); }
         }
 
+        [ParamBlock("Ch{%d}")]
         public string BitRate
         {
             get { return _bitRate; }
             set { RaisePropertyChanged(() => BitRate, ref _bitRate, value); }
         }
 
+        [ParamBlock("Ch{%d}")]
         public string EncCtrlMode
         {
             get { return _encCtrlMode; }
             set { RaisePropertyChanged(() => EncCtrlMode, ref _encCtrlMode, value); }
         }
 
+        [ParamBlock("Ch{%d}")]
         public string EncodeOsd
         {
             get { return _encodeOsd; }

@@ -110,6 +110,11 @@ namespace MIVOMEX.ParamSet.Model
                     cmds.ForEach(s =>
                         {
                             int index = currentCfgStr.IndexOf(s, StringComparison.Ordinal);
+                            while (s.Length > 0 && index >= 0 && !IsWholeEntry(currentCfgStr, index, s.Length))
+                            {
+                                index = currentCfgStr.IndexOf(s, index + 1, StringComparison.Ordinal);
+                            }
+
                             if (index < 0)
                             {
                                 return;
@@ -157,6 +162,14 @@ namespace MIVOMEX.ParamSet.Model
         public bool IsDataChanged()
         {
             return Channels.Count(c => c.IsDataChanged()) > 0;
+        }
+
+        private static bool IsWholeEntry(string text, int index, int length)
+        {
+            int end = index + length;
+            bool startOk = index == 0 || text[index - 1] == ',' || text[index - 1] == '\n';
+            bool endOk = end >= text.Length || text[end] == ',' || text[end] == '\r';
+            return startOk && endOk;
         }
 
         #endregion

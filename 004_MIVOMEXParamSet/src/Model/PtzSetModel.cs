@@ -149,7 +149,7 @@ public class PtzSetModel : ModelBase, IOperateParams
         {
             // Pieces of the loaded text are cut out only where their text matches the current
             // output exactly, spacing included. This leaves only the values that changed.
-            var cfgList = _prevCfgStr.Split(',').ToList();
+            var cfgList = _prevCfgStr?.Split(',').ToList() ?? new List<string>();
             if (cfgList.Any())
             { 
                 cfgList.ForEach(s =>
@@ -158,9 +158,9 @@ public class PtzSetModel : ModelBase, IOperateParams
                     if (index < 0) return;
                     // The match must end at a separator, so "Ch1Protocol = 1" does not cut the
                     // front of "Ch1Protocol = 10".
-                    if (currentCfgStr[index + s.Length] != ',' && currentCfgStr[index + s.Length] != '\r') return;
+                    if (index + s.Length < currentCfgStr.Length && currentCfgStr[index + s.Length] != ',' && currentCfgStr[index + s.Length] != '\r') return;
                     currentCfgStr = currentCfgStr.Remove(index, s.Length);
-                    if (currentCfgStr[index] == ',') currentCfgStr = currentCfgStr.Remove(index, 1);
+                    if (index < currentCfgStr.Length && currentCfgStr[index] == ',') currentCfgStr = currentCfgStr.Remove(index, 1);
                 });
             }
         }

@@ -130,6 +130,11 @@ namespace MIVOMEX.ParamSet.Model
             tmpStrs.ForEach(s =>
             {
                 var tmpK = s.Split('=');
+                // A repeated key keeps its first value, the one FormatParams compares against.
+                if (dict.ContainsKey(tmpK.First().Trim()))
+                {
+                    return;
+                }
                 if (tmpK.Length == 1)
                 {
                     dict.Add(tmpK.First().Trim(), "");

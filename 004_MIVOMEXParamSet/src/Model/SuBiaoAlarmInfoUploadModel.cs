@@ -456,7 +456,7 @@ namespace MIVOMEX.ParamSet.Model
                         }
                     }
                 });
-                if (srcBuilder.Length > 0)
+                if (srcBuilder.Length > 0 && srcBuilder[srcBuilder.Length - 1] == ',')
                 {
                     srcBuilder.Remove(srcBuilder.Length - 1, 1);
                 }

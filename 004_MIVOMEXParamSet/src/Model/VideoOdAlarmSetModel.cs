@@ -106,7 +106,7 @@ namespace MIVOMEX.ParamSet.Model
             // changed entries remain. Only the first occurrence is matched.
             if (!saveAllParams)
             {
-                var srcParams = _prevCfgStr.Split(',').ToList();
+                var srcParams = _prevCfgStr?.Split(',').ToList() ?? new List<string>();
                 if (srcParams.Any())
                 {
                     srcParams.ForEach(s =>
@@ -137,7 +137,7 @@ namespace MIVOMEX.ParamSet.Model
                                 currentCfgStr = currentCfgStr.Remove(pos, next);
                             }
                         }
-                        else
+                        else if (pos + next == currentCfgStr.Length || char.IsWhiteSpace(currentCfgStr[pos + next]))
                         {
                             currentCfgStr = currentCfgStr.Remove(pos, next);
                         }

@@ -169,9 +169,12 @@ namespace MIVOMEX.ParamSet.Model
             var wifiCount = wifiStr.Count(p => p.Contains("EncryptSw"));
             var searchWifiCount = wifiStr.Count(p => p.Contains("SignalLevel"));
             // This assumes every network entry has the same number of pieces. For example, 12
-            // pieces and 3 EncryptSw give 4 pieces per entry. wifiCount is at least 1 here,
-            // because the cut text starts with EncryptSw.
-            var wifiPropertyCount = wifiStr.Count / wifiCount;
+            // pieces before the first search result and 3 EncryptSw give 4 pieces per entry.
+            // wifiCount is at least 1 here, because the cut text starts with EncryptSw.
+            var entryPieceCount = wifiStr.FindIndex(p => p.StartsWith("SSID 0") || p.Contains("SignalLevel"));
+            if (entryPieceCount < 0)
+                entryPieceCount = wifiStr.Count;
+            var wifiPropertyCount = entryPieceCount / wifiCount;
             var strBuilder = new StringBuilder();
             for (var n = 1; n <= wifiCount; n++)
             {
@@ -209,13 +212,13 @@ namespace MIVOMEX.ParamSet.Model
             {
                 foreach (var s in wifiStr)
                 {
-                    if (s.StartsWith(string.Format("SSID {0}", i)))
+                    if (s.StartsWith(string.Format("SSID {0} =", i)))
                     {
                         // For example, "SSID 0 = Home" becomes "Home".
                         var ssid = s.Replace(string.Format("SSID {0} = ", i), string.Empty);
-                        var signalLevel = wifiStr.FirstOrDefault(x => x.Contains(string.Format("SignalLevel {0}", i)));
-                        var authMode = wifiStr.FirstOrDefault(x => x.Contains(string.Format("AuthMode {0}", i)));
-                        var encryptMode = wifiStr.FirstOrDefault(x => x.Contains(string.Format("EncryptMode {0}", i)));
+                        var signalLevel = wifiStr.FirstOrDefault(x => x.Contains(string.Format("SignalLevel {0} =", i)));
+                        var authMode = wifiStr.FirstOrDefault(x => x.Contains(string.Format("AuthMode {0} =", i)));
+                        var encryptMode = wifiStr.FirstOrDefault(x => x.Contains(string.Format("EncryptMode {0} =", i)));
                         // 4 is used when the auth or encrypt line for this result is absent.
                         // Convert.ToInt32 throws if a value that is present is not numeric.
                         var auth = 4;

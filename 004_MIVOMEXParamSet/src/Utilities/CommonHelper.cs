@@ -143,7 +143,7 @@ namespace MIVOMEX.ParamSet.Utilities
             // Marshal.FreeHGlobal.
             IntPtr intPtr = Marshal.AllocHGlobal(Marshal.SizeOf<T>(t));
 
-            Marshal.StructureToPtr(t, intPtr, true);
+            Marshal.StructureToPtr(t, intPtr, false);
 
             return intPtr;
         }

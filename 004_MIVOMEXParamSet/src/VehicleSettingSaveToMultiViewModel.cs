@@ -183,13 +183,14 @@ namespace MIVOMEX.ParamSet
                 return;
             }
             // Only devices not yet configured are queued, and if every device is already
-            // configured the save stops with a warning. The queue is not cleared here, so devices
-            // from an earlier save stay in it.
+            // configured the save stops with a warning. The queue is cleared first, so devices
+            // from an earlier save are not queued again.
             if (_savingDevices.All(d => d.HasConfiged))
             {
                 ShowWarning(ResourceHelper.FindKey("DevAlreadyConfiged"));
                 return;
             }
+            _saveToMultiOfflineDeviceQueue.Clear();
             _savingDevices.Where(v => !v.HasConfiged).ToList().ForEach(d =>
             {
                 _saveToMultiOfflineDeviceQueue.Add(d);
@@ -283,6 +284,7 @@ namespace MIVOMEX.ParamSet
                 ShowWarning(ResourceHelper.FindKey("DevAlreadyConfiged"));
                 return;
             }
+            _saveToMultiOfflineDeviceQueue.Clear();
             _savingDevices.Where(v => !v.HasConfiged).ToList().ForEach(d =>
             {
                 _saveToMultiOfflineDeviceQueue.Add(d);

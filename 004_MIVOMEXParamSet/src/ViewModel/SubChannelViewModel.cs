@@ -424,16 +424,27 @@ namespace MIVOMEX.ParamSet.ViewModel
                         curCh.BitRate = ch.BitRate;
                     }
                 }
+                else if (e.PropertyName == nameof(ch.Quality))
+                {
+                    if (_appDataContext.SubEncParamVer >= 1)
+                    {
+                        var curCh = _v1Channels.First(c => c.ChlIndex == ch.ChlIndex);
+                        curCh.Quality = ch.Quality;
+                    }
+                }
                 else if (e.PropertyName == nameof(ch.FrameRate))
                 {
-                    if (_appDataContext.SubEncParamVer >= 2 && !string.IsNullOrEmpty(ch.FrameRate))
+                    if (_appDataContext.SubEncParamVer >= 1 && !string.IsNullOrEmpty(ch.FrameRate))
                     {
                         var curCh = _v1Channels.First(c => c.ChlIndex == ch.ChlIndex);
                         curCh.FrameRate = ch.FrameRate;
-                        // From version 2 the GOP follows the frame rate, so 25 fps stores Gop "25"
-                        // in both the copy and the selected channel.
-                        curCh.Gop = ch.FrameRate;
-                        CurrSelectChannelV1.Gop = ch.FrameRate;
+                        if (_appDataContext.SubEncParamVer >= 2)
+                        {
+                            // From version 2 the GOP follows the frame rate, so 25 fps stores Gop "25"
+                            // in both the copy and the selected channel.
+                            curCh.Gop = ch.FrameRate;
+                            CurrSelectChannelV1.Gop = ch.FrameRate;
+                        }
                     }
                 }
                 else if (e.PropertyName == nameof(ch.SupportResolution))

@@ -121,6 +121,7 @@ namespace MIVOMEX.ParamSet.ViewModel
                 // at 1080P, 2 is channels 1-2 at 1080P with 3-4 at 720P, and 3 is the reverse. Any
                 // other value sets no flag.
                 SetProperty(ref _channelModelSelectIndex, value);
+                Ch1_1080 = Ch1_720 = Ch2_1080 = Ch2_720 = Ch3_1080 = Ch3_720 = Ch4_1080 = Ch4_720 = false;
                 switch (value)
                 {
                     // 端子最大支持720P 

@@ -1,6 +1,5 @@
 using static MIVOMEX.API.LibnetClient.NetApi;
 using MIVOMEX.API.LibnetClient;
-using MIVOMEX.Framework.Extension;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.Service.Interface;
 using MIVOMEX.Service.Model;
@@ -13,7 +12,11 @@ namespace MIVOMEX.Service.Impl
 {
     public class UserLogService : IUserLogService
     {
-        private IntPtr _jsonHandle = IntPtr.Zero;
+        /// <summary>
+        /// The transfers opened and not yet closed; each one's handle is also the user pointer its
+        /// callback gets back.
+        /// </summary>
+        private readonly HashSet<IntPtr> _jsonHandles = new HashSet<IntPtr>();
         /// <summary>
         /// Kept in a field so the delegate passed to native code stays alive for as long as the
         /// callback may fire.
@@ -25,18 +28,19 @@ namespace MIVOMEX.Service.Impl
         public bool SupportUsrLog { get; set; }
 
         /// <summary>
-        /// Callback from the native client about the transfer; both status 2 and status 3 end it,
-        /// so the handle is closed in either case and any other status is ignored.
+        /// Callback from the native client about one transfer, whose handle comes back as pUsr; both
+        /// status 2 and status 3 end it, so that handle is closed in either case and any other
+        /// status is ignored.
         /// </summary>
         private void OnDownStatusCb(Int32 nType, IntPtr pData, IntPtr pUsr)
         {
             if (2 == nType)
             {
-                Dispose();
+                Dispose(pUsr);
             }
             else if (3 == nType)
             {
-                Dispose();
+                Dispose(pUsr);
             }
         }
 
@@ -82,36 +86,41 @@ namespace MIVOMEX.Service.Impl
             if (null == _funDownStatusCb)
                 _funDownStatusCb = OnDownStatusCb;
             
-            // Opens a native transfer into the shared handle; the callback is registered only if
-            // the open succeeds with a zero return.
-            int ret = NetApi.NETCLIENT_JsonOpenDown(ref _jsonHandle, 6, 120, 121);
+            // Opens a native transfer of its own, so one still running is neither overwritten nor
+            // closed by this one; the callback is registered only if the open succeeds with a zero
+            // return.
+            IntPtr jsonHandle = IntPtr.Zero;
+            int ret = NetApi.NETCLIENT_JsonOpenDown(ref jsonHandle, 6, 120, 121);
             if (0 == ret)
             {
-                NetApi.NETCLIENT_JsonRegDownCB(_jsonHandle, this.GetHandle(), _funDownStatusCb);
+                lock (_jsonHandles) _jsonHandles.Add(jsonHandle);
+                NetApi.NETCLIENT_JsonRegDownCB(jsonHandle, jsonHandle, _funDownStatusCb);
             }
 
             string jsonData = JsonConvert.SerializeObject(logs);
             // The native call takes a UTF-8 byte count, not a character count: "操作" is 2
             // characters but 6 bytes.
             int len = Encoding.UTF8.GetBytes(jsonData).Length;
-            ret = NetApi.NETCLIENT_JsonSetDownReq(_jsonHandle, jsonData, len);
+            ret = NetApi.NETCLIENT_JsonSetDownReq(jsonHandle, jsonData, len);
             if (0 == ret)
             {
-                NetApi.NETCLIENT_JsonStartDown(_jsonHandle);
+                NetApi.NETCLIENT_JsonStartDown(jsonHandle);
             }
         }
 
-        private void Dispose()
+        private void Dispose(IntPtr jsonHandle)
         {
-            if (_jsonHandle != IntPtr.Zero)
+            bool open;
+            lock (_jsonHandles) open = _jsonHandles.Remove(jsonHandle);
+            if (open)
             {
                 // Stop and close run on the UI dispatcher rather than on the thread that raised
-                // the callback, and the handle is zeroed only after the close.
+                // the callback; the handle leaves the open set first, so a repeated status closes
+                // it once.
                 DispatcherHelper.UIDispatcher.InvokeAsync(() =>
                 {
-                    NetApi.NETCLIENT_JsonStopDown(_jsonHandle);
-                    NetApi.NETCLIENT_JsonCloseDown(_jsonHandle);
-                    _jsonHandle = IntPtr.Zero;
+                    NetApi.NETCLIENT_JsonStopDown(jsonHandle);
+                    NetApi.NETCLIENT_JsonCloseDown(jsonHandle);
                 });
             }
         }

@@ -21,6 +21,8 @@ namespace NewClientWpf.CommonView
 
         private readonly IRegionManager _regionManager;
 
+        private SubscriptionToken _addViewToken;
+
         public SecondScreenWindow()
         {
             InitializeComponent();
@@ -30,6 +32,7 @@ namespace NewClientWpf.CommonView
             Subscribe();
 
             Loaded += SecondScreenWindow_Loaded;
+            Closed += (s, e) => _eventAggregator.GetEvent<AddViewToSecondScreenEvent>().Unsubscribe(_addViewToken);
         }
 
         void SecondScreenWindow_Loaded(object sender, System.Windows.RoutedEventArgs e)
@@ -43,9 +46,9 @@ namespace NewClientWpf.CommonView
         void Subscribe()
         {
             CommonHelper.LogDebug("subscribe AddViewToSecondScreenEvent...");
-            // A strong reference keeps this handler alive without anyone holding a token; it runs
-            // on the UI thread because it moves views between regions and sets window content.
-            _eventAggregator.GetEvent<AddViewToSecondScreenEvent>().Subscribe(viewType =>
+            // A strong reference keeps this handler alive until the window closes and releases its
+            // token; it runs on the UI thread because it moves views between regions and sets window content.
+            _addViewToken = _eventAggregator.GetEvent<AddViewToSecondScreenEvent>().Subscribe(viewType =>
             {
                 CommonHelper.LogDebug("received  AddViewToSecondScreenEvent,viewtype(" + viewType + ")");
 
@@ -89,12 +92,12 @@ namespace NewClientWpf.CommonView
             }, ThreadOption.UIThread, true);
 
             // Publisher thread on purpose: the countdown dialog publishes this from a background
-            // task and awaits it, so the close must happen during that publish. Calling Close from
-            // that thread depends on the publisher.
+            // task and awaits it, so the close must happen during that publish. Close is invoked
+            // synchronously on the window's own dispatcher.
             _eventAggregator.GetEvent<ClosingShellEvent>().Subscribe(p =>
             {
                 CommonHelper.LogDebug("second screen window closed...");
-                this.Close();
+                Dispatcher.Invoke(new System.Action(this.Close));
             }, ThreadOption.PublisherThread);
         }
     }

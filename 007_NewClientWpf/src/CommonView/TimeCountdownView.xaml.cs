@@ -96,6 +96,7 @@ namespace NewClientWpf.CommonView
             }
 
             // The timer is stopped first so a later tick cannot start a second exit.
+            this.Activated -= TimeCountdownView_Activated;
             _dispatcherTimer.Stop();
             _networkService.LogoutDirSvr();
             // The closing event is published on a background task and awaited, so CloseShellEvent

@@ -34,19 +34,25 @@ namespace NewClientWpf
             {
                 try
                 {
-                    // DialogResult becomes true only for "1"; any other payload, null included,
-                    // gives false. Setting it throws when the window was not shown with
-                    // ShowDialog, and the catch then swallows that, so the setting reset below is
-                    // skipped.
-                    this.DialogResult = p == "1";
-                    if (DialogResult == null || DialogResult == false)
-                        this.Close();
-                    else
-                        this.Hide();
-
                     // Every login result clears the switch-user setting, whether the window closed
                     // or only hid.
                     _appSettingService.SetAppSetting("LOGIN", "SwitchUserMode", "0");
+
+                    // DialogResult becomes true only for "1"; any other payload, null included,
+                    // gives false. Setting it throws when the window was not shown with
+                    // ShowDialog, and the window is then closed or hidden directly.
+                    bool ok = p == "1";
+                    try
+                    {
+                        this.DialogResult = ok;
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        if (ok)
+                            this.Hide();
+                        else
+                            this.Close();
+                    }
                 }
                 catch
                 {

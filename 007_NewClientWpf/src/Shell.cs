@@ -189,7 +189,7 @@ namespace NewClientWpf
             // idle time in milliseconds. For example, TickCount 125000 and dwTime 5000 give
             // 120000, which is 120 seconds. A failed call yields 0, which never triggers the
             // logout prompt.
-            return Environment.TickCount - (long)lastInputInfo.dwTime;
+            return unchecked((uint)Environment.TickCount - lastInputInfo.dwTime);
         }
         #endregion
 
@@ -239,7 +239,7 @@ namespace NewClientWpf
         private Win32ApiHelper.CallBack unhandledExceptionCb;
         int DealUnhandledException(ref Int64 ptr)
         {
-            return -1;
+            return 1;
         }
 
         private void InitIoc(IEventAggregator eventAggregator, IRegionManager regionManager,
@@ -991,7 +991,7 @@ namespace NewClientWpf
                 if (_noResponseTime > 0)
                 {
                     _deactivatedTimer.Interval = TimeSpan.FromSeconds(_noResponseTime);
-                    if (!_deactivatedTimer.IsEnabled)
+                    if (!_deactivatedTimer.IsEnabled && !IsActive)
                     {
                         _deactivatedTimer.Start();
                     }

@@ -365,10 +365,10 @@ namespace NewClientWpf.ViewModel
                 PageCount = PageSize,
                 Crc32 = Crc32Helper.Instance.GetCRC32Str(Guid.NewGuid().ToString())
             };
-            // Failure only shows a tip. IsBusy is reset only in ResponseHandler, so after a
-            // failure it stays true.
+            // Failure shows a tip and resets IsBusy on the UI thread through TimeoutCallback.
             _webNetService.WebSocketRequest(req, ResponseHandler, () =>
             {
+                DispatcherHelper.CheckBeginInvokeOnUI(() => { TimeoutCallback(); });
                 ShowTip(ResourceHelper.FindKey("GetAnnouncementsFailedTip"));
             }, 30000u);
         }

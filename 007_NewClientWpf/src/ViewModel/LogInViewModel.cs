@@ -210,8 +210,9 @@ namespace NewClientWpf.ViewModel
                 for (var i = Users.Count - 1; i >= 0; i--)
                     if (Users[i].UserName == user.UserName && Users[i].ServerIp == user.ServerIp)
                         Users.RemoveAt(i);
+                lsUser.RemoveAll(u => u.UserName == user.UserName && u.ServerIp == user.ServerIp);
                 if (CurrentData.UserName == user.UserName) CurrentData = new UserModel();
-                SaveUsersToLocal();
+                SaveUsersToLocal(false);
             }
         }
         private void InitCallbacks()

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows;
 
 //时间：2019-7-16 14：21 
@@ -153,11 +154,11 @@ namespace NewClientWpf.Apis
         public static extern Int32 MAP_SetVehiIcon(Int32 lHandle, Int32 nVehiId, Int32 nIconIndex);
 
         /// <summary>
-        /// The coordinate, speed, time and status arguments are declared as a single UInt16, unlike
-        /// MAP_UpdateVehicleEx, which marshals each as a Unicode string.
+        /// The coordinate, speed, time and status arguments are marshaled as Unicode strings, as in
+        /// MAP_UpdateVehicleEx.
         /// </summary>
         [DllImport("libmapu.dll", CharSet = CharSet.Unicode)]
-        public static extern Int32 MAP_UpdateVehicle(Int32 lHandle, Int32 nVehiId, UInt16 lpszjindu, UInt16 lpszWeidu, Int32 nHuangXiang, Int32 nStatus, UInt16 lpszSpeed, UInt16 lpszTime, UInt16 lpszStatus);
+        public static extern Int32 MAP_UpdateVehicle(Int32 lHandle, Int32 nVehiId, string lpszjindu, string lpszWeidu, Int32 nHuangXiang, Int32 nStatus, string lpszSpeed, string lpszTime, string lpszStatus);
 
         [DllImport("libmapu.dll")]
         public static extern Int32 MAP_UpdateVehicleByList(Int32 lHandle);
@@ -171,8 +172,8 @@ namespace NewClientWpf.Apis
         [DllImport("libmapu.dll")]
         public static extern Int32 MAP_CenterVehicle(Int32 lHandle, Int32 nVehiId);
 
-        [DllImport("libmapu.dll")]
-        public static extern Int32 MAP_PushTrackPoint(Int32 lHandle, Int32 nVehiId, UInt16 lpszjindu, UInt16 lpszWeidu);
+        [DllImport("libmapu.dll", CharSet = CharSet.Unicode)]
+        public static extern Int32 MAP_PushTrackPoint(Int32 lHandle, Int32 nVehiId, string lpszjindu, string lpszWeidu);
 
         [DllImport("libmapu.dll")]
         public static extern Int32 MAP_DrawTrackPoint(Int32 lHandle, Int32 nVehiId);
@@ -208,8 +209,8 @@ namespace NewClientWpf.Apis
         [DllImport("libmapu.dll")]
         public static extern Int32 MAP_InsertImage(Int32 lHandle, ref Int32 lpImage);
 
-        [DllImport("libmapu.dll")]
-        public static extern Int32 MAP_UpdateImage(Int32 lHandle, Int32 lImage, UInt16 lpszLabel, UInt16 lpszLat, UInt16 lpszLng, UInt16 lpIconFile, Int32 nIconWidth, Int32 nIconHeight, UInt16 lpPopWinContent);
+        [DllImport("libmapu.dll", CharSet = CharSet.Unicode)]
+        public static extern Int32 MAP_UpdateImage(Int32 lHandle, Int32 lImage, string lpszLabel, string lpszLat, string lpszLng, string lpIconFile, Int32 nIconWidth, Int32 nIconHeight, string lpPopWinContent);
 
         [DllImport("libmapu.dll")]
         public static extern Int32 MAP_SelectImage(Int32 lHandle, Int32 lpImage);
@@ -279,8 +280,8 @@ namespace NewClientWpf.Apis
         [DllImport("libmapu.dll")]
         public static extern Int32 MAP_ParseAddress(Int32 lHandle, string szJing, string szWeiDu, Int32 lUserData);
 
-        [DllImport("libmapu.dll")]
-        public static extern Int32 MAP_SetCenter(Int32 lHandle, UInt16 szJing, UInt16 szWeiDu, Int32 nZoom, bool bForce);
+        [DllImport("libmapu.dll", CharSet = CharSet.Unicode)]
+        public static extern Int32 MAP_SetCenter(Int32 lHandle, string szJing, string szWeiDu, Int32 nZoom, bool bForce);
 
         /// <summary>
         /// pLevel is an unmanaged buffer the caller allocates; the level is written there, not
@@ -292,8 +293,8 @@ namespace NewClientWpf.Apis
         [DllImport("libmapu.dll")]
         public static extern Int32 MAP_SetZoomLevel(Int32 lMapHandle, Int32 nLevel);
 
-        [DllImport("libmapu.dll")]
-        public static extern Int32 MAP_ShowAddressTip(Int32 lHandle, UInt16 szAddress);
+        [DllImport("libmapu.dll", CharSet = CharSet.Unicode)]
+        public static extern Int32 MAP_ShowAddressTip(Int32 lHandle, string szAddress);
 
         /// <summary>
         /// 地址解析相关
@@ -307,11 +308,11 @@ namespace NewClientWpf.Apis
         [DllImport("libmapu.dll")]
         public static extern Int32 MAP_SetGeocoderCBEx(Int32 lGeocoder, IntPtr pUsr, FUNGeocoderAddressCBTwo fUNGeocoderAddressCBTwo);
 
-        [DllImport("libmapu.dll")]
-        public static extern Int32 MAP_GetCeoAddress(Int32 lGeocoder, UInt16 szJingDu, UInt16 lpszWeiDu, ref UInt16 lpszAddress, Int32 nAddrLen);
+        [DllImport("libmapu.dll", CharSet = CharSet.Unicode)]
+        public static extern Int32 MAP_GetCeoAddress(Int32 lGeocoder, string szJingDu, string lpszWeiDu, StringBuilder lpszAddress, Int32 nAddrLen);
 
-        [DllImport("libmapu.dll")]
-        public static extern Int32 MAP_GetCeoCity(Int32 lGeocoder, UInt16 szJingDu, UInt16 lpszWeiDu, ref UInt16 lpszCity, Int32 nCityLen);
+        [DllImport("libmapu.dll", CharSet = CharSet.Unicode)]
+        public static extern Int32 MAP_GetCeoCity(Int32 lGeocoder, string szJingDu, string lpszWeiDu, StringBuilder lpszCity, Int32 nCityLen);
 
         /// <summary>
         /// lUserData is passed as an IntPtr here but as an Int32 in MAP_ParseAddress, so the two
@@ -382,7 +383,7 @@ namespace NewClientWpf.Apis
         /// <param name="lUserData">用户数据</param>
         /// <param name="error">错误代码</param>
         /// <param name="pUsr">用户数据</param>
-        public delegate void FUNGeocoderAddressCB(bool bSuc, UInt16 szAddress, Int32 lUserData, Int32 error, IntPtr pUsr);
+        public delegate void FUNGeocoderAddressCB(bool bSuc, IntPtr szAddress, Int32 lUserData, Int32 error, IntPtr pUsr);
 
         /// <summary>
         /// 回调: 地址解析回调Two

@@ -280,17 +280,18 @@ namespace NewClientWpf.Apis
         }
         /// <summary>
         /// Char fields in a struct marshal as single ANSI bytes under the default charset, matching
-        /// one-byte native fields. Changing them to another type shifts every later offset.
+        /// one-byte native fields; the degree and minute fields are bytes, so values above 127 stay
+        /// intact. Changing a field to a wider type shifts every later offset.
         /// </summary>
         public struct GPSDataEx
         {
             public char cGpsStatus;
             public char cSpeedUnit;		//0为Km/h,1为nm/h
             public UInt16 usSpeed;
-            public Char ucLatitudeDegree;	//度，Minutes数据格式
-            public Char ucLatitudeCent;		//分，分小数四位
-            public Char ucLongitudeDegree;	//度
-            public Char ucLongitudeCent;	//分，分小数四位
+            public byte ucLatitudeDegree;	//度，Minutes数据格式
+            public byte ucLatitudeCent;		//分，分小数四位
+            public byte ucLongitudeDegree;	//度
+            public byte ucLongitudeCent;	//分，分小数四位
             /// <summary>
             /// These hold seconds with four decimal places, so 123456 stands for 12.3456 seconds.
             /// </summary>
@@ -446,10 +447,9 @@ namespace NewClientWpf.Apis
 
         #region ***************媒体API  1.0***************
         /// <summary>
-        /// pUsrData is marshalled as an ANSI string read up to the first zero byte. Bytes beyond
-        /// that point are not seen, even if nDataLen counts them.
+        /// pUsrData is a native pointer to nDataLen bytes, valid only during the call.
         /// </summary>
-        public delegate void FUNDecUsrDataCB(String pUsrData, int nDataLen, int nDataType, IntPtr pUsr);
+        public delegate void FUNDecUsrDataCB(IntPtr pUsrData, int nDataLen, int nDataType, IntPtr pUsr);
         public delegate void FUNRealMsgCB(int nMsg, IntPtr pUsr);
         public delegate void FUNFileCB(IntPtr pFile, IntPtr pUsr);
         /// <summary>
@@ -458,10 +458,10 @@ namespace NewClientWpf.Apis
         /// </summary>
         public delegate void FUNRealDataCB(IntPtr pFrameBuf, int nFrameLen, int nFrameType, ulong llFrameStamp, IntPtr pUsr);
         /// <summary>
-        /// The Y, U and V planes arrive as strings read up to the first zero byte. The stride and
-        /// size arguments describe the native planes, not the length of these strings.
+        /// The Y, U and V planes arrive as native pointers valid only during the call. The stride
+        /// and size arguments describe the native planes.
         /// </summary>
-        public delegate void FUNRealDecCB(String pY, int nYStride, String pU, String pV, int nUVStride, int nWidth, int nHeight, ulong nStamp, int nType, IntPtr pUsr);
+        public delegate void FUNRealDecCB(IntPtr pY, int nYStride, IntPtr pU, IntPtr pV, int nUVStride, int nWidth, int nHeight, ulong nStamp, int nType, IntPtr pUsr);
 
         //初始化影音库
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_Initialize")]
@@ -727,10 +727,10 @@ namespace NewClientWpf.Apis
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_SNOpenSnapshotTimer")]
         public static extern int NETMEDIA_SNOpenSnapshotTimer();
         /// <summary>
-        /// The snapshot image arrives as a string read up to the first zero byte, so binary image
-        /// data past that point is not delivered through pBuf.
+        /// The snapshot image arrives as a native pointer to nLen bytes, valid only during the
+        /// call. Copy them before returning.
         /// </summary>
-        public delegate void FUNDataCBTwo(String szDevIDNO, int nChn, String pBuf, int nLen, IntPtr pUsr);
+        public delegate void FUNDataCBTwo(String szDevIDNO, int nChn, IntPtr pBuf, int nLen, IntPtr pUsr);
         /// <summary>
         /// 设置定时抓拍回调函数
         /// </summary>
@@ -1206,7 +1206,7 @@ namespace NewClientWpf.Apis
         //VSS中转模式在线状态下转传对讲终端音频数据
         //VSS中转模式下直接可以根据得到的音频数据转到前端设备进行对讲解码播放
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_TBInputAudioData")]
-        public static extern int NETMEDIA_TBInputAudioData(int lTalkbackHandle, String pFrameBuf, int nFrameLen, int nFrameType, ulong llFrameStamp);
+        public static extern int NETMEDIA_TBInputAudioData(int lTalkbackHandle, byte[] pFrameBuf, int nFrameLen, int nFrameType, ulong llFrameStamp);
         //关闭语音对讲
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_TBCloseTalkbackTran")]
         public static extern int NETMEDIA_TBCloseTalkbackTran(int lTalkbackHandle);
@@ -1255,15 +1255,14 @@ namespace NewClientWpf.Apis
         public static extern int NETMEDIA_BCCloseBroadcast(int lBroadcastHandle);
 
         /// <summary>
-        /// Audio arrives as a string read up to the first zero byte, so nFrameLen may count bytes
-        /// that are not in pFrameBuf.
+        /// Audio arrives as a native pointer to nFrameLen bytes, valid only during the call.
         /// </summary>
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_BCSetAudioDataCB")]
         public static extern int NETMEDIA_BCSetAudioDataCB(int lTalkbackHandle, IntPtr pUsr, FUNAudioDataCB fUNAudioDataCB);
         /// <summary>
         /// This audio delegate shape is shared by talkback and broadcast.
         /// </summary>
-        public delegate void FUNAudioDataCB(String pFrameBuf, int nFrameLen, int nFrameType, ulong llFrameStamp, IntPtr pUsr);
+        public delegate void FUNAudioDataCB(IntPtr pFrameBuf, int nFrameLen, int nFrameType, ulong llFrameStamp, IntPtr pUsr);
         #endregion
         /********************************************************************************
 		***************云媒体新文件下载API接口***************
@@ -1329,10 +1328,10 @@ namespace NewClientWpf.Apis
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_PBStartPlaybackEx")]
         public static extern int NETMEDIA_PBStartPlaybackEx(int lPlaybackHandle, IntPtr pFile, int nPlayChannel, int nBegMinSecond, int nEndMinSecond, bool bPlayOnlyIFrame, IntPtr hWnd, bool bPriorRGB16 = false, uint nBufferSize = 1024 * 1024 * 2);
         /// <summary>
-        /// The planes are declared as managed arrays. The stride and size arguments describe the
+        /// The planes are declared as native pointers. The stride and size arguments describe the
         /// native layout.
         /// </summary>
-        public delegate void DecCBFun(byte[] pY, int nYStride, byte[] pU, byte[] pV, int nUVStride, int nWidth, int nHeight, ulong nStamp, int nType, IntPtr pUsr);
+        public delegate void DecCBFun(IntPtr pY, int nYStride, IntPtr pU, IntPtr pV, int nUVStride, int nWidth, int nHeight, ulong nStamp, int nType, IntPtr pUsr);
 
         /// <summary>
         /// The decode delegate must stay referenced until the playback handle is closed.
@@ -1485,10 +1484,10 @@ namespace NewClientWpf.Apis
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_QTSetQueryTransparentDataCB", CharSet = CharSet.Ansi)]
         public static extern int NETMEDIA_QTSetQueryTransparentDataCB(int lQueryTransparent, IntPtr pUsr, FUNQueryDataCB fUNQueryDataCB);
         /// <summary>
-        /// pBuf is read as an ANSI string up to the first zero byte, so binary replies such as png
-        /// data are cut at the first zero.
+        /// pBuf is a native pointer to nLen bytes, valid only during the call, so binary replies
+        /// such as png data arrive whole.
         /// </summary>
-        public delegate void FUNQueryDataCB(String pBuf, int nLen, IntPtr pUsr);
+        public delegate void FUNQueryDataCB(IntPtr pBuf, int nLen, IntPtr pUsr);
 
         /// <summary>
         /// 发送数据交互命令，请求数据服务器上发指定命令的数据

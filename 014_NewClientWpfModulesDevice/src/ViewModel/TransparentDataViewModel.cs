@@ -8,6 +8,7 @@ using NewClientWpf.Util.Extensions;
 using Prism.Commands;
 using Prism.Events;
 using System;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -49,27 +50,12 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
         #region Callback
 
-        private void QueryDataCallback(string pbuf, int nlen, IntPtr pusr)
+        private void QueryDataCallback(IntPtr pbuf, int nlen, IntPtr pusr)
         {
-            var receivedContent = pbuf;
-
-            #region Get string encoding length
-
-            //将字符串按默认编码转为字节数组
-            byte[] sourceByte = Encoding.Default.GetBytes(pbuf);
-            //如果字节数组长度比传入的长度大，则按实际长度重新生成一个字节数组
-            if (sourceByte.Length > nlen)
-            {
-                // Keeps only the first nlen bytes of the text, re-encoded with Encoding.Default,
-                // so content past the reported length is dropped. For example, with 10 encoded
-                // bytes and nlen 6, only the first 6 bytes are turned back into text.
-                byte[] destByte = new byte[nlen];
-                Buffer.BlockCopy(sourceByte, 0, destByte, 0, nlen);
-                //将字节数组按默认编码转为字符串
-                receivedContent = Encoding.Default.GetString(destByte);
-            }
-
-            #endregion
+            // The reply is nlen bytes of text in the default encoding.
+            byte[] sourceByte = new byte[nlen];
+            Marshal.Copy(pbuf, sourceByte, 0, nlen);
+            var receivedContent = Encoding.Default.GetString(sourceByte);
 
             SetMessage(ResourceHelper.FindKey("TransparentData_ReceiveMessage") + Environment.NewLine + receivedContent);
         }

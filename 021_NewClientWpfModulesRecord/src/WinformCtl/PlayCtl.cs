@@ -1257,7 +1257,7 @@ namespace NewClientWpf.Modules.Record.WinformCtl
         /// to get whole seconds, so 5,250,000 gives 5. timeRec is set before the single-channel
         /// return, so FuncDataBack can stamp GPS reports even when there is nothing to synchronise.
         /// </summary>
-        private void SyncDecFun(byte[] pY, Int32 nYStride, byte[] pU, byte[] pV, Int32 nUVStride,
+        private void SyncDecFun(IntPtr pY, Int32 nYStride, IntPtr pU, IntPtr pV, Int32 nUVStride,
             Int32 nWidth, Int32 nHeight, UInt64 nStamp, Int32 nType, IntPtr pUsr)
         {
             timeRec = CommonHelper.ConvertSecToDatetime(nStamp / 1000000, 0);

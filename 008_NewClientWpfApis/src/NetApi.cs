@@ -17,11 +17,11 @@ namespace NewClientWpf.Apis
     public class NetApi
     {
         /// <summary>
-        /// ref string marshals each string as an ANSI buffer in both directions. The length
-        /// arguments tell the native side how much room it may write into.
+        /// The native side writes the menus as ANSI text into the two buffers. The length
+        /// arguments tell it how much room it may write into.
         /// </summary>
         [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_GetRole")]
-        public static extern int NETCLIENT_GetRole(ref string szMids, int lenMids, ref string szBids, int lenBids);
+        public static extern int NETCLIENT_GetRole(StringBuilder szMids, int lenMids, StringBuilder szBids, int lenBids);
 
         /// <summary>
         /// No UnmanagedFunctionPointer attribute, so the platform default (Winapi) convention
@@ -43,7 +43,7 @@ namespace NewClientWpf.Apis
         public static extern int NETCLIENT_MCGetLastestSnapshot([MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "NewClientWpf.Apis.UTF8Marshaler")] string szDevIDNO,
                                                                 int nChn, IntPtr pUsr, FUNMCMsgCB fUNMCMsgCB, ref int lpHandle);
         [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_Md5Encrypt")]
-        public static extern int NETCLIENT_Md5Encrypt(string szPwd, string szEncrypt, int nEncryLen);
+        public static extern int NETCLIENT_Md5Encrypt(string szPwd, StringBuilder szEncrypt, int nEncryLen);
         /// <summary>
         /// The caller owns the buffer behind szSession and must size it to at least nSessLen bytes.
         /// The native code writes into it directly.
@@ -991,11 +991,11 @@ namespace NewClientWpf.Apis
         [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_ULSetDevIDNO")]
         public static extern int NETCLIENT_ULSetDevIDNO(int lUploadHandle, string pDevIDNO);
         /// <summary>
-        /// No CharSet is declared, so the path is passed as ANSI even though the export name ends
-        /// in W.
+        /// CharSet.Unicode matches the W suffix of the export name, so the path is passed as
+        /// UTF-16.
         /// </summary>
-        [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_GetDevUpgradeFileInfoExW")]
-        public static extern int NETCLIENT_GetDevUpgradeFileInfoExW(string wszFile, GPSDEVUpgradeFileEx_S pFileInfo);
+        [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_GetDevUpgradeFileInfoExW", CharSet = CharSet.Unicode)]
+        public static extern int NETCLIENT_GetDevUpgradeFileInfoExW(string wszFile, ref GPSDEVUpgradeFileEx_S pFileInfo);
 
         [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_GetDevUpgradeFileInfoEx")]
         public static extern int NETCLIENT_GetDevUpgradeFileInfoEx(string szFile, ref GPSDEVUpgradeFileEx_S pFileInfo);
@@ -1005,7 +1005,7 @@ namespace NewClientWpf.Apis
         /// The handle is passed as a raw IntPtr, not as ref int. The caller must supply a pointer
         /// to writable memory that can hold it.
         /// </summary>
-        [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_ULOpenDevUpgradeFileExW")]
+        [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_ULOpenDevUpgradeFileExW", CharSet = CharSet.Unicode)]
         public static extern int NETCLIENT_ULOpenDevUpgradeFileExW(IntPtr lHandle, IntPtr pFile, string wszSrcFile);
 
         [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_ULOpenDevUpgradeFileEx")]
@@ -1016,9 +1016,10 @@ namespace NewClientWpf.Apis
 
 
         /// <summary>
-        /// No CharSet is declared, so the path is passed as ANSI.
+        /// CharSet.Unicode matches the W suffix of the export name, so the path is passed as
+        /// UTF-16.
         /// </summary>
-        [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_ULOpenMulSetDevSimCarNumW")]
+        [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_ULOpenMulSetDevSimCarNumW", CharSet = CharSet.Unicode)]
         public static extern int NETCLIENT_ULOpenMulSetDevSimCarNumW(ref int lHandle, IntPtr pFile, string wszSrcFile);
 
         [DllImport("libnetclient.dll", EntryPoint = "NETCLIENT_ULOpenMulSetDevSimCarNum")]

@@ -3,6 +3,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using System.Windows.Media;
 
 
 namespace NewClientWpf.Controls.BusyIndicator
@@ -95,7 +96,7 @@ namespace NewClientWpf.Controls.BusyIndicator
 		{
 			// Reuse the existing adorner only while it is still attached; otherwise a new one is
 			// built.
-			if (_adorner != null && _adorner.Parent != null)
+			if (_adorner != null && VisualTreeHelper.GetParent(_adorner) != null)
 			{
 				_adorner.SetCancel(this.ShowCancel);
 				 _adorner.Visibility = System.Windows.Visibility.Visible;

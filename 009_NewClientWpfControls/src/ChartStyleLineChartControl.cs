@@ -271,11 +271,11 @@ namespace NewClientWpf.Controls
         public Point NormalizePoint(Point pt)
         {
             //安全性判断
-            if (_chartCanvas.Width.ToString() == "NaN")
+            if (double.IsNaN(_chartCanvas.Width))
             {
                 _chartCanvas.Width = 270;
             }
-            if (_chartCanvas.Height.ToString() == "NaN")
+            if (double.IsNaN(_chartCanvas.Height))
             {
                 _chartCanvas.Height = 250;
             }

@@ -80,9 +80,7 @@ namespace NewClientWpf.Controls
             {
                 return;
             }
-            // Writes the value back to the property that raised this callback before refreshing
-            // the icon.
-            control.NormalIconUri = e.NewValue?.ToString();
+            // Refreshes the icon from the new value.
             control.RefreshIcon(control);
         }
         private static void OnMousePressedUriChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -92,7 +90,6 @@ namespace NewClientWpf.Controls
             {
                 return;
             }
-            control.MousePressedIconUri = e.NewValue?.ToString();
             control.RefreshIcon(control);
         }
 
@@ -108,7 +105,6 @@ namespace NewClientWpf.Controls
             {
                 return;
             }
-            control.MouseOverIconUri = e.NewValue?.ToString();
             control.RefreshIcon(control);
         }
 
@@ -135,9 +131,8 @@ namespace NewClientWpf.Controls
             {
                 return;
             }
-            // The Uri constructor only accepts an absolute URI string. A relative one throws
-            // UriFormatException.
-            _image.Source = new BitmapImage(new System.Uri(url0));
+            // Both absolute and relative URI strings are accepted.
+            _image.Source = new BitmapImage(new System.Uri(url0, System.UriKind.RelativeOrAbsolute));
         }
 
         private void CustomRadioButton_Checked(object sender, RoutedEventArgs e)
@@ -153,7 +148,7 @@ namespace NewClientWpf.Controls
             {
                 return;
             }
-            image.Source = new BitmapImage(new System.Uri(MousePressedIconUri));
+            image.Source = new BitmapImage(new System.Uri(MousePressedIconUri, System.UriKind.RelativeOrAbsolute));
         }
 
         private void CustomRadioButton_Unchecked(object sender, RoutedEventArgs e)
@@ -167,7 +162,7 @@ namespace NewClientWpf.Controls
             {
                 return;
             }
-            image.Source = new BitmapImage(new System.Uri(NormalIconUri));
+            image.Source = new BitmapImage(new System.Uri(NormalIconUri, System.UriKind.RelativeOrAbsolute));
         }
 
         private void CustomRadioButton_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
@@ -189,7 +184,7 @@ namespace NewClientWpf.Controls
             {
                 return;
             }
-            image.Source = new BitmapImage(new System.Uri(NormalIconUri));
+            image.Source = new BitmapImage(new System.Uri(NormalIconUri, System.UriKind.RelativeOrAbsolute));
         }
 
         private void CustomRadioButton_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
@@ -212,7 +207,7 @@ namespace NewClientWpf.Controls
             {
                 return;
             }
-            image.Source = new BitmapImage(new System.Uri(MouseOverIconUri));
+            image.Source = new BitmapImage(new System.Uri(MouseOverIconUri, System.UriKind.RelativeOrAbsolute));
         }
 
         /// <summary>
@@ -232,13 +227,9 @@ namespace NewClientWpf.Controls
         {
             base.OnApplyTemplate();
             // Cached so that RefreshIcon can update the image when an icon URI changes later. The
-            // normal icon is shown here whatever the checked state is.
+            // icon shown here matches the current checked state.
             _image = GetTemplateChild("Part_Image") as Image;
-            if (_image == null || string.IsNullOrEmpty(NormalIconUri))
-            {
-                return;
-            }
-            _image.Source = new BitmapImage(new System.Uri(NormalIconUri));
+            RefreshIcon(this);
         }
         #endregion
 

@@ -120,11 +120,8 @@ namespace NewClientWpf.Controls.UserControls.DateTimePicker
         {
             get
             {
-                // The value comes back only if its current-culture string form matches yyyy-MM-dd
-                // HH:mm:ss under the invariant culture. Any other form leaves t at default, so the
-                // getter returns DateTime.MinValue.
-                DateTime.TryParseExact(GetValue(DateTimeValueProperty).ToString(), "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.NoCurrentDateDefault, out DateTime t);
-                return t;
+                // The stored value is returned as is, independent of the current culture.
+                return (DateTime)GetValue(DateTimeValueProperty);
             }
             set
             {
@@ -171,6 +168,7 @@ namespace NewClientWpf.Controls.UserControls.DateTimePicker
                 if (dateTimeView.DateTimeType == DateTimeType.Time)
                 {
                     dateTimeView.pnlDate.Visibility = Visibility.Collapsed;
+                    dateTimeView.pnlTime.Visibility = Visibility.Visible;
                     dateTimeView.MinWidth = 115;
                     r = new Uri(ResourceHelper.FindKey("timeImg"), UriKind.RelativeOrAbsolute);
                     dateTimeView.iconBtn.icon.Source = new System.Windows.Media.Imaging.BitmapImage(r);
@@ -178,6 +176,7 @@ namespace NewClientWpf.Controls.UserControls.DateTimePicker
                 else if (dateTimeView.DateTimeType == DateTimeType.Date)
                 {
                     dateTimeView.pnlTime.Visibility = Visibility.Collapsed;
+                    dateTimeView.pnlDate.Visibility = Visibility.Visible;
                     dateTimeView.MinWidth = 115;
                 }
                 else
@@ -318,9 +317,13 @@ namespace NewClientWpf.Controls.UserControls.DateTimePicker
             }
             if (!string.IsNullOrEmpty(txt))
             {
-                // element_TextInput blocks typed non-digits and MaxLength caps the width, so typed
-                // text parses as a small non-negative int.
-                val = Convert.ToInt32(txt);
+                // element_TextInput blocks typed non-digits and MaxLength caps the width. Pasted
+                // text can still hold non-digits, which are stripped before the check runs again.
+                if (!int.TryParse(txt, out val))
+                {
+                    txtBox.Text = Regex.Replace(txt, "[^0-9]", "");
+                    return;
+                }
             }
             // Boxes are told apart by their x:Name.
             if (txtBox.Name == txtYear.Name)
@@ -341,6 +344,12 @@ namespace NewClientWpf.Controls.UserControls.DateTimePicker
                 else if (val < DateTime.MinValue.Year)
                 {
                     txtBox.Text = DateTime.MinValue.Year.ToString().PadLeft(4, '0');
+                }
+                // February's day is re-checked when the year box is left, not on each typed
+                // digit, so a partly typed year does not cut day 29.
+                if (isLostFocusCheck && (txtMonth.Text == "2" || txtMonth.Text == "02"))
+                {
+                    CheckLeapMonth();
                 }
             }
             else if (txtBox.Name == txtMonth.Name)

@@ -121,8 +121,8 @@ namespace NewClientWpf.Controls.UserControls
             }
             else
             {
-                string longString = string.Format("{0:f6}", config.Longitude / 1000000.0);
-                string latString = string.Format("{0:f6}", config.Latitude / 1000000.0);
+                string longString = string.Format(CultureInfo.InvariantCulture, "{0:f6}", config.Longitude / 1000000.0);
+                string latString = string.Format(CultureInfo.InvariantCulture, "{0:f6}", config.Latitude / 1000000.0);
                 if (config.MapType == (int)MapType.TmapType_Earth)
                 {
                     MapApi.MAP_InitMap(config.MapType, Handle, config.Zoom, longString, latString, false, "", false, "1", ref _mapHandle, true);
@@ -177,8 +177,8 @@ namespace NewClientWpf.Controls.UserControls
             }
             else
             {
-                string longString = string.Format("{0:f6}", config.Longitude / 1000000.0);
-                string latString = string.Format("{0:f6}", config.Latitude / 1000000.0);
+                string longString = string.Format(CultureInfo.InvariantCulture, "{0:f6}", config.Longitude / 1000000.0);
+                string latString = string.Format(CultureInfo.InvariantCulture, "{0:f6}", config.Latitude / 1000000.0);
                 if (config.MapType == (int)MapType.TmapType_Earth)
                 {
                     MapApi.MAP_InitMap(config.MapType, Handle, config.Zoom, longString, latString, false, "", false, "1", ref _mapHandle, true);
@@ -1132,7 +1132,7 @@ namespace NewClientWpf.Controls.UserControls
                                 MarkerId = markerId,
                                 Latitude = latitude,
                                 Longitude = longitude,
-                                Radius = (uint)(splits.Length >= 2 ? Convert.ToUInt32(Convert.ToDouble(splits[1])) : 0)
+                                Radius = (uint)(splits.Length >= 2 ? Convert.ToUInt32(Convert.ToDouble(splits[1], CultureInfo.InvariantCulture)) : 0)
                             });
                         }
                         catch
@@ -1417,15 +1417,15 @@ namespace NewClientWpf.Controls.UserControls
         /// Latitude is read as "south,north" and longitude as "first,second". The Min/Max calls
         /// below normalise the order, so a swapped pair still gives a valid box. Example: longitude
         /// "159.116762,158.895800" gives jindumax 159.116762 and jindumin 158.8958. Fewer than two
-        /// parts throws IndexOutOfRangeException, and double.Parse follows the current culture.
+        /// parts throws IndexOutOfRangeException, and double.Parse uses the invariant culture.
         /// </summary>
         private void SearchVehicleCallback(string latitude, string longitude, bool isSearchCurrent = false)
         {
-            double weiduMax = double.Parse(latitude.Split(',')[1]); //北纬
-            double weiduMin = double.Parse(latitude.Split(',')[0]); //南纬
+            double weiduMax = double.Parse(latitude.Split(',')[1], CultureInfo.InvariantCulture); //北纬
+            double weiduMin = double.Parse(latitude.Split(',')[0], CultureInfo.InvariantCulture); //南纬
 
-            var longitudeMax = double.Parse(longitude.Split(',')[0]); //东经
-            var longitudeMin = double.Parse(longitude.Split(',')[1]); //西经
+            var longitudeMax = double.Parse(longitude.Split(',')[0], CultureInfo.InvariantCulture); //东经
+            var longitudeMin = double.Parse(longitude.Split(',')[1], CultureInfo.InvariantCulture); //西经
 
             var rectModel = new MapRectangleModel
             {

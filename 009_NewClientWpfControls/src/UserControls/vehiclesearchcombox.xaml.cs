@@ -164,8 +164,8 @@ namespace NewClientWpf.Controls.UserControls
             this.GotFocus += VehicleSearchCombox_GotFocus;
             this.LostFocus += VehicleSearchCombox_LostFocus;
 
-            // keepSubscriberReferenceAlive is true, so the aggregator holds this control strongly
-            // and it is never unsubscribed.
+            // keepSubscriberReferenceAlive is false, so the aggregator holds this control weakly
+            // and the subscription ends once the control is collected.
             _eventAggregator.GetEvent<SelectSearchVehicleEvent>().Subscribe(dev =>
             {
                 // Ignore dialog selections meant for another picker instance.
@@ -186,11 +186,12 @@ namespace NewClientWpf.Controls.UserControls
                     combox.IsDropDownOpen = false;
                 }
 
-            }, ThreadOption.UIThread, true);
+            }, ThreadOption.UIThread, false);
 
             _eventAggregator.GetEvent<WebConfigChangedEvent>().Subscribe(OnWebConfigChanged, ThreadOption.UIThread);
 
-            DeviceManager.Instance.LoadVechilesCompletedEvent += Instance_LoadVechilesCompletedEvent;
+            // Held weakly, so the DeviceManager singleton does not keep a discarded control alive.
+            WeakEventManager<DeviceManager, LoadVechilesCompletedEventArgs>.AddHandler(DeviceManager.Instance, nameof(DeviceManager.LoadVechilesCompletedEvent), Instance_LoadVechilesCompletedEvent);
         }
 
         /// <summary>
@@ -307,6 +308,16 @@ namespace NewClientWpf.Controls.UserControls
                     });
                 });
             }
+
+            DeviceManager.Instance.DeviceGroups.ForEach(group =>
+            {
+                _groupCache.Add(new VehicleComboBoxItemModel
+                {
+                    DevId = group.nID.ToString(),
+                    DevName = group.Name,
+                    DevNameID = group.Name,
+                });
+            });
 
             _vehiclesCache.ForEach(v =>
             {

@@ -307,6 +307,7 @@ namespace NewClientWpf.Controls
         private void LoadDeviceTree()
         {
             Dictionary<int, DeviceNode> groupCache = new Dictionary<int, DeviceNode>();
+            Dictionary<int, VehicleNode> vehicleCache = new Dictionary<int, VehicleNode>();
             
             DeviceManager.Instance.Devices.OrderByDescending(d=>d.IOnline).ThenBy(device => device.DevName)
                 .Where(dd=>FilterFunc(dd))
@@ -326,8 +327,8 @@ namespace NewClientWpf.Controls
                 if (SpecificDevTypes != null && SpecificDevTypes.Any() && !SpecificDevTypes.Contains(vehicle.DevType))
                     return;
 
-                // The cache is an instance field and is never cleared here. A vehicle already
-                // cached from an earlier load keeps its old node and is not rebuilt.
+                // This cache belongs to the current load only; it is copied into the instance
+                // field on the UI thread once the tree is built.
                 if (!vehicleCache.ContainsKey(vehicle.nID))
                 {
                     VehicleNode node = new VehicleNode()
@@ -439,7 +440,7 @@ namespace NewClientWpf.Controls
                 IsChecked = CheckAll
             };
             //物理根节点，它的id为0
-            groupCache.Add(0, _root);
+            groupCache[0] = _root;
 
             //通过group将树串起来
             DeviceManager.Instance.DeviceGroups.OrderBy(g => g.Name).ToList().ForEach(g =>
@@ -534,6 +535,9 @@ namespace NewClientWpf.Controls
                     {
                         Vehicles.Add(g);
                     });
+                this.vehicleCache.Clear();
+                foreach (var pair in vehicleCache)
+                    this.vehicleCache.Add(pair.Key, pair.Value);
                 VehicleDevices =new List<VehicleNode>(vehicleCache.Values);
                 VehicleGroups = new List<DeviceNode>(groupCache.Values);
                 if (SearchCombox != null)
@@ -631,6 +635,7 @@ namespace NewClientWpf.Controls
         {
             SearchVehicleCommand = new DelegateCommand<string>(OnSearchVehicle);
             LoadedCommand = new DelegateCommand(OnLoaded);
+            UnloadedCommand = new DelegateCommand(OnUnloaded);
 
             CheckedCommand = new DelegateCommand<DeviceNode>(OnChecked);
             UncheckedCommand = new DelegateCommand<DeviceNode>(OnUnchecked);
@@ -857,6 +862,10 @@ namespace NewClientWpf.Controls
         /// </summary>
         private void OnLoaded()
         {
+            Unsubscribe();
+            Subscribe();
+            DeviceManager.Instance.LoadVechilesCompletedEvent += Instance_LoadVechilesCompletedEvent;
+
             if (_hasLoaded)
                 return;
 
@@ -866,10 +875,19 @@ namespace NewClientWpf.Controls
         }
 
         /// <summary>
+        /// 卸载命令
+        /// </summary>
+        private void OnUnloaded()
+        {
+            Unsubscribe();
+        }
+
+        /// <summary>
         /// 移除订阅
         /// </summary>
         public void Unsubscribe()
         {
+            DeviceManager.Instance.LoadVechilesCompletedEvent -= Instance_LoadVechilesCompletedEvent;
             _eventAggregator.GetEvent<RefreshVehicleIconEvent>().Unsubscribe(OnRefreshVehicleIcon);
             _eventAggregator.GetEvent<DevInfoChangedEvent>().Unsubscribe(OnDevInfoChanged);
             _eventAggregator.GetEvent<WebConfigChangedEvent>().Unsubscribe(OnWebConfigChanged);
@@ -1670,8 +1688,8 @@ namespace NewClientWpf.Controls
         }
 
         /// <summary>
-        /// Same shrink and grow rule as DoDevChannelChanged. Names are then applied by position, up
-        /// to the length of the name list.
+        /// Same shrink and grow rule as DoDevChannelChanged. Names are then applied by channel
+        /// index, for indexes within the name list.
         /// </summary>
         private void UpdateChannels(VehicleNode srcNode, GpsDevDevinfoModel newNode)
         {
@@ -1706,11 +1724,11 @@ namespace NewClientWpf.Controls
                 srcNode.ChannelNum = newNode.ChannelNum;
             }
 
-            for (int i = 0; i < srcNode.ChannelNum; i++)
+            foreach (ChannelNode ch in srcNode.ChildNodes.OfType<ChannelNode>())
             {
-                if (i >= newNode.ChannelNames.Length)
-                    break;
-                srcNode.ChildNodes[i].NodeName = newNode.ChannelNames[i];
+                if (ch.ChannelIndex >= newNode.ChannelNames.Length)
+                    continue;
+                ch.NodeName = newNode.ChannelNames[ch.ChannelIndex];
             }
         }
 

@@ -45,12 +45,13 @@ namespace NewClientWpf.DTO {
         }
 
         /// <summary>
-        /// DevId is not set on the way back, so the serialised result carries no device id;
+        /// DevId is copied back as well, so the serialised result keeps its device id;
         /// AlarmTypeEx is written into AlarmType, the reverse of ConvertDto, so a round trip keeps
         /// the type.
         /// </summary>
         public static AlarmActionSerializeModel ConvertOtD(AlarmActionExModel model) {
             return new AlarmActionSerializeModel {
+                DevId = model.DevId,
                 VideoEnable = model.VideoEnable,
                 AlarmVideoAutoCloseEnable = model.AlarmVideoAutoCloseEnable,
                 SnapshotEnable = model.SnapshotEnable,

@@ -142,7 +142,7 @@ namespace NewClientWpf.Model.JsonModel
         /// <summary>
         /// 尿素泵喷油量(ml)
         /// </summary>
-        [JsonProperty("ActualUreaInjVol ")]
+        [JsonProperty("ActualUreaInjVol")]
         public int ActualUreaInjVol { get; set; }
         /// <summary>
         /// 累计尿素消耗总量(ml)

@@ -104,10 +104,10 @@ namespace NewClientWpf.Modules.Device.Model.Jt808
             LanesOffsetAlarmRecordTimeAfterBefore = 5; // 车道偏移报警录像前后时间长度(单位s)
             LanesOffsetAlarmTakePhotoCount = 3; // 车道偏移拍照张数(单位张)
             LanesOffsetAlarmTakePhotoTimeInterval = 2; // 车道偏移报警抓拍时间间隔(单位s)
-            // The forward-collision record-time property is not assigned here, so it keeps the int
-            // default of 0. Every other alarm group gets 5.
+            // The forward-collision record time is 5, like every other alarm group.
             FCollisionAlarmThresholdTime = 27; // 前向碰撞报警警判定时间（单位s）
             FCollisionAlarmThresholdLevelSpeed = 50; // 前向碰撞报警判定速度阈值(km/h)
+            FCollisionAlarmRecordTimeAfterBefore = 5; // 前向碰撞报警录像前后时间长度(单位s)
             FCollisionAlarmTakePhotoCount = 3; // 前向碰撞报警抓拍照片张数(单位张)
             FCollisionAlarmTakePhotoTimeInterval = 2; // 前向碰撞报警抓拍时间间隔(单位s)
             PCollisionAlarmThresholdTime = 30; // 行人碰撞报警判定时间(单位s)

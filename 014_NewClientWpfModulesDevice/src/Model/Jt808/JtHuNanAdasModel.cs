@@ -42,6 +42,7 @@ namespace NewClientWpf.Modules.Device.Model.Jt808
             // Forward-collision time threshold seeded at 27. No scale is given in this file, so
             // treat it as a raw wire value rather than seconds.
             FCollisionAlarmThresholdTime = 27;
+            FCollisionAlarmRecordTimeAfterBefore = 5;
             FCollisionAlarmTakePhotoCount = 3;
             FCollisionAlarmTakePhotoTimeInterval = 2;
             // The pedestrian-collision threshold (30) and its enable speed (50) are separate

@@ -9,9 +9,7 @@ namespace NewClientWpf.Modules.Device.Model.Jt808
     {
         /// <summary>
         /// Defaults go through the property setters, so each raises a notification before any
-        /// listener can attach. One property declared below, FCollisionAlarmRecordTimeAfterBefore,
-        /// is not assigned here and therefore starts at the int default of 0. The other record
-        /// times start at 5.
+        /// listener can attach. Every record time starts at 5.
         /// </summary>
         public JtJiAdasModel()
         {
@@ -58,6 +56,7 @@ namespace NewClientWpf.Modules.Device.Model.Jt808
             // match the pattern used by the other groups.
             FCollisionAlarmThresholdTime = 27;
             FCollisionAlarmThresholdLevelSpeed = 50;
+            FCollisionAlarmRecordTimeAfterBefore = 5;
             FCollisionAlarmTakePhotoCount = 3;
             FCollisionAlarmTakePhotoTimeInterval = 2;
             PCollisionAlarmThresholdTime = 30;
@@ -116,8 +115,7 @@ namespace NewClientWpf.Modules.Device.Model.Jt808
         private int _fCollisionAlarmThresholdTime;
         private int _fCollisionAlarmThresholdLevelSpeed;
         /// <summary>
-        /// Part of the FCollision group. It is never given a default in the constructor, so a new
-        /// instance carries 0.
+        /// Part of the FCollision group. The constructor gives it a default of 5.
         /// </summary>
         private int _fCollisionAlarmRecordTimeAfterBefore;
         private int _fCollisionAlarmTakePhotoCount;
@@ -316,8 +314,7 @@ namespace NewClientWpf.Modules.Device.Model.Jt808
         }
 
         /// <summary>
-        /// The constructor does not initialise this property, so it reads 0 until something assigns
-        /// it.
+        /// The constructor initialises this property to 5, like the other record times.
         /// </summary>
         public int FCollisionAlarmRecordTimeAfterBefore
         {

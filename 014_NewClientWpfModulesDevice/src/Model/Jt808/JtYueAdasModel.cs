@@ -124,6 +124,7 @@ namespace NewClientWpf.Modules.Device.Model.Jt808
             // here, 27, differs from the pedestrian value of 30.
             FCollisionAlarmThresholdTime=27;
             FCollisionAlarmThresholdLevelSpeed=50;
+            FCollisionAlarmRecordTimeAfterBefore=5;
             FCollisionAlarmTakePhotoCount=3;
             FCollisionAlarmTakePhotoTimeInterval=2;
             PCollisionAlarmThresholdTime=30;

@@ -160,12 +160,12 @@ namespace NewClientWpf.Modules.Device.Model.ParamConfig
             sb.Append("\r\n");
 
             var currentCfgStr = sb.ToString();
-            if (!saveAllParams)
+            if (!saveAllParams && _prevCfgStr != null)
             {
                 // Each original piece is removed wherever the same text occurs in the new output.
                 // A pair that kept its exact spelling, spacing included, drops out and only
-                // changed pairs remain. With saveAllParams false, this relies on
-                // LoadParams(string) having stored _prevCfgStr.
+                // changed pairs remain. Without text stored by LoadParams(string), every pair is
+                // written.
                 var arry = _prevCfgStr.Split(',').ToList();
                 if (arry.Any())
                 {
@@ -179,7 +179,7 @@ namespace NewClientWpf.Modules.Device.Model.ParamConfig
 
                         currentCfgStr = currentCfgStr.Remove(i, s.Length);
                         // Also removes the separating comma that followed the matched piece.
-                        if (currentCfgStr[i] == ',')
+                        if (i < currentCfgStr.Length && currentCfgStr[i] == ',')
                         {
                             currentCfgStr = currentCfgStr.Remove(i, 1);
                         }

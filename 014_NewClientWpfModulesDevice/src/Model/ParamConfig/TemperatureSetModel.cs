@@ -78,14 +78,15 @@ namespace NewClientWpf.Modules.Device.Model.ParamConfig
                 }
             };
             // Everything before the first "HDD" belongs to the in-cabin sensor; the -1 drops the
-            // comma that separates it from the disk keys. If the text has no "HDD", IndexOf
-            // returns -1 and Substring throws.
-            var keyValue = cfgStr.Substring(0, cfgStr.IndexOf("HDD", StringComparison.Ordinal) - 1);
+            // comma that separates it from the disk keys. If the text has no "HDD", the whole
+            // text belongs to the in-cabin sensor.
+            var hddIndex = cfgStr.IndexOf("HDD", StringComparison.Ordinal);
+            var keyValue = hddIndex == -1 ? cfgStr : cfgStr.Substring(0, hddIndex - 1);
             tempModel.LoadParams(keyValue);
             TempSensors.Add(tempModel);
 
             // The +1 skips that separating comma, so the text left over starts at the disk keys.
-            cfgStr = cfgStr.Substring(keyValue.Length + 1);
+            cfgStr = cfgStr.Length > keyValue.Length ? cfgStr.Substring(keyValue.Length + 1) : string.Empty;
             // 磁盘温度
             var diskTempModel = new TemperatureAlarmModel
             {

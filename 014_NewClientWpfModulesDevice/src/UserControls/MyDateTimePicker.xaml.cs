@@ -106,7 +106,12 @@ namespace NewClientWpf.Modules.Device.UserControls
             int.TryParse(minutePart.Content.ToString(), out int minute);
             int.TryParse(secondPart.Content.ToString(), out int second);
             // Only the time of day matters, so the date is pinned to 1970-01-01. Values outside
-            // 0-23, 0-59 or 0-59 make this constructor throw, for example an hour of 24.
+            // 0-23, 0-59 or 0-59 are not accepted and the display reverts to the current Time.
+            if (hour < 0 || hour > 23 || minute < 0 || minute > 59 || second < 0 || second > 59)
+            {
+                UpdateUI(this.Time);
+                return;
+            }
             this.Time = new DateTime(1970, 1, 1, hour, minute, second);
             if (UseAsStartEnd)
             {
@@ -150,7 +155,11 @@ namespace NewClientWpf.Modules.Device.UserControls
             int.TryParse(minutePart.Content.ToString(), out int minute);
             int.TryParse(secondPart.Content.ToString(), out int second);
             // This repeats the LostFocus parsing without writing into the time lists, so only the
-            // Time property follows the typed text.
+            // Time property follows the typed text. Out-of-range parts are left to LostFocus.
+            if (hour < 0 || hour > 23 || minute < 0 || minute > 59 || second < 0 || second > 59)
+            {
+                return;
+            }
             this.Time = new DateTime(1970, 1, 1, hour, minute, second);
         }
 

@@ -237,7 +237,8 @@ namespace NewClientWpf.Modules.Device.View.AiParamConfig.Player
             AvdecoderLIB.AVDEC_SetDelayTime(_avdPlayHandle, int.Parse(VideoParaHelper.BufferTime1) * 1000,
                 int.Parse(VideoParaHelper.BufferTime2) * 1000);
             SteamMode = 2;
-            SetStreamMode(SteamMode);//预览切换码流模式
+            SetStreamMode(SteamMode, true);//预览切换码流模式
+            _mBInputHead = true;
 
             if (IsJtDev)
             {

@@ -705,7 +705,7 @@ namespace NewClientWpf.Modules.Device.View
                 var vm = new SimplePopupDialogViewModel
                 {
                     Title = ResourceHelper.FindKey("DriverIdentityRecognition") ?? "",
-                    Message = $"{dev.DevName} {Convert.ToDateTime(data.DateTime):yyyy-MM-dd HH:mm:ss} {matchResult}",
+                    Message = $"{dev?.DevName ?? data.DevIdno} {Convert.ToDateTime(data.DateTime):yyyy-MM-dd HH:mm:ss} {matchResult}",
                     IsAlarm = false,
                     ShowViewBtn = true,
                     ViewAlarmDetailCommand = new DelegateCommand(ViewDetailWindow)
@@ -994,8 +994,9 @@ namespace NewClientWpf.Modules.Device.View
             //抢话通知对讲设置
             _eventAggregator.GetEvent<ShowTalkBackManageWindowEvent>().Subscribe(devModel =>
             {
-                // The talk-back window is built once, with the device of the first event. Later
-                // events only show it again and never rebind it to a new device.
+                // The talk-back window is built once, with the request of the first event. Its view
+                // model lists later requests through its own subscription and holds the open
+                // talk-back, so later events only show it again.
                 if (_talkbackManageDialog == null)
                 {
                     _talkbackManageDialog = new TalkBackManageView();

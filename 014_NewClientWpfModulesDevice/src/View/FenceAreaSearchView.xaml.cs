@@ -86,9 +86,10 @@ namespace NewClientWpf.Modules.Device.View
             // Each row's DataContext is expected to be a GpsTrackInFenceInfoModel; any other type
             // yields null, and m.HasDetailAddr then throws.
             var tars = items.Select(x => x.DataContext as GpsTrackInFenceInfoModel).ToList();
-            // Ids are a timestamp plus a running counter so each request in one pass is distinct,
-            // e.g. base 1000 with two rows of both points gives 1000, 1001, 1002, 1003.
-            var idBase = CommonHelper.GetTimeStamp();
+            // Ids are a timestamp (raised past ids already issued) plus a running counter so each
+            // request is distinct, e.g. base 1000 with two rows of both points gives 1000, 1001,
+            // 1002, 1003.
+            var idBase = Math.Max(CommonHelper.GetTimeStamp(), _nextRequestId);
             uint i = 0;
             tars.ForEach(m =>
             {
@@ -106,8 +107,6 @@ namespace NewClientWpf.Modules.Device.View
                             Latitude = oStartLat.ToString(CultureInfo.InvariantCulture),
                             Longitude = oStartLon.ToString(CultureInfo.InvariantCulture)
                         };
-                        // Dictionary.Add throws if the id is already present, such as when a later
-                        // pass starts from a base that overlaps ids from an earlier pass.
                         _startRequestsDict.Add(start.Id, m);
                         PositionManager.Instance.AddInstantRequest(start, null);
                     }
@@ -131,6 +130,15 @@ namespace NewClientWpf.Modules.Device.View
                     m.HasDetailAddr = true;
                 }
             });
+            _nextRequestId = idBase + i;
+        }
+
+        private long _nextRequestId;
+
+        private long NextRequestId()
+        {
+            _nextRequestId = Math.Max(CommonHelper.GetTimeStamp(), _nextRequestId) + 1;
+            return _nextRequestId - 1;
         }
         private void FenceAreaSearchView_Closed(object sender, EventArgs e)
         {
@@ -150,9 +158,8 @@ namespace NewClientWpf.Modules.Device.View
                 this.Close();
             }, ThreadOption.UIThread, true);
             _eventAggregator.GetEvent<SearchCompletedEvent>().Subscribe(OnSearchCompleted, ThreadOption.UIThread);
-            // Subscribed without a thread option, so replies may arrive on the publisher's thread;
-            // the handler marshals its writes to the UI.
-            _eventAggregator.GetEvent<UpdateVehicleLocationEvent>().Subscribe(OnReceivedNewDetailAddr);
+            // Runs on the UI thread, so pending requests are read and written on one thread.
+            _eventAggregator.GetEvent<UpdateVehicleLocationEvent>().Subscribe(OnReceivedNewDetailAddr, ThreadOption.UIThread);
             // This subscription is not removed on close.
             _eventAggregator.GetEvent<MapAreaSearchViewCloseEvent>().Subscribe((date) =>
             {
@@ -163,8 +170,8 @@ namespace NewClientWpf.Modules.Device.View
 
         private bool _canShowDetailAddr;
         /// <summary>
-        /// Requests addresses for one record on demand, using the caller's id for both start and
-        /// end so that one reply fills whichever dictionary holds that id.
+        /// Requests addresses for one record on demand, using the caller's id for the start and a
+        /// separate id for the end so each reply fills only its own dictionary.
         /// </summary>
         private void OnAddRequestAddrDetail(AddrRequestModel param)
         {
@@ -199,7 +206,7 @@ namespace NewClientWpf.Modules.Device.View
 
                     var end = new PositionParam
                     {
-                        Id = param.Id,
+                        Id = NextRequestId(),
                         Latitude = oEndLat.ToString(CultureInfo.InvariantCulture),
                         Longitude = oEndLon.ToString(CultureInfo.InvariantCulture)
                     };
@@ -223,8 +230,6 @@ namespace NewClientWpf.Modules.Device.View
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
-                    // Looked up again when the dispatched action runs; if the dictionaries were
-                    // cleared in between, this indexer throws KeyNotFoundException.
                     _startRequestsDict[p.Id].EnterLocation = p.Location;
                 });
             }

@@ -86,9 +86,9 @@ namespace NewClientWpf.Modules.Device.View
             // A row whose DataContext is not GpsTrackInFenceInfoModel becomes null and throws at
             // m.HasDetailAddr.
             var tars = items.Select(x => x.DataContext as GpsTrackInFenceInfoModel).ToList();
-            // Each id is the timestamp plus a counter, e.g. base 500 with two rows of both points
-            // gives 500 through 503.
-            var idBase = CommonHelper.GetTimeStamp();
+            // Each id is the timestamp (raised past ids already issued) plus a counter, e.g. base
+            // 500 with two rows of both points gives 500 through 503.
+            var idBase = Math.Max(CommonHelper.GetTimeStamp(), _nextRequestId);
             uint i = 0;
             tars.ForEach(m =>
             {
@@ -106,8 +106,6 @@ namespace NewClientWpf.Modules.Device.View
                             Latitude = oStartLat.ToString(CultureInfo.InvariantCulture),
                             Longitude = oStartLon.ToString(CultureInfo.InvariantCulture)
                         };
-                        // Add throws if this id is already pending, such as when a later pass's
-                        // ids overlap an earlier pass.
                         _startRequestsDict.Add(start.Id, m);
                         PositionManager.Instance.AddInstantRequest(start, null);
                     }
@@ -130,6 +128,7 @@ namespace NewClientWpf.Modules.Device.View
                     m.HasDetailAddr = true;
                 }
             });
+            _nextRequestId = idBase + i;
         }
         private void MapAreaSearchView_Closed(object sender, EventArgs e)
         {
@@ -146,9 +145,8 @@ namespace NewClientWpf.Modules.Device.View
                 this.Close();
             }, ThreadOption.UIThread, true);
             _eventAggregator.GetEvent<SearchCompletedEvent>().Subscribe(OnSearchCompleted, ThreadOption.UIThread);
-            // No thread option, so the handler may run off the UI thread and dispatches its
-            // writes.
-            _eventAggregator.GetEvent<UpdateVehicleLocationEvent>().Subscribe(OnReceivedNewDetailAddr);
+            // Runs on the UI thread, so pending requests are read and written on one thread.
+            _eventAggregator.GetEvent<UpdateVehicleLocationEvent>().Subscribe(OnReceivedNewDetailAddr, ThreadOption.UIThread);
             // This subscription is not removed on close.
             _eventAggregator.GetEvent<MapAreaSearchViewCloseEvent>().Subscribe((date) =>
             {
@@ -158,8 +156,8 @@ namespace NewClientWpf.Modules.Device.View
         }
 
         /// <summary>
-        /// On-demand request for one record; start and end share the caller's id, so one reply
-        /// fills whichever dictionary holds it.
+        /// On-demand request for one record; start uses the caller's id and end a newly issued
+        /// one, so each reply fills only its own dictionary.
         /// </summary>
         private void OnAddRequestAddrDetail(AddrRequestModel param)
         {
@@ -193,10 +191,11 @@ namespace NewClientWpf.Modules.Device.View
 
                     var end = new PositionParam
                     {
-                        Id = param.Id,
+                        Id = Math.Max(CommonHelper.GetTimeStamp(), _nextRequestId),
                         Latitude = oEndLat.ToString(CultureInfo.InvariantCulture),
                         Longitude = oEndLon.ToString(CultureInfo.InvariantCulture)
                     };
+                    _nextRequestId = end.Id + 1;
                     _endRequestsDict.Add(end.Id, p);
                     PositionManager.Instance.AddInstantRequest(end, null);
                 }
@@ -216,8 +215,6 @@ namespace NewClientWpf.Modules.Device.View
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
-                    // Re-indexed when the dispatched action runs; a clear in between makes this
-                    // throw KeyNotFoundException.
                     _startRequestsDict[p.Id].EnterLocation = p.Location;
                 });
             }
@@ -257,5 +254,6 @@ namespace NewClientWpf.Modules.Device.View
 
         private readonly Dictionary<long, GpsTrackInFenceInfoModel> _startRequestsDict = new Dictionary<long, GpsTrackInFenceInfoModel>();
         private readonly Dictionary<long, GpsTrackInFenceInfoModel> _endRequestsDict = new Dictionary<long, GpsTrackInFenceInfoModel>();
+        private long _nextRequestId;
     }
 }

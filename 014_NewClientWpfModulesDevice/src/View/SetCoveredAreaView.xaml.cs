@@ -183,10 +183,12 @@ namespace NewClientWpf.Modules.Device.View
             }
             // The file is opened through System.Drawing only to read its pixel size; the displayed
             // source is loaded separately from the URI.
-            Bitmap bmp = new Bitmap(imgFilePath);
-            double ratio = canvas.ActualHeight*1.0/bmp.Height;
-            image.Height = canvas.ActualHeight;
-            image.Width = bmp.Width*ratio;
+            using (Bitmap bmp = new Bitmap(imgFilePath))
+            {
+                double ratio = canvas.ActualHeight*1.0/bmp.Height;
+                image.Height = canvas.ActualHeight;
+                image.Width = bmp.Width*ratio;
+            }
             image.Source = new BitmapImage(new Uri(imgFilePath));
             Canvas.SetLeft(image, 0);
             Canvas.SetTop(image, 0);

@@ -323,10 +323,9 @@ namespace NewClientWpf.Modules.Device.ViewModel
             index += temp.Length;
 
             temp = Encoding.UTF8.GetBytes(model.MarkerName);
-            Array.Copy(temp, 0, markerData, index, temp.Length);
+            Array.Copy(temp, 0, markerData, index, Math.Min(temp.Length, 32));
             // The name takes a fixed 32-byte slot; the cursor advances by the slot width, not the
-            // encoded length, so a name longer than 32 UTF-8 bytes would spill into the next field
-            // or overrun the buffer.
+            // encoded length, and a name longer than 32 UTF-8 bytes is cut to the slot width.
             index += 32;
 
             var newLat = model.Latitude;
@@ -353,7 +352,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             temp = new byte[64];
             Array.Clear(temp, 0, 64);
             var markerDesc = Encoding.UTF8.GetBytes(model.MarkerDesc ?? string.Empty);
-            Array.Copy(markerDesc, 0, temp, 0, markerDesc.Length);
+            Array.Copy(markerDesc, 0, temp, 0, Math.Min(markerDesc.Length, 64));
             Array.Copy(temp, 0, markerData, index, temp.Length);
             index += 64;
 
@@ -425,7 +424,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             index += temp.Length;
 
             temp = Encoding.UTF8.GetBytes(model.MarkerName);
-            Array.Copy(temp, 0, markerData, index, temp.Length);
+            Array.Copy(temp, 0, markerData, index, Math.Min(temp.Length, 32));
             index += 32;
 
             temp = Encoding.UTF8.GetBytes(model.MarkerColor);
@@ -435,7 +434,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             temp = new byte[64];
             Array.Clear(temp, 0, 64);
             var markerDesc = Encoding.UTF8.GetBytes(model.MarkerDesc ?? string.Empty);
-            Array.Copy(markerDesc, 0, temp, 0, markerDesc.Length);
+            Array.Copy(markerDesc, 0, temp, 0, Math.Min(markerDesc.Length, 64));
             Array.Copy(temp, 0, markerData, index, temp.Length);
             index += 64;
 
@@ -470,21 +469,20 @@ namespace NewClientWpf.Modules.Device.ViewModel
             Array.Copy(temp, 0, markerData, index, temp.Length);
             index += temp.Length;
 
-            // The point count comes from the number of comma-separated latitudes before
-            // conversion; the coordinate buffer below is sized from it, so converted lists with
-            // skipped empty entries leave trailing zeroed points.
-            var lngLatCount = (uint)model.Latitude.Split(',').Length;
+            var newLat = model.Latitude;
+            var newLng = model.Longitude;
+            var currentMapType = AppHelper.Instance.GetMapType();
+            ConvertToWGS(currentMapType, model.Latitude, model.Longitude, ref newLat, ref newLng);
+
+            // The point count comes from the number of converted longitudes, the list the
+            // coordinate loop below follows; the coordinate buffer below is sized from it.
+            var lngLatCount = (uint)newLng.Split(',').Length;
             temp = BitConverter.GetBytes(lngLatCount);
             // The cursor is not advanced after the count because it is the last field written into
             // the header.
             Array.Copy(temp, 0, markerData, index, temp.Length);
 
             _markerDataPtr = markerData.BytesToPtr(Marshal.SizeOf<GPSMapMarkerEx_S>());
-
-            var newLat = model.Latitude;
-            var newLng = model.Longitude;
-            var currentMapType = AppHelper.Instance.GetMapType();
-            ConvertToWGS(currentMapType, model.Latitude, model.Longitude, ref newLat, ref newLng);
 
             // Each point is packed as a longitude float followed by a latitude float; the loop
             // follows the longitude list and indexes latitudes by the same position, so both lists
@@ -600,7 +598,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             index += temp.Length;
 
             temp = Encoding.UTF8.GetBytes(model.MarkerName);
-            Array.Copy(temp, 0, markerData, index, temp.Length);
+            Array.Copy(temp, 0, markerData, index, Math.Min(temp.Length, 32));
             index += 32;
 
             // The point-coordinate slots are left blank for lines; coordinates go into the large
@@ -620,7 +618,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             temp = new byte[64];
             Array.Clear(temp, 0, 64);
             var markerDesc = Encoding.UTF8.GetBytes(model.MarkerDesc ?? string.Empty);
-            Array.Copy(markerDesc, 0, temp, 0, markerDesc.Length);
+            Array.Copy(markerDesc, 0, temp, 0, Math.Min(markerDesc.Length, 64));
             Array.Copy(temp, 0, markerData, index, temp.Length);
             index += 64;
 

@@ -188,10 +188,10 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
             var tasks = devIds.Select(devId =>
             {
-                // The byte buffers have fixed sizes of 64, 256 and 256. Array.Copy throws
-                // ArgumentException when the UTF-8 bytes do not fit. UTF-8 uses up to 3 bytes for
-                // a CJK character, so 86 such characters (258 bytes) already overflow a 256-byte
-                // field.
+                // The byte buffers have fixed sizes of 64, 256 and 256. UTF-8 uses up to 3 bytes
+                // for a CJK character, so 86 such characters (258 bytes) already exceed a 256-byte
+                // field: note and tag bytes beyond their buffer are cut off, while the id copy
+                // throws ArgumentException when it does not fit.
                 var task = new GPSDevDloadTask_S
                 {
                     BegTime = StartTime.ToSYSTEMTIME(),
@@ -207,9 +207,9 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 Array.Copy(uid, 0, task.szIDNO, 0, uid.Length);
                 // A null note or tag leaves its buffer all zero bytes.
                 var remark = System.Text.Encoding.UTF8.GetBytes((TaskNote ?? ""));
-                Array.Copy(remark, 0, task.szRemark, 0, remark.Length);
+                Array.Copy(remark, 0, task.szRemark, 0, Math.Min(remark.Length, task.szRemark.Length));
                 var tag = System.Text.Encoding.UTF8.GetBytes((TaskTag ?? ""));
-                Array.Copy(tag, 0, task.szLabel, 0, tag.Length);
+                Array.Copy(tag, 0, task.szLabel, 0, Math.Min(tag.Length, task.szLabel.Length));
 
                 return task;
             }).ToArray();

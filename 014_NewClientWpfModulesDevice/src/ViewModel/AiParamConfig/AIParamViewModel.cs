@@ -263,10 +263,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 
         #region private
         /// <summary>
-        /// Static, so every instance shares it; the most recently constructed dialog decides which
-        /// device OnConfirm and the read target.
+        /// Per instance, so OnConfirm and the read target the device this dialog was constructed
+        /// for.
         /// </summary>
-        private static string currDevId;
+        private string currDevId;
         private Dictionary<string, object> dirGet = new Dictionary<string, object>();
         private Dictionary<string, object> dirSet = new Dictionary<string, object>();
         IEventAggregator _eventAggregator;
@@ -326,10 +326,13 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 
         private void OnGetDeviceDetail(List<DeviceDetailInfoModel> lsDeviceDetail)
         {
-            // The detail reply arrives while the parameter read may still be pending, so the busy
-            // state and timeout stay on.
-            this.IsBusying = true;
-            timer.Start();
+            // The detail reply may arrive while the parameter read is still pending; only then,
+            // with the timeout running, do the busy state and timeout stay on.
+            if (timer.Enabled)
+            {
+                this.IsBusying = true;
+                timer.Start();
+            }
             LsDeviceDetail = lsDeviceDetail;
 
             var curr = LsDeviceDetail.FirstOrDefault(x => x.DevId == currDevId);
@@ -341,6 +344,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             ParamSetHelper.Instance.OnGetParam -= OnGetPar;
             ParamSetHelper.Instance.OnSetParam -= OnSetResult;
             ParamSetHelper.Instance.OnOfflineSetParam -= OnSetResult;
+            ParamSetHelper.Instance.OnGetDeviceDetail -= OnGetDeviceDetail;
+            timer.Stop();
             ParamSetHelper.Instance.StopGetAiParameter();
             ParamSetHelper.Instance.StopUpLoadToDev();
         }
@@ -503,6 +508,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                 {
                     CommonHelper.LogDebug("AI 参数异常：" + par);
                     this.ShowTip(ResourceHelper.FindKey("AI_Parameter_Exception"));
+                    this.IsBusying = false;
                     return;
                 }
 

@@ -457,13 +457,16 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 
 		/// <summary>
 		/// System.Timers.Timer raises this on a thread-pool thread. IsBusying marshals to the UI,
-		/// but OnCancel closes the Window from this thread.
+		/// and OnCancel is posted to the UI thread as well.
 		/// </summary>
 		private void Timer_Elapsed(object sender, ElapsedEventArgs e)
 		{
 			IsBusying = false;
 			ShowTip(ResourceHelper.FindKey("OprTimeOut"));
-			OnCancel();
+			DispatcherHelper.CheckBeginInvokeOnUI(() =>
+			{
+				OnCancel();
+			});
 		}
 
 		/// <summary>

@@ -212,7 +212,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             {
                 // CurrParam briefly holds the raw device values. Its value map is taken before any
                 // scaling.
-                CurrParam = JsonHelper.DeserializeJsonToObject<Model.AiParamConfig.AisleOvercrowdingCalibrationModel>(par);
+                CurrParam = JsonHelper.DeserializeJsonToObject<Model.AiParamConfig.AisleOvercrowdingCalibrationModel>(par) ?? CurrParam;
                 if (CurrParam != null)
                 {
                     dirGet = CurrParam.DicKeyValues(CurrParam);

@@ -264,7 +264,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         {
             IsBusying = false;
             ShowTip(ResourceHelper.FindKey("OprTimeOut"));
-            OnCancel();
+            DispatcherHelper.CheckBeginInvokeOnUI(() =>
+            {
+                OnCancel();
+            });
         }
 
         /// <summary>
@@ -876,6 +879,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             ParamSetHelper.Instance.OnGetParam -= OnGetPar;
             ParamSetHelper.Instance.OnSetParam -= OnSetPar;
             ParamSetHelper.Instance.OnGetDeviceDetail -= OnGetDeviceDetail;
+            ParamSetHelper.Instance.OnOfflineSetParam -= OnSetParOffline;
             ParamSetHelper.Instance.StopGetAiParameter();
             ParamSetHelper.Instance.StopUpLoadToDev();
             timer.Stop();
@@ -1090,8 +1094,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                                 // MCU version lacks JH5S21 on a model other than JS6-A, or it
                                 // contains JH5S32 on a JS6-A. A null dev makes both comparisons
                                 // false and keeps the normal mapping. A found device with a null
-                                // McuVersion throws here.
-                                if (dev?.McuVersion.Contains("JH5S21") == false && dev?.TerminalModel != "JS6-A" || dev?.McuVersion.Contains("JH5S32") == true && dev?.TerminalModel == "JS6-A")
+                                // McuVersion keeps the normal mapping too.
+                                if (dev?.McuVersion?.Contains("JH5S21") == false && dev?.TerminalModel != "JS6-A" || dev?.McuVersion?.Contains("JH5S32") == true && dev?.TerminalModel == "JS6-A")
                                 {
 
                                     // Swapped mapping: BSD_rf edits the back layout and every

@@ -389,16 +389,17 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             tCurrPar.rr_360_y7 = (int)Math.Round(tCurrPar.rr_360_y7 * Zoom, 0);
 
             dirSet = tCurrPar.DicKeyValues(tCurrPar);
+            Dictionary<string, object> dirShown = CurrParam.DicKeyValues(CurrParam);
             Dictionary<string, object> dirChanged = new Dictionary<string, object>();
             foreach (var item in dirGet)
             {
-                // This assumes dirSet holds every key of dirGet with a non-null value. Both come
-                // from DicKeyValues on the same model type. For a missing key, FirstOrDefault
-                // yields the default pair, and tmp.Value.ToString() would throw.
-                var tmp = dirSet.FirstOrDefault(x => x.Key == item.Key);
+                // This assumes dirShown and dirSet hold every key of dirGet with a non-null value.
+                // All come from DicKeyValues on the same model type. For a missing key,
+                // FirstOrDefault yields the default pair, and tmp.Value.ToString() would throw.
+                var tmp = dirShown.FirstOrDefault(x => x.Key == item.Key);
                 if (tmp.Value.ToString() != item.Value.ToString())
                 {
-                    dirChanged.Add(tmp.Key, tmp.Value);
+                    dirChanged.Add(tmp.Key, dirSet[tmp.Key]);
                 }
             }
 
@@ -671,8 +672,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                     ((Calibration360View)Window).DrawLineL();
 
                     // This snapshot is taken after the defaults are filled in and after division
-                    // by Zoom. OnConfirm compares its key/value strings against the scaled-up copy
-                    // to decide what to send.
+                    // by Zoom. OnConfirm compares its key/value strings against the displayed
+                    // values to decide which scaled-up values to send.
                     dirGet = CurrParam.DicKeyValues(CurrParam);
                 });
             }

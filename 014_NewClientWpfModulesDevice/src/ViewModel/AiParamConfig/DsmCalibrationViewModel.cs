@@ -39,9 +39,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                 canSaveMulti = true;
             }
             SaveMultiBtnVisual = canSaveMulti ? Visibility.Visible : Visibility.Collapsed;
-            // This local timer gets the Elapsed handler and the 90 s interval, but it is a
-            // different object from the timer field.
-            System.Timers.Timer timer = new System.Timers.Timer();
+            // The timer field gets the Elapsed handler and the 90 s interval.
             timer.Elapsed += new System.Timers.ElapsedEventHandler(Timer_Elapsed);
             timer.Interval = 90000;   // 超时90s
             
@@ -194,7 +192,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         {
             IsBusying = false;
             ShowTip(ResourceHelper.FindKey("OprTimeOut"));
-            this.OnCancel();
+            DispatcherHelper.CheckBeginInvokeOnUI(() =>
+            {
+                this.OnCancel();
+            });
 
         }
 
@@ -208,8 +209,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         /// </summary>
         double Zoom = Math.Max(1.6, 1.6);
         /// <summary>
-        /// This field timer is the one OnLoad, SaveToDev and the callbacks start and stop. It has
-        /// no Elapsed handler, so starting it only matters for the Stop calls.
+        /// This field timer is the one OnLoad, SaveToDev and the callbacks start and stop. Its
+        /// Elapsed handler ends a wait that gets no reply.
         /// </summary>
         System.Timers.Timer timer = new System.Timers.Timer();
         /// <summary>
@@ -363,6 +364,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             ParamSetHelper.Instance.OnGetParam -= OnGetPar;
             ParamSetHelper.Instance.OnSetParam -= OnSetPar;
             ParamSetHelper.Instance.OnOfflineSetParam -= OnSetParOffline;
+            ParamSetHelper.Instance.OnGetDeviceDetail -= OnGetDeviceDetail;
             
             // Stopping here keeps a late reply from reaching a closed dialog.
             ParamSetHelper.Instance.StopGetAiParameter();
@@ -379,8 +381,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 
 
         /// <summary>
-        /// Handles both the initial read and the read that follows a save. Only a successful result
-        /// is acted on; a failure leaves the dialog busy.
+        /// Handles both the initial read and the read that follows a save. On failure, par is
+        /// shown as the tip text, and the dialog closes.
         /// </summary>
         private void OnGetPar(bool isSueeess, string par)
         {
@@ -460,6 +462,15 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                         });
                     }
                 }
+            }
+            else
+            {
+                IsBusying = false;
+                ShowTip(par);
+                DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                {
+                    this.OnCancel();
+                });
             }
         }
         /// <summary>

@@ -21,10 +21,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
     {
         #region 属性相关
         /// <summary>
-        /// This field is static, so every instance shares it; opening a second dialog changes the
-        /// device id the first one uses.
+        /// This field holds the device id of this dialog instance.
         /// </summary>
-        private static string currDevId;
+        private string currDevId;
         private IEventAggregator _eventAggregator;
         private int chnane1;   //当前通道,对应下发参数的chnane1 
         private int Bsd_factory;
@@ -271,8 +270,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             }
             else
             {
-                LsDeviceDetail = ParamSetHelper.Instance.LsCurrDetailInfo;
-                ParamSetHelper.Instance.GetAiParameter(currDevId, eFCT);
+                OnGetDeviceDetail(ParamSetHelper.Instance.LsCurrDetailInfo);
             }
         }
         void OnGetDeviceDetail(List<DeviceDetailInfoModel> lsDeviceDetail)
@@ -379,7 +377,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         }
         private void OnCancel()
         {
-            // OnGetDeviceDetail is not removed here; it is detached only when a model is refused.
+            ParamSetHelper.Instance.OnGetDeviceDetail -= OnGetDeviceDetail;
             ParamSetHelper.Instance.OnGetParam -= OnGetPar;
             ParamSetHelper.Instance.OnSetParam -= OnSetPar;
             // Pending fetches and uploads are stopped before the window closes, so no callback
@@ -402,6 +400,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                 x1 = 100;
                 y0 = 20;
                 y1 = 100;
+                if (this.CurrCalibrationType == CalibrationType.FootPosition_lf) { CurrParam.legs_left_front_x0 = x0; CurrParam.legs_left_front_y0 = y0; CurrParam.legs_left_front_x1 = x1; CurrParam.legs_left_front_y1 = y1; }
+                else if (this.CurrCalibrationType == CalibrationType.FootPosition_lb) { CurrParam.legs_left_back_x0 = x0; CurrParam.legs_left_back_y0 = y0; CurrParam.legs_left_back_x1 = x1; CurrParam.legs_left_back_y1 = y1; }
+                else if (this.CurrCalibrationType == CalibrationType.FootPosition_rf) { CurrParam.legs_right_front_x0 = x0; CurrParam.legs_right_front_y0 = y0; CurrParam.legs_right_front_x1 = x1; CurrParam.legs_right_front_y1 = y1; }
+                else if (this.CurrCalibrationType == CalibrationType.FootPosition_rb) { CurrParam.legs_right_back_x0 = x0; CurrParam.legs_right_back_y0 = y0; CurrParam.legs_right_back_x1 = x1; CurrParam.legs_right_back_y1 = y1; }
             }
         }
         void OnGetPar(bool isSueeess, string par)
@@ -432,8 +434,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                             CurrParam.legs_left_front_x1 = (int)Math.Round(CurrParam.legs_left_front_x1 / Zoom, 0);
                             CurrParam.legs_left_front_y0 = (int)Math.Round(CurrParam.legs_left_front_y0 / Zoom, 0);
                             CurrParam.legs_left_front_y1 = (int)Math.Round(CurrParam.legs_left_front_y1 / Zoom, 0);
-                            // The four values are passed by value, so the defaults assigned inside
-                            // SetDefLoction do not reach CurrParam.
+                            // SetDefLoction writes the defaults back to CurrParam for the current
+                            // corner.
                             SetDefLoction(CurrParam.legs_left_front_x0, CurrParam.legs_left_front_y0, CurrParam.legs_left_front_x1, CurrParam.legs_left_front_y1);
                         }
                         else if (this.CurrCalibrationType == CalibrationType.FootPosition_lb)

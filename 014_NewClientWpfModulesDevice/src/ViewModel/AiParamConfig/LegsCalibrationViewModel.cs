@@ -639,10 +639,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
-                    EnableConfirm = true;
-                    // If deserialization gives null, only Confirm and Add are enabled. The slots
+                    // If deserialization gives null, only Add is enabled. The slots
                     // and the drawing are left untouched.
                     CurrParam = JsonHelper.DeserializeJsonToObject<LegsCalibrationModel>(par);
+                    EnableConfirm = CurrParam != null;
                     EnableAdd = true;
                     if (CurrParam != null)
                     {

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using CommonServiceLocator;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.ViewModel;
+using NewClientWpf.Modules.Device.ViewModel.AiParamConfig;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
 using Prism.Events;
@@ -18,7 +19,8 @@ namespace NewClientWpf.Modules.Device.Tests
 {
     /// <summary>
     /// The device windows: the lock password dialog closes on the lock's reply, the oil calibration
-    /// table numbers its points, and the blacklist delete reaches the face server.
+    /// table numbers its points, the blacklist delete reaches the face server, and a calibration
+    /// save caps full-HD edges only.
     /// </summary>
     public class WindowsTests
     {
@@ -118,6 +120,15 @@ namespace NewClientWpf.Modules.Device.Tests
             {
                 listener.Stop();
             }
+        }
+
+        [Fact]
+        public void CalibrationSaveCapsFullHdEdgesWithoutTouchingLongerNumbers()
+        {
+            var json = "{\"bsd_calibration_x1\":1920,\"bsd_calibration_y1\":1080,\"bsd_alt_x2\":19200,\"bsd_alt_y2\":10800}";
+
+            Assert.Equal("{\"bsd_calibration_x1\":1919,\"bsd_calibration_y1\":1079,\"bsd_alt_x2\":19200,\"bsd_alt_y2\":10800}",
+                ParamSetHelper.Instance.FiterSendJson(json));
         }
 
         private static int FreePort()

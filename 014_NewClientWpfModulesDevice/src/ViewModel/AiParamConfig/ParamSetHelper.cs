@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -115,9 +116,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 
         public string FiterSendJson(string json)
         {
-            // Plain substring replace, so longer numbers change too, e.g. 19200 becomes 19190 and
-            // 10800 becomes 10790.
-            return json.Replace("1920", "1919").Replace("1080", "1079");
+            // Only standalone 1920 and 1080 values are replaced; longer numbers such as 19200 or
+            // 10800 are left as they are.
+            json = Regex.Replace(json, @"(?<![\d.])1920(?![\d.])", "1919");
+            return Regex.Replace(json, @"(?<![\d.])1080(?![\d.])", "1079");
         }
 
         /// <summary>

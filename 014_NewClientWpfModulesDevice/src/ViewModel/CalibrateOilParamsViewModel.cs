@@ -194,6 +194,10 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 }
             }, () =>
             {
+                DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                {
+                    IsBusy = false;
+                });
                 ShowTip(ResourceHelper.FindKey("SearchFailed"));
             },30000);
         }
@@ -241,6 +245,10 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 }
             }, () =>
             {
+                DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                {
+                    IsBusy = false;
+                });
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             },30000);
         }

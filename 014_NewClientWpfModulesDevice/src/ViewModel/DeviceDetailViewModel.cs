@@ -51,10 +51,12 @@ namespace NewClientWpf.Modules.Device.ViewModel
         private readonly NetApi.FUNDownStatusCB _funDownStatusCb;
         private readonly NetApi.FUNDownDevSubInfoCBEx _funDownDevSubInfoCbEx;
         /// <summary>
-        /// Static, so each new instance overwrites it with its own method. Holding the delegate in
-        /// a field keeps it reachable while native code may still call it.
+        /// Each instance holds its own delegate. A delegate handed to MCReadDevStatus is also kept
+        /// in the static list, so it stays reachable after its dialog closes, while native code may
+        /// still call it.
         /// </summary>
-        private static NetApi.FUNMCMsgCB_L _readDevStatusCallback;
+        private NetApi.FUNMCMsgCB_L _readDevStatusCallback;
+        private static readonly List<NetApi.FUNMCMsgCB_L> _readDevStatusCallbacks = new List<NetApi.FUNMCMsgCB_L>();
 
         private bool _show2WheelVehInfo;
         private bool _ShowAiVoiceVersion;
@@ -508,6 +510,13 @@ namespace NewClientWpf.Modules.Device.ViewModel
         {
             // A result of 0 means the request was sent, and the answer arrives in
             // ReadDevStatusCallback. Any other result counts this load as finished at once.
+            lock (_readDevStatusCallbacks)
+            {
+                if (!_readDevStatusCallbacks.Contains(_readDevStatusCallback))
+                {
+                    _readDevStatusCallbacks.Add(_readDevStatusCallback);
+                }
+            }
             var nResult = _networkService.MCReadDevStatus(DevId, this.GetHandle(), _readDevStatusCallback);
             if (nResult == 0)
             {
@@ -834,7 +843,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         });
                     }
 
-                    if (Show2WheelVehInfo)
+                    if (jsonData.Contains("SAASExt"))
                     {
                         var twoWheelVeh = jsonObj.SelectToken("$.extStatus.SAASExt");
                         DispatcherHelper.CheckBeginInvokeOnUI(() =>
@@ -1285,9 +1294,9 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 UpdateChannelGrid(devStatus, device);
 
                 //各通道的状态
-                InitShowChannels(devStatus.Record, devStatus.Reserve[0], devStatus.Reserve[1], device.ChannelNum);
+                InitShowChannels(devStatus.Record, devStatus.Reserve[0], devStatus.Reserve[1], device?.ChannelNum ?? 0);
                 // 视频丢失
-                InitShowRec(devStatus.VideoLost, device.ChannelNum);
+                InitShowRec(devStatus.VideoLost, device?.ChannelNum ?? 0);
 
                 UpdateDiskGrid(devStatus);
 
@@ -1602,9 +1611,14 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     {
                         // If the start fails, the handle is closed and zeroed so a later call can
                         // open a new one.
+                        AfterLoadingCheck();
                         _networkService.CloseDevDowSubInfonEx(_devIpcHandle);
                         _devIpcHandle = 0;
                     }
+                }
+                else
+                {
+                    StopDownDevSubInfo();
                 }
             }
         }

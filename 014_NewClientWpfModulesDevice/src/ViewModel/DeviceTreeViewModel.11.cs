@@ -135,9 +135,9 @@ namespace NewClientWpf.Modules.Device.ViewModel
             };
 
             // Id 0 is taken by the root, so vehicles with nGroup 0 and groups with nParent 0
-            // resolve to it. If DeviceGroups already holds a group with nID 0, this Add throws on
-            // the duplicate key.
-            groupCache.Add(0, Root);
+            // resolve to it. If DeviceGroups already holds a group with nID 0, the root replaces
+            // that group's node.
+            groupCache[0] = Root;
             // Groups are attached in name order, so siblings under each parent appear
             // alphabetically.
             DeviceManager.Instance.DeviceGroups

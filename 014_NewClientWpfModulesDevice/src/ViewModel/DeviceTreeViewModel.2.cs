@@ -134,14 +134,13 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 if (vehicleCache.TryGetValue(id, out var imei))
                 {
                     imei.IsChecked = true;
-                    // ChildNodes is indexed by channel number here, which only lines up when every
-                    // channel below ChannelNum was added. DoAddDev skips disabled channels, so the
-                    // index check is against ChannelNum while the list may be shorter.
+                    // ChildNodes is searched by ChannelIndex here, because DoAddDev skips disabled
+                    // channels and the list may be shorter than ChannelNum.
                     if (s.Channel >= imei.ChannelNum)
                     {
                         return;
                     }
-                    if (imei.ChildNodes[s.Channel] is ChannelNode channelNode)
+                    if (imei.ChildNodes.OfType<ChannelNode>().FirstOrDefault(c => c.ChannelIndex == s.Channel) is ChannelNode channelNode)
                     {
                         // Privacy channels stop here before selection, so recording never starts
                         // on a channel the user may not view.

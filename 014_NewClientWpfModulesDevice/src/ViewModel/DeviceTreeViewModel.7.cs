@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -143,7 +144,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 }
                 if (LsDevId_ChannelIndex.Contains(vechile.DevID + " " + node.ChannelIndex))
                 {
-                    LsDevId_ChannelIndex.TakeWhile(x => x == vechile.DevID + " " + node.ChannelIndex);
+                    LsDevId_ChannelIndex = new BlockingCollection<string>(new ConcurrentQueue<string>(LsDevId_ChannelIndex.Where(x => x != vechile.DevID + " " + node.ChannelIndex)));
                 }
 
                 // Passing true updates the duration once more and then removes the entry, so the

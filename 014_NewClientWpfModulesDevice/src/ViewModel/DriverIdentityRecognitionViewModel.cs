@@ -175,7 +175,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
         public string CertificateBlack
         {
             get { return _certificateBlack; }
-            set { Set(() => CertificateBlack, ref _certificate, value); }
+            set { Set(() => CertificateBlack, ref _certificateBlack, value); }
         }
 
         private string _txtMsg;
@@ -820,7 +820,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     // because FaceId is only sent when PassengerName is empty.
                     PassengerName = string.Empty;
                 }
-                if (!string.IsNullOrEmpty(Certificate))
+                if (!string.IsNullOrEmpty(CertificateBlack))
                 {
                     RecordPerPage = 1;
                 }
@@ -829,7 +829,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             QueryDriverInfoLibraryModel m = new QueryDriverInfoLibraryModel
             {
                 Cmd = "queryDriverInfoLibraryFromPlatform",
-                Certificate = Certificate?.Trim(),
+                Certificate = CertificateBlack?.Trim(),
                 FaceId = string.IsNullOrEmpty(PassengerName) ? faceids.Trim() : "",
                 Page = index,
                 Count = RecordPerPage,
@@ -1157,11 +1157,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
                         DispatcherHelper.UIDispatcher.Invoke(() =>
                         {
-                            // FaceID and Certificate are cleared so the follow-up platform query
-                            // filters only by the face ids the device reported. Both would
+                            // FaceID and CertificateBlack are cleared so the follow-up platform
+                            // query filters only by the face ids the device reported. Both would
                             // otherwise be added to the request.
                             FaceID = string.Empty;
-                            Certificate = string.Empty;
+                            CertificateBlack = string.Empty;
                             // isSearchDev true keeps the platform blacklist page intact. Rows go
                             // to DeviceBlacklistData because a plate is given. The count passed in
                             // is raised to at least 100 inside.

@@ -19,6 +19,7 @@ using NewClientWpf.Modules.Device.Events;
 using NewClientWpf.Modules.Device.Model;
 using Newtonsoft.Json;
 using System.Threading;
+using System.Globalization;
 
 namespace NewClientWpf.Modules.Device.ViewModel
 {
@@ -373,12 +374,12 @@ namespace NewClientWpf.Modules.Device.ViewModel
         private void SearchVehicleTrackInArea(string lat, string lng, DateTime beginTime, DateTime endTime)
         {
             // Latitude and Longitude each hold two comma-separated values, one per corner:
-            // "30.1,30.5" gives start 30.1 and end 30.5. double.Parse uses the current culture,
-            // and a value with fewer than two parts throws.
-            double startLat = double.Parse(lat.Split(',')[0]);
-            double startLng = double.Parse(lng.Split(',')[0]);
-            double endLat = double.Parse(lat.Split(',')[1]);
-            double endLng = double.Parse(lng.Split(',')[1]);
+            // "30.1,30.5" gives start 30.1 and end 30.5. The values are parsed with the invariant
+            // culture, and a value with fewer than two parts throws.
+            double startLat = double.Parse(lat.Split(',')[0], CultureInfo.InvariantCulture);
+            double startLng = double.Parse(lng.Split(',')[0], CultureInfo.InvariantCulture);
+            double endLat = double.Parse(lat.Split(',')[1], CultureInfo.InvariantCulture);
+            double endLng = double.Parse(lng.Split(',')[1], CultureInfo.InvariantCulture);
 
             // 如果需要纠偏需要先纠偏
             if (_appSettingService.GetAppSetting("MAP", "GPSFIX", "1") == "1")
@@ -492,8 +493,15 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 });
             }, () =>
             {
-                HideBusyLoading();
-                ShowTip(ResourceHelper.FindKey("SearchFailed"));
+                DispatcherHelper.Run(() =>
+                {
+                    Interlocked.Decrement(ref _searchCount);
+                    if (_searchCount == 0)
+                    {
+                        HideBusyLoading();
+                        ShowTip(ResourceHelper.FindKey("SearchFailed"));
+                    }
+                });
             },30000);
         }
         #endregion

@@ -46,7 +46,7 @@ namespace NewClientWpf.Modules.Device.ViewModel {
         private string _pwdTip;
         public string PwdTip { get => _pwdTip; set => Set(() => PwdTip, ref _pwdTip, value); }
 
-        private static string currDevId { get; set; }
+        private string currDevId { get; set; }
 
         private List<string> lsSingleHD = new List<string>();
         public FormatHardDiskViewModel(string devId) {

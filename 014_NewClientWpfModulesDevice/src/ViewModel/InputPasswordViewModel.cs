@@ -86,6 +86,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 // Any result other than success keeps the dialog open with an error, so the user
                 // can retry.
                 ErrorMsg = ResourceHelper.FindKey("OperateFail");
+                IsBusy = false;
             }
         }
 
@@ -95,9 +96,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
             {
                 case (int)ECsID.Failed:
                     ErrorMsg = ResourceHelper.FindKey("LogisticsUnlockFailed");
+                    IsBusy = false;
                     break;
                 case (int)ECsID.PwdError:
                     ErrorMsg = ResourceHelper.FindKey("LogisticsUnlockPwdErr");
+                    IsBusy = false;
                     break;
                 // Every result except the two known failure codes is treated as success and closes
                 // the dialog.
@@ -117,8 +120,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 return;
             }
 
-            // IsBusy stays set until a result arrives. The callback does the sending, and this
-            // class never clears IsBusy.
+            // IsBusy stays set until a result arrives. The callback does the sending, and a
+            // failure result clears IsBusy.
             IsBusy = true;
             ConfirmCallback?.Invoke(Pwd);
         }

@@ -169,7 +169,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
 
                 // Hex mode encodes with the system ANSI code page, so the bytes sent depend on the
                 // machine's locale.
-                requestModel.Content = this.IsNormalText ? this.Content : StringToHexString(this.Content, Encoding.Default);
+                requestModel.Content = this.IsNormalText ? this.Content : StringToHexString(this.Content ?? string.Empty, Encoding.Default);
                 iJt808NetService.WebSocketRequest(requestModel, (data) =>
                 {
                     // Only ErrorCode is read from the reply.

@@ -162,10 +162,14 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 model.devIdnos = devId;
                 //事件设置项
                 Event item = new Event();
-                // A blank ID field skips that entry. Any other text must parse as an int.
+                // A blank ID field skips that entry. Text that is not an int sends nothing.
                 if (!string.IsNullOrEmpty(EventId1))
                 {
-                    int eventID1 = int.Parse(EventId1);
+                    int eventID1;
+                    if (!int.TryParse(EventId1, out eventID1))
+                    {
+                        return;
+                    }
                     item.eventType = eventID1;
                     item.content = Content_1;
                     if (allowNoContent)
@@ -181,7 +185,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 Event item2 = new Event();
                 if (!string.IsNullOrEmpty(EventId2))
                 {
-                    int eventID2 = int.Parse(EventId2);
+                    int eventID2;
+                    if (!int.TryParse(EventId2, out eventID2))
+                    {
+                        return;
+                    }
                     // A repeated ID updates the entry already in the list instead of adding a
                     // second one, even when Content_2 is empty, so the later text wins. ID1 = 5
                     // with "a" and ID2 = 5 with "b" give one entry, 5/"b".
@@ -209,7 +217,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 Event item3 = new Event();
                 if (!string.IsNullOrEmpty(EventId3))
                 {
-                    int eventID3 = int.Parse(EventId3);
+                    int eventID3;
+                    if (!int.TryParse(EventId3, out eventID3))
+                    {
+                        return;
+                    }
                     //目的：事件1与事件3，或则事件2与事件3设置相同ID时，处理
                     Event evenModelNext = model.channel.FirstOrDefault(e => e.eventType == eventID3);
                     // Only entries actually added count as duplicates. An earlier entry skipped

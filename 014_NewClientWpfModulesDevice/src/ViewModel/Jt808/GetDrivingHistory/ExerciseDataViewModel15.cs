@@ -57,7 +57,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             switch (spdState)
             {
                 case 1:
-                    flagState = ResourceHelper.FindKey("JtDrivingDataCollect_EventTypeAbnormal");
+                    flagState = ResourceHelper.FindKey("JtDrivingDataCollect_EventTypeNormal");
                     break;
                 case 2:
                     flagState = ResourceHelper.FindKey("JtDrivingDataCollect_EventTypeAbnormal");

@@ -858,6 +858,25 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                 GetSignalInfo(signal, model);
                 GetDataStatusInfo(dataStatus, model);
 
+                model.Signal7 = model.Signals[0].Value;
+                model.Signal8 = model.Signals[1].Value;
+                model.Signal9 = model.Signals[2].Value;
+                model.Signal10 = model.Signals[3].Value;
+                model.Signal11 = model.Signals[4].Value;
+                model.Signal12 = model.Signals[5].Value;
+                model.Signal13 = model.Signals[6].Value;
+                model.Signal14 = model.Signals[7].Value;
+                model.Signal15 = model.Signals[8].Value;
+                model.Signal16 = model.Signals[9].Value;
+                model.Status1 = model.DataStatus[0].Value;
+                model.Status2 = model.DataStatus[1].Value;
+                model.Status3 = model.DataStatus[2].Value;
+                model.Status4 = model.DataStatus[3].Value;
+                model.Status5 = model.DataStatus[4].Value;
+                model.Status6 = model.DataStatus[5].Value;
+                model.Status7 = model.DataStatus[6].Value;
+                model.Status8 = model.DataStatus[7].Value;
+
                 QueryResultDataSource21.Add(model);
 
             }

@@ -518,14 +518,16 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             ClearCurves();
             var startLen = Marshal.SizeOf(typeof(StartingRecordBlock_S));
             var accidentLen = Marshal.SizeOf(typeof(AccidentRecord_S));
-            // These unmanaged buffers are only freed after the read loop. An exception thrown
-            // while reading skips the FreeHGlobal calls below.
+            // These unmanaged buffers are freed once the read loop ends, including when reading
+            // throws.
             var pAccident = Marshal.AllocHGlobal(accidentLen);
             var defineLen = Marshal.SizeOf(typeof(RecordBlockDefineSeg_S));
             var pDefine = Marshal.AllocHGlobal(defineLen);
             int recordNum = 0;
             var records = new List<DrivingDataModel22>();
-            using (FileStream input = new FileStream(filePath, FileMode.Open))
+            try
+            {
+            using (FileStream input = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 using (BinaryReader reader = new BinaryReader(input, Encoding.ASCII))
                 {
@@ -639,8 +641,21 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                     }
                 }
             }
-            Marshal.FreeHGlobal(pDefine);
-            Marshal.FreeHGlobal(pAccident);
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.Info("read vdr file failed : " + filePath + " " + ex);
+                DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                {
+                    IsLoadingFile = false;
+                });
+                return;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(pDefine);
+                Marshal.FreeHGlobal(pAccident);
+            }
 
             // The cache feeds OnRangeChanged. It is added to here rather than replaced, and it is
             // emptied only by LoadData or Reset.

@@ -109,6 +109,31 @@ namespace NewClientWpf.Modules.Device.Tests
         }
 
         /// <summary>
+        /// A VDR file that ends inside a block header cannot be read; the import still ends and
+        /// leaves the loading state.
+        /// </summary>
+        [Fact]
+        public void ImportOfATruncatedVdrFileEndsLoading()
+        {
+            var path = Path.GetTempFileName();
+            File.WriteAllBytes(path, new byte[] { 0x55, 0x7A, 0x24 });
+
+            var vm = new ExerciseDataViewModel24();
+            var done = new ManualResetEventSlim();
+            vm.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(vm.IsLoadingFile) && !vm.IsLoadingFile)
+                {
+                    done.Set();
+                }
+            };
+            vm.ImportVdrFile(path);
+
+            Assert.True(done.Wait(10000));
+            File.Delete(path);
+        }
+
+        /// <summary>
         /// A block: the 6-byte header (two sync bytes, main and sub format, big-endian size in
         /// 16-byte units counting the header) and the payload padded to that size.
         /// </summary>

@@ -143,6 +143,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             IntPtr ptrDataBlock = Marshal.AllocHGlobal(blockSize);
             IntPtr ptDriveinfo = Marshal.AllocHGlobal(driverInfoSize);
             int currentCount = 0;
+            // Reading runs on a worker task, after an import or a download, so a file that
+            // cannot be parsed is reported here rather than left to the task.
+            try
+            {
             using (FileStream fs = new FileStream(filePath, FileMode.Open))
             {
                 using (BinaryReader reader = new BinaryReader(fs, Encoding.ASCII))
@@ -158,7 +162,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                             IntPtr ptDataRecord = Marshal.AllocHGlobal(dataRecordSize);
                             blockSizes = blockSizes * 16 - 6;
                             var content = reader.ReadBytes(blockSizes);
-                            Marshal.Copy(content, 0, ptDataRecord, blockSizes);
+                            Marshal.Copy(content, 0, ptDataRecord, Math.Min(content.Length, dataRecordSize));
                             StartingRecordBlock_S startingRecordBlock = (StartingRecordBlock_S)Marshal.PtrToStructure(ptDataRecord, typeof(StartingRecordBlock_S));
                             Marshal.FreeHGlobal(ptDataRecord);
                         }
@@ -212,6 +216,17 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                         System.Threading.Thread.Sleep(1);
                     }
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.Info("read vdr file failed : " + ex.Message);
+                DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                {
+                    IsLoadingFile = false;
+                    ShowTip(ex.Message);
+                });
+                return;
             }
             Marshal.FreeHGlobal(ptDriveinfo);
             Marshal.FreeHGlobal(ptrDataBlock);

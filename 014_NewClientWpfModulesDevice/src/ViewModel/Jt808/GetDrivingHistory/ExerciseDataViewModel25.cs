@@ -207,7 +207,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             if (sfmt == 0x25)
             {
                 //段下标加1 unsigned short
-                return IPAddress.NetworkToHostOrder(BitConverter.ToUInt16(logBytes.Take(2).ToArray(), 0)).ToString();
+                return ((ushort)IPAddress.NetworkToHostOrder(BitConverter.ToInt16(logBytes.Take(2).ToArray(), 0))).ToString();
             }
             if(sfmt == 0x26 || sfmt == 0x28)
             {

@@ -391,7 +391,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             if (result == true)
             {
                 var datatype = 0;
-                using (var fs = new FileStream(fd.FileName, FileMode.Open))
+                using (var fs = new FileStream(fd.FileName, FileMode.Open, FileAccess.Read))
                 {
                     using (var reader = new BinaryReader(fs, Encoding.ASCII))
                     {
@@ -627,6 +627,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             };
 
             request.QueryConditionItems.Add(condition);
+            var requestedType = DataType;
 
             _queryTimeoutTimer.Start();
             IsBusy = true;
@@ -638,10 +639,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 var status = jsonObj.GetToken<int>("$.status");
                 if (status == 0)
                 {
-                    // Matches on the DataType current when the reply arrives, not on a type read
-                    // from the reply. Switching types while waiting therefore loads the reply into
-                    // the newly chosen template.
-                    var tm = DataTemplateVms.FirstOrDefault(t => t.DataType == DataType);
+                    // Matches on the DataType that was requested. A reply for a type the user has
+                    // since switched away from is reported as a failure.
+                    var tm = DataTemplateVms.FirstOrDefault(t => t.DataType == requestedType);
 
                     if (tm != null)
                     {

@@ -286,8 +286,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     var resultModel = JsonHelper.DeserializeJsonToObject<QueryDeviceFenceResultModel_Line>(data);
                     if (resultModel != null && resultModel.data.MarkerType == (byte)HardMarkerType.Line)
                     {
-                        // IsBusy is cleared only when a route reply arrives. A failed or timed-out
-                        // request never resets it here.
+                        // A route reply clears IsBusy here; a failed or timed-out request clears it
+                        // in QueryData.
                         DispatcherHelper.CheckBeginInvokeOnUI(() =>
                         {
                             IsBusy = false;
@@ -406,6 +406,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     var model = JsonHelper.DeserializeJsonToObject<QueryDeviceFenceResultModel_Line>(jsonData);
                     if (model == null || model.Status != (byte)Jt808StreamStatus.Success)
                     {
+                        DispatcherHelper.CheckBeginInvokeOnUI(() => { IsBusy = false; });
                         ShowTip(ResourceHelper.FindKey("SearchFailed"));
 
                         return;
@@ -413,6 +414,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 },
                 () =>
                 {
+                    DispatcherHelper.CheckBeginInvokeOnUI(() => { IsBusy = false; });
                     ShowTip(ResourceHelper.FindKey("SearchFailed"));
                 },
                 30000u);

@@ -463,6 +463,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 // instances.
                 _downMapCallback = new NetApi.FUNDownMapTabCB(DownMapCallback);
             }
+            // A channel still open from an earlier load is closed before a new one is opened.
+            ReleaseMapTabHandle();
             //打开通道
             _networkService.OpenMapTabDown(ref _mapHandle);
             //发送参数,同时开始下载

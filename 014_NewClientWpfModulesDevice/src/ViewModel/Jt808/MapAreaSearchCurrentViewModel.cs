@@ -221,7 +221,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                                         DevName = dm.DevName,
                                         Index = _startIndex++,
                                         PlateNo = dm.VechileNo,
-                                        Mileage = string.Format("{0:f2}{1}", mileage, CommonHelper.GetMileageUnit(spdUnit)),
+                                        Mileage = string.Format("{0:f2}{1}", CommonHelper.ConvertBySpeedUnit(mileage, spdUnit), CommonHelper.GetMileageUnit(spdUnit)),
                                         Spd = string.Format("{0:F2}{1}({2})", CommonHelper.ConvertBySpeedUnit(speeed, spdUnit), CommonHelper.GetSpeedUnit(spdUnit), CommonHelper.FormatGpsDirection(direction)),
                                         Lat = lat,
                                         Lng = lng,

@@ -275,7 +275,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
 
         /// <summary>
         /// Restores copies, not the stored objects themselves, so the defaults stay intact for
-        /// later restores. The per-type counts are not recomputed here.
+        /// later restores. The per-type counts are recomputed from the restored channels.
         /// </summary>
         public override void OnRefresh()
         {
@@ -286,6 +286,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 channel.MemberClone(c);
                 CurrentData.Channels.Add(channel);
             }));
+            CurrentData.AvChannel = CurrentData.Channels.Count(c => c.ChannelType == 0);
+            CurrentData.AudioChannel = CurrentData.Channels.Count(c => c.ChannelType == 1);
+            CurrentData.VideoChannel = CurrentData.Channels.Count(c => c.ChannelType == 2);
         }
 
 
@@ -412,7 +415,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
-                // The failure callback does not reset IsBusy.
+                // The failure callback also resets IsBusy.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, 30000u);
         }

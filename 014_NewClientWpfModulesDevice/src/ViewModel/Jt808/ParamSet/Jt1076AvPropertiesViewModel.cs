@@ -213,7 +213,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
 
             // The reply is a CommonResultModel; only ErrorCode 0 counts as success, and an
             // unparsable reply counts as failure. The last argument is a 30000 ms timeout. The
-            // timeout callback only shows a tip and does not clear IsBusy.
+            // timeout callback clears IsBusy and shows a tip.
             _jt808NetService.WebSocketRequest(cmd, p =>
             {
                 IsBusy = false;
@@ -222,7 +222,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                     ShowTip(ResourceHelper.FindKey("SaveSuccess"));
                 else
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
+            }, () => { IsBusy = false; ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
         }
     }
 }

@@ -280,8 +280,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             };
 
-            // Success needs a parsed result with ErrorCode 0. On the 30000 ms timeout only a
-            // failure tip is shown; IsBusy is not reset there.
+            // Success needs a parsed result with ErrorCode 0. On the 30000 ms timeout IsBusy is
+            // cleared and a failure tip is shown.
             _jt808NetService.WebSocketRequest(cmd, p =>
             {
                 IsBusy = false;
@@ -290,7 +290,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                     ShowTip(ResourceHelper.FindKey("SaveSuccess"));
                 else
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
+            }, () =>
+            {
+                IsBusy = false;
+                ShowTip(ResourceHelper.FindKey("SaveFailed"));
+            }, 30000);
         }
     }
 }

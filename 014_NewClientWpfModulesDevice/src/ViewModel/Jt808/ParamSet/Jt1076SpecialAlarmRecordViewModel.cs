@@ -133,7 +133,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             };
 
             // Only ErrorCode 0 in a parsed reply counts as success. The timeout callback, after
-            // 30000 ms, shows a failure tip without clearing IsBusy.
+            // 30000 ms, clears IsBusy and shows a failure tip.
             _jt808NetService.WebSocketRequest(cmd, p =>
             {
                 IsBusy = false;
@@ -142,7 +142,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                     ShowTip(ResourceHelper.FindKey("SaveSuccess"));
                 else
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
+            }, () => { IsBusy = false; ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
         }
     }
 }

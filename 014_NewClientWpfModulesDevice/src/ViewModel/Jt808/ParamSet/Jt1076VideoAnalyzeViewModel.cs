@@ -106,8 +106,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             };
 
-            // Waits up to 30000 ms. The timeout callback shows the failure tip but leaves IsBusy
-            // as set.
+            // Waits up to 30000 ms. The timeout callback clears IsBusy and shows the failure
+            // tip.
             _jt808NetService.WebSocketRequest(request, p =>
             {
                 IsBusy = false;
@@ -119,7 +119,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                     return;
                 }
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
+            }, () =>
+            {
+                IsBusy = false;
+                ShowTip(ResourceHelper.FindKey("SaveFailed"));
+            }, 30000);
         }
     }
 }

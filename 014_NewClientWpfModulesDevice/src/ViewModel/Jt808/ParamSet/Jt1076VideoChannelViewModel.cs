@@ -250,7 +250,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 };
                 request.Params.ChannelSettings.Add(model);
             });
-            // Waits 30000 ms. The timeout callback shows the failure tip without clearing IsBusy.
+            // Waits 30000 ms. The timeout callback clears IsBusy and shows the failure tip.
             _jt808NetService.WebSocketRequest(request, p =>
             {
                 IsBusy = false;
@@ -261,7 +261,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                     return;
                 }
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
+            }, () => { IsBusy = false; ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
         }
     }
 }

@@ -200,7 +200,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             // Sends the full current model with the same diff-copy used when loading. Fields left
             // at 255 ask the device to keep its value.
             request.Params.DiffMemberClone(CurrentData);
-            // The failure path shows the tip but does not reset IsBusy; the success path does.
+            // Both the failure path and the success path reset IsBusy.
             _jt808NetService.WebSocketRequest(request, p =>
             {
                 IsBusy = false;
@@ -213,7 +213,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 {
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
                 }
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
+            }, () => { IsBusy = false; ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
         }
     }
 }

@@ -441,8 +441,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             }
 
             // Success needs a parseable reply with ErrorCode 0; anything else shows the failure
-            // tip. The second callback runs when no reply arrives within 30000 ms, and it does not
-            // reset IsBusy.
+            // tip. The second callback runs when no reply arrives within 30000 ms, and it also
+            // resets IsBusy.
             _jt808NetService.WebSocketRequest(request, p =>
             {
                 IsBusy = false;
@@ -455,7 +455,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 {
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
                 }
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
+            }, () =>
+            {
+                IsBusy = false;
+                ShowTip(ResourceHelper.FindKey("SaveFailed"));
+            }, 30000);
         }
 
         /// <summary>
@@ -526,7 +530,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 {
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
                 }
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
+            }, () =>
+            {
+                IsBusy = false;
+                ShowTip(ResourceHelper.FindKey("SaveFailed"));
+            }, 30000);
         }
     }
 }

@@ -120,8 +120,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                           };
             request.Params.DiffMemberClone(CurrentData);
 
-            // Success needs a parseable reply with ErrorCode 0; on a 30000 ms timeout only the
-            // failure tip is shown and IsBusy is not reset.
+            // Success needs a parseable reply with ErrorCode 0; on a 30000 ms timeout the
+            // failure tip is shown and IsBusy is reset.
             _jt808NetService.WebSocketRequest(request, p =>
             {
                 IsBusy = false;
@@ -134,7 +134,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 {
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
                 }
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
+            }, () => { IsBusy = false; ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
         }
     }
 }

@@ -131,7 +131,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                     ShowTip(ResourceHelper.FindKey("SaveSuccess"));
                 else
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30 * 1000);
+            }, () => { IsBusy = false; ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30 * 1000);
         }
 
         #endregion

@@ -345,12 +345,12 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             dev0 = dev0 ^ CurrentData.CanSingleCanId;
 
 
-            // A plate number and MAC belong to one terminal, so they are blanked for multi-device
-            // sends.
+            // A plate number and MAC belong to one terminal, so they are blanked unless the only
+            // target is the loaded terminal.
             var plateNumber = CurrentData.PlateNumber;
             var mac = CurrentData.Mac.MacToHex();
             // 多选下发时，不需要下发车牌号和mac地址
-            if (devs.Count > 1)
+            if (devs.Count > 1 || devs[0] != _devId)
             {
                 plateNumber = string.Empty;
                 mac = string.Empty;
@@ -400,7 +400,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                     ShowTip(ResourceHelper.FindKey("SaveSuccess"));
                 else
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30 * 1000);
+            }, () => { IsBusy = false; ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30 * 1000);
         }
     }
 }

@@ -276,7 +276,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
-                // On this failure path IsBusy is not cleared here, unlike in the reply handler.
+                // On this failure path IsBusy is cleared here, as in the reply handler.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             });
         }

@@ -235,7 +235,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
-                // This handler shows the failure notice but leaves IsBusy unchanged.
+                // This handler clears IsBusy and shows the failure notice.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             });
         }

@@ -153,8 +153,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
 
         private void SaveToDevice(List<string> devs)
         {
-            // The base OnSave runs first; every path below clears IsBusy again except the timeout
-            // callback.
+            // The base OnSave runs first; every path below clears IsBusy again.
             base.OnSave();
 
             // An empty or null selection sends nothing.
@@ -195,8 +194,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
-                // On timeout after 30000 ms the failure tip is shown, but IsBusy is not reset
-                // here.
+                // On timeout after 30000 ms IsBusy is reset and the failure tip is shown.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, 30000);
         }

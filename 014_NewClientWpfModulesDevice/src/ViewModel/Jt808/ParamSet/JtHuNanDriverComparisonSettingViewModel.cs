@@ -131,7 +131,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
-                // Timeout shows the failure tip without clearing IsBusy.
+                // Timeout clears IsBusy and shows the failure tip.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, 30000);
         }

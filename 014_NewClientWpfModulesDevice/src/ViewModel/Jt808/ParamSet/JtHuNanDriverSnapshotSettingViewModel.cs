@@ -141,8 +141,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
-                // The 30000 ms timeout path shows failure and leaves IsBusy as set by the base
-                // save.
+                // The 30000 ms timeout path clears IsBusy and shows failure.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, 30000);
         }

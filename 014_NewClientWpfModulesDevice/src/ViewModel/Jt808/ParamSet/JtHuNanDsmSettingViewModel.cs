@@ -158,8 +158,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
 
         private void SaveToDevice(List<string> devs)
         {
-            // The base call is expected to set IsBusy; every exit path below clears it, except the
-            // timeout callback.
+            // The base call is expected to set IsBusy; every exit path below clears it.
             base.OnSave();
             // An empty selection sends nothing and only clears the busy state.
             if (devs == null || !devs.Any())
@@ -198,7 +197,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 {
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
                 }
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
+            }, () => { IsBusy = false; ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
         }
     }
 }

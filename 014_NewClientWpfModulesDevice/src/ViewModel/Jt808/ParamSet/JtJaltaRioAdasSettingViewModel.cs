@@ -179,7 +179,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             requestModel.Params.DiffMemberClone<JaltaRioAdasParamsModel, JtJaltaRioAdasModel>(CurrentData);
             _jt808NetService.WebSocketRequest(requestModel, (p) =>
             {
-                // Cleared only when a reply arrives. The timeout path leaves IsBusy as it is.
+                // Cleared when a reply arrives. The timeout path clears it as well.
                 IsBusy = false;
                 var result = JsonHelper.DeserializeJsonToObject<CommonResultModel>(p);
                 if (result != null && result.ErrorCode == 0)
@@ -193,6 +193,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             }, () =>
             {
                 // Runs when no reply comes within 30000 ms.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, 30000);
         }

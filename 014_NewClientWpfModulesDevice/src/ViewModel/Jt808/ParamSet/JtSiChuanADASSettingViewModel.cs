@@ -283,7 +283,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet {
             };
             // Sends the current values, not-modified entries included.
             p.Params.SiChuanAdas.DiffMemberClone(CurrentData);
-            // The timeout handler only shows the failure tip and leaves IsBusy as it is. The reply
+            // The timeout handler clears IsBusy and shows the failure tip. The reply
             // counts as a success only when it parses and its ErrorCode is 0.
             _jt808NetService.WebSocketRequest(p, s => {
                 IsBusy = false;
@@ -294,7 +294,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet {
                 else {
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
                 }
-            }, () => ShowTip(ResourceHelper.FindKey("SaveFailed")), 30000);
+            }, () => {
+                IsBusy = false;
+                ShowTip(ResourceHelper.FindKey("SaveFailed"));
+            }, 30000);
         }
 
         #endregion override

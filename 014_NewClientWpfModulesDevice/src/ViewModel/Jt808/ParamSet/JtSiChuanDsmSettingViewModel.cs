@@ -286,7 +286,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet {
             p.Params.DsmParams.DiffMemberClone(CurrentData);
             p.Params.DsmParams.NoDrivingStartTime = CurrentData.NoDriveStartTime.ToString("HH:mm:ss");
             p.Params.DsmParams.NoDrivingEndTime = CurrentData.NoDriveEndTime.ToString("HH:mm:ss");
-            // The timeout handler leaves IsBusy unchanged. Success needs a reply that parses and
+            // The timeout handler also clears IsBusy. Success needs a reply that parses and
             // has ErrorCode 0.
             _jt808NetService.WebSocketRequest(p, s => {
                 IsBusy = false;
@@ -297,7 +297,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet {
                 else {
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
                 }
-            }, () => ShowTip(ResourceHelper.FindKey("SaveFailed")), 30000);
+            }, () => {
+                IsBusy = false;
+                ShowTip(ResourceHelper.FindKey("SaveFailed"));
+            }, 30000);
         }
 
         #endregion override

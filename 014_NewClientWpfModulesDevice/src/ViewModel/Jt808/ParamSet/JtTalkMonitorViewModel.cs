@@ -226,8 +226,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 Content = "JtTalkMonitor SaveToDevice(" + devIds + ") params: " +
                           JsonHelper.SerializeObject(rt.Params)
             });
-            // The first callback handles a reply and the second handles the request failing. Only
-            // the reply path clears IsBusy.
+            // The first callback handles a reply and the second handles the request failing. Both
+            // paths clear IsBusy.
             _jt808NetService.WebSocketRequest(rt, p =>
             {
                 IsBusy = false; // 收到响应，修改限制标识
@@ -241,6 +241,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, () =>
             {
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             });
         }

@@ -180,8 +180,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             // Fills the request from the edited values. Fields left at the "not modified" value
             // tell the device to keep its own setting.
             rt.Params.DiffMemberClone(CurrentData);
-            // Only a parsed reply with ErrorCode 0 counts as success. IsBusy is cleared only when
-            // a reply arrives.
+            // Only a parsed reply with ErrorCode 0 counts as success. IsBusy is cleared when a
+            // reply arrives or the request fails.
             _jt808NetService.WebSocketRequest(rt, p =>
             {
                 IsBusy = false; // 收到响应，修改限制标识
@@ -193,6 +193,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, () =>
             {
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             });
         }

@@ -208,7 +208,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             // "commonSetJT808Properties" command, not at the top level of Params.
             rt.Params.VehicleFailure.DiffMemberClone(CurrentData);
             // Only a parsed reply with ErrorCode 0 is reported as success. The failure callback
-            // shows a tip but leaves IsBusy as it is.
+            // shows a tip and clears IsBusy.
             _jt808NetService.WebSocketRequest(rt, p =>
             {
                 IsBusy = false; // 收到响应，修改限制标识
@@ -220,6 +220,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, () =>
             {
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             });
         }

@@ -395,6 +395,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, 30 * 1000);
         }
@@ -492,6 +493,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, 30 * 1000);
         }

@@ -226,7 +226,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
-                // On failure, only the tip is shown.
+                // On failure, the busy state is cleared and the tip is shown.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, 30 * 1000);
         }

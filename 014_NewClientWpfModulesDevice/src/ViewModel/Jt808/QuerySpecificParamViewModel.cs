@@ -879,7 +879,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 }
                 if (t2.Length > 2)
                 {
-                    resultValue = string.Format("{0}[{1}]", "非关键报警:", t2);
+                    resultValue += string.Format("{0}[{1}]", "非关键报警:", t2);
                 }
             }
             else if (key == 100)
@@ -925,7 +925,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 resultValue += string.Format(tz1, zVal);
 
                 tz1 = "定时时间间隔:{0}";
-                uint f16 = (stateBits >> 16) & 0xFFFE;
+                uint f16 = (stateBits >> 17) & 0x7FFF;
                 resultValue += string.Format(tz1, f16);
             }
             else if (key == 101)
@@ -973,7 +973,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 resultValue += string.Format(ccc3, zVal);
 
                 ccc3 = "定距距离间隔:{0}";
-                uint f16 = (stateBits >> 16) & 0xFFFE;
+                uint f16 = (stateBits >> 17) & 0x7FFF;
                 resultValue += string.Format(ccc3, f16);
             }
             else if (key == 144)

@@ -580,9 +580,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                         ServerAddress = this.LinkServerAddress,
                     };
 
-                    // This command has no try/catch, so the port and minute fields must be
-                    // numeric, because int.Parse throws on other text. Both ports must be from 1
-                    // to 65535.
+                    // This command has no try/catch, so port and minute text that is not numeric
+                    // is reported as out of range. Both ports must be from 1 to 65535.
                     if (string.IsNullOrEmpty(LinkServerAddress))
                     {
                         this.LinkTipMsg = ResourceHelper.FindKey("ServerIpNotEmpty");
@@ -591,7 +590,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
 
                     if (!string.IsNullOrEmpty(this.LinkTcpPort))
                     {
-                        linkServerModel2.TcpPort = int.Parse(this.LinkTcpPort);
+                        int tcpPort;
+                        linkServerModel2.TcpPort = int.TryParse(this.LinkTcpPort, out tcpPort) ? tcpPort : 0;
 
                         if (linkServerModel2.TcpPort < 1 || linkServerModel2.TcpPort > 65535)
                         {
@@ -608,7 +608,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
 
                     if (!string.IsNullOrEmpty(this.LinkUdpPort))
                     {
-                        linkServerModel2.UdpPort = int.Parse(this.LinkUdpPort);
+                        int udpPort;
+                        linkServerModel2.UdpPort = int.TryParse(this.LinkUdpPort, out udpPort) ? udpPort : 0;
                         if (linkServerModel2.UdpPort < 1 || linkServerModel2.UdpPort > 65535)
                         {
                             this.LinkTipMsg = ResourceHelper.FindKey("Jt808_TerminalControl_PortOutOfRange");
@@ -623,8 +624,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
 
                     if (!string.IsNullOrEmpty(this.LinkReturnMinute))
                     {
-                        int minute = int.Parse(this.LinkReturnMinute);
-                        if (minute < 0 || minute > 65535)
+                        int minute;
+                        if (!int.TryParse(this.LinkReturnMinute, out minute) || minute < 0 || minute > 65535)
                         {
                             this.LinkTipMsg = ResourceHelper.FindKey("Jt808_TerminalControl_TimeLimitOutOfRange");
                             return;

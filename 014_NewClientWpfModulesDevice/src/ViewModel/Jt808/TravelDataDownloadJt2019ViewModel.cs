@@ -44,6 +44,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
         private uint _InitialMileage;
         private bool urgentSelected;
         private string tipMsg;
+        private SubscriptionToken resultToken;
 
         public TravelDataDownloadJt2019ViewModel(string devID)
         {
@@ -229,10 +230,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
         /// </summary>
         private void Subscribe()
         {
-            // This runs on the UI thread because the handler publishes tip windows. The true
-            // argument makes the aggregator hold the handler strongly, so it does not depend on
-            // this view model being referenced elsewhere.
-            eventAggregator.GetEvent<ShowDrivingParameterSetResult>().Subscribe(p =>
+            // This runs on the UI thread because the handler publishes tip windows. The false
+            // argument makes the aggregator hold the handler weakly, and Cancel removes it, so a
+            // closed dialog is not kept alive by the aggregator.
+            resultToken = eventAggregator.GetEvent<ShowDrivingParameterSetResult>().Subscribe(p =>
             {
                 //解析Json数据，判断命令是否发送成功
                 ResponseBaseModel model = JsonHelper.DeserializeJsonToObject<ResponseBaseModel>(p);
@@ -246,7 +247,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 {
                     this.ShowTipMsg(ResourceHelper.FindKey("Jt808_PopUp_SendFail"));
                 }
-            }, ThreadOption.UIThread, true);
+            }, ThreadOption.UIThread, false);
         }
 
 
@@ -466,6 +467,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             {
                 // Closing is left to whoever listens for CloseSelectDeviceEvent, and the empty
                 // string is the whole payload.
+                this.eventAggregator.GetEvent<ShowDrivingParameterSetResult>().Unsubscribe(resultToken);
                 this.eventAggregator.GetEvent<CloseSelectDeviceEvent>().Publish(string.Empty);
             });
 

@@ -492,7 +492,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
         {
             LoadCommand = new DelegateCommand(() =>
             {
-                // IsBusy is set back to false only in HnadelJsonStr.
+                // IsBusy is set back to false in HnadelJsonStr, or when the report request fails.
                 IsBusy = true;
                 var request = new VechileReportModel();
                 // The reply's "message" is compared with "OK" case-insensitively. Any other text
@@ -510,6 +510,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                         }
                         else
                         {
+                            IsBusy = false;
                             _eventAggregator.GetEvent<ShowTipEvent>().Publish(new TipWindowViewModel()
                             {
                                 Message = m["message"].ToString()
@@ -518,6 +519,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     });
                 }, () =>
                 {
+                    DispatcherHelper.CheckBeginInvokeOnUI(() => IsBusy = false);
                     _eventAggregator.GetEvent<ShowTipEvent>().Publish(new TipWindowViewModel()
                     {
                         Message = "下发失败"

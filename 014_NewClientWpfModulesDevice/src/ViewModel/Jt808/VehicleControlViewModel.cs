@@ -205,7 +205,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 else if (ControlCode == (int)VechileControlType.Lockall)
                 {
                     //锁定所有
-                    ControlCode = (int)VechileControlType.Unlockall;
+                    param = (int)VechileControlType.Lockoil;
                     logCaption = $"{ResourceHelper.FindKey("Jt808_PopUp_LockDoor")} JT2019";
                 }
             }

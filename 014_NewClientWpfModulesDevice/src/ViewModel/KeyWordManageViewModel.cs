@@ -183,6 +183,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 var dynOB = JsonConvert.DeserializeObject<ResponseBaseModel>(p);
                 if (dynOB != null && dynOB.ErrorCode == 0)
                 {
+                    if (devices.Any(d => Convert.ToString(d.NodeId) == _devId))
                     foreach (KeyWordModel kw in keywords)
                     {
                         // Keywords already on the terminal list are matched by Id and refreshed in

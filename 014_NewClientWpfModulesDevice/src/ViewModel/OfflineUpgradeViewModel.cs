@@ -454,6 +454,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         SetEnable = true;
 
                     }
+                    else
+                    {
+                        SetEnable = false;
+                        SaveToOtherEnable = false;
+                    }
                 });
             });
         }

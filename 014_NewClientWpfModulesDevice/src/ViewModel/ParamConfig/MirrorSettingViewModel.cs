@@ -16,6 +16,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.ParamConfig
         public MirrorSettingViewModel()
         {
             CurrentData = new MirrorSetModel();
+            JTCurrentData = new JTMirrorSetModel();
             InitDataSource();
         }
 

@@ -35,7 +35,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             this._appGlobalData = CommonServiceLocator.ServiceLocator.Current.GetInstance<AppGlobalData>();
             this._eventAggregator = CommonServiceLocator.ServiceLocator.Current.GetInstance<IEventAggregator>();
         }
-        public void GetToken(Action<bool> OnGetToken)
+        public async void GetToken(Action<bool> OnGetToken)
         {
             var appGData = CommonServiceLocator.ServiceLocator.Current
               .GetInstance<AppGlobalData>();
@@ -45,10 +45,12 @@ namespace NewClientWpf.Modules.Device.ViewModel
         
             if(string.IsNullOrEmpty(CurrToken))
             {
-                Login(currBaseUrl, UserHelper.Instance.CurrentUser.UserName, UserHelper.Instance.CurrentUsrPwd);
+                var loginOk = await Login(currBaseUrl, UserHelper.Instance.CurrentUser.UserName, UserHelper.Instance.CurrentUsrPwd);
                 if (OnGetToken != null)
-                    OnGetToken(true);
+                    OnGetToken(loginOk);
             }
+            else if (OnGetToken != null)
+                OnGetToken(true);
         }
 
         public async Task<UploadFileResult> UpLoadImgList(List<string> lsImgs, string urlBase, string token,Action<bool, string,bool> OnActionResult)
@@ -113,6 +115,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
                                 {
                                     ShowTip(ResourceHelper.FindKey("BlackListPicUpLoadFail"));
                                 }
+                                if (null != OnActionResult)
+                                    OnActionResult(false, ResourceHelper.FindKey("BlackListPicUpLoadFail"), image == lsImgs[lsImgs.Count - 1]);
                             }
 
                         }
@@ -325,6 +329,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
                                 OnActionResult(false, string.Format("Code: {0}", result));
                     }
                 }
+                else if (null != OnActionResult)
+                    OnActionResult(false, string.Format("Code: {0}", (int)response.StatusCode));
             }
             catch (Exception e)
             {
@@ -388,6 +394,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
                             OnActionResult(false, string.Format("Code: {0}", result), isLast);
                     }
                 }
+                else if (null != OnActionResult)
+                    OnActionResult(false, string.Format("Code: {0}", (int)response.StatusCode), isLast);
             }
             catch (Exception e)
             {

@@ -137,7 +137,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 });
                 // A result with no Data list is treated the same as a null result. TotalCount was
                 // already posted as 0 in that case.
-                rlt?.Data.ForEach(item =>
+                rlt?.Data?.ForEach(item =>
                 {
                     // Only FaceSource values 0 and 1 get a description. Any other value leaves it
                     // empty.

@@ -25,9 +25,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
     {
         /// <summary>
         /// Static so the delegate handed to native code stays referenced and is not collected while
-        /// sends are pending; each new instance overwrites it.
+        /// sends are pending; each new instance overwrites it, and every delegate is also kept in the
+        /// list below so earlier ones stay referenced.
         /// </summary>
         private static NetApi.FUNMCMsgCB _sendTextCallback;
+        private static readonly List<NetApi.FUNMCMsgCB> _sendTextCallbacks = new List<NetApi.FUNMCMsgCB>();
         private readonly Func<bool> _canExecute;
         private readonly List<TtsDevModel> _localCache = new List<TtsDevModel>();
         private IEventAggregator _eventAggregator;
@@ -46,6 +48,10 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // The callback may run on a native thread, so every UI-bound change inside it is
             // marshalled through the dispatcher.
             _sendTextCallback = SendTextCallback;
+            lock (_sendTextCallbacks)
+            {
+                _sendTextCallbacks.Add(_sendTextCallback);
+            }
             _canExecute = () => !string.IsNullOrEmpty(SendText);
             InitIoc();
             InitCommand();

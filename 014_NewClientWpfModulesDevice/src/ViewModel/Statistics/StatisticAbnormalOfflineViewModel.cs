@@ -56,11 +56,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         /// </summary>
         private int _jsonDownGpsHandle;
         /// <summary>
-        /// Held in a static field so the delegate passed to native code stays referenced for as
-        /// long as the download can call back. A local delegate could be garbage collected while
-        /// still registered.
+        /// Held in a field so the delegate passed to native code stays referenced as long as
+        /// this view model is. A local delegate could be garbage collected while still
+        /// registered.
         /// </summary>
-        private static NetApi.FUNDownJsonCB _gpsFunDownJsonCb;
+        private NetApi.FUNDownJsonCB _gpsFunDownJsonCb;
 
         /// <summary>
         /// 开始时间
@@ -83,8 +83,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
             AlarmDataSource = new ObservableCollection<StatisticsAbnormalOfflineModel>();
             ExportDesc = $"{ResourceHelper.FindKey("Export")}({AlarmDataSource.Count})";
 
-            // Each new instance replaces the shared static delegate, so it always points at the
-            // most recently built view model.
+            // Each instance keeps its own delegate, so results reach the view model that asked.
             _gpsFunDownJsonCb = OnDownGpsJsonCb;
 
             // By default the range runs from 30 minutes ago to 23:59:59 today. For example, at
@@ -190,8 +189,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         /// </summary>
         private void OnSearch()
         {
-            // Ignores a repeated search while one is running. The flag is only cleared in
-            // ReleaseDownGpsJsonInfo, after the download ends or fails.
+            // Ignores a repeated search while one is running. The flag is cleared in
+            // ReleaseDownGpsJsonInfo, after the download ends or fails, or when opening fails.
             if (_isLoading)
             {
                 return;
@@ -349,6 +348,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                         ReleaseDownGpsJsonInfo();
                     }
                 }
+                else
+                {
+                    _isLoading = false;
+                    DispatcherHelper.CheckBeginInvokeOnUI(() => IsBusy = false);
+                }
             }
 
             #endregion
@@ -357,7 +361,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         /// <summary>
         /// Called by the download library for each download event: data chunks, then completion or
         /// failure. DATA appends rows and pushes them to the UI, while OVER and FAILED only release
-        /// the handle. IsBusy is cleared only when a data chunk arrives.
+        /// the handle. IsBusy is cleared when a data chunk arrives or the handle is released.
         /// </summary>
         private void OnDownGpsJsonCb(int nType, IntPtr pData, int nDataLen, IntPtr pUsr)
         {
@@ -380,6 +384,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                 // Index numbering starts at 1 for each chunk and counts only devices found
                 // locally. Rows for unknown device ids are skipped without using up a number.
                 var j = 1;
+                var chunk = new List<StatisticsAbnormalOfflineModel>();
                 data?.ToList().ForEach(t =>
                 {
                     var id = t.GetToken<string>("$.DevIDNO");
@@ -398,18 +403,18 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                         GroupName = DeviceManager.Instance.GetGroup(device.nGroup)?.Name,
                         OfflineTimes = count
                     };
-                    // This runs on the download callback thread. _alarmVehicles is only cleared
-                    // again in OnSearch on the UI thread.
-                    _alarmVehicles.Add(alarm);
+                    // This runs on the download callback thread, so rows are collected per chunk
+                    // and _alarmVehicles is only touched on the UI thread.
+                    chunk.Add(alarm);
                 });
 
                 // ObservableCollection bound to the view must be changed on the UI thread. The
                 // callback thread only builds the list and then hands it over.
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
-                    // The whole _alarmVehicles list is added each time, so if several data chunks
-                    // arrive, rows from earlier chunks are added again.
-                    AlarmDataSource.AddRange(_alarmVehicles);
+                    // Only the rows of this chunk are added, so earlier chunks are not repeated.
+                    _alarmVehicles.AddRange(chunk);
+                    AlarmDataSource.AddRange(chunk);
                     IsBusy = false;
                     ExportDesc = $"{ResourceHelper.FindKey("Export")}({AlarmDataSource.Count})";
                 });
@@ -444,6 +449,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                 // Cleared even when the handle was already 0, so the next search is unblocked
                 // after any kind of completion.
                 _isLoading = false;
+                DispatcherHelper.CheckBeginInvokeOnUI(() => IsBusy = false);
             });
         }
     }

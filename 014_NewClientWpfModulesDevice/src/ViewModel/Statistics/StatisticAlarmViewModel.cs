@@ -177,7 +177,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         public override async void OnLoaded()
         {
             // Guards against a second load starting while one is still running; the flag is
-            // cleared at the end of LoadAlarmVehicles.
+            // cleared when the load finishes, whether or not it succeeds.
             if (_isLoading) return;
             _isLoading = true;
             IsBusy = true;
@@ -185,14 +185,25 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
             // Index numbering restarts at 1.
             _alarmVehicles.Clear();
             AlarmDataSource.Clear();
-            await Task.Run(() =>
+            try
             {
-                LoadAlarmVehicles();
-            });
-            // Runs back on the UI thread after the await, so the observable collection is filled
-            // there.
-            AlarmDataSource.AddRange(_alarmVehicles);
-            IsBusy = false;
+                await Task.Run(() =>
+                {
+                    LoadAlarmVehicles();
+                });
+                // Runs back on the UI thread after the await, so the observable collection is filled
+                // there.
+                AlarmDataSource.AddRange(_alarmVehicles);
+            }
+            catch (Exception ex)
+            {
+                ShowTip(ex.Message);
+            }
+            finally
+            {
+                _isLoading = false;
+                IsBusy = false;
+            }
             ExportDesc = $"{ResourceHelper.FindKey("Export")}({AlarmDataSource.Count})";
         }
 

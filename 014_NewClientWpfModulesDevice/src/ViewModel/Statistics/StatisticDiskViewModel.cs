@@ -228,7 +228,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         public override async void OnLoaded()
         {
             // Guards against a second load starting while one is still running; the flag is
-            // cleared at the end of LoadDiskVehicles.
+            // cleared when the load finishes, whether or not it succeeds.
             if (_isLoading)
             {
                 return;
@@ -242,16 +242,26 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
 
             // The scan runs off the UI thread; the observable collection is only filled after the
             // await, back on the calling context.
-            await Task.Run(() =>
+            try
             {
-                LoadDiskVehicles();
-            });
+                await Task.Run(() =>
+                {
+                    LoadDiskVehicles();
+                });
 
-            // If LoadDiskVehicles throws, this and the lines below never run, and _isLoading stays
-            // true, so later loads return early.
-            DiskAlarmDataSource.AddRange(_diskAlarmVehicles);
-
-            IsBusy = false;
+                // If LoadDiskVehicles throws, the list stays empty, and the flags are still cleared
+                // below so later loads can run.
+                DiskAlarmDataSource.AddRange(_diskAlarmVehicles);
+            }
+            catch (Exception)
+            {
+                // A failed scan leaves the list empty.
+            }
+            finally
+            {
+                _isLoading = false;
+                IsBusy = false;
+            }
             ExportDesc = $"{ResourceHelper.FindKey("Export")}({DiskAlarmDataSource.Count})";
         }
 
@@ -336,7 +346,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     Location = device.Location,
                     Spd = device.Spd,
                     Remark = device.Remark,
-                    AlarmInfo = device.AlarmInfo,
+                    AlarmInfo = alarmInfo,
                     GpsStatus = device.GPSStatu
                 });
             });

@@ -236,7 +236,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         public override async void OnLoaded()
         {
             // Guards against a second load while one is running; the flag is cleared at the end of
-            // LoadGpsInvalidVehicles.
+            // LoadGpsInvalidVehicles, or below when it throws.
             if (_isLoading)
             {
                 return;
@@ -249,13 +249,20 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
 
             // The scan runs off the UI thread; the observable collection is only filled after the
             // await.
-            await Task.Run(() =>
+            try
             {
-                LoadGpsInvalidVehicles();
-            });
+                await Task.Run(() =>
+                {
+                    LoadGpsInvalidVehicles();
+                });
+            }
+            catch (Exception)
+            {
+                _isLoading = false;
+            }
 
-            // If the scan throws, this never runs and _isLoading stays true, so later loads return
-            // early.
+            // If the scan throws, the rows collected so far are still shown and the flag is cleared
+            // so a later load can run.
             GpsInvalidDataSource.AddRange(_gpsInvalidVehicles);
 
             IsBusy = false;

@@ -568,8 +568,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         {
                             List<DeviceModel> addInfo = new List<DeviceModel>();
                             // This splits the changed ids the same way as the group load. A single
-                            // unknown id is added as null here, and reading its properties in the
-                            // loops below would then throw.
+                            // id unknown to DeviceManager is left out, like unknown ids in a list.
                             if (model.Devidnos.Contains(","))
                             {
                                 var devs = model.Devidnos.Split(',');
@@ -586,7 +585,10 @@ namespace NewClientWpf.Modules.Device.ViewModel
                             else if (!string.IsNullOrEmpty(model.Devidnos))
                             {
                                 var dev = DeviceManager.Instance.GetDevice(model.Devidnos);
-                                addInfo.Add(dev);
+                                if (dev != null)
+                                {
+                                    addInfo.Add(dev);
+                                }
                             }
 
                             ObservableCollection<TalkBackGroupDataModel> childs = new ObservableCollection<TalkBackGroupDataModel>();
@@ -712,10 +714,12 @@ namespace NewClientWpf.Modules.Device.ViewModel
                             }
                             else
                             {
-                                // A single id is looked up without a null check; an id unknown to
-                                // DeviceManager makes the icon loop below throw.
+                                // A single id unknown to DeviceManager is left out of the group.
                                 var dev = DeviceManager.Instance.GetDevice(model.Devidnos);
-                                addInfo.Add(dev);
+                                if (dev != null)
+                                {
+                                    addInfo.Add(dev);
+                                }
                             }
 
                             ObservableCollection<TalkBackGroupDataModel> childs = new ObservableCollection<TalkBackGroupDataModel>();

@@ -165,11 +165,14 @@ namespace NewClientWpf.Modules.Device.ViewModel
             if (model == null) return;
             if (_currentDevId == model.DevId && IsTalkingBack)
                 return;
+            var prevDevId = _currentDevId;
+            var prevDevice = CurrentDevice;
+            var prevTip = TalkBackStatusTip;
             _currentDevId = model.DevId;
             CurrentDevice = model.DevName;
             TalkBackStatusTip = ResourceHelper.FindKey("AudioDevRequesting");
             // Set before starting so the status shows "requesting" during the attempt, and reset
-            // if the start fails.
+            // if the start fails while no other session is open.
             IsTalkingBack = true;
             if (StartTalkback(model.DevId) != 0)
             {
@@ -178,8 +181,17 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     Message = ResourceHelper.FindKey("TalkbackOpenErr"),
                     ShowConfirm = true
                 });
-                TalkBackStatusTip = string.Empty;
-                IsTalkingBack = false;
+                if (_talkbackHandle != 0)
+                {
+                    _currentDevId = prevDevId;
+                    CurrentDevice = prevDevice;
+                    TalkBackStatusTip = prevTip;
+                }
+                else
+                {
+                    TalkBackStatusTip = string.Empty;
+                    IsTalkingBack = false;
+                }
             }
             else
             {
@@ -429,6 +441,9 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // If this device is already talking, the method returns before showing it on the map.
             if (_currentDevId == model.DevId && IsTalkingBack)
                 return;
+            var prevDevId = _currentDevId;
+            var prevDevice = CurrentDevice;
+            var prevTip = TalkBackStatusTip;
             _currentDevId = model.DevId;
             CurrentDevice = model.DevName;
             TalkBackStatusTip = ResourceHelper.FindKey("AudioDevRequesting");
@@ -440,8 +455,17 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     Message = ResourceHelper.FindKey("TalkbackOpenErr"),
                     ShowConfirm = true
                 });
-                TalkBackStatusTip = string.Empty;
-                IsTalkingBack = false;
+                if (_talkbackHandle != 0)
+                {
+                    _currentDevId = prevDevId;
+                    CurrentDevice = prevDevice;
+                    TalkBackStatusTip = prevTip;
+                }
+                else
+                {
+                    TalkBackStatusTip = string.Empty;
+                    IsTalkingBack = false;
+                }
             }
             else
             {

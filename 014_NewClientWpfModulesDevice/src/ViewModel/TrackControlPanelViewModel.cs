@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -82,6 +83,14 @@ namespace NewClientWpf.Modules.Device.ViewModel
         ///     选择的界栏
         /// </summary>
         private MarkerModel _selectedItem;
+        /// <summary>
+        ///     正在删除的界栏
+        /// </summary>
+        private MarkerModel _deletingItem;
+        /// <summary>
+        ///     等待保存的界栏
+        /// </summary>
+        private readonly Queue<MarkerJsonModel> _pendingSaveModels = new Queue<MarkerJsonModel>();
         /// <summary>
         ///     用于保存地图tab名称的列表
         /// </summary>
@@ -427,6 +436,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // confirms in DeleteMarkerCallback.
             _eventAggregator.GetEvent<RemoveFenceEvent>().Publish(_selectedItem.MarkerId);
             CommonHelper.Info(string.Format("on delete marker: id:{0},name:{1}", _selectedItem.MarkerId, _selectedItem.MarkerName));
+            _deletingItem = _selectedItem;
             int handle = 0;
             // A nonzero return means the request was not sent. The fence is already off the map
             // but stays in the lists.
@@ -659,11 +669,26 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 model.TabTypeDesc = CommonHelper.GetTabTypeName(model.TabType);
                 model.MarkerTypeDesc = jsonObj.GetToken<string>("$.data.remark");
                 // A visible fence is redrawn by removing it and showing it again with the new
-                // data. The cached _jsonModels entry is not updated here.
+                // data. The cached _jsonModels entry takes the edited fields first; its share flag
+                // and zoom stay as they were.
+                MarkerJsonModel jsonModel = MarkerDto.ConvertOtJson(model);
+                MarkerJsonModel cachedModel;
+                if (_jsonModels.TryGetValue(markerId, out cachedModel))
+                {
+                    cachedModel.MarkerName = jsonModel.MarkerName;
+                    cachedModel.TabType = jsonModel.TabType;
+                    cachedModel.TabTypeDesc = jsonModel.TabTypeDesc;
+                    cachedModel.MarkerDesc = jsonModel.MarkerDesc;
+                    cachedModel.Longitude = jsonModel.Longitude;
+                    cachedModel.Latitude = jsonModel.Latitude;
+                    cachedModel.MarkerColor = jsonModel.MarkerColor;
+                    cachedModel.Radius = jsonModel.Radius;
+                    cachedModel.StatusDesc = jsonModel.StatusDesc;
+                }
                 if (model.IsChecked)
                 {
                     _eventAggregator.GetEvent<RemoveFenceEvent>().Publish(markerId);
-                    _eventAggregator.GetEvent<ShowFenceEvent>().Publish(MarkerDto.ConvertOtJson(model));
+                    _eventAggregator.GetEvent<ShowFenceEvent>().Publish(jsonModel);
                 }
             }
             //删除界栏
@@ -755,6 +780,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
         /// <param name="model"></param>
         private void SaveMarkerEx(MarkerJsonModel model)
         {
+            if (_lngLatDataPtr != IntPtr.Zero)
+            {
+                _pendingSaveModels.Enqueue(model);
+                return;
+            }
             // Buffer is sized to the unmanaged GPSMapMarkerEx_S and filled field by field in the
             // exact order and width the native struct expects; reordering or resizing any write
             // shifts every later field. Fields: id, marker type, tab type, user id, share flag,
@@ -843,8 +873,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
             offset = 0;
             for (int i = 0; i < jingDuArray.Length; i++)
             {
-                var gcjJingDu = Convert.ToSingle(jingDuArray[i]);
-                var gcjWeiDu = Convert.ToSingle(weiDuArray[i]);
+                var gcjJingDu = Convert.ToSingle(jingDuArray[i], CultureInfo.InvariantCulture);
+                var gcjWeiDu = Convert.ToSingle(weiDuArray[i], CultureInfo.InvariantCulture);
                 var jingDuData = BitConverter.GetBytes(gcjJingDu);
                 Array.Copy(jingDuData, 0, lngLatData, offset, jingDuData.Length);
                 offset += jingDuData.Length;
@@ -872,6 +902,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 if (ret != 0)
                 {
                     ReleasePtr();
+                    DispatcherHelper.CheckBeginInvokeOnUI(SaveNextPendingMarker);
                     ShowTip(ResourceHelper.FindKey("EditFenceFailedTip"));
                 }
             });
@@ -936,12 +967,25 @@ namespace NewClientWpf.Modules.Device.ViewModel
             if (2 == nType)
             {
                 ReleasePtr();
+                DispatcherHelper.CheckBeginInvokeOnUI(SaveNextPendingMarker);
                 ShowTip(ResourceHelper.FindKey("EditFenceFailedTip"));
             }
             else if (3 == nType)
             {
                 ReleasePtr();
+                DispatcherHelper.CheckBeginInvokeOnUI(SaveNextPendingMarker);
                 ShowTip(ResourceHelper.FindKey("EditFenceSucTip"));
+            }
+        }
+
+        /// <summary>
+        /// 保存下一个等待保存的界栏
+        /// </summary>
+        private void SaveNextPendingMarker()
+        {
+            if (_pendingSaveModels.Count > 0)
+            {
+                SaveMarkerEx(_pendingSaveModels.Dequeue());
             }
         }
 
@@ -1066,8 +1110,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
         private void DeleteMarkerCallback(IntPtr pmsg, IntPtr pusr)
         {
             // Runs on the native callback thread; list changes are sent to the UI thread. It reads
-            // _selectedItem when the reply arrives, so selecting another row before then makes it
-            // log and remove that other fence.
+            // _deletingItem, the fence recorded when the delete was sent.
             GPSMCMsg_S msg = pmsg.IntPtrToStruct<GPSMCMsg_S>();
             string tipMessage = ResourceHelper.FindKey("DeleteMarkerFailed");
             if (msg.nResult == 0)
@@ -1076,24 +1119,24 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 _userLogService.WriteLog(
                         1,
                         9,
-                        String.Format("{0}", _selectedItem.MarkerId),
+                        String.Format("{0}", _deletingItem.MarkerId),
                         _appGlobalData.LocalAddr,
                         _appGlobalData.MacAddr,
                         //改成英文日志的时候直接显示拉框名称
-                        ResourceHelper.FindKey("Delete") + " " + _selectedItem.MarkerName,
+                        ResourceHelper.FindKey("Delete") + " " + _deletingItem.MarkerName,
                         _appGlobalData.PcLoginUsrName,
-                        _selectedItem.MarkerName);
+                        _deletingItem.MarkerName);
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
                     RemoveMarker();
                 });
-                _eventAggregator.GetEvent<DeleteFenceEvent>().Publish(_selectedItem.MarkerId);
+                _eventAggregator.GetEvent<DeleteFenceEvent>().Publish(_deletingItem.MarkerId);
                 tipMessage = ResourceHelper.FindKey("DeleteMarkerSuccess");
             }
             else
             {
                 CommonHelper.Info(string.Format("delete marker({0},{1}) failed,error code({2}),error message:{3}",
-                        _selectedItem.MarkerId, _selectedItem.MarkerName, msg.nResult,
+                        _deletingItem.MarkerId, _deletingItem.MarkerName, msg.nResult,
                         ErrorHelper.GetErrorString(msg.nResult)));
             }
             _eventAggregator.GetEvent<ShowTipEvent>()
@@ -1115,21 +1158,21 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // These type groups are the reverse of the add paths: types 10, 3 and 2 go to the area
             // list and everything not 1 goes to the line list, unlike the add paths that put 4 and
             // 9 in lines and the rest in areas.
-            _mapTabNames.Remove(_selectedItem.MarkerName);
-            if (_selectedItem.MarkerType == 1)
+            _mapTabNames.Remove(_deletingItem.MarkerName);
+            if (_deletingItem.MarkerType == 1)
             {
-                PointDataSource.Remove(_selectedItem);
+                PointDataSource.Remove(_deletingItem);
             }
-            else if (_selectedItem.MarkerType == 10 || _selectedItem.MarkerType == 3 || _selectedItem.MarkerType == 2)
+            else if (_deletingItem.MarkerType == 10 || _deletingItem.MarkerType == 3 || _deletingItem.MarkerType == 2)
             {
-                SideDataSource.Remove(_selectedItem);
+                SideDataSource.Remove(_deletingItem);
             }
             else
             {
-                LineDataSource.Remove(_selectedItem);
+                LineDataSource.Remove(_deletingItem);
             }
-            FenceHelper.Instance.FenceDict.Remove(_selectedItem.MarkerId);
-            _jsonModels.Remove(_selectedItem.MarkerId);
+            FenceHelper.Instance.FenceDict.Remove(_deletingItem.MarkerId);
+            _jsonModels.Remove(_deletingItem.MarkerId);
         }
 
         /// <summary>

@@ -355,7 +355,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                 Array.Copy(buffer, SourceBuffer, buffer.Length);
 
                 /*上传文件*/
-                upgradeType = (int)gpsDevUpgrade.nDevType;
                 fileMd5 = GetMd5(FilePath);
                 var fileInfo = new FileInfo(FilePath);
                 FUNMsgCB fun = UpFUNMsgCB;
@@ -368,6 +367,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                 // and module type below are written afterwards so that the fill cannot overwrite
                 // them.
                 NetApi.NETCLIENT_GetDevUpgradeFileInfo(FilePath, ref gpsDevUpgrade);
+                upgradeType = (int)gpsDevUpgrade.nDevType;
                 gpsDevUpgrade.nFileLength = Convert.ToInt32(fileInfo.Length);
                 gpsDevUpgrade.szVersion = SourceBuffer;
                 gpsDevUpgrade.nDevType = type;
@@ -395,6 +395,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                 fileNameThan48 = true;
 
                 NetApi.NETCLIENT_GetDevUpgradeFileInfoEx(FilePath, ref gPSDEVUpgradeFileEx_S);
+                upgradeType = (int)gPSDEVUpgradeFileEx_S.nDevType;
+                fileMd5 = GetMd5(FilePath);
 
                 gPSDEVUpgradeFileEx_S.nDevType = type;
                 var fileInfo = new FileInfo(FilePath);

@@ -464,12 +464,12 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
             if (AppHelper.Instance.GetSvrVersion() >= 8210924)
             {
                
-                NewClientWpf.Apis.NetApi.NETCLIENT_MCSetMulDevOflTaskAndLevel(pDevice, nDevCount, nFileID, nFileType,level, this.GetHandle(), new NewClientWpf.Apis.NetApi.FUNDownDataCB(MyFUNDownDataCBPLSet), ref nRet);
+                NewClientWpf.Apis.NetApi.NETCLIENT_MCSetMulDevOflTaskAndLevel(pDevice, nDevCount, nFileID, nFileType,level, this.GetHandle(), pClientRetUserPMSet, ref nRet);
                 CommonHelper.LogDebug("NETCLIENT_MCSetMulDevOflTaskAndLevel");
             }
             else
             {
-                NewClientWpf.Apis.NetApi.NETCLIENT_MCSetMulDevOflTask(pDevice, nDevCount, nFileID, nFileType, this.GetHandle(), new NewClientWpf.Apis.NetApi.FUNDownDataCB(MyFUNDownDataCBPLSet), ref nRet);
+                NewClientWpf.Apis.NetApi.NETCLIENT_MCSetMulDevOflTask(pDevice, nDevCount, nFileID, nFileType, this.GetHandle(), pClientRetUserPMSet, ref nRet);
 
             }
         }

@@ -279,6 +279,14 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // mask stays 0 and is passed on as 0.
             FileType = 0;
             FileTypes.Where(f => f.IsChecked).ToList().ForEach(r => FileType = BitHelper.BitSet(r.BitIndex, FileType));
+            // A handle still open from an earlier query is stopped and closed before a new one is
+            // opened.
+            if (_queryHistoryHandle != 0)
+            {
+                NetApi.NETCLIENT_StopDevOflTaskLog(_queryHistoryHandle);
+                NetApi.NETCLIENT_CloseDevOflTaskLog(_queryHistoryHandle);
+                _queryHistoryHandle = 0;
+            }
             // A nonzero code means no handle was opened, so the query is not configured or
             // started.
             var code = NetApi.NETCLIENT_OpenDevOflTaskLog(ref _queryHistoryHandle, _devId);
@@ -295,7 +303,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
             }
             else
             {
-                // On failure IsBusy has already been set to true and is not cleared here.
+                // On failure the busy state set above is cleared here.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SearchFailed"));
             }
         }

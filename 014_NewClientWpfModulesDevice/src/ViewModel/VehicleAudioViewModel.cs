@@ -508,6 +508,13 @@ namespace NewClientWpf.Modules.Device.ViewModel
         {
             // The channel index may be -1 when a whole device is picked rather than one of its
             // channels, and it is passed to the library as it is.
+            if (_audioHandle != 0)
+            {
+                StopAutoCloseCheckTimer();
+                _mediaNetService.RAStopRealAudio(_audioHandle);
+                _mediaNetService.RACloseRealAudio(_audioHandle);
+                _audioHandle = 0;
+            }
             _mediaNetService.RAOpenRealAudio(devId, chIndex, 0, 0, true, ref _audioHandle);
             _mediaNetService.RASetRAudioMsgCallBack(_audioHandle, this.GetHandle(), _monitorCallback);
             int rlt = _mediaNetService.RAStartRealAudio(_audioHandle);
@@ -536,7 +543,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
         private void StartBroadcast(List<string> devIds)
         {
             // Because of the OR, a non-empty list passes this check even while a broadcast handle
-            // is already open, and the open call below then overwrites that handle.
+            // is already open, and that session is closed before the open call below.
             if ((_broadcastHandle == 0 || devIds.Any()))
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
@@ -555,6 +562,12 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
                 // The devices are added after the callback is registered and before the start. A
                 // failed start releases every open session through ReleaseRealAudio.
+                if (_broadcastHandle != 0)
+                {
+                    _mediaNetService.BCStopBroadcast(_broadcastHandle);
+                    _mediaNetService.BCCloseBroadcast(_broadcastHandle);
+                    _broadcastHandle = 0;
+                }
                 _mediaNetService.BCOpenBroadcast(ref _broadcastHandle);
                 _mediaNetService.BCSetBroadcastMsgCallBack(_broadcastHandle, this.GetHandle(),
                                                            _broadcastCallback);

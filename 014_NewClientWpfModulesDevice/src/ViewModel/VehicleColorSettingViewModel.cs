@@ -307,21 +307,20 @@ namespace NewClientWpf.Modules.Device.ViewModel
             var msg = pMsg.IntPtrToStruct<GPSMCMsg_S>();
             // The colour data is copied out of the message here, before MCReleaseMsg frees it at
             // the end. The UI lambda uses only this copy.
-            var handle = msg.pParam[0];
-            var colorInfo = handle.IntPtrToStruct<GPSVideoColor_S>();
             if (msg.nResult != 0)
             {
                 var tips = ResourceHelper.FindKey("OperateFailed") + ErrorHelper.GetErrorString(msg.nResult, (int)NC_ERROR.NERR_CMD);
 
                 ShowTip(tips);
+                _networkService.MCReleaseMsg(pMsg);
+                return;
             }
-            else
-            {
-                _userLogService.WriteLog((int)USER_LOG_TYPE.DEV_TYPE,
-                             (int)DEV_LOG.READING_DEV_COLOR, _currentDevId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr,
-                             $"brightness:{colorInfo.nBrightness},contrast:{colorInfo.nConstract},exposure:{colorInfo.nExposure},saturate:{colorInfo.nSaturate},tone:{colorInfo.nHue},isNewDevice:{colorInfo.clsNewDevice}",
-                             _appGlobalData.PcLoginUsrName);
-            }
+            var handle = msg.pParam[0];
+            var colorInfo = handle.IntPtrToStruct<GPSVideoColor_S>();
+            _userLogService.WriteLog((int)USER_LOG_TYPE.DEV_TYPE,
+                         (int)DEV_LOG.READING_DEV_COLOR, _currentDevId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr,
+                         $"brightness:{colorInfo.nBrightness},contrast:{colorInfo.nConstract},exposure:{colorInfo.nExposure},saturate:{colorInfo.nSaturate},tone:{colorInfo.nHue},isNewDevice:{colorInfo.clsNewDevice}",
+                         _appGlobalData.PcLoginUsrName);
             // This callback is invoked from the network layer, so the bound model and range
             // properties are updated through the UI dispatcher.
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
@@ -355,8 +354,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 _defaultSaturate = colorInfo.nSaturate;
                 _defaultTone = colorInfo.nHue;
             });
-            // Releases the native message after the data has been copied. It is called on both
-            // success and failure.
+            // Releases the native message after the data has been copied. The failure path
+            // releases it before returning.
             _networkService.MCReleaseMsg(pMsg);
         }
 

@@ -127,15 +127,15 @@ namespace MIVOMEX.API.LibnetMedia
          public delegate void FUNRealDataCB( IntPtr pFrameBuf, int nFrameLen, int nFrameType, ulong llFrameStamp,
              IntPtr  pUsr);
 
-         public delegate void FUNAudioDataCB(string pFrameBuf, int nFrameLen, int nFrameType, ulong llFrameStamp, IntPtr pUsr);
+         public delegate void FUNAudioDataCB(IntPtr pFrameBuf, int nFrameLen, int nFrameType, ulong llFrameStamp, IntPtr pUsr);
 
          public delegate void FUNDataCB( IntPtr  pBuf, int nLen, int nPos, IntPtr  pUsr);
 
-         public delegate void  FUNDataCBTwo(string szDevIDNO, int nChn, string pBuf, int nLen, IntPtr pUsr); 
+         public delegate void  FUNDataCBTwo(string szDevIDNO, int nChn, IntPtr pBuf, int nLen, IntPtr pUsr); 
 
-         public delegate void  FUNQueryDataCB(string pBuf, int nLen,  IntPtr pUsr);
+         public delegate void  FUNQueryDataCB(IntPtr pBuf, int nLen,  IntPtr pUsr);
 
-         public delegate void  FUNDecUsrDataCB(string pUsrData, int nDataLen, int nDataType, IntPtr  pUsr);
+         public delegate void  FUNDecUsrDataCB(IntPtr pUsrData, int nDataLen, int nDataType, IntPtr  pUsr);
 
          public delegate void FUNDecRecUserDataCB(IntPtr pUsrData, int nDataLen, int nDataType, ulong u64Pts, IntPtr pUsr);
 
@@ -143,10 +143,10 @@ namespace MIVOMEX.API.LibnetMedia
 
          public delegate void  FUNFileCB(IntPtr pFile, IntPtr pUsr);
 
-         public delegate void  FUNRealDecCB(string pY, int nYStride, string pU, string pV, int nUVStride,
+         public delegate void  FUNRealDecCB(IntPtr pY, int nYStride, IntPtr pU, IntPtr pV, int nUVStride,
              int nWidth, int nHeight, ulong nStamp, int nType, IntPtr  pUsr);
 
-         public delegate void DecCBFun(byte[] pY, int nYStride, byte[] pU, byte[] pV, int nUVStride,
+         public delegate void DecCBFun(IntPtr pY, int nYStride, IntPtr pU, IntPtr pV, int nUVStride,
 	        int nWidth, int nHeight, ulong nStamp, int nType, IntPtr pUsr);
          #endregion
 
@@ -280,10 +280,10 @@ namespace MIVOMEX.API.LibnetMedia
             public char cGpsStatus;     //=>0:无效数据,一侍定位
             public char cSpeedUnit;
             public UInt16 usSpeed;  // 速度,单位Hm/h
-            public char ucLatitudeDegree;
-            public char ucLatitudeCent;
-            public char ucLongitudeDegree;
-            public char ucLongitudeCent;
+            public byte ucLatitudeDegree;
+            public byte ucLatitudeCent;
+            public byte ucLongitudeDegree;
+            public byte ucLongitudeCent;
             /// <summary>
             /// long is 64 bits in C#, so these two fields are eight bytes each here, unlike the
             /// UInt32 seconds fields in GPSInfo_S. The two structs are not interchangeable.
@@ -999,11 +999,11 @@ namespace MIVOMEX.API.LibnetMedia
         public static extern int NETMEDIA_TBSetAudioDataCB(IntPtr lTalkbackHandle, IntPtr pUsr, FUNAudioDataCB fUNAudioDataCB);
 
         /// <summary>
-        /// Audio frames are passed as a string, so the marshaler converts them to ANSI with a
-        /// trailing zero. nFrameLen gives the length actually read.
+        /// Audio frames are passed as a byte array, so zero bytes inside the data reach the native
+        /// side intact. nFrameLen gives the length actually read.
         /// </summary>
         [DllImport("libnetmedia.dll", CallingConvention = CallingConvention.StdCall)]
-        public static extern int NETMEDIA_TBInputAudioData(IntPtr lTalkbackHandle, string pFrameBuf, int nFrameLen, int nFrameType, ulong llFrameStamp);
+        public static extern int NETMEDIA_TBInputAudioData(IntPtr lTalkbackHandle, byte[] pFrameBuf, int nFrameLen, int nFrameType, ulong llFrameStamp);
 
 
         [DllImport("libnetmedia.dll", CallingConvention = CallingConvention.StdCall)]

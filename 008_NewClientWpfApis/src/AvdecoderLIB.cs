@@ -14,7 +14,7 @@ namespace NewClientWpf.Apis
 
         //I帧转bmp图片
         [DllImport("libavdecoder.dll")]
-        public static extern int AVDEC_IFrameToBMP(int lHandle, string pIFrame, int nLen, string szBMPFile);
+        public static extern int AVDEC_IFrameToBMP(int lHandle, byte[] pIFrame, int nLen, string szBMPFile);
 
 
         #endregion
@@ -44,7 +44,7 @@ namespace NewClientWpf.Apis
         public static extern int AVDEC_GetFileHeadLength(IntPtr hDec, ref int lpLength);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_GetFileHead")]
-        public static extern int AVDEC_GetFileHead(IntPtr hDec, string pHeadBuf, ref int nLen);
+        public static extern int AVDEC_GetFileHead(IntPtr hDec, [Out] byte[] pHeadBuf, ref int nLen);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_SetDDrawParam")]
         public static extern int AVDEC_SetDDrawParam(IntPtr hDec, bool bPriorRGB16);
@@ -68,7 +68,7 @@ namespace NewClientWpf.Apis
         //实时流支持
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_OpenStream")]
-        public static extern int AVDEC_OpenStream(int lHandle, string pFileHeadBuf, uint nSize, uint nBufPoolSize, bool bPriorRGB16 = false);
+        public static extern int AVDEC_OpenStream(int lHandle, byte[] pFileHeadBuf, uint nSize, uint nBufPoolSize, bool bPriorRGB16 = false);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_StreamSetPlayBuffer")]
         public static extern int AVDEC_StreamSetPlayBuffer(int lHandle, int nBufPoolSize);
@@ -77,10 +77,10 @@ namespace NewClientWpf.Apis
         public static extern int AVDEC_SetStreamMode(int lHandle, uint nMode);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_SetStreamAttr")]
-        public static extern int AVDEC_SetStreamAttr(int lHandle, string pFileHeadBuf, uint nSize);
+        public static extern int AVDEC_SetStreamAttr(int lHandle, byte[] pFileHeadBuf, uint nSize);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_InputStreamData")]
-        public static extern int AVDEC_InputStreamData(int lHandle, string pBuf, uint nSize);
+        public static extern int AVDEC_InputStreamData(int lHandle, byte[] pBuf, uint nSize);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_InputFrameData")]
         public static extern int AVDEC_InputFrameData(int lHandle, IntPtr pFrame, uint lFrameLen, uint lFrameType, UInt64 u64Stamp);
@@ -163,13 +163,13 @@ namespace NewClientWpf.Apis
         public static extern int AVDEC_SetVolume(int lHandle, Int16 nVolume);
 
         //解码 - 此回调是主要回调，所有图像相关操作都应该使用此回调
-        public delegate void DecCBFun(string pY, int nYStride, string pU, string pV, int nUVStride, int nWidth, int nHeight, UInt64 nStamp, int nType, IntPtr pUsr);
+        public delegate void DecCBFun(IntPtr pY, int nYStride, IntPtr pU, IntPtr pV, int nUVStride, int nWidth, int nHeight, UInt64 nStamp, int nType, IntPtr pUsr);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_SetDecCallBack")]
         public static extern int AVDEC_SetDecCallBack(int lHandle, IntPtr pUsr, DecCBFun decCBFun);
 
         //解码 - 用户自定义数据回调函数，码流中的USERDATA数据会回调给用户
-        public delegate void FUNUsrDataCB(string pUsrData, int nDataLen, int nDataType, IntPtr pUsr);
+        public delegate void FUNUsrDataCB(IntPtr pUsrData, int nDataLen, int nDataType, IntPtr pUsr);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_SetUsrDataBack")]
         public static extern int AVDEC_SetUsrDataBack(int lHandle, IntPtr pUsr, FUNUsrDataCB fUNUsrDataCB);
@@ -237,10 +237,10 @@ namespace NewClientWpf.Apis
         public static extern int AVDEC_OpenWriter(IntPtr hDec, ref int lpWriter, string szFile);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_SetFileHead")]
-        public static extern int AVDEC_SetFileHead(int lWriter, string pHead, int nLen);
+        public static extern int AVDEC_SetFileHead(int lWriter, byte[] pHead, int nLen);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_WriteFrame")]
-        public static extern int AVDEC_WriteFrame(int lWriter, string pFrame, int nFrmLen, int nFrmType, long ulPts, ref int lpBegPos, ref int lpEndPos);
+        public static extern int AVDEC_WriteFrame(int lWriter, byte[] pFrame, int nFrmLen, int nFrmType, long ulPts, ref int lpBegPos, ref int lpEndPos);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_CloseWriter")]
         public static extern int AVDEC_CloseWriter(int lWriter);
@@ -263,14 +263,14 @@ namespace NewClientWpf.Apis
         public static extern int AVDEC_OpenAudioDecoder(IntPtr hDec, ref int lpAudioDecoder);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_AudioDecoderHead")]
-        public static extern int AVDEC_AudioDecoderHead(int lAudioDecoder, string pInBuffer, int nInLen);
+        public static extern int AVDEC_AudioDecoderHead(int lAudioDecoder, byte[] pInBuffer, int nInLen);
 
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_AudioDecoderWaveFormat")]
         public static extern int AVDEC_AudioDecoderWaveFormat(int lAudioDecoder, ref int lpChannel, ref int lpSamplesPerSec, ref int lpAvgBytesPerSec, ref int lpBitsPerSample);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_AudioDecoderFrame")]
-        public static extern int AVDEC_AudioDecoderFrame(int lAudioDecoder, string pInBuffer, int nInLen, string pOutBuffer, ref int lpOutLen);
+        public static extern int AVDEC_AudioDecoderFrame(int lAudioDecoder, byte[] pInBuffer, int nInLen, [Out] byte[] pOutBuffer, ref int lpOutLen);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_CloseAudioDecoder")]
         public static extern int AVDEC_CloseAudioDecoder(int lAudioDecoder);
@@ -281,13 +281,13 @@ namespace NewClientWpf.Apis
         public static extern int AVDEC_OpenAudioEncoder(IntPtr hDec, ref int lpAudioEncoder, int nEncType);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_AudioEncoderHead")]
-        public static extern int AVDEC_AudioEncoderHead(int lAudioEncoder, string pOutBuffer, ref int lpOutLen);
+        public static extern int AVDEC_AudioEncoderHead(int lAudioEncoder, [Out] byte[] pOutBuffer, ref int lpOutLen);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_AudioEncoderFrame")]
-        public static extern int AVDEC_AudioEncoderFrame(int lAudioEncoder, string pInBuffer, int nInLen, string pOutBuffer, ref int lpOutLen);
+        public static extern int AVDEC_AudioEncoderFrame(int lAudioEncoder, byte[] pInBuffer, int nInLen, [Out] byte[] pOutBuffer, ref int lpOutLen);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_AudioEncOneFrame")]
-        public static extern int AVDEC_AudioEncOneFrame(int lAudioEncoder, string pInBuffer, ref int lpInLen, string pOutBuffer, ref int lpOutLen);
+        public static extern int AVDEC_AudioEncOneFrame(int lAudioEncoder, byte[] pInBuffer, ref int lpInLen, [Out] byte[] pOutBuffer, ref int lpOutLen);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_CloseAudioEncoder")]
         public static extern int AVDEC_CloseAudioEncoder(int lAudioEncoder);
@@ -297,10 +297,10 @@ namespace NewClientWpf.Apis
         public static extern int AVDEC_OpenAudioPlayer(IntPtr hDec, ref int lpAudioPlayer);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_InputAudioHead")]
-        public static extern int AVDEC_InputAudioHead(int lAudioPlayer, string pAudioData, int nDataLen);
+        public static extern int AVDEC_InputAudioHead(int lAudioPlayer, byte[] pAudioData, int nDataLen);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_InputAudioData")]
-        public static extern int AVDEC_InputAudioData(int lAudioPlayer, string pAudioData, int nDataLen, UInt64 u64Stamp);
+        public static extern int AVDEC_InputAudioData(int lAudioPlayer, byte[] pAudioData, int nDataLen, UInt64 u64Stamp);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_SetAudioVolume")]
         public static extern int AVDEC_SetAudioVolume(int lAudioPlayer, Int16 wVolume);

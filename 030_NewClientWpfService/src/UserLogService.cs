@@ -6,28 +6,32 @@ using Newtonsoft.Json;
 using NewClientWpf.Apis;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Util;
-using NewClientWpf.Util.Extensions;
 
 namespace NewClientWpf.Service
 {
     public class UserLogService:IUserLogService
     {
-        int _jsonHandle;
+        /// <summary>
+        /// The transfers opened and not yet closed; each one's handle is also the user pointer its
+        /// callback gets back.
+        /// </summary>
+        private readonly HashSet<int> _jsonHandles = new HashSet<int>();
         private NetApi.FUNDownStatusCB _funDownStatusCb;
 
         public bool SupportUsrLog { get; set; }
 
         /// <summary>
-        /// Types 2 and 3 both close the download handle; other types leave it open.
+        /// Types 2 and 3 both close the download handle that comes back as pUsr; other types leave
+        /// it open.
         /// </summary>
         private void OnDownStatusCb(int nType, IntPtr pData, IntPtr pUsr)
         {
             if (nType == 2)
             {
-                Dispose();
+                Dispose(pUsr.ToInt32());
             }else if (nType == 3)
             {
-                Dispose();
+                Dispose(pUsr.ToInt32());
             }
         }
 
@@ -113,12 +117,14 @@ namespace NewClientWpf.Service
             {
                 _funDownStatusCb = OnDownStatusCb;
             }
-            // A fresh handle is opened on every call; a zero return means success, and the
-            // callback is only registered in that case.
-            var isOk = (NetApi.NETCLIENT_JsonOpenDown(ref _jsonHandle, 6, 120, 121) == 0);
+            // A fresh handle is opened on every call and kept apart from those still running; a
+            // zero return means success, and the callback is only registered in that case.
+            var jsonHandle = 0;
+            var isOk = (NetApi.NETCLIENT_JsonOpenDown(ref jsonHandle, 6, 120, 121) == 0);
             if (isOk)
             {
-                NetApi.NETCLIENT_JsonRegDownCB(_jsonHandle, this.GetHandle(), _funDownStatusCb);
+                lock (_jsonHandles) _jsonHandles.Add(jsonHandle);
+                NetApi.NETCLIENT_JsonRegDownCB(jsonHandle, new IntPtr(jsonHandle), _funDownStatusCb);
             }
 
             var strLogs = JsonConvert.SerializeObject(logs);
@@ -128,21 +134,22 @@ namespace NewClientWpf.Service
             CommonHelper.LogDebug($"[WriteUserLogs]{strLogs}");
             // Download starts only if the request was accepted; otherwise the handle stays open
             // until a status callback closes it.
-            if (NetApi.NETCLIENT_JsonSetDownReq(_jsonHandle, strLogs, len) == 0)
+            if (NetApi.NETCLIENT_JsonSetDownReq(jsonHandle, strLogs, len) == 0)
             {
-                NetApi.NETCLIENT_JsonStartDown(_jsonHandle);
+                NetApi.NETCLIENT_JsonStartDown(jsonHandle);
             }
         }
 
-        private void Dispose()
+        private void Dispose(int jsonHandle)
         {
-            // The zero check lets a repeated status callback run this without closing the handle
-            // twice.
-            if (_jsonHandle != 0)
+            // The handle leaves the open set first, so a repeated status callback runs this
+            // without closing the handle twice.
+            bool open;
+            lock (_jsonHandles) open = _jsonHandles.Remove(jsonHandle);
+            if (open)
             {
-                NetApi.NETCLIENT_JsonStopDown(_jsonHandle);
-                NetApi.NETCLIENT_JsonCloseDown(_jsonHandle);
-                _jsonHandle = 0;
+                NetApi.NETCLIENT_JsonStopDown(jsonHandle);
+                NetApi.NETCLIENT_JsonCloseDown(jsonHandle);
             }
         }
     }

@@ -26,17 +26,25 @@ namespace NewClientWpf
             _appSettingService = ServiceLocator.Current.GetInstance<IAppSettingService>();
             var ea = ServiceLocator.Current.GetInstance<IEventAggregator>();
             // As in LoginView: "1" ends the dialog with a true result (login done), anything else
-            // closes it.
+            // closes it; the switch-user setting is cleared first, since setting the result already
+            // closes a dialog.
             ea.GetEvent<CloseLoginEvent>().Subscribe(p =>
             {
                 try
                 {
-                    DialogResult = p == "1";
-                    if (DialogResult == true)
-                        Hide();
-                    else
-                        Close();
                     _appSettingService.SetAppSetting("LOGIN", "SwitchUserMode", "0");
+                    bool ok = p == "1";
+                    try
+                    {
+                        DialogResult = ok;
+                    }
+                    catch (System.InvalidOperationException)
+                    {
+                        if (ok)
+                            Hide();
+                        else
+                            Close();
+                    }
                 }
                 catch
                 {

@@ -5,7 +5,7 @@ namespace NewClientWpf.Data
 {
     public struct GPSDevTrackCountInfo_S
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
         public String szDevIDNO;
         public int nGPSValid;
         public int nCount;

@@ -268,9 +268,8 @@ namespace MIVOMEX.ParamSet.Controls
                 ShowSelect = IsSupportCheck,
                 IsChecked = CheckAll
             };
-            // Id 0 is reserved for the root; a group whose own id is 0 would make this Add throw,
-            // since the first pass already used that key.
-            groupCache.Add(0, _root);
+            // Id 0 is reserved for the root, which replaces a group whose own id is 0.
+            groupCache[0] = _root;
             //生成组树型结构
             _devManager.GetAllGroup().OrderBy(g => g.Name).ToList().ForEach(g =>
              {
@@ -345,9 +344,10 @@ namespace MIVOMEX.ParamSet.Controls
             {
                 IsBusy = false;
                 groups.ForEach(g => Vehicles.Add(g));
-                // VehicleDevices includes hidden vehicles too, so checked/selected lookups and
-                // search can still reach nodes that are not in the tree.
+                // VehicleDevices includes hidden vehicles too, so search can still reach nodes
+                // that are not in the tree; they are unchecked, as they cannot be unchecked there.
                 VehicleDevices = new List<TreeNodeViewModel>(vehicleCache.Values);
+                VehicleDevices.Where(v => v.ParentNode == null).ToList().ForEach(v => v.IsChecked = false);
                 VehicleGroups = new List<TreeNodeViewModel>(groupCache.Values);
                 if (SearchCombox != null)
                 {

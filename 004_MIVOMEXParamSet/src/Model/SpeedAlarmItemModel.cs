@@ -80,9 +80,13 @@ namespace MIVOMEX.ParamSet.Model
             }
             tmpStrs.ForEach(s =>
             {
-                // An entry with more than one '=' is skipped. A repeated key makes Dictionary.Add
-                // throw.
+                // An entry with more than one '=' is skipped. A repeated key keeps its first
+                // value.
                 var tmpK = s.Split('=');
+                if (dict.ContainsKey(tmpK.First().Trim()))
+                {
+                    return;
+                }
                 if (tmpK.Length == 1)
                 {
                     dict.Add(tmpK.First().Trim(), "");

@@ -185,8 +185,10 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 return;
             }
 
-            // Every device that is not yet configured goes to the offline queue. The online queue
-            // is never filled here, so DoOnlineConfig only acts if something else adds to it.
+            // Every device that is not yet configured goes to the offline queue, cleared first so
+            // devices of an earlier save are not queued again. The online queue is never filled
+            // here, so DoOnlineConfig only acts if something else adds to it.
+            _saveToMultiOfflineDeviceQueue.Clear();
             _savingDevices.Where(v => !v.HasConfiged).ToList().ForEach(d =>
             {
                 DeviceModel targetDevice = DeviceManager.Instance.GetDevice(d.DevId);

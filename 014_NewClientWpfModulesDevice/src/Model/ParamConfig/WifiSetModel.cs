@@ -169,9 +169,14 @@ namespace NewClientWpf.Modules.Device.Model.ParamConfig
             var extWifiParams = cfgStr.Substring(index).Split(',').ToList();
             var count = extWifiParams.Count(p => p.Contains("EncryptSw"));
             // Each hotspot is assumed to have the same number of fields. For example, 12 entries
-            // with 3 "EncryptSw" give 4 fields each: entries 0-3, 4-7 and 8-11. With 13 entries
-            // the last one is ignored.
-            var sub = extWifiParams.Count / count;
+            // before any search result ("SSID 0", "SignalLevel") with 3 "EncryptSw" give 4 fields
+            // each: entries 0-3, 4-7 and 8-11. With 13 entries the last one is ignored.
+            var hotspotParamCount = extWifiParams.FindIndex(p => p.StartsWith("SSID 0") || p.Contains("SignalLevel"));
+            if (hotspotParamCount < 0)
+            {
+                hotspotParamCount = extWifiParams.Count;
+            }
+            var sub = hotspotParamCount / count;
             var sb = new StringBuilder();
             for (int m = 1; m <= count; m++)
             {

@@ -54,5 +54,41 @@ namespace MIVOMEX.ParamSet.Tests
             Assert.Equal("[SecuritySet]\r\nOnOrOff = 0,User1UserName = guest,User1UserKey = 1,User1UserType = 1,User1UserFlag = 1\r\n", written);
             Assert.All(security.GetEntries(), e => Assert.Contains(e.Key + " = 0", written));
         }
+
+        [Fact]
+        public void MirrorEditsAreWrittenWhole()
+        {
+            const string text = "[JT1076MirrorSet]\r\nCh1isRec = 1,Ch1Resolution = 1,Ch1FrameRate = 25,Ch1Quality = 3," +
+                "Ch1HaveAudio = 1,Ch1LossALMEnable = 0,Ch1Gop = 25,Ch1BitRate = 512,Ch1EncCtrlMode = 0,Ch1EncodeOsd = 1\r\n";
+            var page = new ParamPageViewModel<JTMirrorSetModel>();
+            page.LoadParams(ParamBlockHelper.GetBlocksBody(text, "JT1076MirrorSet"));
+            page.CurrentData.Channels[0].Resolution = "12";
+            page.CurrentData.Channels[0].BitRate = "1024";
+            Assert.Equal("[JT1076MirrorSet]" + Environment.NewLine + "Ch1Resolution = 12,Ch1BitRate = 1024\r\n", page.SaveParams());
+        }
+
+        [Fact]
+        public void CameraPasswordLoadsAsSent()
+        {
+            var ipcSet = new IpcSetModel();
+            ipcSet.LoadParams("IPCNumber = 1,BncNum = 4,IPC1PtotocolType = 1,IPC1UserName = admin,IPC1PassWord = ab_c=d");
+            Assert.Equal("ab_c=d", ipcSet.Ipcs[0].PassWord);
+        }
+
+        [Fact]
+        public void RepeatedOrEmptyEntriesStillLoad()
+        {
+            const string text = "[BaseSetup]\r\nm_SpeedPercent = 10,m_OpenCarSpeed = 1\r\n" +
+                "[SpdSet]\r\nSpeedSource = 0,,SpeedUnit = 1,,SpeedRatio = 100,SpeedUnit = 2\r\n[Fuelset]\r\nFuelTankVol = 0\r\n";
+            var speed = new ParamPageViewModel<SpeedAlarmModel>();
+            speed.LoadParams(ParamBlockHelper.GetBlocksBody(text, "BaseSetup,SpdSet"));
+            speed.CurrentData.SpeedRatio = "90";
+            Assert.Equal("[SpdSet]" + Environment.NewLine + "SpeedRatio = 90\r\n", speed.SaveParams());
+
+            // A fuel block without any sensor loads no sensor and writes nothing.
+            IOperateParams fuel = new FuelSetModel();
+            fuel.LoadParams(ParamBlockHelper.GetBlockBody(text, "Fuelset"));
+            Assert.Equal(string.Empty, fuel.FormatParams());
+        }
     }
 }

@@ -978,7 +978,8 @@ namespace NewClientWpf.Modules.Video.WinformCtl
             AvdecoderLIB.AVDEC_SetDelayTime(_avdPlayHandle, int.Parse(VideoParaHelper.BufferTime1) * 1000, int.Parse(VideoParaHelper.BufferTime2) * 1000);
 
             SteamMode = (uint)VideoTabManager.Instance.VideoStreamMode;
-            SetStreamMode(SteamMode);
+            SetStreamMode(SteamMode, true);
+            _mBInputHead = true;
             // JT devices and ADAS devices are opened through the 1078 call, which also passes
             // PlayType. All other devices use the plain open call.
             if (CommonHelper.IsJtDev(dev.DevType) || dev.DevType == (int)DdsProtocol.DDS_DEVICE_ADAS)
@@ -1055,13 +1056,12 @@ namespace NewClientWpf.Modules.Video.WinformCtl
         }
 
         /// <summary>
-        /// Neither StopPlay nor StartPlay resets _mBInputHead. The first-frame path therefore runs
-        /// once per control, not once per stream.
+        /// StartPlay sets _mBInputHead again, so the first-frame path runs once per stream.
         /// </summary>
         private bool _mBInputHead = true; //第一帧
         private bool _mBInputIFrame; //I帧
         /// <summary>
-        /// The first frame this control ever receives is fed once as-is, with type 1 and stamp 0,
+        /// The first frame of each stream is fed once as-is, with type 1 and stamp 0,
         /// and then again with its mapped type. Every later frame goes straight to the else branch.
         /// If the decoder reports AVERROR_PARAM, the stream is reset so that the following frames
         /// can resync.

@@ -55,6 +55,15 @@ namespace NewClientWpf.Modules.Device.Tests
         }
 
         [Fact]
+        public void SdCardBackupWritesNothingWhenTheLoadedTextEndsWithALineBreak()
+        {
+            var model = new SdCardBackupModel();
+            model.LoadParams("Enable = true\r\n");
+
+            Assert.Equal(string.Empty, model.FormatParams());
+        }
+
+        [Fact]
         public void WifiPageDropsTheBlockWhenNothingChanged()
         {
             var model = new WifiSetModel();

@@ -695,7 +695,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
                 if (LsDevId_ChannelIndex.Contains(vechile.DevID + " " + node.ChannelIndex))
                 {
-                    var devId_ChannelIndex = LsDevId_ChannelIndex.TakeWhile(x => x == vechile.DevID + " " + node.ChannelIndex);
+                    LsDevId_ChannelIndex = new BlockingCollection<string>(new ConcurrentQueue<string>(LsDevId_ChannelIndex.Where(x => x != vechile.DevID + " " + node.ChannelIndex)));
                 }
                 // The record-status key is built from the vehicle id and the channel index, so it
                 // matches the entry added when recording began on this channel.

@@ -141,15 +141,16 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 if (vehicleCache.TryGetValue(data.DevId, out sourceNode))
                 {
                     // ChIndex is zero-based, so an index equal to ChannelNum is already out of
-                    // range. Without this guard the ChildNodes indexer below would throw.
+                    // range.
                     if (data.ChIndex >= sourceNode.ChannelNum) {
                         return;
                     }
 
                     ChannelNode tempNode;
-                    // The cast yields null when the child at that index is not a ChannelNode, and
-                    // then nothing is recorded.
-                    if ((tempNode = sourceNode.ChildNodes[(int)data.ChIndex] as ChannelNode) != null)
+                    // ChildNodes is searched by ChannelIndex, because disabled channels get no
+                    // node and the list may be shorter than ChannelNum. A channel without a node
+                    // is not recorded.
+                    if ((tempNode = sourceNode.ChildNodes.OfType<ChannelNode>().FirstOrDefault(c => c.ChannelIndex == data.ChIndex)) != null)
                     {
                         if (!HasRightsToViewPrivacyChannels(tempNode)) {
                             return;
@@ -381,14 +382,13 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 srcNode.ChannelNum = newNode.ChannelNum;
             }
 
-            for (var i = 0; i < srcNode.ChannelNum; i++) {
-                // ChannelNames can be shorter than the channel count. Names past its end are left
-                // as they were, and the loop stops early instead of throwing.
-                if (i >= newNode.ChannelNames.Length) {
-                    break;
+            // Names are applied by ChannelIndex, because disabled channels get no node and the
+            // child list may be shorter than the channel count. ChannelNames can be shorter than
+            // the channel count too; channels past its end keep their names.
+            foreach (var ch in srcNode.ChildNodes.OfType<ChannelNode>()) {
+                if (ch.ChannelIndex < newNode.ChannelNames.Length) {
+                    ch.NodeName = newNode.ChannelNames[ch.ChannelIndex];
                 }
-
-                srcNode.ChildNodes[i].NodeName = newNode.ChannelNames[i];
             }
         }
         

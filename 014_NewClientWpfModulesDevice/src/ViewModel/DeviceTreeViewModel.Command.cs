@@ -9,6 +9,7 @@ using NewClientWpf.Util.Extensions;
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics;
 using NewClientWpf.Modules.Device.MyWindow;
 namespace NewClientWpf.Modules.Device.ViewModel
@@ -590,11 +591,13 @@ namespace NewClientWpf.Modules.Device.ViewModel
             if (!vehicleCache.ContainsKey(devId))
                 return;
             VehicleNode vehicle = vehicleCache[devId];
-            // channelIndex is 1-based while ChildNodes is 0-based, so channel 1 maps to
-            // ChildNodes[0]. An index of 0, or one above the child count, throws
-            // ArgumentOutOfRangeException.
-            CurrentSelectedDevice = vehicle.ChildNodes[channelIndex - 1];
-            ChannelNode channelNode = vehicle.ChildNodes[channelIndex - 1] as ChannelNode;
+            // channelIndex is 1-based while ChannelIndex is 0-based, so channel 1 is the node with
+            // ChannelIndex 0. ChildNodes is searched by ChannelIndex, because disabled channels get
+            // no node; a channel without a node is ignored.
+            ChannelNode channelNode = vehicle.ChildNodes.OfType<ChannelNode>().FirstOrDefault(c => c.ChannelIndex == channelIndex - 1);
+            if (channelNode == null)
+                return;
+            CurrentSelectedDevice = channelNode;
             StartMonitor(channelNode);
         }
 

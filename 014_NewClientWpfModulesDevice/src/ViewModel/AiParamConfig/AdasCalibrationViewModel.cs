@@ -27,7 +27,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 		/// <summary>
 		/// 当前设备Id
 		/// </summary>
-		private static string currDevId;
+		private string currDevId;
 
 		/// <summary>
 		/// 事件中心

@@ -23,7 +23,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         Dictionary<string, object> dirGet = new Dictionary<string, object>();
         Dictionary<string, object> dirSet = new Dictionary<string, object>();
         // 设备标识
-        private static string currDevId;
+        private string currDevId;
         // 配置好AI参数设备列表根据实际视频计算 2018-12-19解决和视频比例不一致的问题。
         double Zoom = Math.Max(1920d / winWidth, 1080d / winHeight);
         // 配置AI参数在1920X1080下拉得最宽

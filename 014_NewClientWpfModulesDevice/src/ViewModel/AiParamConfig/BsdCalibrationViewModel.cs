@@ -27,7 +27,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
     {
         
         
-        private static string currDevId;
+        private string currDevId;
         private IEventAggregator _eventAggregator;
         private Dictionary<string, object> dirGet = new Dictionary<string, object>();
         private Dictionary<string, object> dirGet_HongRuan = new Dictionary<string, object>();

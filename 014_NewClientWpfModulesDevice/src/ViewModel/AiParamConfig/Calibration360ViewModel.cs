@@ -25,10 +25,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
     public class Calibration360ViewModel : ObservableBase
     {
         /// <summary>
-        /// This field is static, so every instance shares it. Creating another dialog changes the
-        /// device used by an earlier one's later load or confirm.
+        /// The device of this dialog instance, used by its load and confirm.
         /// </summary>
-        static string currDevId;
+        string currDevId;
 
         IEventAggregator _eventAggregator;
 

@@ -23,10 +23,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
     {
         public int aiType = 0;
         /// <summary>
-        /// Static, so every instance shares the last opened device id. Opening a second dialog
-        /// redirects the first one's requests.
+        /// Per instance, so each dialog's requests go to the device it was opened for.
         /// </summary>
-        private static string currDevId;
+        private string currDevId;
         private IEventAggregator _eventAggregator;
         public DsmCalibrationViewModel(string devId)
         {

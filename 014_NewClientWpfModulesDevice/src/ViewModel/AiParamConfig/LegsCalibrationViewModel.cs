@@ -24,10 +24,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
     public class LegsCalibrationViewModel : ObservableBase
     {
         /// <summary>
-        /// This field is static, so every instance shares it. Opening a second dialog overwrites
-        /// the device id used by callbacks in the first one.
+        /// This field holds the device id of this dialog instance, used by its callbacks.
         /// </summary>
-        private static string currDevId;
+        private string currDevId;
         IEventAggregator _eventAggregator;
         int chnane1;
         int Bsd_factory;

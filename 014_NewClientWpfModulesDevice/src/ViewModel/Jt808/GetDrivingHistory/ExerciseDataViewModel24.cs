@@ -147,7 +147,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             // cannot be parsed is reported here rather than left to the task.
             try
             {
-            using (FileStream fs = new FileStream(filePath, FileMode.Open))
+            using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 using (BinaryReader reader = new BinaryReader(fs, Encoding.ASCII))
                 {
@@ -228,8 +228,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                 });
                 return;
             }
-            Marshal.FreeHGlobal(ptDriveinfo);
-            Marshal.FreeHGlobal(ptrDataBlock);
+            finally
+            {
+                Marshal.FreeHGlobal(ptDriveinfo);
+                Marshal.FreeHGlobal(ptrDataBlock);
+            }
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
                 IsLoadingFile = false;

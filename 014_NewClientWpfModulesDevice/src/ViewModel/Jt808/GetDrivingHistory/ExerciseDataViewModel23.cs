@@ -186,14 +186,16 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             });
 
             // The native buffers are allocated once and reused for every block; they are freed
-            // only after the stream closes, so an exception while reading leaves them allocated.
+            // once reading ends, also when it throws.
             int startBlockSize = Marshal.SizeOf(typeof(StartingRecordBlock_S));
             IntPtr ureason1Ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(OvertimeDrivingRecord_S)));
             int drbsSize = Marshal.SizeOf(typeof(RecordBlockDefineSeg_S));
             IntPtr drbsSegPtr = Marshal.AllocHGlobal(drbsSize);
 
             int id = 0;
-            using (FileStream fs = new FileStream(filePath, FileMode.Open))
+            try
+            {
+            using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 using (BinaryReader br = new BinaryReader(fs, Encoding.ASCII))
                 {
@@ -275,9 +277,22 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                     }
                 }
             }
-
-            Marshal.FreeHGlobal(drbsSegPtr);
-            Marshal.FreeHGlobal(ureason1Ptr);
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.Info("read vdr file failed : " + ex.Message);
+                DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                {
+                    IsLoadingFile = false;
+                    ShowTip(ex.Message);
+                });
+                return;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(drbsSegPtr);
+                Marshal.FreeHGlobal(ureason1Ptr);
+            }
 
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {

@@ -122,7 +122,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             var ptrLogRecord = Marshal.AllocHGlobal(sizeLogRecord);
             IntPtr ptrBlockSeg = Marshal.AllocHGlobal(sizeRecordBlockDefineSeg_S);
             int index = 0;
-            using (FileStream fs = new FileStream(filePath, FileMode.Open))
+            try
+            {
+            using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 using (BinaryReader br = new BinaryReader(fs, System.Text.Encoding.ASCII))
                 {
@@ -164,8 +166,22 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                     }
                 }
             }
-            Marshal.FreeHGlobal(ptrBlockSeg);
-            Marshal.FreeHGlobal(ptrLogRecord);
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.Info("read vdr file failed : " + ex.Message);
+                DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                {
+                    IsLoadingFile = false;
+                    ShowTip(ex.Message);
+                });
+                return;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptrBlockSeg);
+                Marshal.FreeHGlobal(ptrLogRecord);
+            }
             DispatcherHelper.CheckBeginInvokeOnUI(() => IsLoadingFile = false);
             CommonHelper.Info("end read vdr file : " + filePath);
             

@@ -587,7 +587,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             IntPtr unmanagedPointer = Marshal.AllocHGlobal(marshalSize);
 
             var index = 0;
-            using (FileStream fs = new FileStream(filePath, FileMode.Open))
+            try
+            {
+            using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             using (BinaryReader br = new BinaryReader(fs, Encoding.ASCII))
             {
                 while (br.BaseStream.Position != br.BaseStream.Length)
@@ -697,10 +699,22 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                     }
                 }
             }
-
-            // 清除
-            Marshal.FreeHGlobal(unmanagedPointer);
-            Marshal.FreeHGlobal(DS_ptr);
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.Info("read vdr file failed : " + filePath + " " + ex);
+                DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                {
+                    IsLoadingFile = false;
+                });
+                return;
+            }
+            finally
+            {
+                // 清除
+                Marshal.FreeHGlobal(unmanagedPointer);
+                Marshal.FreeHGlobal(DS_ptr);
+            }
 
             _dataCache.AddRange(records);
 

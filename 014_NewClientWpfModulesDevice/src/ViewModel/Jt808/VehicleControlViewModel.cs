@@ -291,11 +291,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             state.Altitude = jsonObj.GetToken<string>("$.altitude") + "m";
             double speed = jsonObj.GetToken<double>("$.speed");
             // The speed and mileage units both come from the single speed-unit setting read above.
-            state.Spd = string.Format($"{speed:f2}{speedUnit}");
+            state.Spd = string.Format($"{CommonHelper.ConvertBySpeedUnit(speed, spdu):f2}{speedUnit}");
 
             state.Direction = jsonObj.GetToken<int>("$.angle");
             state.Angle = jsonObj.GetToken<string>("$.angle") + "°";
-            state.Mileage = string.Format($"{jsonObj.GetToken<double>("$.mileage")}{mileageUnit}");
+            state.Mileage = string.Format($"{System.Math.Round(CommonHelper.ConvertBySpeedUnit(jsonObj.GetToken<double>("$.mileage"), spdu), 2)}{mileageUnit}");
             state.Fuel = jsonObj.GetToken<int>("$.fuel") + "L";
             state.ObdSpd = jsonObj.GetToken<string>("$.odometerReadings") + speedUnit;
             state.IsAccNormal = jsonObj.GetToken<bool>("$.status.accOn");

@@ -1047,10 +1047,10 @@ namespace NewClientWpf.Service
             vehicle.Longitude = loc?.Longitude ?? 0;
             vehicle.Location = $"{vehicle.Latitude:f6},{vehicle.Longitude:f6}";
             vehicle.Altitude = raw.GetToken<string>("$.altitude") + "m";
-            vehicle.Spd = $"{raw.GetToken<double>("$.speed"):f2}{speedText}";
+            vehicle.Spd = $"{CommonHelper.ConvertBySpeedUnit(raw.GetToken<double>("$.speed"), speedUnit):f2}{speedText}";
             vehicle.Direction = raw.GetToken<int>("$.angle");
             vehicle.Angle = raw.GetToken<string>("$.angle") + "°";
-            vehicle.Mileage = $"{raw.GetToken<double>("$.mileage")}{mileageText}";
+            vehicle.Mileage = $"{Math.Round(CommonHelper.ConvertBySpeedUnit(raw.GetToken<double>("$.mileage"), speedUnit), 2)}{mileageText}";
             vehicle.Fuel = raw.GetToken<int>("$.fuel") + "L";
             vehicle.ObdSpd = raw.GetToken<string>("$.odometerReadings") + speedText;
             vehicle.StatusWord = statusWord.ToString();

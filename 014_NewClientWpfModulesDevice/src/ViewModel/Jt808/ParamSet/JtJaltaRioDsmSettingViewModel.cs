@@ -179,7 +179,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             requestModel.Params.DiffMemberClone<JaltaRioDsmParamsModel, JtJaltaRioDsmModel>(CurrentData);
             _jt808NetService.WebSocketRequest(requestModel, (p) =>
             {
-                // Only a reply clears IsBusy. After a timeout it keeps its value.
+                // Cleared when a reply arrives. The timeout path clears it as well.
                 IsBusy = false;
                 var result = JsonHelper.DeserializeJsonToObject<CommonResultModel>(p);
                 if (result != null && result.ErrorCode == 0)
@@ -193,6 +193,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             }, () =>
             {
                 // Runs when there is no reply within 30000 ms.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, 30000);
         }

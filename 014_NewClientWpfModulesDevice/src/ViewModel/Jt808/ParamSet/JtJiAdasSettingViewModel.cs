@@ -188,7 +188,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 {
                     ShowTip(ResourceHelper.FindKey("SaveFailed"));
                 }
-            }, () => { ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
+            }, () => { IsBusy = false; ShowTip(ResourceHelper.FindKey("SaveFailed")); }, 30000);
         }
     }
 }

@@ -188,7 +188,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             requestModel.Params.DsmParams.DiffMemberClone<JiDsmParamsModel, JtJiDsmModel>(CurrentData);
             _jt808NetService.WebSocketRequest(requestModel, (p) =>
             {
-                // The timeout callback below does not clear IsBusy. Only a reply does.
+                // The timeout callback below clears IsBusy as well.
                 IsBusy = false;
                 var result = JsonHelper.DeserializeJsonToObject<CommonResultModel>(p);
                 if (result != null && result.ErrorCode == 0)
@@ -203,6 +203,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             {
                 // Called after 30000 ms (30 s) with no reply. It shows the same failure tip as a
                 // non-zero ErrorCode.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             }, 30000);
         }

@@ -168,8 +168,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
-                // The failure path leaves IsBusy set, so the busy state lasts until the timeout
-                // fires.
+                // The failure path clears IsBusy as well.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             });
         }

@@ -157,8 +157,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
-                // IsBusy is not cleared here, so the screen stays busy until the timeout tip
-                // appears.
+                // IsBusy is cleared here as well.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             });
         }

@@ -172,7 +172,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
-                // IsBusy is not cleared here, so only the timeout ends the busy state.
+                // IsBusy is cleared here as well.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             });
         }

@@ -182,7 +182,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                 }
             }, () =>
             {
-                // The busy flag stays set on this path until the timeout fires.
+                // The busy flag is cleared on this path as well.
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SaveFailed"));
             });
         }

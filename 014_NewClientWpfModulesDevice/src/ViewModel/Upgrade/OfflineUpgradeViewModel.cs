@@ -314,8 +314,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
             //选择
             _eventAggregator.GetEvent<UpgradeListSelectEvent>().Subscribe(data =>
             {
-                // A null selection sets selFile to null but leaves the shown fields and SetEnable
-                // unchanged.
+                // A null selection sets selFile to null and disables Set and Save-to-other, which
+                // need a file.
                 selFile = (OfflineUpgradeFile)data;
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
@@ -325,6 +325,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                         VersionName = selFile.VersionName;
                         VersionNum = selFile.VersionNum;
                         SetEnable = true;
+                    }
+                    else
+                    {
+                        SetEnable = false;
+                        SaveToOtherEnable = false;
                     }
                 });
             });

@@ -150,7 +150,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         }
         /// <summary>
         /// async void so the base override can start it; _isLoading drops a second call made while
-        /// a load is running, and it is cleared inside the worker rather than here.
+        /// a load is running, and it is cleared inside the worker, and here as well when the
+        /// worker throws.
         /// </summary>
         public override async void OnLoaded()
         {
@@ -163,15 +164,26 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
             _accOffVehicles.Clear();
             AccOffDataSource.Clear();
 
-            await Task.Run(() =>
+            try
             {
-                LoadAccOffVehicles();
-            });
+                await Task.Run(() =>
+                {
+                    LoadAccOffVehicles();
+                });
 
-            // The observable collection is filled on the UI thread after the await; filling it
-            // from the worker would touch a bound collection off the dispatcher.
-            AccOffDataSource.AddRange(_accOffVehicles);
-            IsBusy = false;
+                // The observable collection is filled on the UI thread after the await; filling it
+                // from the worker would touch a bound collection off the dispatcher.
+                AccOffDataSource.AddRange(_accOffVehicles);
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.LogDebug(ex.Message);
+            }
+            finally
+            {
+                _isLoading = false;
+                IsBusy = false;
+            }
             ExportDesc = $"{ResourceHelper.FindKey("Export")}({AccOffDataSource.Count})";
         }
 
@@ -237,8 +249,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     GpsStatus = device.GPSStatu
                 });
             });
-            // If the loader throws, this line is never reached and every later OnLoaded returns
-            // early.
             _isLoading = false;
         }
         /// <summary>

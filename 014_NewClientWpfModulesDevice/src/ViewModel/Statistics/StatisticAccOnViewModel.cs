@@ -152,7 +152,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         }
         /// <summary>
         /// async void so the base override can start it; _isLoading drops a second call made while
-        /// a load is running, and it is cleared at the end of the worker.
+        /// a load is running, and it is cleared when the load ends, whether or not it succeeds.
         /// </summary>
         public override async void OnLoaded()
         {
@@ -163,15 +163,26 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
             _accOnVehicles.Clear();
             AccOnDataSource.Clear();
 
-            await Task.Run(() =>
+            try
             {
-                LoadAccOnVehicles();
-            });
+                await Task.Run(() =>
+                {
+                    LoadAccOnVehicles();
+                });
 
-            // Added on the UI thread after the await, because the bound observable collection must
-            // not be changed from the worker.
-            AccOnDataSource.AddRange(_accOnVehicles);
-            IsBusy = false;
+                // Added on the UI thread after the await, because the bound observable collection must
+                // not be changed from the worker.
+                AccOnDataSource.AddRange(_accOnVehicles);
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.LogDebug(ex.Message);
+            }
+            finally
+            {
+                _isLoading = false;
+                IsBusy = false;
+            }
             ExportDesc = $"{ResourceHelper.FindKey("Export")}({AccOnDataSource.Count})";
         }
 
@@ -235,8 +246,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     GpsStatus = device.GPSStatu
                 });
             });
-            // If the loader throws, this reset is skipped and every later OnLoaded returns at
-            // once.
             _isLoading = false;
         }
         private static void GetDevInfo(VehicleStateModel vehicleState, DeviceModel device, int speedUnit, string alarmInfo)

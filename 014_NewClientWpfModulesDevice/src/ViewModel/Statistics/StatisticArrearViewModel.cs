@@ -139,19 +139,31 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
 
         public override async void OnLoaded()
         {
-            // Blocks a second concurrent load; LoadArrearVehicles resets the flag when it ends.
+            // Blocks a second concurrent load; the flag is reset when the load ends, whether or
+            // not it succeeds.
             if (_isLoading) return;
             _isLoading = true;
             IsBusy = true;
             _arrearVehicles.Clear();
             ArrearDataSource.Clear();
-            await Task.Run(() =>
+            try
             {
-                LoadArrearVehicles();
-            });
-            // Runs on the UI thread after the await completes.
-            ArrearDataSource.AddRange(_arrearVehicles);
-            IsBusy = false;
+                await Task.Run(() =>
+                {
+                    LoadArrearVehicles();
+                });
+                // Runs on the UI thread after the await completes.
+                ArrearDataSource.AddRange(_arrearVehicles);
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.LogDebug(ex.Message);
+            }
+            finally
+            {
+                _isLoading = false;
+                IsBusy = false;
+            }
             ExportDesc = $"{ResourceHelper.FindKey("Export")}({ArrearDataSource.Count})";
         }
 

@@ -115,11 +115,21 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
             LostDataSource.Clear();
             int hours;
             int.TryParse(_appSettingService.GetAppSetting("CONFIG", "DevLostTime", "72"), out hours);
-            await Task.Run(() => LoadLostVehicles(hours));
-            LostDataSource.AddRange(_lostVehicles);
-            IsBusy = false;
+            try
+            {
+                await Task.Run(() => LoadLostVehicles(hours));
+                LostDataSource.AddRange(_lostVehicles);
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.LogDebug(ex.Message);
+            }
+            finally
+            {
+                _isLoading = false;
+                IsBusy = false;
+            }
             ExportDesc = $"{ResourceHelper.FindKey("Export")}({LostDataSource.Count})";
-            _isLoading = false;
         }
 
         private void LoadLostVehicles(int hours)

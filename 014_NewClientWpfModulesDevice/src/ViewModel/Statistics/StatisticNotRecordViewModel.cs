@@ -499,14 +499,25 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
             // appends to them.
             _noRecordingVehicles.Clear();
             NotRecordDataSource.Clear();
-            await Task.Run(() =>
+            try
             {
-                LoadNotRecordVehicles();
-            });
-            // Filtering happens after the await, back on the calling context, because
-            // NotRecordDataSource is an ObservableCollection bound to the view.
-            OnFilter();
-            IsBusy = false;
+                await Task.Run(() =>
+                {
+                    LoadNotRecordVehicles();
+                });
+                // Filtering happens after the await, back on the calling context, because
+                // NotRecordDataSource is an ObservableCollection bound to the view.
+                OnFilter();
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.LogDebug(ex.Message);
+            }
+            finally
+            {
+                _isLoading = false;
+                IsBusy = false;
+            }
         }
     }
 }

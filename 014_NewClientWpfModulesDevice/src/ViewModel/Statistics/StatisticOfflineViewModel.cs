@@ -168,8 +168,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         public async override void OnLoaded()
         {
             // A second OnLoaded while a load is still running returns at once. The flag is cleared
-            // at the end of LoadOfflineVehicles, so an exception there leaves it set and blocks
-            // later loads.
+            // at the end of LoadOfflineVehicles, or below when it throws.
             if (_isLoading) { return; }
             _isLoading = true;
             IsBusy = true;
@@ -181,13 +180,23 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
             // The scan runs on a worker thread and fills only the plain _offlineVehicles list. The
             // bound ObservableCollection is filled after the await, back on the calling thread,
             // because WPF bindings reject changes from other threads.
-            await Task.Run(() =>
+            try
             {
-                LoadOfflineVehicles();
-            });
-            OfflineDataSource.AddRange(_offlineVehicles);
-
-            IsBusy = false;
+                await Task.Run(() =>
+                {
+                    LoadOfflineVehicles();
+                });
+                OfflineDataSource.AddRange(_offlineVehicles);
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.LogDebug(ex.Message);
+            }
+            finally
+            {
+                _isLoading = false;
+                IsBusy = false;
+            }
             ExportDesc = $"{ResourceHelper.FindKey("Export")}({OfflineDataSource.Count})";
         }
 

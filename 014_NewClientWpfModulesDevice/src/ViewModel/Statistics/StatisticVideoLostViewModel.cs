@@ -155,8 +155,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
 
         /// <summary>
         /// A second load is ignored while one is still running. The flag is cleared at the end of
-        /// LoadVideoLostVehicles. If that method throws, the flag stays set and later loads return
-        /// at once.
+        /// LoadVideoLostVehicles, or here when that method throws.
         /// </summary>
         public override async void OnLoaded()
         {
@@ -172,10 +171,21 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
 
             // Collecting runs off the UI thread. The observable collection is filled only after
             // the await, back on the calling context.
-            await Task.Run(() => { LoadVideoLostVehicles(); });
+            try
+            {
+                await Task.Run(() => { LoadVideoLostVehicles(); });
 
-            VideoLostDataSource.AddRange(_videoLostVehicles);
-            IsBusy = false;
+                VideoLostDataSource.AddRange(_videoLostVehicles);
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.LogDebug(ex.Message);
+            }
+            finally
+            {
+                _isLoading = false;
+                IsBusy = false;
+            }
             ExportDesc = $"{ResourceHelper.FindKey("Export")}({VideoLostDataSource.Count})";
         }
 

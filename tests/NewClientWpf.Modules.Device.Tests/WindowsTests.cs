@@ -123,6 +123,38 @@ namespace NewClientWpf.Modules.Device.Tests
         }
 
         [Fact]
+        public void BlacklistDeleteReportsAFailureWhenTheServerAnswersWithAnHttpError()
+        {
+            var port = FreePort();
+            var listener = new HttpListener();
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            try
+            {
+                var server = Task.Run(() =>
+                {
+                    var context = listener.GetContext();
+                    context.Response.StatusCode = 500;
+                    context.Response.Close();
+                });
+
+                bool? success = null;
+                string reported = null;
+                new PassengerManageHelper()
+                    .DeletePassengerAsync("7", $"http://127.0.0.1:{port}", "token-1", (ok, message) => { success = ok; reported = message; })
+                    .Wait(5000);
+                server.Wait(5000);
+
+                Assert.False(success);
+                Assert.Equal("Code: 500", reported);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void CalibrationSaveCapsFullHdEdgesWithoutTouchingLongerNumbers()
         {
             var json = "{\"bsd_calibration_x1\":1920,\"bsd_calibration_y1\":1080,\"bsd_alt_x2\":19200,\"bsd_alt_y2\":10800}";

@@ -176,6 +176,9 @@ namespace NewClientWpf.Modules.Device.Model.ParamConfig
                         {
                             return;
                         }
+                        // The match must end at a separator, so "X = 1" does not cut the front of
+                        // "X = 10".
+                        if (i + s.Length < currentCfgStr.Length && currentCfgStr[i + s.Length] != ',' && currentCfgStr[i + s.Length] != '\r') return;
 
                         currentCfgStr = currentCfgStr.Remove(i, s.Length);
                         // Also removes the separating comma that followed the matched piece.

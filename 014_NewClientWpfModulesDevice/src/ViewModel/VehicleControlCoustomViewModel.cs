@@ -160,7 +160,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // one may set TipMsg again.
             if (result == 0)
             {
-                SendResult(true);
+                DispatcherHelper.CheckBeginInvokeOnUI(() => TipMsg = ResourceHelper.FindKey("SendSuccess"));
                 return;
             }
             else

@@ -372,23 +372,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
         }
 
         /// <summary>
-        /// The time buffers are freed at once, but the native handle is stopped and closed on the
-        /// UI thread. This keeps handle changes on one thread with OnQueryTask, which opens it.
+        /// The native handle is stopped and closed on the UI thread, and the time buffers are freed
+        /// only after that. This keeps handle changes on one thread with OnQueryTask, which opens it.
         /// </summary>
         private void ReleaseQueryTask()
         {
-            if (_startTimePtr != IntPtr.Zero)
-            {
-                Marshal.FreeHGlobal(_startTimePtr);
-                _startTimePtr = IntPtr.Zero;
-            }
-
-            if (_endTimePtr != IntPtr.Zero)
-            {
-                Marshal.FreeHGlobal(_endTimePtr);
-                _endTimePtr = IntPtr.Zero;
-            }
-
             // The handle is checked inside the queued action rather than before it, so a second
             // release queued in the meantime finds zero and does nothing.
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
@@ -398,6 +386,18 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     NetApi.NETCLIENT_StopDloadTaskQuery(_lpQueryHandle);
                     NetApi.NETCLIENT_CloseDloadTaskQuery(_lpQueryHandle);
                     _lpQueryHandle = 0;
+                }
+
+                if (_startTimePtr != IntPtr.Zero)
+                {
+                    Marshal.FreeHGlobal(_startTimePtr);
+                    _startTimePtr = IntPtr.Zero;
+                }
+
+                if (_endTimePtr != IntPtr.Zero)
+                {
+                    Marshal.FreeHGlobal(_endTimePtr);
+                    _endTimePtr = IntPtr.Zero;
                 }
             });
         }
@@ -481,7 +481,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
             // The page index and page size go to the native query, where the size is
             // MAX_TASK_NUM_IN_PAGE. Unless the open call returns 0 it is treated as failed, and
-            // IsBusy stays set.
+            // IsBusy is cleared.
+            ReleaseQueryTask();
             var ret = NetApi.NETCLIENT_OpenDloadTaskQuery(ref _lpQueryHandle, CurrentPageIndex, MAX_TASK_NUM_IN_PAGE);
 
             var deviceIds = new[] { _devId.ToUtf8DevId() };
@@ -509,14 +510,17 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 ret = NetApi.NETCLIENT_StartDloadTaskQuery(_lpQueryHandle, deviceIds, deviceIds.Length, -1, QueryTaskTag, _startTimePtr, _endTimePtr);
 
                 // On a failed start the handle and buffers are released at once. No end message
-                // arrives in that case, so IsBusy is not cleared here.
+                // arrives in that case, so IsBusy is cleared here.
                 if (ret != 0)
                 {
                     ReleaseQueryTask();
+                    IsBusy = false;
+                    ShowTip(ResourceHelper.FindKey("SearchFailed"));
                 }
             }
             else
             {
+                IsBusy = false;
                 ShowTip(ResourceHelper.FindKey("SearchFailed"));
             }
         }

@@ -1319,7 +1319,7 @@ namespace NewClientWpf.Modules.EvidenceCenter
             var frAlarms = JsonHelper.DeserializeJsonToObject<GetPeripheralFaceRecognitionAlarmResultModel>(jsonData);
             if (frAlarms.Status == 0)
             {
-                frAlarms.FaceRecognitionRecords.ForEach(fr =>
+                frAlarms.FaceRecognitionRecords?.ForEach(fr =>
                 {
                     if (string.IsNullOrEmpty(fr.DevId) || string.IsNullOrEmpty(fr.AlarmTime))
                     {

@@ -898,65 +898,73 @@ namespace NewClientWpf.Modules.EvidenceCenter.ViewModel
                 // Each parser returns the server status, and 0 counts as success. MainType is read
                 // when the reply arrives.
                 var result = 0;
-                if (MainType == 100)
+                try
                 {
-                    result = GetAdasDatas(jsonData);
+                    if (MainType == 100)
+                    {
+                        result = GetAdasDatas(jsonData);
+                    }
+                    else if (MainType == 101)
+                    {
+                        result = GetDsmDatas(jsonData);
+                    }
+                    else if (MainType == 200)
+                    {
+                        result = GetFaceRecognitionDatas(jsonData);
+                    }
+                    else if (MainType == 234)
+                    {
+                        result = GetBlackListMatchingDatas(jsonData);
+                    }
+                    else if (MainType == 201)
+                    { 
+                        result = GetIllegalReportingDatas(jsonData);
+                    } 
+                    else if (MainType == 103)
+                    {
+                        result = GetBsdDatas(jsonData);
+                    }
+                    else if (MainType == 102)
+                    {
+                        result = GetTpmsDatas(jsonData);
+                    }
+                    else if (MainType == 113)
+                    {
+                        result = GetGnssDatas(jsonData);
+                    }
+                    else if (MainType == 104)
+                    {
+                        result = GetMonitorDatas(jsonData);
+                    }
+                    else if (MainType == 1)
+                    {
+                        result = GetJt808Datas(jsonData);
+                    }
+                    else if (MainType == 112)
+                    {
+                        result = GetFiercelyDriveDatas(jsonData);
+                    }
+                    else if (MainType == 114)
+                    {
+                        result = GetWeightLimitDatas(jsonData);
+                    }
+                    else if (MainType == 115)
+                    {
+                        result = GetHeightLimitDatas(jsonData);
+                    }
+                    else if (PeripheralAlarmHelper.IsActiveSafeAlarmType(MainType))
+                    {
+                        result = GetActiveSafeDatas(jsonData);
+                    }
+                    else if (MainType == 204)
+                    {
+                        result = GetKeywordDatas(jsonData);
+                    }
                 }
-                else if (MainType == 101)
+                catch (Exception ex)
                 {
-                    result = GetDsmDatas(jsonData);
-                }
-                else if (MainType == 200)
-                {
-                    result = GetFaceRecognitionDatas(jsonData);
-                }
-                else if (MainType == 234)
-                {
-                    result = GetBlackListMatchingDatas(jsonData);
-                }
-                else if (MainType == 201)
-                { 
-                    result = GetIllegalReportingDatas(jsonData);
-                } 
-                else if (MainType == 103)
-                {
-                    result = GetBsdDatas(jsonData);
-                }
-                else if (MainType == 102)
-                {
-                    result = GetTpmsDatas(jsonData);
-                }
-                else if (MainType == 113)
-                {
-                    result = GetGnssDatas(jsonData);
-                }
-                else if (MainType == 104)
-                {
-                    result = GetMonitorDatas(jsonData);
-                }
-                else if (MainType == 1)
-                {
-                    result = GetJt808Datas(jsonData);
-                }
-                else if (MainType == 112)
-                {
-                    result = GetFiercelyDriveDatas(jsonData);
-                }
-                else if (MainType == 114)
-                {
-                    result = GetWeightLimitDatas(jsonData);
-                }
-                else if (MainType == 115)
-                {
-                    result = GetHeightLimitDatas(jsonData);
-                }
-                else if (PeripheralAlarmHelper.IsActiveSafeAlarmType(MainType))
-                {
-                    result = GetActiveSafeDatas(jsonData);
-                }
-                else if (MainType == 204)
-                {
-                    result = GetKeywordDatas(jsonData);
+                    CommonHelper.LogDebug(ex.Message);
+                    result = -1;
                 }
                 // A non-zero status shows the failure tip. A page with no rows shows the parser's
                 // no-data tip and then this success tip.
@@ -1394,10 +1402,10 @@ namespace NewClientWpf.Modules.EvidenceCenter.ViewModel
                 if (string.IsNullOrEmpty(kw.DevId) || string.IsNullOrEmpty(kw.AlarmTime)) return;
                 var device = DeviceManager.Instance.GetDevice(kw.DevId);
                 var data = PeripheralAlarmHelper.ConvertJsonToKeywordModel(kw, device);
-                // The display name comes from the keyword library, not from the converter.
-                data.AlarmType = KeywordLibManager.Instance.GetAlarmName(kw.AlarmType);
                 if (data != null)
                 {
+                    // The display name comes from the keyword library, not from the converter.
+                    data.AlarmType = KeywordLibManager.Instance.GetAlarmName(kw.AlarmType);
                     DispatcherHelper.Run(() =>
                     {
                         PeripheralAlarmDataSource.Add(data);

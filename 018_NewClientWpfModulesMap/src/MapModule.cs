@@ -189,7 +189,7 @@ namespace NewClientWpf.Modules.Map
                 }
                 else
                 {
-                    _regionManager.Regions["MainContentRegion"].Add(RegionHelper.GetView("VideoView"));
+                    _regionManager.Regions["MainContentRegion"].Add(RegionHelper.GetView("VideoView"), "VideoView");
                 }
             }
             else

@@ -109,7 +109,7 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
                 {
                     // With one entry, a newer-or-equal report goes in front, otherwise it is
                     // appended. The loop below treats equal times the same way.
-                    if (ReportDataSource[0].ReportTime >= e.ReportTime)
+                    if (ReportDataSource[0].ReportTime <= e.ReportTime)
                     {
                         ReportDataSource.Insert(0, e);
                         return;
@@ -141,8 +141,8 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
             json.GetToken<string>("$.uniqueCode");
             DateTime reportTime = json.GetToken<string>("$.dateTime").ToDateTime();
             string devIdno = json.GetToken<string>("$.devIdno");
-            // GetDevice may return null for an unknown devIdno. device.DevName below would then
-            // throw.
+            // GetDevice may return null for an unknown devIdno. The plate fields are then left
+            // empty.
             DeviceModel device = DeviceManager.Instance.GetDevice(devIdno);
             string resultString = json.GetToken<string>("$.resultString");
             if (string.IsNullOrEmpty(resultString))
@@ -163,14 +163,17 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
                     string result = parts[1].ToInt(1) == 0 ? ResourceHelper.FindKey("Success") : ResourceHelper.FindKey("Failed");
                     DevReportModel report = new DevReportModel
                     {
-                        PlateNo = device.DevName,
-                        PlateColor = device.PlateColor,
+                        PlateNo = device != null ? device.DevName : string.Empty,
                         ReportType = ResourceHelper.FindKey("VideoFrameTask"),
                         ReportTime = reportTime,
                         ReportContent = string.Format("{0}:{1:yyyy-MM-dd HH:mm:ss.fff},{2}:{3}",
                             ResourceHelper.FindKey("VideoFrameTaskTimestamp"), timestamp,
                             ResourceHelper.FindKey("VideoFrameTaskResult"), result)
                     };
+                    if (device != null)
+                    {
+                        report.PlateColor = device.PlateColor;
+                    }
                     OnAddDevInfoReport(report);
                 }
             }

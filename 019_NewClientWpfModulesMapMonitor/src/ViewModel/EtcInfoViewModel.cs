@@ -257,24 +257,28 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
                     else if (ReportDataSource.Count == 1)
                     {
                         // With a single entry, a new entry whose time is later than the existing
-                        // one goes to the end; an equal or earlier time goes to the front.
+                        // one goes to the front; an equal or earlier time goes to the end.
                         if (ReportDataSource[0].ReportTime >= e.ReportTime)
-                            this.ReportDataSource.Insert(0, e);
-                        else
                             this.ReportDataSource.Add(e);
+                        else
+                            this.ReportDataSource.Insert(0, e);
                     }
                     else
                     {
                         // Walks from the front and inserts before the first entry whose time is
                         // earlier than the new one, so later times stay ahead of earlier ones.
+                        bool inserted = false;
                         for (int i = 0; i < ReportDataSource.Count; i++)
                         {
                             if (ReportDataSource[i].ReportTime < e.ReportTime)
                             {
                                 this.ReportDataSource.Insert(i, e);
+                                inserted = true;
                                 break;
                             }
                         }
+                        if (!inserted)
+                            this.ReportDataSource.Add(e);
                     }
                 }
             }

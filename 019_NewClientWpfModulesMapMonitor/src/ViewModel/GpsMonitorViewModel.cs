@@ -48,6 +48,7 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
         private static readonly object Locker = new object();
         private string _curMonitorDevId;
         private bool _hasExit = false;
+        private int _refreshLoopStarted;
 
         private readonly System.Timers.Timer _gpsTimer = new System.Timers.Timer();
         private readonly System.Timers.Timer _geoDecodingTimer = new System.Timers.Timer();
@@ -173,9 +174,10 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
             {
                 _gpsTimer.Start();
                 _geoDecodingTimer.Start();
-                // The map refresh loop is started on every load and is never stopped here, so each
-                // further load adds another loop draining the same queue.
-                Task.Factory.StartNew(RefreshDevOnMap);
+                // The map refresh loop is started on the first load only and runs until shutdown,
+                // so later loads reuse the same loop.
+                if (Interlocked.CompareExchange(ref _refreshLoopStarted, 1, 0) == 0)
+                    Task.Factory.StartNew(RefreshDevOnMap);
             });
             UnloadedCommand = new DelegateCommand(() =>
             {
@@ -624,6 +626,8 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
                 var addItems = new List<VehicleStateViewModel>();
                 await Task.Run(() =>
                 {
+                    lock (Locker)
+                    {
                     foreach (VehicleNode item in nodes)
                     {
                         // Contains relies on VehicleNode equality, so a node that is added again
@@ -640,10 +644,10 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
                     StatisticsInfo.OfflineNum = offLineCount > 0 ? offLineCount : 0;
                     nodes.ForEach(node =>
                     {
-                        // The device id is added to the bag even when the node is already in
-                        // _monitorDict, so repeated additions leave duplicate ids; removal takes
-                        // out one copy at a time.
-                        _devMonitorBag.Add(node.DevId);
+                        // The device id is added to the bag only once, so a single removal takes
+                        // it out.
+                        if (!_devMonitorBag.Contains(node.DevId))
+                            _devMonitorBag.Add(node.DevId);
                         if (_monitorDict.ContainsKey(node.Id)) return;
                         var dev = DeviceManager.Instance.GetDevice(node.NodeId);
                         if (dev == null) return;
@@ -690,6 +694,7 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
                         addItems.Add(item);
                         _monitorDict.Add(node.Id, item);
                     });
+                    }
                 });
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {

@@ -379,15 +379,21 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
             // The new index is one above the highest existing one, e.g. entries 1..7 give 8,
             // regardless of the Count + 1 set earlier.
             log.Index = Math.Max(SnapshotDataSource.Max(s => s.Index), 0) + 1;
+            var inserted = false;
             for (var i = 0; i < SnapshotDataSource.Count; i++)
             {
-              // Inserts before the first older entry. A log no newer than every entry matches
-              // nothing and is silently dropped, not appended.
+              // Inserts before the first older entry. A log with no older entry matches
+              // nothing and is appended at the end.
               if (SnapshotDataSource[i].EventTime < log.EventTime)
               {
                 SnapshotDataSource.Insert(i, log);
+                inserted = true;
                 break;
               }
+            }
+            if (!inserted)
+            {
+              SnapshotDataSource.Add(log);
             }
           }
         }

@@ -44,15 +44,21 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
           }
           else
           {
+            var inserted = false;
             for (var i = 0; i < SysEventsDataSource.Count; i++)
             {
-              // The list is kept newest-first. An event not newer than every entry never matches
-              // and is dropped, not appended.
+              // The list is kept newest-first. An event not newer than any entry never matches
+              // and is appended at the end.
               if (SysEventsDataSource[i].EventTime < e.EventTime)
               {
                 SysEventsDataSource.Insert(i, e);
+                inserted = true;
                 break;
               }
+            }
+            if (!inserted)
+            {
+              SysEventsDataSource.Add(e);
             }
           }
           Monitor.Exit(this);

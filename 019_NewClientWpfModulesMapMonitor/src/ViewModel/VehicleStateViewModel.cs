@@ -221,7 +221,7 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
             // OtherInfo holds at this point. For example, "A" and "B" give "A,B". An empty
             // OtherInfo gives just the tyre status.
             var tpmsInfo = DeviceManager.Instance.GetDevTpms(find.DevID);
-            if (tpmsInfo != null && !string.IsNullOrEmpty(tpmsInfo.DevTpmsStatus))
+            if (!data.GpsTime.Equals(ConstDef.INVALID_GPS_TIME1) && tpmsInfo != null && !string.IsNullOrEmpty(tpmsInfo.DevTpmsStatus))
             {
                 OtherInfo = string.IsNullOrEmpty(OtherInfo) ? tpmsInfo.DevTpmsStatus : OtherInfo + "," + tpmsInfo.DevTpmsStatus;
             }

@@ -102,7 +102,8 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 systemKey = "Shift + ";
             }
             // Key enum names for letters are the capital letter itself, so Key.S gives "S".
-            if (e.Key >= Key.A && e.Key <= Key.Z) otherKey = string.Format("{0}", e.Key);
+            Key key = e.Key == Key.System ? e.SystemKey : e.Key;
+            if (key >= Key.A && key <= Key.Z) otherKey = string.Format("{0}", key);
 
             // A bare modifier yields a trailing separator, e.g. "Ctrl + ", and a bare letter
             // yields just "A".

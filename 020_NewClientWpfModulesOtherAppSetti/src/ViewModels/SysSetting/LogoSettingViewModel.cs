@@ -117,13 +117,21 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
             if (ofDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 bool isValid;
-                // The image is disposed before the path is stored, so the file is not kept locked
-                // while the form holds it.
-                using (var image = Image.FromFile(ofDlg.FileName))
+                try
                 {
-                    // PhysicalDimension is used for the size check; with a 376x283 bitmap it
-                    // returns width 376 and height 283.
-                    isValid = IsImageValid(image.PhysicalDimension.Width, image.PhysicalDimension.Height);
+                    // The image is disposed before the path is stored, so the file is not kept locked
+                    // while the form holds it.
+                    using (var image = Image.FromFile(ofDlg.FileName))
+                    {
+                        // PhysicalDimension is used for the size check; with a 376x283 bitmap it
+                        // returns width 376 and height 283.
+                        isValid = IsImageValid(image.PhysicalDimension.Width, image.PhysicalDimension.Height);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    isValid = false;
+                    _eventAggregator.GetEvent<AddClientLogEvent>().Publish(new ClientLog(){ExceptionInfo = ex,Content = "load login logo failed."});
                 }
                 // A rejected file changes nothing; the previous login logo paths stay and only a
                 // tip is shown.

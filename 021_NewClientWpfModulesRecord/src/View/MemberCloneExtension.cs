@@ -17,10 +17,12 @@ namespace NewClientWpf.Modules.Record.View
 
             foreach (var item in tps)
             {
+                if (!item.CanWrite || item.GetIndexParameters().Length > 0)
+                    continue;
                 try
                 {
                     // Values are read from target and written onto source. A property of target's
-                    // runtime type that source lacks, or one source cannot set, throws here.
+                    // runtime type that source lacks throws here; get-only ones and indexers are skipped.
                     item.SetValue(source, item.GetValue(target));
                 }
                 catch (Exception ex)
@@ -58,7 +60,7 @@ namespace NewClientWpf.Modules.Record.View
             {
                 try
                 {
-                    if (sPropDic.ContainsKey(propertyInfo.Name))
+                    if (sPropDic.ContainsKey(propertyInfo.Name) && sPropDic[propertyInfo.Name].CanWrite)
                     {
                         // Names match but types may not. A mismatch throws and is wrapped below.
                         sPropDic[propertyInfo.Name].SetValue(source, propertyInfo.GetValue(target,null),null);

@@ -84,7 +84,7 @@ namespace NewClientWpf.Modules.Record.View
 
                 // The rectangle joins the canvas only once the pointer leaves the press point. A
                 // click without a drag leaves the canvas empty, so OK prompts the user to draw.
-                if (p != location && rect == null)
+                if (p != location && (rect == null || rect.Parent == null))
                 {
                     rect = new Rectangle() { Fill = Brushes.Black };
                     rect.Opacity = 0.7;

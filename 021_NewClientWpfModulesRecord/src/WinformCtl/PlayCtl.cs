@@ -718,9 +718,9 @@ namespace NewClientWpf.Modules.Record.WinformCtl
             iEventAggregator.GetEvent<VideoRecordResumePlayEvent>().Subscribe(p =>
             {
                 // VideoRecordResumePlayEvent is published by SyncDecFun for channels within 1 s of
-                // the slowest. Only the panel playing that video channel resumes, and only if it
+                // the slowest. Only the panel playing that channel resumes, and only if it
                 // is paused.
-                if (_playFile.nChn == p)
+                if ((_playFile.nChn != -1 ? _playFile.nChn : _playDatFile.nChn) == p)
                 {
                     if (isPause)
                     {
@@ -1335,7 +1335,7 @@ namespace NewClientWpf.Modules.Record.WinformCtl
 
                         // If this panel holds the slowest channel and an earlier pass paused it,
                         // it resumes itself here instead of waiting for the event.
-                        if (_playFile.nChn == lsChnSec[0].Channel && isPause)
+                        if ((_playFile.nChn != -1 ? _playFile.nChn : _playDatFile.nChn) == lsChnSec[0].Channel && isPause)
                         {
                             Pause(false);
                         }
@@ -1507,7 +1507,7 @@ namespace NewClientWpf.Modules.Record.WinformCtl
                         RecordChnAndSec chnsec = null;
                         foreach (var item in ChnAndSecColl)
                         {
-                            if (_playFile.nChn == item.Channel)
+                            if ((_playFile.nChn != -1 ? _playFile.nChn : _playDatFile.nChn) == item.Channel)
                             {
                                 chnsec = item;
                             }
@@ -1515,7 +1515,11 @@ namespace NewClientWpf.Modules.Record.WinformCtl
 
                         if (chnsec != null)
                         {
-                            ChnAndSecColl.TryTake(out chnsec);
+                            var kept = new List<RecordChnAndSec>();
+                            RecordChnAndSec taken;
+                            while (ChnAndSecColl.TryTake(out taken) && taken != chnsec)
+                                kept.Add(taken);
+                            kept.ForEach(k => ChnAndSecColl.Add(k));
                         }
                     }
                     catch

@@ -21,6 +21,8 @@ namespace NewClientWpf.Modules.Device.MyWindow
         /// </summary>
         private readonly IEventAggregator _eventAggregator;
 
+        private SubscriptionToken _closeEventToken;
+
         private SetDatPlayBackWindowViewModel _model;
         private SetDatPlayBackWindowViewModel Model
         {
@@ -58,7 +60,7 @@ namespace NewClientWpf.Modules.Device.MyWindow
             this.Model = new SetDatPlayBackWindowViewModel(dtSatrt, dtEnd, lsChannel, isDownLoad);
 
             //关闭窗体事件（时间间隔大于最大值）
-            _eventAggregator.GetEvent<CloseEvent>().Subscribe(data =>
+            _closeEventToken = _eventAggregator.GetEvent<CloseEvent>().Subscribe(data =>
             {
                 // The window is hidden at once but closed a second later on the UI thread, so the
                 // Closed handler and the result callback run after that delay.
@@ -78,6 +80,7 @@ namespace NewClientWpf.Modules.Device.MyWindow
 
         void SetDatPlayBackWindow_Closed(object sender, EventArgs e)
         {
+            _eventAggregator.GetEvent<CloseEvent>().Unsubscribe(_closeEventToken);
             var vm = Model;
             // A dialog closed any way other than with an OK result reports nothing to the caller.
             if (vm.CurrDialogResult == System.Windows.Forms.DialogResult.OK)

@@ -329,10 +329,10 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                 {
                     return;
                 }
-                // Only the time of day is converted, so the day part of TimeEnd is dropped.
-                // 1970-01-02 01:00:00 sends 3600. A second is 10,000,000 ticks.
+                // The begin uses only its time of day. The end is measured from 1970-01-01, so its
+                // day part is kept: 1970-01-02 01:00:00 sends 90000. A second is 10,000,000 ticks.
                 TimeSpan timespan = new TimeSpan(TimeBegin.Hour, TimeBegin.Minute, TimeBegin.Second);
-                TimeSpan maxtimespan = new TimeSpan(TimeEnd.Hour, TimeEnd.Minute, TimeEnd.Second);
+                TimeSpan maxtimespan = TimeEnd - new DateTime(1970, 1, 1);
                 iMinVal = (int)(timespan.Ticks / 10000000);
                 iMaxVal = (int)(maxtimespan.Ticks / 10000000);
                 // The caller must assign SelectVideoFile before confirming, because it is

@@ -82,6 +82,10 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
 
         private int currMonth;
 
+        private int currYear;
+
+        private int dateSearchHandel;
+
         private string _SelectAlarmType;
 
         public string SelectAlarmType
@@ -1886,6 +1890,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             StopSearchDate();
 
             currMonth = month;
+            currYear = year;
 
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
@@ -1902,6 +1907,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             int sType = (int)STREAM_TYPE.MEDIA_STREAM_TYPE_APP;
 
             mediaService.SFOpenSrchFile(ref searchHandel, devId, sType, (int)RECORD_SEARCH_TYPE.RECORD_SEARCH);
+            dateSearchHandel = searchHandel;
 
             FUNMsgRecDateCB mm = new FUNMsgRecDateCB(FunMsgRecDate);
             // Each delegate handed to native code goes into a list so the garbage collector cannot
@@ -1958,9 +1964,9 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                     {
                         if (this.GetDay(mainDay, i))
                         {
-                            result.Add(new DateTime(DateTime.Now.Year, currMonth, i + 1, 0, 0, 0));
-                            this.lsRecordDate.Add(new DateTime(DateTime.Now.Year, currMonth, i + 1, 0, 0, 0));
-                            this.RecordDays.Add(new DateTime(DateTime.Now.Year, currMonth, i + 1, 0, 0, 0));
+                            result.Add(new DateTime(currYear, currMonth, i + 1, 0, 0, 0));
+                            this.lsRecordDate.Add(new DateTime(currYear, currMonth, i + 1, 0, 0, 0));
+                            this.RecordDays.Add(new DateTime(currYear, currMonth, i + 1, 0, 0, 0));
                         }
 
                     }
@@ -1998,12 +2004,14 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             }
 
             var device = DeviceManager.Instance.GetDevice(devId);
+            currYear = year;
 
             ShowBusyLoading(ResourceHelper.FindKey("RecordSearchCalendar"));
 
             int sType = (int)STREAM_TYPE.MEDIA_STREAM_TYPE_APP;
 
             mediaService.SFOpenSrchFile(ref searchHandel, devId, sType, (int)RECORD_SEARCH_TYPE.RECORD_SEARCH);
+            dateSearchHandel = searchHandel;
 
             FUNMsgRecDateCB mm = new FUNMsgRecDateCB(FunMsgRecDate);
             lsFUNMsgRecData.Add(mm);
@@ -2041,14 +2049,18 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
 
 
         /// <summary>
-        /// Any message on the calendar search ends it by stopping and closing the handle.
+        /// Any message on the calendar search ends it by stopping and closing the handle, unless
+        /// the handle has since been reused by another search.
         /// </summary>
         private void SearchDateMsg(int nMsg, int nParam, IntPtr pUsr)
         {
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
                 //服务停止
-                StopSearchDate();
+                if (searchHandel == dateSearchHandel)
+                {
+                    StopSearchDate();
+                }
             });
         }
 
@@ -2068,9 +2080,9 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                  {
                      if (this.GetDay(data, i))
                      {
-                         result.Add(new DateTime(DateTime.Now.Year, (int)intP, i + 1, 0, 0, 0));
-                         this.lsRecordDate.Add(new DateTime(DateTime.Now.Year, (int)intP, i + 1, 0, 0, 0));
-                         this.RecordDays.Add(new DateTime(DateTime.Now.Year, (int)intP, i + 1, 0, 0, 0));
+                         result.Add(new DateTime(currYear, (int)intP, i + 1, 0, 0, 0));
+                         this.lsRecordDate.Add(new DateTime(currYear, (int)intP, i + 1, 0, 0, 0));
+                         this.RecordDays.Add(new DateTime(currYear, (int)intP, i + 1, 0, 0, 0));
                      }
 
                  }
@@ -2137,7 +2149,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
 
             if (fileType == (int)FILE_CONDITION.FILE_TYPE_GENERAL)
             {
-                IsBusy = false;
+                HideBusyLoading();
 
                 var dataPath = _appSettingService.GetAppSetting("CONFIG", "DOWNPATH", "");
                 if (string.IsNullOrEmpty(dataPath))
@@ -2266,7 +2278,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             }
             else if (fileType == (int)FILE_CONDITION.FILE_TYPE_LOG)
             {
-                IsBusy = false;
+                HideBusyLoading();
 
                 var dataPath = _appSettingService.GetAppSetting("CONFIG", "DOWNPATH", "");
                 if (fileType == (int)FILE_CONDITION.FILE_TYPE_LOG)
@@ -2523,9 +2535,12 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             }
 
             currFile.OpenFolderVisual = true;
-            obcGpsFileLocal.Add(info);
+            DispatcherHelper.UIDispatcher.Invoke(() =>
+            {
+                obcGpsFileLocal.Add(info);
 
-            obcVFile.Add(currFile);
+                obcVFile.Add(currFile);
+            });
             currFile.StartDownloadVisual = false;
             currFile.StopDownloadVisual = false;
             currFile.RemotePlaybackVisual = false;

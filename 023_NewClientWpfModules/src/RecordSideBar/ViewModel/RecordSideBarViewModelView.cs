@@ -376,10 +376,10 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 fileType = 2;
             }
 
-            // Being offline or unknown only blocks a search on the device itself.
+            // An unknown device blocks every search; being offline only one on the device itself.
             if (deviceModel == null || deviceModel.IOnline == 0)
             {
-                if (locationType == 1)
+                if (locationType == 1 || deviceModel == null)
                 {
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                     {
@@ -440,11 +440,12 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             {
                 var param = data;
                 //时间
+                DtTime = param.StartTime;
                 DtTimeBegin = param.StartTime;
                 DtTimeEnd = param.EndTime;
                 // Kept so the device picker preselects this device.
                 defSelectDev = param.DevId;
-                DeviceModel model = DeviceManager.Instance.GetDevice(DevId);
+                DeviceModel model = DeviceManager.Instance.GetDevice(param.DevId);
                 if (model != null)
                 {
                     //设备
@@ -718,7 +719,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 if (Directory.Exists(fullDir))
                 {
                     Directory.GetFiles(fullDir).ToList()
-                        .Where(file => IsMatchSearchTime(file, DtTimeBegin, DtTimeEnd, chn))
+                        .Where(file => IsMatchSearchTime(file, new DateTime(year, month, day).Add(DtTimeBegin.TimeOfDay), new DateTime(year, month, day).Add(DtTimeEnd.TimeOfDay), chn))
                         .ToList()
                         .ForEach(file =>
                         {

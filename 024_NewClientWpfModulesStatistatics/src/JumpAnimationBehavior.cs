@@ -61,7 +61,7 @@ namespace NewClientWpf.Modules.Statistatics
         private static void OnEnableChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var jump = d as JumpAnimationBehavior;
-            if (jump == null)
+            if (jump == null || jump.AssociatedObject == null)
                 return;
 
             // The animation runs only when both Enable is true and JumpCondition is above zero;
@@ -89,7 +89,7 @@ namespace NewClientWpf.Modules.Statistatics
         private static void OnJumpConditionChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var jump = d as JumpAnimationBehavior;
-            if (jump == null)
+            if (jump == null || jump.AssociatedObject == null)
                 return;
 
             // Since the property is typed int, NewValue always parses; a failed parse would leave

@@ -397,8 +397,18 @@ namespace NewClientWpf.Modules.Statistatics.ViewModel
             int lostCount = 0;
             int totalCount = 0;
             int noRecordingCount = 0;
-            await Task.Run(() => GetVehiStatus(ref totalCount, ref diskAlarm, ref arrearCount, ref onlineCount,
-                ref lostCount, ref noRecordingCount));
+            try
+            {
+                await Task.Run(() => GetVehiStatus(ref totalCount, ref diskAlarm, ref arrearCount, ref onlineCount,
+                    ref lostCount, ref noRecordingCount));
+            }
+            catch (Exception ex)
+            {
+                CommonHelper.Info("statistic vehicle status failed,error message: \r\n" + ex.Message +
+                                  ",stack trace:\r\n" + ex.StackTrace);
+                _isCalculating = false;
+                return;
+            }
             // Global counts are written from the timer thread; CurrentData is updated only on the
             // UI thread.
             _appGlobalData.OnlineCount = onlineCount;

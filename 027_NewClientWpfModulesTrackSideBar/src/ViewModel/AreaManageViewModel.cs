@@ -97,7 +97,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
         /// </summary>
         void LoadBindDeviceById(uint indexId, Action<List<BindDeviceRecord>> afterAction = null)
         {
-            BindDevices.Clear();
+            DispatcherHelper.CheckBeginInvokeOnUI(() => { BindDevices.Clear(); });
             DispatcherHelper.CheckBeginInvokeOnUI(() => { BusyLoadingTip = ResourceHelper.FindKey("BusySearching"); });
             ShowBusyLoading(true);
             var requestModel = new QueryAreaLineFromDevRequest()

@@ -1132,6 +1132,10 @@ namespace NewClientWpf.Modules.Video.Manage
                     // The first channel of a batch goes to ShowIndex and each later channel to the
                     // next window.
                     SetSmallDoubleClickIndex(ShowIndex);
+                    if (SmallDoubleClickIndex >= maxIndex)
+                    {
+                        SmallDoubleClickIndex = ShowIndex;
+                    }
                     // A window running a polling group is left untouched, and this channel is then
                     // not shown.
                     if (this[SmallDoubleClickIndex].playCtl.CurrentPollingGroupModel == null)

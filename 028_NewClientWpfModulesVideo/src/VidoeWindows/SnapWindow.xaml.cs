@@ -94,6 +94,7 @@ namespace NewClientWpf.Modules.Video.VidoeWindows
                 files = directoryInfo.GetFiles("*.bmp").OrderBy(f => f.CreationTime).ToArray();
                 imgs = new BitmapImage[files.Length];
                 List<BitmapImage> bmp = new List<BitmapImage>();
+                List<FileInfo> loadedFiles = new List<FileInfo>();
                 for (int i = 0; i < files.Length; i++)
                 {
                     try
@@ -108,10 +109,16 @@ namespace NewClientWpf.Modules.Video.VidoeWindows
                         bmp1.Freeze();
 
                         bmp.Add(bmp1);
+                        loadedFiles.Add(files[i]);
                     }
-                    catch { }
+                    catch (Exception loadEx)
+                    {
+                        CommonHelper.LogDebug("snapshot from video popup menu: load image failed,image path(" + files[i].FullName +
+                                              "),error info(" + loadEx.Message + ")");
+                    }
                 }
 
+                files = loadedFiles.ToArray();
                 total = bmp.Count;
                 // The window opens on the newest snapshot. With no images, SetImagePic throws, and
                 // the catch below logs the error.

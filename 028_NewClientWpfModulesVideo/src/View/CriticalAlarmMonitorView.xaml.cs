@@ -252,10 +252,16 @@ namespace NewClientWpf.Modules.Video.View
                             {
                                 continue;
                             }
+                            // Folder entries have no file name and are not extracted.
+                            if (string.IsNullOrEmpty(entry.Name))
+                            {
+                                continue;
+                            }
                             // Files already extracted for the same URL are kept as they are.
                             // ExtractToFile without overwrite throws on an existing file.
                             if (!File.Exists(extractTarget))
                             {
+                                Directory.CreateDirectory(Path.GetDirectoryName(extractTarget));
                                 entry.ExtractToFile(extractTarget);
                             }
                         }

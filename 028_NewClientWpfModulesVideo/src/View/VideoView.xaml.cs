@@ -408,7 +408,7 @@ namespace NewClientWpf.Modules.Video.View
         {
             // Same rule as the size-changed handler: a maximised cell forces layout 1, otherwise
             // the sidebar uses the tab's layout and other locations use layout 0.
-            if (VideoTabManager.Instance.Current._isFull)
+            if (VideoParaHelper.ViewLocation == (int)ViewLocationEnum.LeftSideBar && VideoTabManager.Instance.Current._isFull)
             {
                 _eventAggregator.GetEvent<VideoLayoutChangedEvent>().Publish(1);
             }

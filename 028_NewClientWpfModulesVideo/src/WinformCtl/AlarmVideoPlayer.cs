@@ -129,6 +129,7 @@ namespace NewClientWpf.Modules.Video.WinformCtl
         {
             this._devId = devId;
             this._channel = channel;
+            _mBInputHead = true;
             // The decoder handle must exist before the stream, window, delay and mode calls below,
             // since they all take it.
             AvdecoderLIB.AVDEC_OpenPlayHandle(MediaNetLIB.NETMEDIA_GetDecHandle(0), ref _avdPlayHandle);
@@ -225,8 +226,8 @@ namespace NewClientWpf.Modules.Video.WinformCtl
             if (_avdPlayHandle == 0) return;
             if (_mBInputHead)
             {
-                // The flag is flipped only here, so only the first frame takes this branch and
-                // later frames go to the else branch.
+                // The flag is cleared only here and set again by StartPlay, so only the first frame
+                // of each stream takes this branch and later frames go to the else branch.
                 _mBInputHead = !_mBInputHead;
                 if (nFrameLen > 0)
                 {

@@ -2407,7 +2407,7 @@ namespace NewClientWpf.Service
                 IsCompress = UserPrivilegeManager.Instance.HasXmlPermission("config.enableCompressAlarm") ? 1 : 0,
             };
 
-            if (_jt808NetService.WebSocketRequest(apiRequest, (p) =>
+            _jt808NetService.WebSocketRequest(apiRequest, (p) =>
             {
                 CommonHelper.LogDebug("end loading recent alarms.");
                 try
@@ -2470,10 +2470,7 @@ namespace NewClientWpf.Service
             }, () =>
             {
                 afterAction?.Invoke();
-            }, 30000) == (int)SendRecordResult.Success)
-            {
-                afterAction?.Invoke();
-            }
+            }, 30000);
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace NewClientWpf.Service
             var time = o.GetToken<string>("$.dateTime");
             // Trailing or leading separators are stripped so Split does not yield empty codes; an
             // empty string leaves the report content empty.
-            var faultCodeData = o.GetToken<string>("$.faultCodeData").Trim(';');
+            var faultCodeData = (o.GetToken<string>("$.faultCodeData") ?? string.Empty).Trim(';');
             var s = string.Empty;
             if (!string.IsNullOrEmpty(faultCodeData))
             {

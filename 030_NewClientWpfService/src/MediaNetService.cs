@@ -45,7 +45,7 @@ namespace NewClientWpf.Service
 			byte ucRecType, byte ucStreamType, byte ucStorageType, int nAlarmType = 0)
         {
             return MediaNetLIB.NETMEDIA_SFStartSearchFile1078(lSearchHandle, nYear, nMonth, nDay, nRecType, nChn, nBegTime, nEndTime, lluAlarm,
-            ucRecType, ucStreamType, ucStorageType, nAlarmType = 0);
+            ucRecType, ucStreamType, ucStorageType, nAlarmType);
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace NewClientWpf.Service
 
         public int SFMCAddFtpTask1078(ref JT_FTP_DOWNLOAD_JOB_ITEM pDevFtpAddTask1078, IntPtr pUsr, NetApi.FUNDownDataCB pfnDownData, ref int lpHandle, byte ucVersion = 1, byte ucRunNow = 1)
         {
-            return MediaNetLIB.NETCLIENT_MCAddFtpTask1078(ref pDevFtpAddTask1078, pUsr, pfnDownData, ref lpHandle, ucVersion = 1, ucRunNow = 1);
+            return MediaNetLIB.NETCLIENT_MCAddFtpTask1078(ref pDevFtpAddTask1078, pUsr, pfnDownData, ref lpHandle, ucVersion, ucRunNow);
         }
 
         public int SFMCDelFtpTask1078(ref JT_FTP_DOWNLOAD_JOB_DEL_REQ pDevFtpDelTask1078, uint bufferSize, IntPtr pUsr, NetApi.FUNDownDataCB pfnDownData, ref int lpHandle)

@@ -204,7 +204,7 @@ namespace NewClientWpf.Service
             var dev = DeviceManager.Instance.GetDevice(gpsModel.DevId);
             // The last valid position is seeded from the device cache first. A message without a
             // valid fix then still carries the previous good coordinates.
-            if (dev.IsNotNull() && dev.ExtVehiGps.GpsValid && dev.ExtVehiGps.LastValidLng.IsValidPosition(dev.ExtVehiGps.LastValidLat))
+            if (dev.IsNotNull() && dev.ExtVehiGps.LastValidLng.IsValidPosition(dev.ExtVehiGps.LastValidLat))
             {
                 gpsModel.LastValidLat = dev.ExtVehiGps.LastValidLat;
                 gpsModel.LastValidLng = dev.ExtVehiGps.LastValidLng;
@@ -968,7 +968,7 @@ namespace NewClientWpf.Service
                 ResourceHelper.FindKey(ResKey.VehiDataSpeed) + ConvertData(vehicleData.Speed, 0, 0.1, "km/h", 0xFFFF),
                 ResourceHelper.FindKey(ResKey.VehiDataTotalMileage) + ConvertData(vehicleData.TotalMile, 0, 0.1, "km", 0xFFFFFFFF),
                 ResourceHelper.FindKey(ResKey.VehiDataTotalVoltage) + ConvertData(vehicleData.TotalVoltage, 0, 0.1, "V", 0xFFFF),
-                ResourceHelper.FindKey(ResKey.VehiDataTotalElectricity) + ConvertData(vehicleData.TotalCurrents, 1000, 0.1, "A", 0xFFFF),
+                ResourceHelper.FindKey(ResKey.VehiDataTotalElectricity) + ConvertData(vehicleData.TotalCurrents, -1000, 0.1, "A", 0xFFFF),
                 ResourceHelper.FindKey(ResKey.VehiDataSOC) + ConvertData(vehicleData.Soc, 0, 1.0, "％", 0xFF),
                 ResourceHelper.FindKey(ResKey.VehiDataDCStatus) + GetDcStatusDesc(vehicleData.DCDCStatus),
                 ResourceHelper.FindKey(ResKey.VehiDataGear) + GetGearStatus(vehicleData.Gear),
@@ -1267,7 +1267,7 @@ namespace NewClientWpf.Service
                 var values = tempValue.StringToHex();
                 for (var i = 0; i < values.Length; i++)
                 {
-                    descList.Add($"{ResourceHelper.FindKey(ResKey.VehiDataFuelCellProbe)}{i + 1}:{ConvertData(values[i], 40, 1.0, "℃", 0xFF)}");
+                    descList.Add($"{ResourceHelper.FindKey(ResKey.VehiDataFuelCellProbe)}{i + 1}:{ConvertData(values[i], -40, 1.0, "℃", 0xFF)}");
                 }
             }
             else if (count == 0xFFFE)
@@ -1284,9 +1284,9 @@ namespace NewClientWpf.Service
         private static string GetFuelMaxTempInHSDesc(int tempValue)
         {
             var desc = string.Empty;
-            if (tempValue >= 0 && tempValue <= 240)
+            if (tempValue >= 0 && tempValue <= 2400)
             {
-                desc = ConvertData(tempValue, 40, 0.1, "℃", 0xFFFF);
+                desc = ConvertData(tempValue, -40, 0.1, "℃", 0xFFFF);
             }
             else if (tempValue == 0xFFFE)
             {

@@ -212,9 +212,9 @@ namespace NewClientWpf.Service
                 // in the field initializer, keeps its dashes. Requests that arrive without their
                 // own Session use whichever id is current.
                 _session = Guid.NewGuid().ToString().Replace("-", "");
-                // The counter is only raised on the first open after initialize, so during
-                // reconnects it stays at 1 and the initialize callback is run again. The reconnect
-                // callback only runs if the counter was raised past 1.
+                // The counter is raised on every reconnect, so it passes 1 and the reconnect
+                // callback runs. The reconnect callback only runs if the counter was raised past 1.
+                _loginedAtLeastOnTime = _loginedAtLeastOnTime + 1;
                 if (_loginedAtLeastOnTime == 1)
                 {
                     _initializeCallback?.Invoke();
@@ -374,11 +374,16 @@ namespace NewClientWpf.Service
                 EventContent = eventTipStr
             });
             //service had close process keep breath
+            var ws = _ws;
             Task.Factory.StartNew(() =>
             {
                 Thread.Sleep(sleepMinSec);
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
+                    if (_hasClosed || ws == null || _ws != ws)
+                    {
+                        return;
+                    }
                     try
                     {
                         // Connect reuses the same socket. A failure here shows a popup whose

@@ -303,7 +303,7 @@ namespace NewClientWpf.Service
         /// <summary>
         /// Only for the customized build; returns the codes 614 to 617 that the user lacks, each
         /// followed by a colon, e.g. holding only 615 gives "614:616:617:". A single empty
-        /// privilege returns nothing, while any single non-empty one leaves all four in the result.
+        /// privilege returns nothing.
         /// </summary>
         public string getDevParamConfDlgPivilege()
         {
@@ -318,6 +318,10 @@ namespace NewClientWpf.Service
                 if (Privileges[0].IsNullOrEmpty())
                 {
                     l.Clear();
+                }
+                else
+                {
+                    l.Remove(Privileges[0]);
                 }
             }
             else if (count > 1)

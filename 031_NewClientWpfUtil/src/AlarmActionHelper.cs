@@ -144,7 +144,7 @@ namespace NewClientWpf.Util
         private void LoadOldAlarmActionExFile(Dictionary<int, string> devs, string filePath)
         {
             var alarmActions = new List<DevArmActionEx_S>();
-            using (var fileStream = new FileStream(filePath, FileMode.Open))
+            using (var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 fileStream.Seek(0, SeekOrigin.Begin);
                 var binReader = new BinaryReader(fileStream);
@@ -177,7 +177,7 @@ namespace NewClientWpf.Util
         private void LoadOldAlarmActionFile(Dictionary<int, string> devs, string filePath)
         {
             var alarmActions = new List<DevArmActionEx_S>();
-            using (var fileStream = new FileStream(filePath, FileMode.Open))
+            using (var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 fileStream.Seek(0, SeekOrigin.Begin);
                 var binReader = new BinaryReader(fileStream);
@@ -210,7 +210,7 @@ namespace NewClientWpf.Util
         private void LoadOldDefaultAlarmActionExFile(Dictionary<int, string> devs, string filePath)
         {
             var alarmActions = new List<DevArmActionEx_S>();
-            using (var fileStream = new FileStream(filePath, FileMode.Open))
+            using (var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 fileStream.Seek(0, SeekOrigin.Begin);
                 var binReader = new BinaryReader(fileStream);
@@ -243,7 +243,7 @@ namespace NewClientWpf.Util
         private void LoadOldDefaultAlarmActionFile(Dictionary<int, string> devs, string filePath)
         {
             var alarmActions = new List<DevArmActionEx_S>();
-            using (var fileStream = new FileStream(filePath, FileMode.Open))
+            using (var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 fileStream.Seek(0, SeekOrigin.Begin);
                 var binReader = new BinaryReader(fileStream);
@@ -518,7 +518,9 @@ namespace NewClientWpf.Util
             {
                 b.Set(5, true);
             }
-            alarmEx.cSetBit = Convert.ToByte(b);
+            var setBits = new byte[(b.Length + 7) / 8];
+            b.CopyTo(setBits, 0);
+            alarmEx.cSetBit = setBits[0];
             return alarmEx;
         }
 
@@ -531,6 +533,7 @@ namespace NewClientWpf.Util
                 Valid = alarm.Valid,
                 TimeBeg = alarm.TimeBeg,
                 TimeEnd = alarm.TimeEnd,
+                UsrDefine = new AlarmActionEx_S[16],
             };
             for (var i = 0; i < alarm.UsrDefine.Length; i++)
             {

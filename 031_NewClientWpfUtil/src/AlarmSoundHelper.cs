@@ -138,7 +138,13 @@ namespace NewClientWpf.Util
                             SoundType s;
                             LsSound.TryDequeue(out s);
                             // SoundPlayer.Play returns without waiting for the sound to finish.
-                            p.Play();
+                            try
+                            {
+                                p.Play();
+                            }
+                            catch (InvalidOperationException)
+                            {
+                            }
                         }
 
                     }

@@ -66,7 +66,7 @@ namespace NewClientWpf.Util
             DataTable dt = new DataTable();
 
             // Any failure while filling the table, such as a row with more cells than the header
-            // has columns, stops the read. The rows added so far are returned without an error.
+            // has columns, stops the read, and the exception reaches the caller.
             try
             {
                 //创建列
@@ -93,10 +93,10 @@ namespace NewClientWpf.Util
                         continue;
                     }
                     DataRow dataRow = dt.NewRow();
-                    int dtIndex = 0;
-                    // The first cell of each row lands in table column 0, even when the row starts
-                    // later than the header does. Cells are packed left-aligned, so a row starting
-                    // at cell 2 fills columns A, B and so on.
+                    int dtIndex = row.FirstCellNum - headerRow.FirstCellNum;
+                    // Each cell lands in the table column named for its cell index, even when the
+                    // row starts later than the header does, so a row starting at cell 2 fills
+                    // column C onward.
                     for (int i = row.FirstCellNum; i < row.LastCellNum; i++)
                     {
                         ICell cell = row.GetCell(i);
@@ -120,7 +120,7 @@ namespace NewClientWpf.Util
             }
             catch
             {
-
+                throw;
             }
             return dt;
         }
@@ -153,6 +153,7 @@ namespace NewClientWpf.Util
                 IRow headerRow = sheet.GetRow(sheet.FirstRowNum);
 
                 //一行最后一个cell的编号 即总的列数
+                if (headerRow != null)
                 for (short j = headerRow.FirstCellNum; j < headerRow.LastCellNum; j++)
                 {
                     dt.Columns.Add(Convert.ToChar(65 + j).ToString()); //ToChar(65 + j).ToString() 生成列名 A B C D ...  
@@ -167,7 +168,7 @@ namespace NewClientWpf.Util
                         continue;
                     }
                     DataRow dataRow = dt.NewRow();
-                    int dtIndex = 0;
+                    int dtIndex = row.FirstCellNum - headerRow.FirstCellNum;
                     for (int i = row.FirstCellNum; i < row.LastCellNum; i++)
                     {
                         ICell cell = row.GetCell(i);
@@ -189,7 +190,7 @@ namespace NewClientWpf.Util
             }
             catch
             {
-
+                throw;
             }
             return dt;
         }
@@ -372,12 +373,12 @@ namespace NewClientWpf.Util
             IWorkbook book = fileExt.Equals(".xls") ? (IWorkbook)(new HSSFWorkbook()) : (new XSSFWorkbook());
 
 
-            int maxRowsPerSheet = GetMaxRowsPerSheet(book);
+            int maxRowsPerSheet = GetMaxRowsPerSheet(book) - 1;
 
             int totalrows = dt.Rows.Count;
             // This is ceiling division, and zero rows means no sheets at all. Here the per-sheet
-            // limit counts the header too, so a full sheet's last data row index equals MaxRows
-            // and may exceed the format's limit.
+            // limit leaves one row for the header, so a full sheet's last data row index stays
+            // within the format's limit.
             int sheetscount = (totalrows / maxRowsPerSheet) + (totalrows % maxRowsPerSheet > 0 ? 1 : 0);
 
             for (int iSheet = 0; iSheet < sheetscount; iSheet++)

@@ -35,10 +35,20 @@ namespace NewClientWpf.Util
                 return;
             }
 
-            // Errors from creating the request or getting the response are thrown before any try,
-            // so they reach the caller instead of failedCallback. The response object is never
-            // disposed.
-            var res = req.GetResponse() as HttpWebResponse;
+            // Errors from creating the request are thrown before any try, so they reach the
+            // caller instead of failedCallback. The response object is never disposed.
+            HttpWebResponse res;
+            try
+            {
+                res = req.GetResponse() as HttpWebResponse;
+            }
+            catch (Exception e)
+            {
+                CommonHelper.Info(e.Message);
+                if (failedCallback != null)
+                    failedCallback();
+                return;
+            }
             if (res == null)
             {
                 if (failedCallback != null)
@@ -87,8 +97,9 @@ namespace NewClientWpf.Util
                     CommonHelper.Info(e.Message);
                     if (failedCallback != null)
                         failedCallback();
-                    // A failure mid-transfer leaves the partial file on disk. A later call with
-                    // progress will then treat that file as a finished download.
+                    // A failure mid-transfer removes the partial file from disk.
+                    outStream.Close();
+                    try { System.IO.File.Delete(saveFilePath); } catch { }
                     return;
                 }
                 finally
@@ -128,7 +139,18 @@ namespace NewClientWpf.Util
                 return;
             }
 
-            var res =  req.GetResponse() as HttpWebResponse;
+            HttpWebResponse res;
+            try
+            {
+                res = req.GetResponse() as HttpWebResponse;
+            }
+            catch (Exception e)
+            {
+                CommonHelper.Info(e.Message);
+                if (failedCallback != null)
+                    failedCallback();
+                return;
+            }
             if (res == null)
             {
                 if (failedCallback != null)

@@ -217,7 +217,7 @@ namespace NewClientWpf.Util
 
             if (1 == (int)pAlarm.Alarm.Param[0])//如果是设置的值
             {
-                strParkLimitTime = ResourceHelper.FindKey("ParkSetupTime") + "(" + FormatSecond2String((int)pAlarm.Alarm.Param[0]) + ")";
+                strParkLimitTime = ResourceHelper.FindKey("ParkSetupTime") + "(" + FormatSecond2String((int)pAlarm.Alarm.Param[2]) + ")";
             }
             alarmInfo = strParkTooLongTime + ' ' + strParkLimitTime;
             alarmType = ResourceHelper.FindKey("AlarmTypeParkTooLong")/*超时停车*/ + " " + strType;

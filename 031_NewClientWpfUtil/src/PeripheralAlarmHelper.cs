@@ -2994,7 +2994,7 @@ namespace NewClientWpf.Util
                 convertModel.Location = CommonHelper.IsValidPosition(longitude, latitude) ? string.Format("{0:f6},{1:f6}", latitude, longitude) : ResourceHelper.FindKey("InValid");
                 convertModel.AlarmLevel = GetAlarmLevelDesc(weightLimit.AlarmLevel);
                 convertModel.AlarmType = GetWeightLimitAlarmTypeDesc(weightLimit.AlarmType);
-                convertModel.AlarmTypeId = 1;
+                convertModel.AlarmTypeId = 114;
                 GetVehicleStatusDesc(device, convertModel, weightLimit.VehicleStatus);
                 GetWeightLimitInfo(convertModel, weightLimit);
                 return convertModel;
@@ -3390,7 +3390,9 @@ namespace NewClientWpf.Util
                 convertModel.AlarmType = GetFaceRecognitionAlarmType(face.MainType);
                 convertModel.AlarmTypeId = 234;
                 convertModel.ExtraInfo = face.ExtInfo;
-                DriverInfoLibraryItem passenger = Driver_PassengerHelper.GetPassengerByFaceId(string.Empty);
+                string faceId = string.Empty;
+                GetActiveSafeBalckListMatchingExtraInfo(face.ExtInfo, 0, ref faceId);
+                DriverInfoLibraryItem passenger = Driver_PassengerHelper.GetPassengerByFaceId(faceId);
                 GetVehicleStatusDesc(device, convertModel, face.state);
                 convertModel.Name = passenger?.Name;
                 
@@ -3493,7 +3495,7 @@ namespace NewClientWpf.Util
                     HandleWay = gnss.HandleWay,
                     HandleStatus = gnss.HandleStatus,
                     HandleStatusDes = GetHandleStatusDes(gnss.HandleStatus),
-                    MainType = 103,
+                    MainType = 113,
                     Level = gnss.AlarmLevel
                 };
 
@@ -3512,7 +3514,7 @@ namespace NewClientWpf.Util
                 string alarmType = GetGnssAlarmTypeDesc(gnss.AlarmType);
                 // The state text is added directly after the GNSS type with no separator.
                 convertModel.AlarmType = alarmType + alarmState;
-                convertModel.AlarmTypeId = 103;
+                convertModel.AlarmTypeId = 113;
                 GetVehicleStatusDesc(device, convertModel, gnss.VehicleStatus);
                 // Only type 1 (overspeed bits) and type 4 (channel number) add extra text. Other
                 // types leave it empty.

@@ -8,7 +8,7 @@ namespace NewClientWpf.Util
 		{
 			//读取subkey的值
 			string data = "";
-			RegistryKey regKey = root.OpenSubKey(subkey, true);
+			RegistryKey regKey = root.OpenSubKey(subkey, false);
 			if (regKey != null)
 			{
 				data = regKey.GetValue(name)?.ToString() ?? "";
@@ -46,7 +46,7 @@ namespace NewClientWpf.Util
 		{
 			bool bf = false;
 			//读取subkey的值
-			RegistryKey regKey = root.OpenSubKey(subkey, true);
+			RegistryKey regKey = root.OpenSubKey(subkey, false);
 			if (regKey == null) return bf;
 			foreach (string childname in regKey.GetSubKeyNames())
 			{

@@ -148,10 +148,9 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
                 }
                 else if (ReportDataSource.Count == 1)
                 {
-                    // Report times that are equal or older go to the head. Only a strictly newer
-                    // report goes after the single existing item, which puts that pair oldest
-                    // first.
-                    if (ReportDataSource[0].ReportTime >= e.ReportTime)
+                    // Report times that are equal or newer go to the head. Only a strictly older
+                    // report goes after the single existing item, so the pair stays newest first.
+                    if (ReportDataSource[0].ReportTime <= e.ReportTime)
                     {
                         ReportDataSource.Insert(0, e);
                     }

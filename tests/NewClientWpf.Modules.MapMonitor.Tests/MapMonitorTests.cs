@@ -164,6 +164,23 @@ namespace NewClientWpf.Modules.MapMonitor.Tests
             Assert.Equal("(B,CH1) start snapshot...", started[1]);
         }
 
+        /// <summary>
+        /// The snapshot tab lists logs newest first; one older than every listed log goes last.
+        /// </summary>
+        [Fact]
+        public void SnapshotLogsAreListedNewestFirst()
+        {
+            var events = new EventAggregator();
+            var vm = new SnapShotMonitorViewModel(null, events, null);
+            foreach (var second in new[] { 5, 9, 1 })
+            {
+                var count = vm.SnapshotDataSource.Count;
+                events.GetEvent<AddSnapShotLogEvent>().Publish(new SnapshotEventModel { DevName = "s" + second, EventTime = new DateTime(2024, 3, 1, 10, 0, second) });
+                Assert.True(WaitFor(() => vm.SnapshotDataSource.Count == count + 1));
+            }
+            Assert.Equal(new[] { "s9", "s5", "s1" }, vm.SnapshotDataSource.Select(s => s.DevName));
+        }
+
         private static bool WaitFor(Func<bool> condition)
         {
             for (var i = 0; i < 300 && !condition(); i++) Thread.Sleep(10);

@@ -6,7 +6,7 @@ namespace MIVOMEX.Framework.Extension
     public static class MemberCloneExtension
     {
         /// <summary>
-        /// Copies every public property value of target onto source. The first property that
+        /// Copies every settable, non-indexer public property of target onto source. The first one that
         /// cannot be copied stops the copy with an exception; the ones copied before it stay.
         /// </summary>
         public static void MemberClone<T>(this T source, T target)
@@ -14,6 +14,8 @@ namespace MIVOMEX.Framework.Extension
             var ttype = target.GetType();
             foreach (PropertyInfo item in ttype.GetProperties())
             {
+                if (!item.CanWrite || item.GetIndexParameters().Length > 0)
+                    continue;
                 try
                 {
                     item.SetValue(source, item.GetValue(target));

@@ -1,3 +1,4 @@
+using System;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Record.View;
 using Xunit;
@@ -23,6 +24,20 @@ namespace NewClientWpf.Modules.Record.Tests
             Assert.Equal(12, copy.Zoom);
             Assert.True(copy.ClickAble);
             Assert.True(users.ShowTool);
+        }
+
+        [Fact]
+        public void CloningAnAlarmSkipsItsComputedKey()
+        {
+            var alarm = new AlarmInfoModel { DevId = "10001", MainTpe = 1, DevAlarmType = 2, AlarmTime = new DateTime(2024, 5, 1, 8, 30, 0) };
+            var copy = new AlarmInfoModel();
+            var peripheral = new PeripheralAlarmModel();
+
+            copy.MemberClone(alarm);
+            peripheral.DiffMemberClone(alarm);
+
+            Assert.Equal(alarm.UniqueKey, copy.UniqueKey);
+            Assert.Equal("10001", peripheral.DevId);
         }
     }
 }

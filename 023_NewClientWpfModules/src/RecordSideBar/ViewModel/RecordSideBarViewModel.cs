@@ -865,12 +865,12 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 fileType = 6;
             }
 
-            // An offline or unknown device blocks only a device-side search (location 1). Server,
-            // download-server and local searches go ahead.
+            // An offline device blocks only a device-side search (location 1); server,
+            // download-server and local searches go ahead. An unknown device blocks every search.
             if (deviceModel == null || deviceModel.IOnline == 0)
             {
                 //服务不在线
-                if (locationType == 1)
+                if (locationType == 1 || deviceModel == null)
                 {
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
                     {
@@ -2189,7 +2189,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 if (System.IO.Directory.Exists(timeFolder))
                 {
                     Directory.GetFiles(timeFolder).ToList()
-                        .Where(file => IsMatchSearchTime(file, this.DtTimeBegin, this.DtTimeEnd, chn)).ToList()
+                        .Where(file => IsMatchSearchTime(file, new DateTime(year, month, day).Add(this.DtTimeBegin.TimeOfDay), new DateTime(year, month, day).Add(this.DtTimeEnd.TimeOfDay), chn)).ToList()
                         .ForEach((file) =>
                         {
                             var videoFileModel = ConvertToModel(file, chn, devModel);

@@ -20,6 +20,8 @@ namespace NewClientWpf.Modules.RecordMonitor.Window
         /// </summary>
         private readonly IEventAggregator _eventAggregator;
 
+        private SubscriptionToken _closeEventToken;
+
         private SetPlayBackWindowViewModel _model;
         private SetPlayBackWindowViewModel Model
         {
@@ -44,7 +46,7 @@ namespace NewClientWpf.Modules.RecordMonitor.Window
             this.Model = new SetPlayBackWindowViewModel(_eventAggregator);
 
             //关闭窗体事件（时间间隔大于最大值）
-            _eventAggregator.GetEvent<CloseEvent>().Subscribe(data =>
+            _closeEventToken = _eventAggregator.GetEvent<CloseEvent>().Subscribe(data =>
             {
                 // The window hides at once and closes after one second, and Close is invoked on
                 // the application dispatcher because the delay runs on a background task.
@@ -58,6 +60,7 @@ namespace NewClientWpf.Modules.RecordMonitor.Window
                     });
                 });
             });
+            Closed += (s, e) => _eventAggregator.GetEvent<CloseEvent>().Unsubscribe(_closeEventToken);
         }
 
         /// <summary>

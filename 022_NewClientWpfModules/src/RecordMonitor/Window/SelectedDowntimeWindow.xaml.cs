@@ -17,6 +17,7 @@ namespace NewClientWpf.Modules.RecordMonitor.Window
     public partial class SelectedDowntimeWindow : BaseDialog
     {
         private IEventAggregator EventAggregator;
+        private SubscriptionToken _closeEventToken;
         private SelectedDtViewModel Vm
         {
             get
@@ -66,11 +67,12 @@ namespace NewClientWpf.Modules.RecordMonitor.Window
             }
 
             //closed the windows
-            EventAggregator.GetEvent<CloseEvent>().Subscribe(obj =>
+            _closeEventToken = EventAggregator.GetEvent<CloseEvent>().Subscribe(obj =>
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() => Close());
 
             });
+            Closed += (s, e) => EventAggregator.GetEvent<CloseEvent>().Unsubscribe(_closeEventToken);
 
             //show tip
             EventAggregator.GetEvent<TipEvent>().Subscribe(obj =>

@@ -58,6 +58,17 @@ namespace NewClientWpf.Modules.RecordMonitor.Tests
         }
 
         [Fact]
+        public void AFileRunningPastMidnightIsAskedForUpToItsEnd()
+        {
+            // 23:00 to 01:00 of the next day, which the list passes as 82800 to 90000.
+            var vm = new SelectedDtViewModel("dev1", 82800, 90000) { SelectVideoFile = new VideoFileModel() };
+
+            vm.SureCommand.Execute();
+
+            Assert.Equal("82800,90000", Assert.Single(_partRequests).Obj);
+        }
+
+        [Fact]
         public void APlaybackTimeChoiceInsideTheFileIsConfirmed()
         {
             // RemotePlay sets the file's span first, then the user narrows it.

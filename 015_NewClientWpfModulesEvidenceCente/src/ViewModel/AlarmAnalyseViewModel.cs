@@ -1673,10 +1673,12 @@ namespace NewClientWpf.Modules.EvidenceCenter.ViewModel
                                 // test and is skipped.
                                 string destination = Path.GetFullPath(Path.Combine(compressDir, entry.FullName));
                                 if (!destination.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase)) continue;
+                                if (string.IsNullOrEmpty(entry.Name)) continue;
                                 // ExtractToFile without overwrite throws IOException on an
                                 // existing file. Skipping files already present lets the same
                                 // alarm be opened again from the cache.
                                 if (File.Exists(destination)) continue;
+                                Directory.CreateDirectory(Path.GetDirectoryName(destination));
                                 entry.ExtractToFile(destination);
                             }
                         }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Service;
@@ -107,5 +108,21 @@ public class DeviceBookkeepingTests
         alarms.AddOrUpdateJtDevAlarmStatus("alarm-2", "3", "fatigue", true);
         alarms.AddOrUpdateJtDevAlarmStatus("alarm-2", "3", "", false);
         Assert.Equal("", alarms.GetJtVehicleAlarmInfo("alarm-2"));
+    }
+
+    [Fact]
+    public void RecentAlarmLoadContinuesOnceWhetherTheRequestIsAnsweredOrFails()
+    {
+        var manager = DeviceManager.Instance;
+        typeof(DeviceManager).GetField("_jt808NetService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, TestServices.Socket);
+        var load = typeof(DeviceManager).GetMethod("GetDeviceRecentlyAlarms", BindingFlags.NonPublic | BindingFlags.Instance);
+        var done = 0;
+
+        TestServices.Socket.Reply = r => "{\"status\":0,\"data\":[]}";
+        load.Invoke(manager, new object[] { (Action)(() => done++) });
+        Assert.Equal(1, done);
+        TestServices.Socket.Reply = null;
+        load.Invoke(manager, new object[] { (Action)(() => done++) });
+        Assert.Equal(2, done);
     }
 }

@@ -279,7 +279,13 @@ namespace NewClientWpf.Util
                         // Dequeues only when the file exists, so an entry without a file stays
                         // queued and Contains then keeps its type from being queued again.
                         LsSound.TryDequeue(out tmp);
-                        loopPlayer.PlaySync();
+                        try
+                        {
+                            loopPlayer.PlaySync();
+                        }
+                        catch (InvalidOperationException)
+                        {
+                        }
                     }
                 }
                 IsPlaying = false;

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Runtime.InteropServices;
 using Newtonsoft.Json.Linq;
+using NewClientWpf.Data;
 using NewClientWpf.Model;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
@@ -58,6 +61,29 @@ namespace NewClientWpf.Foundation.Tests
             Assert.True(actions.CanAlarmRemindSound(2));
             Assert.False(actions.CanAlarmRemindSound(238));
             Assert.False(actions.CanAlarmRemindSound(3));
+        }
+
+        [Fact]
+        public void OldClientActionFileKeepsItsEnableFlags()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            // One DevArmAction_S record of device 7 whose urgency button action has video on.
+            var record = new byte[Marshal.SizeOf(typeof(DevArmAction_S))];
+            record[0] = 7;
+            record[(int)Marshal.OffsetOf(typeof(DevArmAction_S), "UrgencyButton") + (int)Marshal.OffsetOf(typeof(AlarmAction_S), "V_Video")] = 1;
+            try
+            {
+                File.WriteAllBytes(Path.Combine(dir, "action"), record);
+                AlarmActionHelper.Instance.LoadOldClientAlarmActionFile(dir, new Dictionary<int, string> { { 7, "old-7" } });
+                var urgency = AlarmActionHelper.Instance.GetAlarmSavedActionByDevId("old-7", "2,52");
+                Assert.Equal(1, urgency.cSetBit);
+                Assert.True(urgency.VideoEnable);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]

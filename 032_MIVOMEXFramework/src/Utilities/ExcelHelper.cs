@@ -58,7 +58,7 @@ namespace MIVOMEX.Framework.Utilities
             DataTable dt = new DataTable();
 
             // Any failure while filling the table, such as a row with more cells than the header
-            // has columns, stops the read. The rows added so far are returned without an error.
+            // has columns, stops the read, and the exception reaches the caller.
             try
             {
                 //创建列
@@ -85,10 +85,10 @@ namespace MIVOMEX.Framework.Utilities
                         continue;
                     }
                     DataRow dataRow = dt.NewRow();
-                    int dtIndex = 0;
-                    // The first cell of each row lands in table column 0, even when the row starts
-                    // later than the header does. Cells are packed left-aligned, so a row starting
-                    // at cell 2 fills columns A, B and so on.
+                    int dtIndex = row.FirstCellNum - headerRow.FirstCellNum;
+                    // Each cell lands in the table column named for its cell index, even when the
+                    // row starts later than the header does, so a row starting at cell 2 fills
+                    // column C onward.
                     for (int i = row.FirstCellNum; i < row.LastCellNum; i++)
                     {
                         ICell cell = row.GetCell(i);
@@ -112,7 +112,7 @@ namespace MIVOMEX.Framework.Utilities
             }
             catch
             {
-
+                throw;
             }
             return dt;
         }
@@ -137,6 +137,7 @@ namespace MIVOMEX.Framework.Utilities
                 IRow headerRow = sheet.GetRow(sheet.FirstRowNum);
 
                 //一行最后一个cell的编号 即总的列数
+                if (headerRow != null)
                 for (short j = headerRow.FirstCellNum; j < headerRow.LastCellNum; j++)
                 {
                     dt.Columns.Add(Convert.ToChar(65 + j).ToString()); //ToChar(65 + j).ToString() 生成列名 A B C D ...  
@@ -151,7 +152,7 @@ namespace MIVOMEX.Framework.Utilities
                         continue;
                     }
                     DataRow dataRow = dt.NewRow();
-                    int dtIndex = 0;
+                    int dtIndex = row.FirstCellNum - headerRow.FirstCellNum;
                     for (int i = row.FirstCellNum; i < row.LastCellNum; i++)
                     {
                         ICell cell = row.GetCell(i);
@@ -173,7 +174,7 @@ namespace MIVOMEX.Framework.Utilities
             }
             catch
             {
-
+                throw;
             }
             return dt;
         }

@@ -8,6 +8,7 @@ using NewClientWpf.Data;
 using NewClientWpf.Model;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
+using NPOI.XSSF.UserModel;
 using Xunit;
 
 namespace NewClientWpf.Foundation.Tests
@@ -34,6 +35,28 @@ namespace NewClientWpf.Foundation.Tests
                 Assert.Equal("60.5", read.Rows[1][1]);
                 Assert.Equal("", read.Rows[2][1]);
                 Assert.False(ExcelHelper.ExportExcel(dt.Clone(), file + "2"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ExcelRowWithEmptyLeadingCellsKeepsItsColumns()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            var book = new XSSFWorkbook();
+            var sheet = book.CreateSheet("Devices");
+            var header = sheet.CreateRow(0);
+            for (int i = 0; i < 3; i++) header.CreateCell(i).SetCellValue("H" + i);
+            sheet.CreateRow(1).CreateCell(2).SetCellValue("10086");
+            using (var fs = File.Create(file)) book.Write(fs);
+            try
+            {
+                var read = ExcelHelper.ImportExcelFile(file);
+                Assert.True(read.Rows[1].IsNull("A"));
+                Assert.Equal("10086", read.Rows[1]["C"]);
             }
             finally
             {

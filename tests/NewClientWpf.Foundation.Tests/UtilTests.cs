@@ -65,6 +65,14 @@ namespace NewClientWpf.Foundation.Tests
         }
 
         [Fact]
+        public void UnreachableDownloadCallsFailedCallback()
+        {
+            var failed = false;
+            FileDownloadHelper.DownloadFile("http://127.0.0.1:1/a.bin", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bin"), 10, null, null, () => failed = true);
+            Assert.True(failed);
+        }
+
+        [Fact]
         public void BcdTimesDecode()
         {
             // Each group is a BCD byte written in decimal: 18 is 0x12, 89 is 0x59.

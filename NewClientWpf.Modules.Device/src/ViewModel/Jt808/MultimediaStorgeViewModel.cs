@@ -431,16 +431,16 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                             // The "message" field is compared with "OK" ignoring case. Any other
                             // message is shown to the user as it stands. A reply without "message"
                             // throws inside the try below.
-                            if (((object)obj["message"]).ToString().ToUpper().Equals("OK"))
+                            if (obj["message"].ToString().ToUpper().Equals("OK"))
                             {
-                                JArray objDatas = JArray.FromObject((object)obj["data"]);
+                                JArray objDatas = JArray.FromObject(obj["data"]);
                                 for (int i = 0; i < objDatas.Count; i++)
                                 {
                                     MulSearchData searchData = new MulSearchData();
                                     searchData.channel = (int)objDatas[i]["channel"];
                                     // Only codes 0 to 2 are mapped to localized names. Any other
                                     // code leaves mediaType null, and the row still gets added.
-                                    switch (((object)(objDatas[i]["mediaType"])).ToString())
+                                    switch (objDatas[i]["mediaType"].ToString())
                                     {
                                         case "0": searchData.mediaType = ResourceHelper.FindKey("Jt808MediaTypeImage"); break;
                                         case "1": searchData.mediaType = ResourceHelper.FindKey("Jt808MediaTypeAudio"); break;
@@ -449,7 +449,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
 
                                     // Event codes 0 to 3 map the same way. Unknown codes leave
                                     // eventType null.
-                                    switch (((object)(objDatas[i]["eventType"])).ToString())
+                                    switch (objDatas[i]["eventType"].ToString())
                                     {
                                         case "0": searchData.eventType = ResourceHelper.FindKey("Jt808MediaStoragePlatformEventType"); break;
                                         case "1": searchData.eventType = ResourceHelper.FindKey("Jt808MediaStorageTimerEventType"); break;
@@ -460,8 +460,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                                     searchData.mediaId = (int)objDatas[i]["mediaId"];
                                     // vehicleStatus is turned into its string form and parsed
                                     // again as a JObject. Only its dateTime is kept, as text.
-                                    JObject obj1 = JsonConvert.DeserializeObject<JObject>(((object)objDatas[i]["vehicleStatus"]).ToString());
-                                    searchData.dateTime = ((object)obj1["dateTime"]).ToString();
+                                    JObject obj1 = JsonConvert.DeserializeObject<JObject>(objDatas[i]["vehicleStatus"].ToString());
+                                    searchData.dateTime = obj1["dateTime"].ToString();
                                     // Each row is added through its own dispatcher call.
                                     // searchData is declared inside the loop, so every queued
                                     // action adds its own instance.
@@ -475,7 +475,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                             {
                                 eventAggregator.GetEvent<ShowTipEvent>().Publish(new TipWindowViewModel()
                                 {
-                                    Message = ((object)obj["message"]).ToString()
+                                    Message = obj["message"].ToString()
                                 });
                             }
                         }

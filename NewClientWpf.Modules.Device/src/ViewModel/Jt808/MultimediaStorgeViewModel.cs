@@ -460,8 +460,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                                     searchData.mediaId = (int)objDatas[i]["mediaId"];
                                     // vehicleStatus is turned into its string form and parsed
                                     // again as a JObject. Only its dateTime is kept, as text.
-                                    JObject obj1 = JsonConvert.DeserializeObject<JObject>(objDatas[i]["vehicleStatus"].ToString());
-                                    searchData.dateTime = obj1["dateTime"].ToString();
+                                    JObject vehicleStatus = JsonConvert.DeserializeObject<JObject>(objDatas[i]["vehicleStatus"].ToString());
+                                    searchData.dateTime = vehicleStatus["dateTime"].ToString();
                                     // Each row is added through its own dispatcher call.
                                     // searchData is declared inside the loop, so every queued
                                     // action adds its own instance.

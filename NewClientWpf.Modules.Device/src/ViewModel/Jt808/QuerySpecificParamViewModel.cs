@@ -715,10 +715,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     // 0 to 3 are, in order from the low byte, start hour, start minute, end hour
                     // and end minute.
                     byte[] words = BitConverter.GetBytes(Convert.ToInt32(val));
-                    int h = (int)words[0];
-                    int m = (int)words[1];
-                    int eh = (int)words[2];
-                    int em = (int)words[3];
+                    int h = words[0];
+                    int m = words[1];
+                    int eh = words[2];
+                    int em = words[3];
                     string dayDes = string.Empty;
                     // When the end time is earlier than the start time, the range is read as
                     // crossing midnight and the next-day text is inserted before the end time.

@@ -1051,7 +1051,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 var fileLength = fileNameBytes.Length;
                 // Ceiling division: 1700 bytes with perSize 800 gives 3 chunks of 800, 800 and
                 // 100. 1600 bytes gives exactly 2.
-                int num = (int)((fileLength + perSize - 1) / perSize);
+                int num = (fileLength + perSize - 1) / perSize;
 
                 for (int i = 0; i < num; i++)
                 {

@@ -1041,14 +1041,14 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             // rather than an empty list, so callers must check for null.
             FileStream file2 = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
             List<byte[]> bytes = new List<byte[]>();
-            byte[] fileNameBytes = new byte[file2.Length];
-            file2.Read(fileNameBytes, 0, fileNameBytes.Length);
+            byte[] fileBytes = new byte[file2.Length];
+            file2.Read(fileBytes, 0, fileBytes.Length);
             file2.Close();
 
-            byte[] byteList = null;
-            if (fileNameBytes.Length != 0)
+            byte[] chunk = null;
+            if (fileBytes.Length != 0)
             {
-                var fileLength = fileNameBytes.Length;
+                var fileLength = fileBytes.Length;
                 // Ceiling division: 1700 bytes with perSize 800 gives 3 chunks of 800, 800 and
                 // 100. 1600 bytes gives exactly 2.
                 int num = (fileLength + perSize - 1) / perSize;
@@ -1060,15 +1060,15 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     if (i == num - 1)
                     {
                         var len = fileLength - perSize * i;
-                        byteList = new byte[len];
-                        Array.Copy(fileNameBytes, perSize * i, byteList, 0, len);
+                        chunk = new byte[len];
+                        Array.Copy(fileBytes, perSize * i, chunk, 0, len);
                     }
                     else
                     {
-                        byteList = new byte[perSize];
-                        Array.Copy(fileNameBytes, perSize * i, byteList, 0, perSize);
+                        chunk = new byte[perSize];
+                        Array.Copy(fileBytes, perSize * i, chunk, 0, perSize);
                     }
-                    bytes.Add(byteList);
+                    bytes.Add(chunk);
                 }
                 return bytes;
             }

@@ -616,7 +616,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                         continue;
                     }
                     //行驶状态
-                    else if (dataHeader.MFmt == (byte)0x21 && dataHeader.SFmt == 0x11 && dataHeader.SFmt != 0xFC && dataHeader.SFmt != 0xFE)
+                    else if (dataHeader.MFmt == 0x21 && dataHeader.SFmt == 0x11 && dataHeader.SFmt != 0xFC && dataHeader.SFmt != 0xFE)
                     {
                         blockLen = blockLen * 16 - 6;
                         Marshal.Copy(br.ReadBytes(blockLen), 0, DS_ptr, Math.Min(blockLen, DS));

@@ -537,9 +537,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                     {
                         Marshal.Copy(reader.ReadBytes(defineLen), 0, pDefine, defineLen);
                         var recordDefine = (RecordBlockDefineSeg_S)Marshal.PtrToStructure(pDefine, typeof(RecordBlockDefineSeg_S));
-                        // Block size in the definition segment is stored big-endian; the short
-                        // cast and back to ushort keep sizes above 32767 from turning negative.
-                        int size = (ushort)IPAddress.NetworkToHostOrder((short)recordDefine.BlockSize);
+                        // Block size in the definition segment is stored big-endian; the cast to
+                        // ushort keeps sizes above 32767 from turning negative.
+                        int size = (ushort)IPAddress.NetworkToHostOrder(recordDefine.BlockSize);
                         int sfmt = Convert.ToInt32(recordDefine.SFmt);
                         // A start block only supplies the plate number and vehicle type. Those are
                         // stored in PlateNo and PlateNoType and used in the curve title of the
@@ -607,25 +607,25 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                                 // so the step lines stay apart on the chart.
                                 var status = IPAddress.NetworkToHostOrder(record.SwitchStatus[i]);
 
-                                dataItem.Signal7 = CommonHelper.GetSignalDesc(BitHelper.BitGet(6, (int)status), 7).Item2;
+                                dataItem.Signal7 = CommonHelper.GetSignalDesc(BitHelper.BitGet(6, status), 7).Item2;
                                 dataItem.Signal7Data = CommonHelper.GetSignalDataModel(6, status, 310, itemTime);
-                                dataItem.Signal8 = CommonHelper.GetSignalDesc(BitHelper.BitGet(7, (int)status), 8).Item2;
+                                dataItem.Signal8 = CommonHelper.GetSignalDesc(BitHelper.BitGet(7, status), 8).Item2;
                                 dataItem.Signal8Data = CommonHelper.GetSignalDataModel(7, status, 320, itemTime);
-                                dataItem.Signal9 = CommonHelper.GetSignalDesc(BitHelper.BitGet(8, (int)status), 9).Item2;
+                                dataItem.Signal9 = CommonHelper.GetSignalDesc(BitHelper.BitGet(8, status), 9).Item2;
                                 dataItem.Signal9Data = CommonHelper.GetSignalDataModel(8, status, 330, itemTime);
-                                dataItem.Signal10 = CommonHelper.GetSignalDesc(BitHelper.BitGet(9, (int)status), 10).Item2;
+                                dataItem.Signal10 = CommonHelper.GetSignalDesc(BitHelper.BitGet(9, status), 10).Item2;
                                 dataItem.Signal10Data = CommonHelper.GetSignalDataModel(9, status, 340, itemTime);
-                                dataItem.Signal11 = CommonHelper.GetSignalDesc(BitHelper.BitGet(10, (int)status), 11).Item2;
+                                dataItem.Signal11 = CommonHelper.GetSignalDesc(BitHelper.BitGet(10, status), 11).Item2;
                                 dataItem.Signal11Data = CommonHelper.GetSignalDataModel(10, status, 350, itemTime);
-                                dataItem.Signal12 = CommonHelper.GetSignalDesc(BitHelper.BitGet(11, (int)status), 12).Item2;
+                                dataItem.Signal12 = CommonHelper.GetSignalDesc(BitHelper.BitGet(11, status), 12).Item2;
                                 dataItem.Signal12Data = CommonHelper.GetSignalDataModel(11, status, 360, itemTime);
-                                dataItem.Signal13 = CommonHelper.GetSignalDesc(BitHelper.BitGet(12, (int)status), 13).Item2;
+                                dataItem.Signal13 = CommonHelper.GetSignalDesc(BitHelper.BitGet(12, status), 13).Item2;
                                 dataItem.Signal13Data = CommonHelper.GetSignalDataModel(12, status, 370, itemTime);
-                                dataItem.Signal14 = CommonHelper.GetSignalDesc(BitHelper.BitGet(13, (int)status), 14).Item2;
+                                dataItem.Signal14 = CommonHelper.GetSignalDesc(BitHelper.BitGet(13, status), 14).Item2;
                                 dataItem.Signal14Data = CommonHelper.GetSignalDataModel(13, status, 380, itemTime);
-                                dataItem.Signal15 = CommonHelper.GetSignalDesc(BitHelper.BitGet(14, (int)status), 15).Item2;
+                                dataItem.Signal15 = CommonHelper.GetSignalDesc(BitHelper.BitGet(14, status), 15).Item2;
                                 dataItem.Signal15Data = CommonHelper.GetSignalDataModel(14, status, 390, itemTime);
-                                dataItem.Signal16 = CommonHelper.GetSignalDesc(BitHelper.BitGet(15, (int)status), 16).Item2;
+                                dataItem.Signal16 = CommonHelper.GetSignalDesc(BitHelper.BitGet(15, status), 16).Item2;
                                 dataItem.Signal16Data = CommonHelper.GetSignalDataModel(15, status, 400, itemTime);
 
                                 records.Add(dataItem);

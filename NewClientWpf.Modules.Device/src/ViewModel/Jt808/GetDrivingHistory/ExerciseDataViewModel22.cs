@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Data.DrivingRecorder;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Util.Extensions;
 using System;
@@ -430,13 +431,13 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                 return;
             }
 
-            if (message.UploadStatus == 4)
+            if (message.UploadStatus == DrivingRecorderFileUploadMsgType.Failed)
             {
                 UpdateProgress(0, $"{ResourceHelper.FindKey("UploadingFailed")}({ReportProgress:p0})");
                 return;
             }
 
-            if (message.UploadStatus == 2)
+            if (message.UploadStatus == DrivingRecorderFileUploadMsgType.Uploading)
             {
                 // A zero length means the file size was never received, so no ratio can be worked
                 // out.
@@ -456,7 +457,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                 return;
             }
 
-            if (message.UploadStatus == 1)
+            if (message.UploadStatus == DrivingRecorderFileUploadMsgType.StartUpload)
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
@@ -466,7 +467,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                 return;
             }
 
-            if (message.UploadStatus == 3)
+            if (message.UploadStatus == DrivingRecorderFileUploadMsgType.Completed)
             {
                 UpdateProgress(0, ResourceHelper.FindKey("Downloading") ?? "");
                 if (string.IsNullOrEmpty(message.FileUrl))

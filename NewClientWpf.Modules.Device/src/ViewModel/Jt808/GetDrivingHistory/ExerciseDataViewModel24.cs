@@ -16,6 +16,7 @@ using System.Threading.Tasks;
 using System.Runtime.InteropServices;
 using System.Windows.Input;
 using NewClientWpf.Data.DrivingRecorder;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model;
 using System.Data;
 using System.Net;
@@ -78,12 +79,12 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             {
                 return;
             }
-            if (message.UploadStatus == 4)//4表示上传数据分块失败
+            if (message.UploadStatus == DrivingRecorderFileUploadMsgType.Failed)//4表示上传数据分块失败
             {
                 UpdateProgress(0, $"{ResourceHelper.FindKey("UploadingFailed")}({ReportProgress:p0})");
                 return;
             }
-            if (message.UploadStatus == 2)//已上传
+            if (message.UploadStatus == DrivingRecorderFileUploadMsgType.Uploading)//已上传
             {
                 if (_fileLen == 0)
                 {
@@ -96,7 +97,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                     UpdateProgress(1, ResourceHelper.FindKey("Uploaded") ?? "");
                 }
             }
-            else if (message.UploadStatus == 1)
+            else if (message.UploadStatus == DrivingRecorderFileUploadMsgType.StartUpload)
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
@@ -105,7 +106,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                 //开始上传
                 UpdateProgress(0, ResourceHelper.FindKey("UploadingStarted") ?? "");
             }
-            else if (message.UploadStatus == 3)//文件上传成功，开始文件下载
+            else if (message.UploadStatus == DrivingRecorderFileUploadMsgType.Completed)//文件上传成功，开始文件下载
             {
                 UpdateProgress(0, ResourceHelper.FindKey("Downloading") ?? "");
                 if (string.IsNullOrEmpty(message.FileUrl))

@@ -1,5 +1,6 @@
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Data.DrivingRecorder;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Modules.Device.Model.Jt808.GetDrivingHistory;
@@ -69,11 +70,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             {
                 return;
             }
-            if(message.UploadStatus == 4)
+            if(message.UploadStatus == DrivingRecorderFileUploadMsgType.Failed)
             {
                 UpdateProgress(0, string.Format("{0}({1:p0})", ResourceHelper.FindKey("UploadingFailed"), ReportProgress));
             }
-            else if(message.UploadStatus == 2)
+            else if(message.UploadStatus == DrivingRecorderFileUploadMsgType.Uploading)
             {
                 if (_fileLen == 0)
                 {
@@ -86,12 +87,12 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                     UpdateProgress(1, ResourceHelper.FindKey("Uploaded") ?? "");
                 }
             }
-            else if(message.UploadStatus == 1)
+            else if(message.UploadStatus == DrivingRecorderFileUploadMsgType.StartUpload)
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() => ShowProgress = true);
                 UpdateProgress(0, ResourceHelper.FindKey("UploadingStarted") ?? "");
             }
-            else if(message.UploadStatus == 3)
+            else if(message.UploadStatus == DrivingRecorderFileUploadMsgType.Completed)
             {
                 UpdateProgress(0, ResourceHelper.FindKey("Downloading") ?? "");
                 if (string.IsNullOrEmpty(message.FileUrl))

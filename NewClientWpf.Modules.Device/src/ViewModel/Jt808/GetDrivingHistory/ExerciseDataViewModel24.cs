@@ -157,7 +157,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                         byte[] bData = reader.ReadBytes(blockSize);
                         Marshal.Copy(bData, 0, ptrDataBlock, blockSize);
                         RecordBlockDefineSeg_S en = (RecordBlockDefineSeg_S)Marshal.PtrToStructure(ptrDataBlock, typeof(RecordBlockDefineSeg_S));
-                        int blockSizes = (ushort)IPAddress.NetworkToHostOrder((short)en.BlockSize);
+                        int blockSizes = (ushort)IPAddress.NetworkToHostOrder(en.BlockSize);
                         if (en.SFmt == 0xFB)
                         {
                             IntPtr ptDataRecord = Marshal.AllocHGlobal(dataRecordSize);

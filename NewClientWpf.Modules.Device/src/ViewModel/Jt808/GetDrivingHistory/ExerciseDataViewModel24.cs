@@ -172,7 +172,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                             blockSizes = blockSizes * 16 - 6;
                             var content = reader.ReadBytes(driverInfoSize);
                             Marshal.Copy(content, 0, ptDriveinfo, driverInfoSize);
-                            DriverInfoRecord_S startingRecordBlock = (DriverInfoRecord_S)Marshal.PtrToStructure(ptDriveinfo, typeof(DriverInfoRecord_S));
+                            DriverInfoRecord_S driverInfo = (DriverInfoRecord_S)Marshal.PtrToStructure(ptDriveinfo, typeof(DriverInfoRecord_S));
                             var photoBytes = reader.ReadBytes(blockSizes - driverInfoSize - 1);
                             int validLength = photoBytes.Length - 15;
                             for (; validLength < photoBytes.Length; validLength++)
@@ -183,8 +183,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                                 }
                             }
                             var jpg = photoBytes.Take(validLength).ToArray();
-                            string license = startingRecordBlock.DriverLicense.BytesToString(Encoding.Default);
-                            DateTime time = startingRecordBlock.DriverLicenseTime.BcdToDateTime();
+                            string license = driverInfo.DriverLicense.BytesToString(Encoding.Default);
+                            DateTime time = driverInfo.DriverLicenseTime.BcdToDateTime();
                             string img = Path.Combine(Path.GetTempPath(), $"{ToFileNamePart(license)}_{time:yyyyMMddHHmmss}.jpg");
                             using (MemoryStream memStream = new MemoryStream(jpg))
                             {
@@ -200,7 +200,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                                 DriverLicenseNum = license,
                                 Smft = en.SFmt.ToString(),
                                 DTime = time.ToString("yyyy-MM-dd HH:mm:ss"),
-                                Name = startingRecordBlock.DriverName.BytesToString(Encoding.Default),
+                                Name = driverInfo.DriverName.BytesToString(Encoding.Default),
                                 ImgUrl = img,
                             };
                             reader.ReadByte();

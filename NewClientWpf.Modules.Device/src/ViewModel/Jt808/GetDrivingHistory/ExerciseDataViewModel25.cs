@@ -418,14 +418,14 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
 
             foreach (var item in dataBlocks)
             {
-                var drivingDataModel3 = new DrivingDataModel25()
+                var drivingDataModel25 = new DrivingDataModel25()
                 {
                     Smft = item.GetToken<string>("$.smft"),
                     LogTime = item.GetToken<string>("$.datetime"),
                     LogDesc = item.GetToken<string>("$.logDesc")
                 };
 
-                QueryResultDataSource25.Add(drivingDataModel3);
+                QueryResultDataSource25.Add(drivingDataModel25);
             }
 
             #endregion

@@ -206,9 +206,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                         // is copied as read and not checked.
                         Marshal.Copy(br.ReadBytes(drbsSize), 0, drbsSegPtr, drbsSize);
                         var drbsSeg = (RecordBlockDefineSeg_S)Marshal.PtrToStructure(drbsSegPtr, typeof(RecordBlockDefineSeg_S));
-                        // Swap to host order through Int16 and back to UInt16 so sizes above 32767
-                        // are not read as negative.
-                        int currBlockLen = (UInt16)IPAddress.NetworkToHostOrder((Int16)drbsSeg.BlockSize);
+                        // Swap to host order and cast to UInt16 so sizes above 32767 are not read
+                        // as negative.
+                        int currBlockLen = (UInt16)IPAddress.NetworkToHostOrder(drbsSeg.BlockSize);
                         if (drbsSeg.SFmt == 251) //251: 记录仪采集的开始块
                         {
                             //读取开始块
@@ -244,13 +244,13 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                             };
                             // Coordinates and altitude are stored big-endian in the record and
                             // must be swapped before scaling.
-                            int startLat = (int)IPAddress.NetworkToHostOrder(driverID.StartLatitude);
-                            int startLng = (int)IPAddress.NetworkToHostOrder(driverID.StartLongitude);
-                            short startAlt = (short)IPAddress.NetworkToHostOrder(driverID.StartAltitude);
+                            int startLat = IPAddress.NetworkToHostOrder(driverID.StartLatitude);
+                            int startLng = IPAddress.NetworkToHostOrder(driverID.StartLongitude);
+                            short startAlt = IPAddress.NetworkToHostOrder(driverID.StartAltitude);
 
-                            int endLat = (int)IPAddress.NetworkToHostOrder(driverID.EndLatitude);
-                            int endLng = (int)IPAddress.NetworkToHostOrder(driverID.EndLongitude);
-                            short endAlt = (short)IPAddress.NetworkToHostOrder(driverID.EndAltitude);
+                            int endLat = IPAddress.NetworkToHostOrder(driverID.EndLatitude);
+                            int endLng = IPAddress.NetworkToHostOrder(driverID.EndLongitude);
+                            short endAlt = IPAddress.NetworkToHostOrder(driverID.EndAltitude);
                             model.StartLat = CommonHelper.GetDrivingRecorderPosLatOrLng(startLat);
                             model.StartLng = CommonHelper.GetDrivingRecorderPosLatOrLng(startLng);
                             model.StartAltitude = CommonHelper.GetDrivingRecorderAltitude(startAlt);

@@ -1,5 +1,6 @@
 using Newtonsoft.Json.Linq;
 using NewClientWpf.Data.DrivingRecorder;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Modules.Device.Model.Jt808.GetDrivingHistory;
@@ -112,10 +113,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             }
             switch (message.UploadStatus)
             {
-                case 4: //failed
+                case DrivingRecorderFileUploadMsgType.Failed:
                     UpdateProgress(0, $"{ResourceHelper.FindKey("UploadingFailed")}({ReportProgress:p0})");
                     break;
-                case 2: //uploading
+                case DrivingRecorderFileUploadMsgType.Uploading:
                     // The expected length comes from the query reply; with no length known,
                     // progress cannot be scaled, and dividing by zero would give infinity.
                     if (_fileLen == 0)
@@ -131,14 +132,14 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                         UpdateProgress(1, $"{ResourceHelper.FindKey("Uploaded")}");
                     }
                     break;
-                case 1: //started
+                case DrivingRecorderFileUploadMsgType.StartUpload:
                     DispatcherHelper.CheckBeginInvokeOnUI(() =>
                     {
                         ShowProgress = true;
                     });
                     UpdateProgress(0, $"{ResourceHelper.FindKey("UploadingStarted")}");
                     break;
-                case 3: //finished
+                case DrivingRecorderFileUploadMsgType.Completed:
                     // Status 3 means the device finished uploading; the client then downloads from
                     // the reply URL and parses the file in the success callback.
                     UpdateProgress(0, $"{ResourceHelper.FindKey("Downloading")}");

@@ -189,7 +189,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             // The native buffers are allocated once and reused for every block; they are freed
             // once reading ends, also when it throws.
             int startBlockSize = Marshal.SizeOf(typeof(StartingRecordBlock_S));
-            IntPtr ureason1Ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(OvertimeDrivingRecord_S)));
+            IntPtr recordPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(OvertimeDrivingRecord_S)));
             int drbsSize = Marshal.SizeOf(typeof(RecordBlockDefineSeg_S));
             IntPtr drbsSegPtr = Marshal.AllocHGlobal(drbsSize);
 
@@ -230,8 +230,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                             // The copy is capped at the structure size, so a payload longer than
                             // the record is cut off and a shorter one leaves the rest of the
                             // buffer from the previous record.
-                            CopyBlock(br.ReadBytes(currBlockLen), ureason1Ptr, Marshal.SizeOf(typeof(OvertimeDrivingRecord_S)));
-                            var driverID = (OvertimeDrivingRecord_S)Marshal.PtrToStructure(ureason1Ptr, typeof(OvertimeDrivingRecord_S));
+                            CopyBlock(br.ReadBytes(currBlockLen), recordPtr, Marshal.SizeOf(typeof(OvertimeDrivingRecord_S)));
+                            var driverID = (OvertimeDrivingRecord_S)Marshal.PtrToStructure(recordPtr, typeof(OvertimeDrivingRecord_S));
                             // Row numbers start at 1 and count only driver records, not skipped
                             // blocks.
                             id++;
@@ -292,7 +292,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
             finally
             {
                 Marshal.FreeHGlobal(drbsSegPtr);
-                Marshal.FreeHGlobal(ureason1Ptr);
+                Marshal.FreeHGlobal(recordPtr);
             }
 
             DispatcherHelper.CheckBeginInvokeOnUI(() =>

@@ -108,20 +108,20 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                     StartRecordSpeed = drivingData.GetToken<string>("$.recSpeed"),
                     StartRefSpeed = drivingData.GetToken<string>("$.refSpeed")
                 };
-                var temperatureDatas = drivingData.GetToken<JArray>("$.rrDetail");
-                if (temperatureDatas != null)
+                var speedDetails = drivingData.GetToken<JArray>("$.rrDetail");
+                if (speedDetails != null)
                 {
                     // Each detail is taken as one second after the previous one, so its time is
                     // startTime plus its position in rrDetail. For example, a start of 10:00:00
                     // gives 10:00:02 for the third detail.
                     int index = 0;
-                    foreach (JToken temperatureData in temperatureDatas)
+                    foreach (JToken speedDetail in speedDetails)
                     {
                         var detail = new DrivingDataModel15Detail()
                         {
                             Time = startTime.AddSeconds(index).ToString("yyyy-MM-dd HH:mm:ss"),
-                            RecordSpeed = temperatureData.GetToken<string>("$.recSpeed"),
-                            RefSpeed = temperatureData.GetToken<string>("$.refSpeed")
+                            RecordSpeed = speedDetail.GetToken<string>("$.recSpeed"),
+                            RefSpeed = speedDetail.GetToken<string>("$.refSpeed")
                         };
                         stateTime.Details.Add(detail);
                         index++;

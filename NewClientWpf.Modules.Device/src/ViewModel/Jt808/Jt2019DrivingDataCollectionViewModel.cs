@@ -348,19 +348,19 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             var datatype = 0x21;
             switch (fileType)
             {
-                case "2100":
+                case VdrFileType.DrivingStatus:
                     datatype = 0x21;
                     break;
-                case "2200":
+                case VdrFileType.Accident:
                     datatype = 0x22;
                     break;
-                case "2300":
+                case VdrFileType.OvertimeDriving:
                     datatype = 0x23;
                     break;
-                case "2400":
+                case VdrFileType.DriverInfo:
                     datatype = 0x24;
                     break;
-                case "2500":
+                case VdrFileType.Log:
                     datatype = 0x25;
                     break;
                 default:

@@ -575,7 +575,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 var gPSMapMarker = pdata.IntPtrToStruct<GPSMapMarker_S>();
                 // Only markers of type 3 are added to the polygon list; other marker types in the
                 // download are skipped.
-                if (gPSMapMarker.nMarkerType == 3)
+                if (gPSMapMarker.nMarkerType == ConstDef.GPS_MAPMARKER_TYPE_POLYGON)
                 {
                     var markerModel = MarkerDto.ConvertDto(gPSMapMarker);
                     markerModel.TabTypeDesc = CommonHelper.GetTabTypeName(markerModel.TabType);

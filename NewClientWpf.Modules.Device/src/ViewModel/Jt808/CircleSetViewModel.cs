@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Input;
 using NewClientWpf.Apis;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
@@ -258,7 +259,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             }
             // A new MarkerModel is filled with MemberClone, so the list keeps its own instance
             // rather than the published one.
-            if (model.MarkerType == 10)
+            if (model.MarkerType == ConstDef.GPS_MAPMARKER_TYPE_CIRCLE)
             {
                 var newModel = new MarkerModel();
                 newModel.MemberClone(model);
@@ -550,7 +551,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 MarkerModel model = MarkerDto.ConvertExDto(pdata);
                 // Only markers of type 10 are listed here, the same filter that OnAddedMarker
                 // uses.
-                if (model.MarkerType == 10)
+                if (model.MarkerType == ConstDef.GPS_MAPMARKER_TYPE_CIRCLE)
                 {
                     model.TabTypeDesc = CommonHelper.GetTabTypeName(model.TabType);
                     DispatcherHelper.CheckBeginInvokeOnUI(() =>

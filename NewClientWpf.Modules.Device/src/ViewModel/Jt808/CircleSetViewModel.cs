@@ -560,7 +560,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     });
                 }
             }
-            if (2 == ntype)
+            if ((int)NetApi.UPDOWNTYPE.UPDOWN_OVER == ntype)
             {
                 //结束
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
@@ -569,7 +569,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     ReleaseMapTabHandle();
                 });
             }
-            if (3 == ntype)
+            if ((int)NetApi.UPDOWNTYPE.UPDOWN_STOP == ntype)
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {

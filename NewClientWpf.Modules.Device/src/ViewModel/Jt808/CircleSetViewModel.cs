@@ -508,17 +508,17 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 new KeyValueModel()
                 {
                     Name=ResourceHelper.FindKey("SetAreaLineUpdateAreaHeader"),
-                    Value=1.ToString()
+                    Value=AreaOperType.Update.ToString()
                 },
                 new KeyValueModel()
                 {
                      Name=ResourceHelper.FindKey("SetAreaLineAppendAreaHeader"),
-                    Value=2.ToString()
+                    Value=AreaOperType.Append.ToString()
                 },
                 new KeyValueModel()
                 {
                      Name=ResourceHelper.FindKey("SetAreaLineModifyAreaHeader"),
-                    Value=3.ToString()
+                    Value=AreaOperType.Modify.ToString()
                 }
             };
         }

@@ -201,7 +201,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
 
             // Only type 9 markers are listed here. A copy is stored so later changes to the
             // published object do not reach this list.
-            if (model.MarkerType == 9)
+            if (model.MarkerType == (int)GpsMapMarkTypes.GMTT_Track)
             {
                 var newModel = new MarkerModel();
                 newModel.MemberClone(model);
@@ -485,7 +485,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 // Marker items are filtered to type 9, but line items are all added. List changes
                 // are posted to the UI thread because a bound ObservableCollection must be changed
                 // on the dispatcher thread.
-                if (marker.nMarkerType == 9)
+                if (marker.nMarkerType == (int)GpsMapMarkTypes.GMTT_Track)
                 {
                     var model = MarkerDto.ConvertDto(marker);
                     model.TabTypeDesc = CommonHelper.GetTabTypeName(model.TabType);

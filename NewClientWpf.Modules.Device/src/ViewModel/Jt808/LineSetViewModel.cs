@@ -339,7 +339,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 routeId = SelectedMarkerModel.MarkerId;
             }
             var request = new LineSetRequestModel();
-            if (device.DevType == 12)
+            if (device.DevType == (int)DevTypes.AtsCar)
             {
                 string startTime = "";
                 string endTime = "";

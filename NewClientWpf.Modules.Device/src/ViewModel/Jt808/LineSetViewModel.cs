@@ -288,20 +288,20 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             // Latitude and Longitude are parallel comma-separated lists. "30.1,30.2" with
             // "120.1,120.2" gives two vertices numbered 1 and 2. If the counts differ, no vertices
             // are shown.
-            var split1 = model.Latitude.Split(',');
-            var split2 = model.Longitude.Split(',');
+            var lats = model.Latitude.Split(',');
+            var lngs = model.Longitude.Split(',');
 
-            if (split1.Length != split2.Length)
+            if (lats.Length != lngs.Length)
                 return;
 
-            for (int i = 0; i < split1.Length; i++)
+            for (int i = 0; i < lats.Length; i++)
             {
                 var vertexName = string.Format("{0}{1}", ResourceHelper.FindKey("Jt808AreaVertex"), i + 1);
                 var point = new InflectionPointModel
                 {
                     VertexName = vertexName,
-                    Latitude = split1[i].ToDouble(),
-                    Longitude = split2[i].ToDouble(),
+                    Latitude = lats[i].ToDouble(),
+                    Longitude = lngs[i].ToDouble(),
                     RoadId = i + 1,
                     Id = i + 1,
                 };

@@ -117,7 +117,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
 
         private bool IsLine(int markerType)
         {
-            return markerType == 9 || markerType == (byte)GlobalMarkerType.Polyline;
+            return markerType == (int)GpsMapMarkTypes.GMTT_Track || markerType == (byte)GlobalMarkerType.Polyline;
         }
     }
 }

@@ -66,7 +66,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 LineSetVm.IsNewJt2019 = (device.DevType == (int)DevTypes.AtsCar);
             }
             //设置速度量纲
-            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", 0.ToString()).ToInt();
+            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", ((int)NewClientWpf.Util.SpeedUnit.Kilometers).ToString()).ToInt();
             SpeedUnitDesc = CommonHelper.GetSpeedUnit(this.SpeedUnit);
             // Empties the marker cache each time the dialog loads.
             ClearCache();

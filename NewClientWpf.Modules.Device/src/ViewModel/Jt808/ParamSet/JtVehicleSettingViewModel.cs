@@ -120,7 +120,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             _appSettingService = ServiceLocator.Current.GetInstance<IAppSettingService>();
 
             // The speed unit setting picks the unit labels; a missing setting falls back to "0".
-            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", 0.ToString()).ToInt();
+            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", ((int)NewClientWpf.Util.SpeedUnit.Kilometers).ToString()).ToInt();
             SpeedUnitDesc = CommonHelper.GetSpeedUnit(SpeedUnit);
             MileageUnitDesc = CommonHelper.GetMileageUnit(SpeedUnit);
             _defaultConfig = new JtVehicleModel();
@@ -177,7 +177,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
         {
             // The unit is read again on every load, before the HasLoaded guard, so a change in the
             // map settings shows even when the parameters are not reloaded.
-            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", 0.ToString()).ToInt();
+            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", ((int)NewClientWpf.Util.SpeedUnit.Kilometers).ToString()).ToInt();
             SpeedUnitDesc = CommonHelper.GetSpeedUnit(SpeedUnit);
 
             // Parameters are taken only once per view model; later loads keep the user's edits and

@@ -56,7 +56,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
 
             // The unit is read here so the bindings have a value before any load. LoadParams reads
             // it again.
-            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", 0.ToString()).ToInt(0);
+            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", ((int)NewClientWpf.Util.SpeedUnit.Kilometers).ToString()).ToInt(0);
             SpeedUnitDesc = CommonHelper.GetSpeedUnit(SpeedUnit);
 
             _defaultConfig = new JtDsmModel();
@@ -224,7 +224,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
         {
             // The speed unit is read again on every call, even an ignored one, so a setting
             // changed since the panel was built is shown.
-            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", 0.ToString()).ToInt(0);
+            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", ((int)NewClientWpf.Util.SpeedUnit.Kilometers).ToString()).ToInt(0);
             SpeedUnitDesc = CommonHelper.GetSpeedUnit(SpeedUnit);
 
             var resultModel = param as DsmJtParamResultModel;

@@ -139,7 +139,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
         public override void LoadParams(QueryJtParamResultModel param)
         {
             //重新加载单位设置
-            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", 0.ToString()).ToInt();
+            SpeedUnit = _appSettingService.GetAppSetting("MAP", "SPEEDUNIT", ((int)NewClientWpf.Util.SpeedUnit.Kilometers).ToString()).ToInt();
             SpeedUnitDesc = CommonHelper.GetSpeedUnit(SpeedUnit);
             // Only the ADAS-specific result type carries these parameters; any other type is
             // ignored.

@@ -480,7 +480,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             {
                 Cmd = "jT2019QueryDeviceFence"
             };
-            ((SetAreaRequestModel)request).DevIds = devId;
+            request.DevIds = devId;
             request.MarkerType = (byte)HardMarkerType.Polygon;
             request.FenceId = (uint)SearchId;
             request.FenceCount = fenceCount;

@@ -333,7 +333,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             {
                 Cmd = "jT2019QueryDeviceFence",
             };
-            ((SetAreaRequestModel)request).DevIds = devId;
+            request.DevIds = devId;
             request.MarkerType = 2;
             request.FenceId = (uint)SearchId;
             request.FenceCount = isAllNumber;

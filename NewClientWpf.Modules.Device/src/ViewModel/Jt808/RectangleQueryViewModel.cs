@@ -237,7 +237,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     QueryDeviceFenceResultModel_Rec model = JsonHelper.DeserializeJsonToObject<QueryDeviceFenceResultModel_Rec>(data);
                     // Only replies with MarkerType 2 are handled here, the same value QueryData
                     // sends. Other shape types are left to other views.
-                    if (model != null && model.data != null && model.data.MarkerType == 2)
+                    if (model != null && model.data != null && model.data.MarkerType == (byte)HardMarkerType.Rec)
                     {
                         // The list is cleared before the FenceCount check, so a reply with zero
                         // fences empties the list and leaves the flags as they are.
@@ -334,7 +334,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 Cmd = "jT2019QueryDeviceFence",
             };
             request.DevIds = devId;
-            request.MarkerType = 2;
+            request.MarkerType = (byte)HardMarkerType.Rec;
             request.FenceId = (uint)SearchId;
             request.FenceCount = isAllNumber;
             // This callback only reports failure. A successful reply is shown through the

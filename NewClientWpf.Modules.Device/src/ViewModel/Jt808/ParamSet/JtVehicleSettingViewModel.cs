@@ -193,7 +193,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             {
                 // Device type 12 selects the 2019 save path, which also sends the collision, roll
                 // and photo control words; other devices keep the previous flag value.
-                IsNewJt2019 = device.DevType == 12;
+                IsNewJt2019 = device.DevType == (int)DevTypes.AtsCar;
             }
             CurrentData.DistanceDefault = param.Data.Jt808ParamSetting.DistanceDefault;
             CurrentData.DistanceWhenNotLoggedIn = param.Data.Jt808ParamSetting.DistanceWhenNotLoggedIn;

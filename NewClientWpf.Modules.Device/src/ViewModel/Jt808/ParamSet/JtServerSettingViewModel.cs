@@ -89,7 +89,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             {
                 // A device type of 12 switches saving to the 2019 request, which also carries the
                 // slave APN, slave server and IC-card server fields.
-                IsNewJt2019 = dev.DevType == 12;
+                IsNewJt2019 = dev.DevType == (int)DevTypes.AtsCar;
                 // The peripheral protocol value 6 alone decides whether the extra platform
                 // settings are shown.
                 ShowHeiBiao = dev.PeripheralProtocol == 6;

@@ -223,7 +223,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             {
                 // Device type 12 selects the 2019 request shape with the illegal-driving window;
                 // an unknown device keeps the inherited flag value.
-                IsNewJt2019 = device.DevType == 12;
+                IsNewJt2019 = device.DevType == (int)DevTypes.AtsCar;
             }
 
             var today = DateTime.Now.Date;

@@ -305,7 +305,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 var device = DeviceManager.Instance.GetDevice(CurrAreaAlarm.DevId);
                 // DevType 12 uses the 2019 control message; every other type uses the 2011
                 // message.
-                if (device.DevType == 12) // 2019
+                if (device.DevType == (int)DevTypes.AtsCar) // 2019
                 {
                     SendJt2019Request();
                 }

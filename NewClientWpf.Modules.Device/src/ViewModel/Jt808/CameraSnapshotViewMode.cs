@@ -106,7 +106,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             // Devices with DevType 12 also get a minimum entry (code 0) at the front and a maximum
             // entry (code 255) at the end. For these devices each other code sits one position
             // later in the list.
-            if (dm != null && dm.DevType == 12)
+            if (dm != null && dm.DevType == (int)DevTypes.AtsCar)
             {
                 this.ResolutionDataSource.Insert(0, new KeyValueModel()
                 {

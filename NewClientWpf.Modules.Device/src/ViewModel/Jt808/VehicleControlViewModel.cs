@@ -68,7 +68,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
 
             // Device type 12 selects the JT2019 command. Every other type falls back to the JT2011
             // command. An unknown device id returns without sending anything or showing a tip.
-            if (jtDev.DevType == 12)
+            if (jtDev.DevType == (int)DevTypes.AtsCar)
             {
                 //如果当前设备是jt2019设备
                 SendJt2019Request(_devId);

@@ -163,17 +163,17 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("Jt808_TextMessageSent_Service"),
-                    Value = ((int) TxtSendType.Service).ToString()
+                    Value = TxtSendType.Service.ToString()
                 },
                 new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("Jt808_TextMessageSent_Urgent"),
-                    Value = ((int) TxtSendType.Urgent).ToString()
+                    Value = TxtSendType.Urgent.ToString()
                 },
                 new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("Jt808_TextMessageSent_Notification"),
-                    Value = ((int) TxtSendType.Notify).ToString()
+                    Value = TxtSendType.Notify.ToString()
                 }
             };
             TextTypeDataSource = new List<KeyValueModel>

@@ -75,7 +75,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             VehicleTreeVm = new VehicleTreeViewModel { IsSupportCheck = true, ShowChannels = false };
             // The default must match one of the Value strings in AreaTypeDataSource, or the combo
             // starts with no selection.
-            CurrentAreaType = ((int)AreaType.Circle).ToString();
+            CurrentAreaType = AreaType.Circle.ToString();
             CurrentAreaId = 1;
             // DeleteAll stays false, and DeleteSingle is set explicitly because the DeleteAll
             // setter never fires here.
@@ -104,7 +104,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             DeleteRequestModel requestModel;
             // Area types are held as the enum's integer text, so the comparison is made between
             // strings. Routes use delRoute, and every other shape uses setArea with its type.
-            if (CurrentAreaType == ((int)AreaType.Line).ToString())
+            if (CurrentAreaType == AreaType.Line.ToString())
             {
                 requestModel = new DeleteLineRequestModel
                 {
@@ -166,22 +166,22 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
               new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("SetAreaLineCircleHeader"),
-                    Value = ((int)AreaType.Circle).ToString()
+                    Value = AreaType.Circle.ToString()
                 },
                  new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("SetAreaLineRectHeader"),
-                    Value = ((int)AreaType.Rect).ToString()
+                    Value = AreaType.Rect.ToString()
                 },
                   new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("SetAreaLinePolygonHeader"),
-                    Value =((int) AreaType.Polygon).ToString()
+                    Value =AreaType.Polygon.ToString()
                 },
                   new KeyValueModel
                   {
                       Name = ResourceHelper.FindKey("SetAreaLineHeader"),
-                      Value = ((int) AreaType.Line).ToString()
+                      Value = AreaType.Line.ToString()
                   }
             };
         }

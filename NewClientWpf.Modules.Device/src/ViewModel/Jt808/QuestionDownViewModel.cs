@@ -164,7 +164,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 {
                     this._eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
                     {
-                        WindowType = (int)PopupWindowType.SettingDialog,
+                        WindowType = PopupWindowType.SettingDialog,
                         Vm = new SimplePopupDialogViewModel()
                         {
                             Title = ResourceHelper.FindKey("VideoSysTip"),

@@ -111,7 +111,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     Cmd = "delRoute",
                     DevIds = devIds.ToString().Trim(','),
                     RouteIds = DeleteAll ? "0" : CurrentAreaId.ToString(),
-                    OperateType = DeleteAll ? 0 : 4
+                    OperateType = DeleteAll ? AreaOperType.DelAll : AreaOperType.Del
                 };
             }
             else
@@ -121,7 +121,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                     Cmd = "setArea",
                     DevIds = devIds.ToString().Trim(','),
                     AreaIds = DeleteAll ? "0" : CurrentAreaId.ToString(),
-                    OperateType = DeleteAll ? 0 : 4,
+                    OperateType = DeleteAll ? AreaOperType.DelAll : AreaOperType.Del,
                     AreaType = Convert.ToInt32(CurrentAreaType)
                 };
             }

@@ -149,22 +149,22 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             // The para values start as the area's own corners because they are passed by ref. The
             // min and max corners are converted back from the map's coordinate type separately,
             // each call passing longitude before latitude.
-            double para1 = area.weidumin;
-            double para2 = area.jindumin;
-            double para3 = area.weidumax;
-            double para4 = area.jindumax;
-            PositionToAddressHelper.ConverBackGps(AppHelper.Instance.GetMapType(), area.jindumin, area.weidumin, ref para2, ref para1);
-            PositionToAddressHelper.ConverBackGps(AppHelper.Instance.GetMapType(), area.jindumax, area.weidumax, ref para4, ref para3);
+            double minLat = area.weidumin;
+            double minLng = area.jindumin;
+            double maxLat = area.weidumax;
+            double maxLng = area.jindumax;
+            PositionToAddressHelper.ConverBackGps(AppHelper.Instance.GetMapType(), area.jindumin, area.weidumin, ref minLng, ref minLat);
+            PositionToAddressHelper.ConverBackGps(AppHelper.Instance.GetMapType(), area.jindumax, area.weidumax, ref maxLng, ref maxLat);
 
             QueryAreaVehicleLastPositionRequest request = new QueryAreaVehicleLastPositionRequest()
             {
                 Cmd = "queryAreaVehicleLastPosition",
                 Crc32 = Crc32Helper.Instance.GetCRC32Str(Guid.NewGuid().ToString()),
                 Online = 0,
-                MinLatitude = para1,
-                MaxLatitude = para3,
-                MinLongitude = para2,
-                MaxLongitude = para4,
+                MinLatitude = minLat,
+                MaxLatitude = maxLat,
+                MinLongitude = minLng,
+                MaxLongitude = maxLng,
             };
 
             this._websocketNetService.WebSocketRequest(request, (jsonData) =>

@@ -329,20 +329,20 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             var devIds = new StringBuilder();
             devs.ForEach(dev => { devIds.Append(dev + ","); });
 
-            long dev0;
+            long canSingleCollectionSet;
 
             // This packing is the inverse of the unpacking in LoadParams. Each step shifts right
             // down to the next field's bit, ORs in a flag, then shifts back. So each flag must be
             // 0 or 1; larger values would spill into higher fields. Example: interval 100, channel
             // 1, frame 0, type 1 gives 0x00000064A0000000 before the id is added.
-            dev0 = CurrentData.CanSingleCollectInterval << 32;
-            dev0 = (dev0 >> 31 | CurrentData.CanSingleCanChn) << 31;
-            dev0 = (dev0 >> 30 | CurrentData.CanSingleFrameType) << 30;
-            dev0 = (dev0 >> 29 | CurrentData.CanSingleDataCollectType) << 29;
+            canSingleCollectionSet = CurrentData.CanSingleCollectInterval << 32;
+            canSingleCollectionSet = (canSingleCollectionSet >> 31 | CurrentData.CanSingleCanChn) << 31;
+            canSingleCollectionSet = (canSingleCollectionSet >> 30 | CurrentData.CanSingleFrameType) << 30;
+            canSingleCollectionSet = (canSingleCollectionSet >> 29 | CurrentData.CanSingleDataCollectType) << 29;
 
             // The low 29 bits are still zero here, so XOR acts like OR as long as the CAN id fits
             // in 29 bits. For example, 0x123 gives 0x00000064A0000123.
-            dev0 = dev0 ^ CurrentData.CanSingleCanId;
+            canSingleCollectionSet = canSingleCollectionSet ^ CurrentData.CanSingleCanId;
 
 
             // A plate number and MAC belong to one terminal, so they are blanked unless the only
@@ -387,7 +387,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
                     CanChn2UploadTimeSpan = CurrentData.CanChn2UploadTimeSpan,
                     CanChn2CollectionTimeSpan = CurrentData.CanChn2CollectionTimeSpan,
 
-                    CanSingleCollectionSet = (ulong)dev0
+                    CanSingleCollectionSet = (ulong)canSingleCollectionSet
                 }
             };
             // Success requires a parsed reply with ErrorCode 0. The request times out after 30 000

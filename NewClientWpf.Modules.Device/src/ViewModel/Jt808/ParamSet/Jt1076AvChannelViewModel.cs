@@ -98,11 +98,10 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
         /// <param name="channel">通道信息</param>
         private void UpdateChannelTypeInfo(Jt1076Channel channel)
         {
-            var tempValue = channel.LogicalChannel;
             // Positions 1, 33, 36 and 37 allow only one channel type; every other position gets
             // the full three-entry list. Position 1 is always forced to audio/video (0), positions
             // 33, 36 and 37 always to audio (1).
-            switch (tempValue)
+            switch (channel.LogicalChannel)
             {
                 case 1:
                     channel.SetChannelTypesDataSource(new List<KeyValueModel>() { new KeyValueModel() { Name = ResourceHelper.FindKey("Jt1076ChannelTypeAv"), Value = "0" } });

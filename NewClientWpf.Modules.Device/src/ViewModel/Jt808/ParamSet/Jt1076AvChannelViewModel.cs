@@ -355,14 +355,13 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             {
                 requestParams.Params.AvChannelSettings = CurrentData.Channels.Where(ch => ch.ChannelType == 0).Select((c =>
                 {
-                    var tempChannel = new AvChannelModel()
+                    return new AvChannelModel()
                     {
                         LogicalChannel = c.LogicalChannel,
                         Channel = c.Channel,
                         ChannelType = c.ChannelType,
                         PtzConnected = c.PtzConnected ? 1 : 0
                     };
-                    return tempChannel;
                 })).ToList();
             }
 
@@ -371,14 +370,13 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             {
                 requestParams.Params.AudioChannelSettings = CurrentData.Channels.Where(ch => ch.ChannelType == 1).Select((c =>
                 {
-                    var tempChannel = new AvChannelModel()
+                    return new AvChannelModel()
                     {
                         LogicalChannel = c.LogicalChannel,
                         Channel = c.Channel,
                         ChannelType = c.ChannelType,
                         PtzConnected = c.PtzConnected ? 1 : 0
                     };
-                    return tempChannel;
                 })).ToList();
             }
 
@@ -387,14 +385,13 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             {
                 requestParams.Params.VideoChannelSettings = CurrentData.Channels.Where(ch => ch.ChannelType == 2).Select((c =>
                 {
-                    var tempChannel = new AvChannelModel()
+                    return new AvChannelModel()
                     {
                         LogicalChannel = c.LogicalChannel,
                         Channel = c.Channel,
                         ChannelType = c.ChannelType,
                         PtzConnected = c.PtzConnected ? 1 : 0
                     };
-                    return tempChannel;
                 })).ToList();
             }
 

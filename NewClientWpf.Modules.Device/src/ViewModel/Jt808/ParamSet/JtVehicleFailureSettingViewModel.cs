@@ -69,8 +69,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
         {
             // byte.MaxValue, as text, is the "not modified" option shared by all three lists
             // below.
-            var byteMaxValue = byte.MaxValue;
-            _byteMaxString = byteMaxValue.ToString();
+            _byteMaxString = byte.MaxValue.ToString();
             _jt808NetService = ServiceLocator.Current.GetInstance<IJt808NetService>();
             _eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
             _defaultConfig = new JtVehicleFailureModel();

@@ -57,8 +57,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
         /// </summary>
         public JtTpmsSettingViewModel()
         {
-            var ushortMaxValue = ushort.MaxValue;
-            _ushortMaxString = ushortMaxValue.ToString();
+            _ushortMaxString = ushort.MaxValue.ToString();
             _jt808NetService = ServiceLocator.Current.GetInstance<IJt808NetService>();
             _eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
             _defaultConfig = new JtTpmsModel();

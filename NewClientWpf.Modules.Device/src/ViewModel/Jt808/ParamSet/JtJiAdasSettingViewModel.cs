@@ -164,7 +164,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             var devIds = new StringBuilder();
             devs.ForEach(dev => { devIds.Append(dev + ","); });
 
-            var HuNanDmsModel = new SetDevParamRequestModel<SetJiAdasParamsModel>
+            var requestModel = new SetDevParamRequestModel<SetJiAdasParamsModel>
             {
                 Cmd = "commonSetJT808Properties",
                 DevIds = devIds.ToString().Trim(','),
@@ -172,9 +172,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
             };
             // The values go into the nested AdasParams of the request, not into the top-level
             // parameter object.
-            HuNanDmsModel.Params.AdasParams.DiffMemberClone(CurrentData);
+            requestModel.Params.AdasParams.DiffMemberClone(CurrentData);
 
-            _jt808NetService.WebSocketRequest(HuNanDmsModel, (p) =>
+            _jt808NetService.WebSocketRequest(requestModel, (p) =>
             {
                 IsBusy = false;
 

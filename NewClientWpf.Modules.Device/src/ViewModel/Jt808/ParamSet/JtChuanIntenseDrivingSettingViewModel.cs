@@ -31,8 +31,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.ParamSet
 
         public JtChuanIntenseDrivingSettingViewModel()
         {
-            byte maxByteValue = byte.MaxValue;
-            _byteMaxString = maxByteValue.ToString();
+            _byteMaxString = byte.MaxValue.ToString();
             _jt808NetService = ServiceLocator.Current.GetInstance<IJt808NetService>();
             _eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
 

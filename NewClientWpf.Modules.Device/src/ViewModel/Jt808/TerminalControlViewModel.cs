@@ -738,15 +738,15 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
             // Indexes 0, 1 and 2 map to type codes 0, 0xC and 0x34. Any other index leaves 0.
             if (UpgradeTypeIndex == 0)
             {
-                UpgradeType = 0;
+                UpgradeType = UpgradeTypes.Terminal;
             }
             else if (UpgradeTypeIndex == 1)
             {
-                UpgradeType = 0xC;
+                UpgradeType = UpgradeTypes.IcCardReader;
             }
             else if (UpgradeTypeIndex == 2)
             {
-                UpgradeType = 0x34;
+                UpgradeType = UpgradeTypes.GpsModule;
             }
             if (deviceModel.DevType == 6)
             {

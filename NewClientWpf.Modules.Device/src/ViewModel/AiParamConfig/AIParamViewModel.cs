@@ -321,7 +321,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                 // Over-speed settings are offered only for terminal models containing "-323-".
                 ShowOverSpeed = curr?.TerminalModel.Contains("-323-") ?? false;
             }
-            ParamSetHelper.Instance.GetAiParameter(currDevId, 11);
+            ParamSetHelper.Instance.GetAiParameter(currDevId, (byte)DeviceParaType.AiParameter);
         }
 
         private void OnGetDeviceDetail(List<DeviceDetailInfoModel> lsDeviceDetail)
@@ -482,7 +482,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             // Only changed fields are sent, e.g. {"adas_tts_hmw":3000}.
             string par = "{" + string.Join(",", lsPar) + "}";
             //这个接口SetAiParameter 还允许批量设置，所以传参时设备id用逗号拼接
-            ParamSetHelper.Instance.SetAiParameter(devId, par, 11, onLine);
+            ParamSetHelper.Instance.SetAiParameter(devId, par, (byte)DeviceParaType.AiParameter, onLine);
         }
 
         /// <summary>

@@ -431,8 +431,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             {
                 // Inverse of the read conversion: a shown 30 becomes (100 - 30) / 100 = 0.7, the
                 // fraction the device reported.
-                var a = (100.0 - this.CurrParam.dsm_alarm_close_eye_thresh) / 100.0;
-                newPar.dsm_alarm_close_eye_thresh = a;
+                newPar.dsm_alarm_close_eye_thresh = (100.0 - this.CurrParam.dsm_alarm_close_eye_thresh) / 100.0;
             }
             // Undoes the /1000 applied on load, e.g. a shown value of 3 is sent back as 3000.
             newPar.adas_tts_fcw_low = this.CurrParam.adas_tts_fcw_low * 1000;

@@ -609,11 +609,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 
 				IsBusying = true;
 				var json = "{" + string.Join(",", strList) + "}";
-				// A multi-device save uses mode 11 and starts no timeout. Its result arrives
+				// A multi-device save uses AiParameter and starts no timeout. Its result arrives
 				// through OnSetParOffline, not OnSetPar.
 				if (!onLine)
 				{
-					ParamSetHelper.Instance.SetAiParameter(devId, json, 11, onLine);
+					ParamSetHelper.Instance.SetAiParameter(devId, json, (byte)DeviceParaType.AiParameter, onLine);
 				}
 				else
 				{

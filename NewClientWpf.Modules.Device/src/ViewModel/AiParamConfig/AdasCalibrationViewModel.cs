@@ -116,8 +116,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 
 			this.CurrParam = new AdasCalibrationModel();
 
-			// The field is static, so opening a second dialog replaces the device id that this
-			// instance uses on confirm.
+			// The field is per instance, so each dialog reads and confirms for the device it was
+			// opened for.
 			currDevId = devId;
 
 			this.DirectionData = new ObservableCollection<KeyValueModel>();

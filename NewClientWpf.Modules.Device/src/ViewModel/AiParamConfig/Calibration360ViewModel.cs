@@ -286,7 +286,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             // They stay attached to the ParamSetHelper singleton until OnCancel.
             ParamSetHelper.Instance.OnGetParam += OnGetPar;
             ParamSetHelper.Instance.OnSetParam += OnSetPar;
-            ParamSetHelper.Instance.GetAiParameter(currDevId, 11);
+            ParamSetHelper.Instance.GetAiParameter(currDevId, (byte)DeviceParaType.AiParameter);
         }
 
         /// <summary>
@@ -434,9 +434,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             // {"fl_360_x0":102,"auto360_mode":2}.
             var temSet = $"{{{String.Join(",", temSets)}}}";
 
-            // This uses the same 11 that OnLoad passes to GetAiParameter. The reply arrives
-            // through OnSetPar.
-            ParamSetHelper.Instance.SetAiParameter(currDevId, temSet, 11, true);
+            // This uses the same AiParameter type that OnLoad passes to GetAiParameter. The
+            // reply arrives through OnSetPar.
+            ParamSetHelper.Instance.SetAiParameter(currDevId, temSet, (byte)DeviceParaType.AiParameter, true);
         }
 
         /// <summary>

@@ -341,7 +341,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             }
             if (!onLine)
             {
-                ParamSetHelper.Instance.SetAiParameter(devId, str, 11, onLine);
+                ParamSetHelper.Instance.SetAiParameter(devId, str, (byte)DeviceParaType.AiParameter, onLine);
                 return;
             }
             timer.Start();

@@ -442,7 +442,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                     }
                     // Any -999 angle counts as a failure. All three being set shows the success
                     // tip. Either way the dialog closes.
-                    if (resultModel.dsm_calibration_pitch != -999 && resultModel.dsm_calibration_roll != -999 && resultModel.dsm_calibration_yaw != -999)
+                    if (resultModel.dsm_calibration_pitch != failNum && resultModel.dsm_calibration_roll != failNum && resultModel.dsm_calibration_yaw != failNum)
                     {
                         IsBusying = false;
                         ShowTip(ResourceHelper.FindKey("AI_paramnotSetSuccess"));

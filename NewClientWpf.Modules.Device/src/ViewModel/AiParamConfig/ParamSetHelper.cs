@@ -326,7 +326,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         /// <summary>
         /// Default task type, used until SetAiParameter sets it.
         /// </summary>
-        int currAiType = 11;
+        int currAiType = (byte)DeviceParaType.AiParameter;
         string multipleDevID;
 
         private readonly List<NetApi.FUNDownDataCB> lsFundDown = new List<NetApi.FUNDownDataCB>();

@@ -89,7 +89,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         /// <summary>
         /// Native download handle for reading parameters; 0 means none is open.
         /// </summary>
-        int intP;
+        int _getParamHandle;
         #endregion
 
         #region 构造函数
@@ -152,25 +152,25 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             // it.
             hasGetJson = string.Empty;
             strGetParameter = string.Empty;
-            NetApi.NETCLIENT_DLOpenDevDownloadFile(ref intP, devId, type);
+            NetApi.NETCLIENT_DLOpenDevDownloadFile(ref _getParamHandle, devId, type);
             NetApi.FUNMsgCB funMsg = OnFUNMsgCB;
             lsFunMsg.Add(funMsg);
             // Both callbacks are registered before the start call so no early message or chunk is
             // lost.
-            NetApi.NETCLIENT_DLSetDevDownloadFileMsgCB(intP, IntPtr.Zero, funMsg);
+            NetApi.NETCLIENT_DLSetDevDownloadFileMsgCB(_getParamHandle, IntPtr.Zero, funMsg);
             NetApi.FUNDataCB funData = OnFUNDataCB;
             lsFunData.Add(funData);
-            NetApi.NETCLIENT_DLSetDevDownloadFileDataCB(intP, IntPtr.Zero, funData);
-            NetApi.NETCLIENT_DLStartDevDownloadFile(intP);
+            NetApi.NETCLIENT_DLSetDevDownloadFileDataCB(_getParamHandle, IntPtr.Zero, funData);
+            NetApi.NETCLIENT_DLStartDevDownloadFile(_getParamHandle);
         }
 
         public void StopGetAiParameter()
         {
-            if (intP != 0)
+            if (_getParamHandle != 0)
             {
-                NetApi.NETCLIENT_DLStopDevDownloadFile(intP);
-                NetApi.NETCLIENT_DLCloseDevDownloadFile(intP);
-                intP = 0;
+                NetApi.NETCLIENT_DLStopDevDownloadFile(_getParamHandle);
+                NetApi.NETCLIENT_DLCloseDevDownloadFile(_getParamHandle);
+                _getParamHandle = 0;
             }
         }
 

@@ -241,17 +241,17 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                         model.ob_calibration_y3 == 0)
                     {
                         // 2021-08-15 确认 这些都是相对于1920*1080下机器里面传过来的参数。
-                        model.ob_calibration_x0 = (int)(winWidth / 3);
+                        model.ob_calibration_x0 = winWidth / 3;
                         // All zero means no zone has been set. The default box is in drawing-area
                         // units and is not divided by Zoom: x = 266 and 533, y = 40 and 410. On
                         // confirm it becomes about 638 to 1279 by 96 to 984.
-                        model.ob_calibration_x2 = (int)(winWidth / 3);
-                        model.ob_calibration_x1 = (int)(winWidth * 2 / 3);
-                        model.ob_calibration_x3 = (int)(winWidth * 2 / 3);
+                        model.ob_calibration_x2 = winWidth / 3;
+                        model.ob_calibration_x1 = winWidth * 2 / 3;
+                        model.ob_calibration_x3 = winWidth * 2 / 3;
                         model.ob_calibration_y0 = 40;
                         model.ob_calibration_y1 = 40;
-                        model.ob_calibration_y2 = (int)(winHeight - 40);
-                        model.ob_calibration_y3 = (int)(winHeight - 40);
+                        model.ob_calibration_y2 = winHeight - 40;
+                        model.ob_calibration_y3 = winHeight - 40;
                     }
                     else
                     {

@@ -963,26 +963,26 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 
                                 // This scaling must come after the default fill, because the
                                 // defaults above are device values.
-                                CurrHongRuanParam.as_bsdrf_base_x1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_base_x1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_base_x2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_base_x2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_base_x3 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_base_x3) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_base_x4 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_base_x4) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_base_y1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_base_y1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_base_y2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_base_y2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_base_y3 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_base_y3) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_base_y4 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_base_y4) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level1_x1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level1_x1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level1_x2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level1_x2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level1_y1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level1_y1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level1_y2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level1_y2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level2_x1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level2_x1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level2_x2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level2_x2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level2_y1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level2_y1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level2_y2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level2_y2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level3_x1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level3_x1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level3_x2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level3_x2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level3_y1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level3_y1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsdrf_level3_y2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsdrf_level3_y2) / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_base_x1 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_base_x1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_base_x2 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_base_x2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_base_x3 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_base_x3 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_base_x4 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_base_x4 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_base_y1 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_base_y1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_base_y2 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_base_y2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_base_y3 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_base_y3 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_base_y4 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_base_y4 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level1_x1 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level1_x1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level1_x2 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level1_x2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level1_y1 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level1_y1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level1_y2 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level1_y2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level2_x1 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level2_x1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level2_x2 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level2_x2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level2_y1 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level2_y1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level2_y2 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level2_y2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level3_x1 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level3_x1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level3_x2 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level3_x2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level3_y1 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level3_y1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsdrf_level3_y2 = (int)Math.Round((CurrHongRuanParam.as_bsdrf_level3_y2 / Zoom), 0);
                                 ((BsdCalibrationView)Window).DrawLine_rf_HR();
                             }
                             else
@@ -1023,26 +1023,26 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                                     CurrHongRuanParam.as_bsd_level3_y1 = 924;
                                     CurrHongRuanParam.as_bsd_level3_y2 = 278;
                                 }
-                                CurrHongRuanParam.as_bsd_base_x1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_base_x1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_base_x2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_base_x2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_base_x3 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_base_x3) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_base_x4 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_base_x4) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_base_y1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_base_y1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_base_y2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_base_y2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_base_y3 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_base_y3) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_base_y4 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_base_y4) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level1_x1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level1_x1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level1_x2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level1_x2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level1_y1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level1_y1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level1_y2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level1_y2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level2_x1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level2_x1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level2_x2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level2_x2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level2_y1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level2_y1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level2_y2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level2_y2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level3_x1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level3_x1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level3_x2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level3_x2) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level3_y1 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level3_y1) / Zoom), 0);
-                                CurrHongRuanParam.as_bsd_level3_y2 = (int)Math.Round(((double)(CurrHongRuanParam.as_bsd_level3_y2) / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_base_x1 = (int)Math.Round((CurrHongRuanParam.as_bsd_base_x1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_base_x2 = (int)Math.Round((CurrHongRuanParam.as_bsd_base_x2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_base_x3 = (int)Math.Round((CurrHongRuanParam.as_bsd_base_x3 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_base_x4 = (int)Math.Round((CurrHongRuanParam.as_bsd_base_x4 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_base_y1 = (int)Math.Round((CurrHongRuanParam.as_bsd_base_y1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_base_y2 = (int)Math.Round((CurrHongRuanParam.as_bsd_base_y2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_base_y3 = (int)Math.Round((CurrHongRuanParam.as_bsd_base_y3 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_base_y4 = (int)Math.Round((CurrHongRuanParam.as_bsd_base_y4 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level1_x1 = (int)Math.Round((CurrHongRuanParam.as_bsd_level1_x1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level1_x2 = (int)Math.Round((CurrHongRuanParam.as_bsd_level1_x2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level1_y1 = (int)Math.Round((CurrHongRuanParam.as_bsd_level1_y1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level1_y2 = (int)Math.Round((CurrHongRuanParam.as_bsd_level1_y2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level2_x1 = (int)Math.Round((CurrHongRuanParam.as_bsd_level2_x1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level2_x2 = (int)Math.Round((CurrHongRuanParam.as_bsd_level2_x2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level2_y1 = (int)Math.Round((CurrHongRuanParam.as_bsd_level2_y1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level2_y2 = (int)Math.Round((CurrHongRuanParam.as_bsd_level2_y2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level3_x1 = (int)Math.Round((CurrHongRuanParam.as_bsd_level3_x1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level3_x2 = (int)Math.Round((CurrHongRuanParam.as_bsd_level3_x2 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level3_y1 = (int)Math.Round((CurrHongRuanParam.as_bsd_level3_y1 / Zoom), 0);
+                                CurrHongRuanParam.as_bsd_level3_y2 = (int)Math.Round((CurrHongRuanParam.as_bsd_level3_y2 / Zoom), 0);
                                 ((BsdCalibrationView)Window).DrawLineHR();
                             }
                             // The snapshot is taken after scaling, so it holds the screen-pixel
@@ -1153,8 +1153,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                                 // divided and then the screen origin is added. For example, device
                                 // x0 = 240 and alt_x1 = 180 give 100 and round(75) + 100 = 175 on
                                 // screen.
-                                CurrParam.bsd_calibration_x0_rf = (int)Math.Round(((double)(CurrParam.bsd_calibration_x0_rf) / Zoom), 0);
-                                CurrParam.bsd_calibration_x1_rf = (int)Math.Round(((double)(CurrParam.bsd_calibration_x1_rf) / Zoom), 0);
+                                CurrParam.bsd_calibration_x0_rf = (int)Math.Round((CurrParam.bsd_calibration_x0_rf / Zoom), 0);
+                                CurrParam.bsd_calibration_x1_rf = (int)Math.Round((CurrParam.bsd_calibration_x1_rf / Zoom), 0);
                                 CurrParam.bsd_calibration_y0_rf = (int)Math.Round((CurrParam.bsd_calibration_y0_rf / Zoom), 0);
                                 CurrParam.bsd_calibration_y1_rf = (int)Math.Round((CurrParam.bsd_calibration_y1_rf / Zoom), 0);
                                 var x0 = CurrParam.bsd_calibration_x0_rf;
@@ -1223,8 +1223,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                             {
                                 // Same conversion as the front layout: corners divided, offsets
                                 // divided, then the screen origin added.
-                                CurrParam.bsd_calibration_x0 = (int)Math.Round(((double)(CurrParam.bsd_calibration_x0) / Zoom), 0);
-                                CurrParam.bsd_calibration_x1 = (int)Math.Round(((double)(CurrParam.bsd_calibration_x1) / Zoom), 0);
+                                CurrParam.bsd_calibration_x0 = (int)Math.Round((CurrParam.bsd_calibration_x0 / Zoom), 0);
+                                CurrParam.bsd_calibration_x1 = (int)Math.Round((CurrParam.bsd_calibration_x1 / Zoom), 0);
                                 CurrParam.bsd_calibration_y0 = (int)Math.Round((CurrParam.bsd_calibration_y0 / Zoom), 0);
                                 CurrParam.bsd_calibration_y1 = (int)Math.Round((CurrParam.bsd_calibration_y1 / Zoom), 0);
                                 int x0 = CurrParam.bsd_calibration_x0;

@@ -324,8 +324,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             IsBusying = true;
             LoadingMsg = ResourceHelper.FindKey("AI_paramSaving");
             // For example, nodes A and B give "A,B"; an empty selection gives an empty string.
-            string ids1 = string.Join(",", ids);
-            SaveToDev(ids1,false);
+            SaveToDev(string.Join(",", ids),false);
         }
         private void OnConfirm()
         {

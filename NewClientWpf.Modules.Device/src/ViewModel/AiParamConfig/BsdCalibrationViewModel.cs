@@ -33,7 +33,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         private Dictionary<string, object> dirGet_HongRuan = new Dictionary<string, object>();
         private Dictionary<string, object> dirSet = new Dictionary<string, object>();
         private Dictionary<string, object> dirSet_HongRuan = new Dictionary<string, object>();
-        private int chnane1;
+        private int channel;
         private int Bsd_factory;
         private CalibrationType CurrCalibrationType;
         private IJt808NetService _jt808NetService;
@@ -63,7 +63,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             _jt808NetService = ServiceLocator.Current.GetInstance<IJt808NetService>();
             _eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
             CurrParam = new BsdCalibrationModel();
-            chnane1 = channel;
+            this.channel = channel;
             currDevId = devId;
             CurrCalibrationType = type;
             // The front positions (rf, lf) use the _rf layout and set isRf; the back positions

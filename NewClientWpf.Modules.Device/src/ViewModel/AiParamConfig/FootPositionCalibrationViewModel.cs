@@ -25,7 +25,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         /// </summary>
         private string currDevId;
         private IEventAggregator _eventAggregator;
-        private int chnane1;   //当前通道,对应下发参数的chnane1 
+        private int channel;   //当前通道
         private int Bsd_factory;
         private CalibrationType CurrCalibrationType;
         private string _DirectionDes;
@@ -196,7 +196,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             InitCommand();
             _eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
             CurrParam = new FootPositionCalibrationModel();
-            this.chnane1 = channel;
+            this.channel = channel;
             currDevId = devId;
             this.CurrCalibrationType = type;
             // An unknown type leaves DirectionDes null, and no corner is shown later on.

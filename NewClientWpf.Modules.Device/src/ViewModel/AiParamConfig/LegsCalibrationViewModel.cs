@@ -28,7 +28,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         /// </summary>
         private string currDevId;
         IEventAggregator _eventAggregator;
-        int chnane1;
+        int channel;
         int Bsd_factory;
 
         CalibrationType CurrCalibrationType;
@@ -42,7 +42,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             InitCommand();
             _eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
             CurrParam = new LegsCalibrationModel();
-            chnane1 = channel;
+            this.channel = channel;
             currDevId = devId;
             CurrCalibrationType = type;
             LsLineInfo = new List<LegsLineInfo>();
@@ -466,12 +466,12 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
             #region 新增通道
             // If the channel has no entry yet, one is added with no lines, and Tatol is updated to
             // the new channel count.
-            var currChannel = CurrParam.lsChnInfo.FirstOrDefault(x => x.chn == chnane1);
+            var currChannel = CurrParam.lsChnInfo.FirstOrDefault(x => x.chn == channel);
             if (currChannel == null)
             {
                 LegsChnInfo channelInfo = new LegsChnInfo
                 {
-                    chn = chnane1,
+                    chn = channel,
                     lineInfo = new List<LegsLineInfo>(),
                     lineNumber = 0,
                 };
@@ -486,7 +486,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                 // Only slots marked IsUsed are sent. They are scaled to device coordinates, and
                 // lineNumber always equals the number sent, from 0 to 4.
                 List<LegsLineInfo> param1 = new List<LegsLineInfo>();
-                if (param.chn == chnane1)
+                if (param.chn == channel)
                 {
                     foreach (var eLines in LsLineInfo)
                     {
@@ -649,7 +649,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                         {
                             var param = CurrParam.lsChnInfo[i];
 
-                            if (param.chn == chnane1)
+                            if (param.chn == channel)
                             {
                                 EnableAdd = true;
                                 //设置窗口初始化显示

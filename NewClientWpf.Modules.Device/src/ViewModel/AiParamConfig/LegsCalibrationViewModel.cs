@@ -485,22 +485,22 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
                 var param = CurrParam.lsChnInfo[i];
                 // Only slots marked IsUsed are sent. They are scaled to device coordinates, and
                 // lineNumber always equals the number sent, from 0 to 4.
-                List<LegsLineInfo> param1 = new List<LegsLineInfo>();
+                List<LegsLineInfo> usedLines = new List<LegsLineInfo>();
                 if (param.chn == channel)
                 {
                     foreach (var eLines in LsLineInfo)
                     {
                         if (eLines.IsUsed)
                         {
-                            param1.Add(SetZoomLegsLine(eLines));
+                            usedLines.Add(SetZoomLegsLine(eLines));
                         }
                         else
                         {
                             continue;
                         }
                     }
-                    param.lineInfo = param1;
-                    param.lineNumber = param1.Count;
+                    param.lineInfo = usedLines;
+                    param.lineNumber = usedLines.Count;
                 }
             }
             #endregion

@@ -54,11 +54,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.ParamConfig
 
         private bool _isMinister;
         /// <summary>
-        /// Hides the base IsMinister with 'new'. Bindings and code typed as this class see this
-        /// value, which is set from whether the config contains SnapSwitch. Code typed as
-        /// ParamBaseViewModel reads the base member instead.
+        /// Set from whether the config contains SnapSwitch.
         /// </summary>
-        public new bool IsMinister
+        public bool IsMinister
         {
             get { return _isMinister; }
             set { Set(() => IsMinister, ref _isMinister, value); }

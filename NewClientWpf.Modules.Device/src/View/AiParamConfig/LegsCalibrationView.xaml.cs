@@ -183,6 +183,4 @@ namespace NewClientWpf.Modules.Device.View.AiParamConfig
             vm.ReMoveLine(Convert.ToInt32(((MenuItem)sender).Tag.ToString()));
         }
     }
-
-    public enum PositionType {TopLeft,TopRight,BottomLeft,BottomRight};
 }

@@ -138,7 +138,7 @@ namespace NewClientWpf.Modules.Device.View
                                 // Coordinates are stored as fractions of the displayed image size
                                 // and rounded to 4 decimals. Example: left 150 on an image 600
                                 // wide gives 0.25.
-                                Point topLeft = (Point) rect.TranslatePoint(new Point(), canvas);
+                                Point topLeft = rect.TranslatePoint(new Point(), canvas);
                                 CoveredAreaModel area = new CoveredAreaModel()
                                 {
                                     Name = $"{ResourceHelper.FindKey("CoveredArea")}{index}", Index = index,
@@ -330,7 +330,7 @@ namespace NewClientWpf.Modules.Device.View
                         {
                             var index = allIndexes.Except(vm.Areas.Select(a => a.Index)).FirstOrDefault();
                             rect.Tag = index;
-                            Point topLeft = (Point)rect.TranslatePoint(new Point(), canvas);
+                            Point topLeft = rect.TranslatePoint(new Point(), canvas);
                             CoveredAreaModel area = new CoveredAreaModel()
                             {
                                 Name = $"{ResourceHelper.FindKey("CoveredArea")}{index}", Index = index,

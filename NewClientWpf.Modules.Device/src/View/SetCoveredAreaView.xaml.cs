@@ -117,7 +117,7 @@ namespace NewClientWpf.Modules.Device.View
                 Canvas.SetTop(rect, Math.Min(point.Y, location.Y));
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
                 {
-                    WindowType = 4,
+                    WindowType = PopupWindowType.SimpleWindow,
                     Vm = new SimplePopupDialogViewModel()
                     {
                         Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -316,7 +316,7 @@ namespace NewClientWpf.Modules.Device.View
             }
             _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
             {
-                WindowType = 4,
+                WindowType = PopupWindowType.SimpleWindow,
                 Vm = new SimplePopupDialogViewModel()
                 {
                     Title = ResourceHelper.FindKey("VideoSysTip"),

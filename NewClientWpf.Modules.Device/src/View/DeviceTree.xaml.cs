@@ -319,7 +319,7 @@ namespace NewClientWpf.Modules.Device.View
                 Window dialog = null;
                 // Device types 13 and 14 get the T-BOX settings dialog bound to the whole event
                 // payload. Every other type gets the generic dialog keyed by device id only.
-                if (p.DevType == 13 || p.DevType == 14) //配备T-BOX终端机的油罐车
+                if (p.DevType == (int)DeviceType.EnumDeviceType.MAN || p.DevType == (int)DeviceType.EnumDeviceType.TDA) //配备T-BOX终端机的油罐车
                 {
                     dialog = new TboxParamSettingView();
                     var deviceSettingModel = new TboxParamSettingViewModel()
@@ -505,7 +505,7 @@ namespace NewClientWpf.Modules.Device.View
                   {
                       // T-BOX devices, types 13 and 14, get the terminal control window instead of
                       // the online upgrade dialog.
-                      if (vehicle.DevType == 13 || vehicle.DevType == 14) //配备T-BOX终端机的油罐车
+                      if (vehicle.DevType == (int)DeviceType.EnumDeviceType.MAN || vehicle.DevType == (int)DeviceType.EnumDeviceType.TDA) //配备T-BOX终端机的油罐车
                       {
                           var view = new TerminalControlTbox(vehicle.NodeId);
                           view.Show();

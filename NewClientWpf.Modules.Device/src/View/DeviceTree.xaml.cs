@@ -1127,7 +1127,7 @@ namespace NewClientWpf.Modules.Device.View
                 case Jt808MenuEnum.MessageTransmission_SendText://文本下发
                     // Device type 12 uses the 2019-standard dialogs. All other types use the older
                     // dialogs, both here and for driving data collection.
-                    if (dev.DevType == 12)
+                    if (dev.DevType == (int)DevTypes.AtsCar)
                     {
                         var newDialog = new MyWindow.TxtSendJt2019View();
                         newDialog.DataContext = new ViewModel.Jt808.TxtSendJt2019ViewModel(param.DevId, param.AttachData);
@@ -1182,7 +1182,7 @@ namespace NewClientWpf.Modules.Device.View
                         break;
                     }
                 case Jt808MenuEnum.DrivingInformationCollection://驾驶员信息采集
-                    if (dev.DevType == 12)
+                    if (dev.DevType == (int)DevTypes.AtsCar)
                     {
                         var newDialog = new MyWindow.Jt2019DrivingDataCollectionView();
                         newDialog.DataContext = new ViewModel.Jt808.Jt2019DrivingDataCollectionViewModel(param.DevId);

@@ -713,7 +713,7 @@ namespace NewClientWpf.Modules.Device.View
                 var model = new PopupWindowModel
                 {
                     Vm = vm,
-                    WindowType = 5
+                    WindowType = PopupWindowType.RegularClose
                 };
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(model);
             }, ThreadOption.UIThread);

@@ -20,7 +20,7 @@ namespace NewClientWpf.Modules.Device.MyWindow
         {
             InitializeComponent();
             var dev = DeviceManager.Instance.GetDevice(devId);
-            DataContext = dev != null && dev.DevType == 12
+            DataContext = dev != null && dev.DevType == (int)DevTypes.AtsCar
                 ? (object)new TravelDataDownloadJt2019ViewModel(devId)
                 : new TravelDataDownloadViewModel(devId);
             _eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();

@@ -60,7 +60,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.ParamConfig
             _networkService = ServiceLocator.Current.GetInstance<INetworkService>();
             _downStatusCb = OnDownStatus;
             Title = $"{ResourceHelper.FindKey("TerminalControlTboxTitle")}-{_device?.DevName ?? devId}";
-            Commands = _device?.DevType == 14
+            Commands = _device?.DevType == (int)DeviceType.EnumDeviceType.TDA
                 ? new List<KeyValueModel>
                 {
                     Command("TboxCtrlUpgrade", Upgrade32960),
@@ -98,12 +98,12 @@ namespace NewClientWpf.Modules.Device.ViewModel.ParamConfig
         /// <summary>
         /// The remote upgrade command is chosen; it carries Upgrade.
         /// </summary>
-        public bool IsUpgrade => _device?.DevType == 14 && SelectedCommand?.Value == Upgrade32960.ToString();
+        public bool IsUpgrade => _device?.DevType == (int)DeviceType.EnumDeviceType.TDA && SelectedCommand?.Value == Upgrade32960.ToString();
 
         /// <summary>
         /// The alarm command is chosen; it carries Alarm.
         /// </summary>
-        public bool IsAlarm => _device?.DevType == 14 && SelectedCommand?.Value == Alarm32960.ToString();
+        public bool IsAlarm => _device?.DevType == (int)DeviceType.EnumDeviceType.TDA && SelectedCommand?.Value == Alarm32960.ToString();
 
         public UpgradeParam Upgrade { get; } = new UpgradeParam();
 

@@ -40,15 +40,12 @@ namespace NewClientWpf.Modules.Device.View
 
         private void AddPollingGroup_OnClick(object sender, RoutedEventArgs e)
         {
-            var II = new AddPollingGroup();
-            II.Show();
+            new AddPollingGroup().Show();
         }
 
         private void GroupCongfig_OnClick(object sender, RoutedEventArgs e)
         {
-            var II = new GroupConfiguration(true);
-
-            II.Show();
+            new GroupConfiguration(true).Show();
         }
 
         private void TreeView_OnPreviewMouseRightButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)

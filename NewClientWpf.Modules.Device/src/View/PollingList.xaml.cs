@@ -60,7 +60,7 @@ namespace NewClientWpf.Modules.Device.View
             {
                 // This assumes every TextBlock in the tree sits inside a TreeViewItem; if none is
                 // found the result is null and Focus throws.
-                var treeViewItem = GetParentObject<TreeViewItem>(textBlock) as TreeViewItem;
+                var treeViewItem = GetParentObject<TreeViewItem>(textBlock);
                 treeViewItem.Focus();
                 treeViewItem.IsSelected = true;
             }

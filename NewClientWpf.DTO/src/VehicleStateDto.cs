@@ -221,7 +221,7 @@ namespace NewClientWpf.DTO
                 {
                     model.AccSattus = entity.LastStatus.Status[0] >> 1 & 1;
                     model.GpsStatus = entity.LastStatus.Status[0] & 1;
-                    model.SleepState = (uint)(entity.LastStatus.Status[0] >> 13 & 1);
+                    model.SleepState = entity.LastStatus.Status[0] >> 13 & 1;
                     model.DoorLockStatus = entity.LastStatus.Status[1] >> 24 & 1;
                     model.ElectricStatus = entity.LastStatus.Status[1] >> 23 & 1;
                     model.OilStatus = entity.LastStatus.Status[1] >> 22 & 1;

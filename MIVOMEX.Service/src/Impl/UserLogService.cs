@@ -63,7 +63,7 @@ namespace MIVOMEX.Service.Impl
             // the log text into Remark.
             UserLogJsonModel log = new UserLogJsonModel
             {
-                SourceType = 1,
+                SourceType = (int)LogSourceType.PC,
                 MainType = mainType,
                 SubType = subType,
                 DevId = devId,

@@ -7,6 +7,7 @@ using MIVOMEX.Entity;
 using MIVOMEX.Framework.Event;
 using MIVOMEX.Framework.Extension;
 using MIVOMEX.Framework.Model;
+using MIVOMEX.Framework.Model.UIKit;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.Framework.ViewModel;
 using CommonServiceLocator;
@@ -231,7 +232,7 @@ namespace MIVOMEX.DevUpgrade
                             Message = $"{ResourceHelper.FindKey("OffListConfirmAddTask")} {devs.Length} {ResourceHelper.FindKey("OffListCount")}",
                             ConfirmCommand = new DelegateCommand(() => SetTasks(devs, file, withLevel, level))
                         },
-                        WindowType = 1
+                        WindowType = DialogType.ConfirmCancel
                     });
                 }
             });

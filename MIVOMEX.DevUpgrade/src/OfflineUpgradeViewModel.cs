@@ -253,9 +253,9 @@ namespace MIVOMEX.DevUpgrade
         /// </summary>
         private void OnSetTaskCb(int nType, IntPtr pData, IntPtr pUsr)
         {
-            if (nType != 2 && nType != 3)
+            if (nType != (int)TaskCmd.plset_fail && nType != (int)TaskCmd.plset_success)
                 return;
-            ShowTip(ResourceHelper.FindKey(nType == 3 ? "BatchUpgradesSetSuccess" : "BatchUpgradesSetFail"));
+            ShowTip(ResourceHelper.FindKey(nType == (int)TaskCmd.plset_success ? "BatchUpgradesSetSuccess" : "BatchUpgradesSetFail"));
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
                 if (_setTaskHandle != IntPtr.Zero)

@@ -6,6 +6,7 @@ using MIVOMEX.Framework.CommonStructs;
 using MIVOMEX.Framework.Event;
 using MIVOMEX.Framework.Extension;
 using MIVOMEX.Framework.Model;
+using MIVOMEX.Framework.Model.UIKit;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.Framework.ViewModel;
 using Newtonsoft.Json;
@@ -581,7 +582,7 @@ namespace MIVOMEX.DevUpgrade.ViewModel
                         DoBatchDelTask($"{task.TaskId}");
                     })
                 },
-                WindowType = 1
+                WindowType = DialogType.ConfirmCancel
             });
         }
 
@@ -609,7 +610,7 @@ namespace MIVOMEX.DevUpgrade.ViewModel
                         DoBatchDelTask(Tasks.Where(t => t.IsChecked).Select(tsk => tsk.TaskId).ToList().JoinTogether(','));
                     })
                 },
-                WindowType = 1
+                WindowType = DialogType.ConfirmCancel
             });
         }
 

@@ -1,4 +1,5 @@
 using MIVOMEX.API.LibnetClient;
+using MIVOMEX.DevUpgrade.CommonStructs;
 using MIVOMEX.DevUpgrade.Model;
 using MIVOMEX.DevUpgrade.Service;
 using MIVOMEX.DevUpgrade.Utilities;
@@ -255,11 +256,11 @@ namespace MIVOMEX.DevUpgrade.ViewModel
             // purpose, so the order here is display order, not numeric order.
             TaskStatusDataSource = new List<KeyValueModel>
             {
-                new KeyValueModel { Name = ResourceHelper.FindKey("All"), Value = (-1).ToString() },
-                new KeyValueModel { Name = ResourceHelper.FindKey("OfflineUpgradeTaskStatusType0"), Value = 0.ToString() },
-                new KeyValueModel { Name = ResourceHelper.FindKey("OfflineUpgradeTaskStatusType1"), Value = 1.ToString() },
-                new KeyValueModel { Name = ResourceHelper.FindKey("OfflineUpgradeTaskStatusType3"), Value = 3.ToString() },
-                new KeyValueModel { Name = ResourceHelper.FindKey("OfflineUpgradeTaskStatusType2"), Value = 2.ToString() },
+                new KeyValueModel { Name = ResourceHelper.FindKey("All"), Value = OfflineUpgradeTaskStatusType.All.ToString() },
+                new KeyValueModel { Name = ResourceHelper.FindKey("OfflineUpgradeTaskStatusType0"), Value = OfflineUpgradeTaskStatusType.NotExec.ToString() },
+                new KeyValueModel { Name = ResourceHelper.FindKey("OfflineUpgradeTaskStatusType1"), Value = OfflineUpgradeTaskStatusType.Executing.ToString() },
+                new KeyValueModel { Name = ResourceHelper.FindKey("OfflineUpgradeTaskStatusType3"), Value = OfflineUpgradeTaskStatusType.Failed.ToString() },
+                new KeyValueModel { Name = ResourceHelper.FindKey("OfflineUpgradeTaskStatusType2"), Value = OfflineUpgradeTaskStatusType.Finish.ToString() },
             };
         }
 
@@ -375,16 +376,16 @@ namespace MIVOMEX.DevUpgrade.ViewModel
                     RetryCount = t.RetryCount,
                     NotifyCount = t.NotifyCount,
                     UpGradeLevel = levelDes + (1 + t.UpGradeLevel).ToString(),
-                    IsFinished = (t.TaskStatus != 0 && t.TaskStatus != 1) ? true : false,
+                    IsFinished = (t.TaskStatus != OfflineUpgradeTaskStatusType.NotExec && t.TaskStatus != OfflineUpgradeTaskStatusType.Executing) ? true : false,
                     OnLinsStatus =((_deviceManager.GetDevice(t.DevId)?.Online == 1)? onLine:offLine )
                 };
 
                 // Status 2 counts as complete, 1 as upgrading, and everything else, including 0
                 // and 3, as not complete.
-                if (t.TaskStatus == 2)
+                if (t.TaskStatus == OfflineUpgradeTaskStatusType.Finish)
                     complete++;
                 else
-                    if (t.TaskStatus == 1)
+                    if (t.TaskStatus == OfflineUpgradeTaskStatusType.Executing)
                     upgrading++;
                 else
                     notComplete++;
@@ -432,7 +433,7 @@ namespace MIVOMEX.DevUpgrade.ViewModel
         private bool SatisfyFilter(int tskStatus)
         {
             // -1 is the "All" entry from TaskStatusDataSource.
-            return TaskStatus == -1 || TaskStatus == tskStatus;
+            return TaskStatus == OfflineUpgradeTaskStatusType.All || TaskStatus == tskStatus;
         }
 
         /// <summary>
@@ -689,7 +690,7 @@ namespace MIVOMEX.DevUpgrade.ViewModel
         {
             // Resetting to "All" both sets the filter and, if the value changes, starts the first
             // query.
-            TaskStatus = -1;
+            TaskStatus = OfflineUpgradeTaskStatusType.All;
             // The version is compared as a plain integer against a fixed threshold; lower values
             // are treated as an older server.
             IsOldServer = _appDataContext.AppVersion < 8210924;

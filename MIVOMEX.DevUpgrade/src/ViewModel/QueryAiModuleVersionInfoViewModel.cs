@@ -429,7 +429,7 @@ namespace MIVOMEX.DevUpgrade.ViewModel
                     {
                         // TaskLevel is read when the user confirms, not when the dialog opens, so
                         // a level changed in between is the one sent.
-                        BatchSetTask(devs.ToArray(), (uint) devs.Count, _upgradeFile.FileId, (int) _upgradeFile.FileType,
+                        BatchSetTask(devs.ToArray(), (uint) devs.Count, _upgradeFile.FileId, _upgradeFile.FileType,
                             TaskLevel - 1);
                     })
                 },

@@ -502,43 +502,43 @@ namespace MIVOMEX.DevUpgrade.ViewModel
             if (IsJtUpgrade)
             {
                 //809版本平台升级程序接口
-                GPSFile2SvrJTDev_S ay = new GPSFile2SvrJTDev_S();
+                GPSFile2SvrJTDev_S jtFileInfo = new GPSFile2SvrJTDev_S();
 
-                ay.szFileName = new byte[64];
-                ay.nDevType = 0;
+                jtFileInfo.szFileName = new byte[64];
+                jtFileInfo.nDevType = 0;
 
-                Array.Copy(buffer, ay.szFileName, buffer.Length);
-                CommonHelper.ByteArrayFormat(ay.szFileName);
+                Array.Copy(buffer, jtFileInfo.szFileName, buffer.Length);
+                CommonHelper.ByteArrayFormat(jtFileInfo.szFileName);
 
-                ay.szAddr = GetBytes(64, Addr);
+                jtFileInfo.szAddr = GetBytes(64, Addr);
                 // The cast limits the reported length to int; files over 2 GB would overflow.
-                ay.nFileLength = (int)new FileInfo(filepath).Length;
-                ay.szMd5 = GetBytes(40, CommonHelper.GetFileMd5(filepath));
-                ay.nFileType = FileType;
+                jtFileInfo.nFileLength = (int)new FileInfo(filepath).Length;
+                jtFileInfo.szMd5 = GetBytes(40, CommonHelper.GetFileMd5(filepath));
+                jtFileInfo.nFileType = FileType;
 
-                ay.szDailName = GetBytes(64, DailName);
-                ay.szDailPassword = GetBytes(64, DailPassword);
-                ay.szDailUserName = GetBytes(64, DailUserName);
+                jtFileInfo.szDailName = GetBytes(64, DailName);
+                jtFileInfo.szDailPassword = GetBytes(64, DailPassword);
+                jtFileInfo.szDailUserName = GetBytes(64, DailUserName);
 
-                ay.szModel = 0;
-                ay.usTcpPort = TcpPort;
-                ay.usUdpPort = UdpPort;
+                jtFileInfo.szModel = 0;
+                jtFileInfo.usTcpPort = TcpPort;
+                jtFileInfo.usUdpPort = UdpPort;
                 // szUrl is sent empty here; the Url property is not used in this path.
-                ay.szUrl = new byte[128];
-                ay.szProducerId = GetBytes(5, ProducerId);
-                ay.szRomVersion = GetBytes(64, RomVersion);
-                ay.szSoftVersion = GetBytes(64, SoftVersion);
-                ay.usTimeOutMin = TimeOutMin;
+                jtFileInfo.szUrl = new byte[128];
+                jtFileInfo.szProducerId = GetBytes(5, ProducerId);
+                jtFileInfo.szRomVersion = GetBytes(64, RomVersion);
+                jtFileInfo.szSoftVersion = GetBytes(64, SoftVersion);
+                jtFileInfo.usTimeOutMin = TimeOutMin;
 
-                ay.cReserved = new byte[56];
-                ay.szParam = GetBytes(116, szParam);
+                jtFileInfo.cReserved = new byte[56];
+                jtFileInfo.szParam = GetBytes(116, szParam);
                 if (SupportDirectionalCard)
                 {
                     // Sub-type 100 marks a directional card; when unchecked the field keeps its
                     // default.
-                    ay.nDevSubType = 100;//方向卡
+                    jtFileInfo.nDevSubType = 100;//方向卡
                 }
-                var ptr = CommonHelper.GetStructPtr(ay);
+                var ptr = CommonHelper.GetStructPtr(jtFileInfo);
                 NetApi.NETCLIENT_ULOpenFile2SvrJTDev(ref _uploadFileHandle);
                 UploadFileCommand.RaiseCanExecuteChanged();
                 var retVal = NetApi.NETCLIENT_ULOpenDevParamFileSetDevIDNO(_uploadFileHandle, _appDataContext.DevId);

@@ -547,21 +547,21 @@ namespace MIVOMEX.DevUpgrade.ViewModel
             }
             else
             {
-                GPSFile2SvrMD5Ex_S gPSFile2SvrMD5ExS = new GPSFile2SvrMD5Ex_S();
+                GPSFile2SvrMD5Ex_S md5FileInfo = new GPSFile2SvrMD5Ex_S();
 
-                gPSFile2SvrMD5ExS.szFileName = new byte[64];
-                Array.Copy(buffer, gPSFile2SvrMD5ExS.szFileName, buffer.Length);
-                CommonHelper.ByteArrayFormat(gPSFile2SvrMD5ExS.szFileName);
-                gPSFile2SvrMD5ExS.nFileType = FileType;
-                gPSFile2SvrMD5ExS.szMd5 = new byte[40];
-                gPSFile2SvrMD5ExS.szParam = new byte[116];
+                md5FileInfo.szFileName = new byte[64];
+                Array.Copy(buffer, md5FileInfo.szFileName, buffer.Length);
+                CommonHelper.ByteArrayFormat(md5FileInfo.szFileName);
+                md5FileInfo.nFileType = FileType;
+                md5FileInfo.szMd5 = new byte[40];
+                md5FileInfo.szParam = new byte[116];
                 if (SupportDirectionalCard)
                 {
-                    gPSFile2SvrMD5ExS.nDevSubType = 100;//方向卡
+                    md5FileInfo.nDevSubType = 100;//方向卡
                 }
-                Array.Copy(buffer2, gPSFile2SvrMD5ExS.szParam, buffer2.Length);
+                Array.Copy(buffer2, md5FileInfo.szParam, buffer2.Length);
 
-                var ptr = CommonHelper.GetStructPtr(gPSFile2SvrMD5ExS);
+                var ptr = CommonHelper.GetStructPtr(md5FileInfo);
                 NetApi.NETCLIENT_ULOpenFile2SvrMD5Ex(ref _uploadFileHandle);
                 var retVal = NetApi.NETCLIENT_ULOpenDevParamFileSetDevIDNO(_uploadFileHandle, _appDataContext.DevId);
                 UploadFileCommand.RaiseCanExecuteChanged();

@@ -21,6 +21,7 @@ using MIVOMEX.Service.Model;
 using MIVOMEX.Framework.Event;
 using MIVOMEX.Framework.Extension;
 using MIVOMEX.Framework.Model;
+using MIVOMEX.Framework.Model.UIKit;
 using MIVOMEX.Framework.ViewModel;
 using System.Text.RegularExpressions;
 
@@ -408,7 +409,7 @@ namespace MIVOMEX.ParamSet
             }
         }
 
-        private void ShowWarning(string msgContent = null, ICommand afterAction = null, int windowType = 1)
+        private void ShowWarning(string msgContent = null, ICommand afterAction = null, int windowType = DialogType.ConfirmCancel)
         {
             _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
             {

@@ -1,3 +1,4 @@
+using MIVOMEX.Entity.Device;
 using MIVOMEX.Framework.Control;
 using MIVOMEX.Framework.Utilities;
 using MIVOMEX.ParamSet.ViewModel;
@@ -62,8 +63,8 @@ namespace MIVOMEX.ParamSet.Utilities
                         return null;
                     }
 
-                    if (treeItem.NodeType == 2 ||
-                        treeItem.NodeType == 1)
+                    if (treeItem.NodeType == (int)NODETYPE.NODE_GROUP ||
+                        treeItem.NodeType == (int)NODETYPE.NODE_ROOTDIR)
                     {
                         // Nodes of these types that are off the target's ancestor path are not
                         // expanded.
@@ -87,8 +88,8 @@ namespace MIVOMEX.ParamSet.Utilities
                         return container as TreeViewItem;
                     }
 
-                    // A type 3 node that is not the target is never descended into.
-                    if (treeItem.NodeType == 3)
+                    // A vehicle node that is not the target is never descended into.
+                    if (treeItem.NodeType == (int)NODETYPE.NODE_VEHICLE)
                     {
                         return null;
                     }
@@ -140,12 +141,12 @@ namespace MIVOMEX.ParamSet.Utilities
 
                 for (int i = 0, count = container.Items.Count; i < count; i++)
                 {
-                    // While ancestors remain unmatched, any type 3 child ends the search in this
+                    // While ancestors remain unmatched, any vehicle child ends the search in this
                     // container.
                     if (parentNodes.Any() && container.Items[i] is TreeNodeViewModel vm)
                     {
                         var treeNodeViewModel = vm;
-                        if (treeNodeViewModel != null && treeNodeViewModel.NodeType == 3)
+                        if (treeNodeViewModel != null && treeNodeViewModel.NodeType == (int)NODETYPE.NODE_VEHICLE)
                         {
                             return null;
                         }

@@ -145,8 +145,7 @@ namespace MIVOMEX.ParamSet.Utilities
                     // container.
                     if (parentNodes.Any() && container.Items[i] is TreeNodeViewModel vm)
                     {
-                        var treeNodeViewModel = vm;
-                        if (treeNodeViewModel != null && treeNodeViewModel.NodeType == (int)NODETYPE.NODE_VEHICLE)
+                        if (vm != null && vm.NodeType == (int)NODETYPE.NODE_VEHICLE)
                         {
                             return null;
                         }

@@ -95,11 +95,11 @@ namespace MIVOMEX.ParamSet.Utilities
                     }
                 }
 
-                if (container is TreeViewItem item1)
+                if (container is TreeViewItem containerItem)
                 {
                     // The node must be expanded first, or the generator creates no child
                     // containers.
-                    if (!item1.IsExpanded)
+                    if (!containerItem.IsExpanded)
                     {
                         container.SetValue(TreeViewItem.IsExpandedProperty, true);
                     }

@@ -496,7 +496,7 @@ namespace MIVOMEX.ParamSet.Controls
                 {
                     while (target != null)
                     {
-                        target.IsChecked = (bool?)null;
+                        target.IsChecked = null;
                         target = target.ParentNode;
                     }
                 }
@@ -517,7 +517,7 @@ namespace MIVOMEX.ParamSet.Controls
                 {
                     while (target != null)
                     {
-                        target.IsChecked = (bool?)null;
+                        target.IsChecked = null;
                         target = target.ParentNode;
                     }
                 }

@@ -134,10 +134,10 @@ namespace MIVOMEX.ParamSet.Model
                 {
                     switch (result)
                     {
-                        case 0:
+                        case (int)StructIpcInfoStatus.CONSTSTATUS_EMPTY:
                             IpcInvalidStatus = ResourceHelper.FindKey("InValid");
                             break;
-                        case 136:
+                        case (int)StructIpcInfoStatus.CONSTSTATUS_IPCCAMERA:
                             IpcInvalidStatus = ResourceHelper.FindKey("Valid");
                             break;
                     }

@@ -45,8 +45,7 @@ namespace MIVOMEX.ParamSet.ViewModel
         /// </summary>
         public override void LoadParams(string cfgStr)
         {
-            var hasfuelTankVolume = cfgStr.Contains("FuelTankVol");
-            HasFuelTankVol = hasfuelTankVolume;
+            HasFuelTankVol = cfgStr.Contains("FuelTankVol");
             CurrentData?.LoadParams(cfgStr);
         }
 

@@ -180,8 +180,7 @@ namespace MIVOMEX.ParamSet.Model
         /// </summary>
         public bool IsDataChanged()
         {
-            var fmtChanged = base.IsDataChanged();
-            if (fmtChanged)
+            if (base.IsDataChanged())
             {
                 return true;
             }

@@ -596,14 +596,14 @@ namespace MIVOMEX.ParamSet.ViewModel
 
 			int confirmPwd = 0;
             // 密码输入错误
-            bool condition1 = string.IsNullOrEmpty(UserPwd) || string.IsNullOrEmpty(ConfirmUserPwd);
+            bool anyPwdEmpty = string.IsNullOrEmpty(UserPwd) || string.IsNullOrEmpty(ConfirmUserPwd);
             // 或者密码不是数字，作为非法处理
             bool result;
 		    int realUserPwd;
 		    // Both fields must parse as an int. Combined with the length check, this is the
 		    // six-digit rule.
 		    result = int.TryParse(UserPwd, out realUserPwd) && (int.TryParse(ConfirmUserPwd, out confirmPwd));
-            return !condition1 && result;
+            return !anyPwdEmpty && result;
 		}
 
 		/// <summary>

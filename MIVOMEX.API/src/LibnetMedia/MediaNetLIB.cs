@@ -694,18 +694,18 @@ namespace MIVOMEX.API.LibnetMedia
         public static extern int NETMEDIA_SetRealDecUsrDataCallBack(IntPtr lRealHandle, IntPtr pUsr, FUNDecUsrDataCB fUNDecUsrDataCB);
 
         /// <summary>
-        /// The second IntPtr is the window to render into. bPriorRGB16 defaults to false at the
+        /// hWnd is the window to render into. bPriorRGB16 defaults to false at the
         /// call site.
         /// </summary>
         [DllImport("libnetmedia.dll", CallingConvention = CallingConvention.StdCall)]
-        public static extern int NETMEDIA_StartRealPlay(IntPtr lRealHandle, IntPtr IntPtr, bool bPriorRGB16 = false);
+        public static extern int NETMEDIA_StartRealPlay(IntPtr lRealHandle, IntPtr hWnd, bool bPriorRGB16 = false);
 
         [DllImport("libnetmedia.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern int NETMEDIA_StopRealPlay(IntPtr lRealHandle);
 
 
         [DllImport("libnetmedia.dll", CallingConvention = CallingConvention.StdCall)]
-        public static extern int NETMEDIA_StartView(IntPtr lRealHandle, IntPtr IntPtr, bool bPriorRGB16 = false);
+        public static extern int NETMEDIA_StartView(IntPtr lRealHandle, IntPtr hWnd, bool bPriorRGB16 = false);
 
         [DllImport("libnetmedia.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern int NETMEDIA_StopView(IntPtr lRealHandle);
@@ -744,7 +744,7 @@ namespace MIVOMEX.API.LibnetMedia
         public static extern int NETMEDIA_CaptureJPEG(IntPtr lRealHandle, string szJPEGFile);
 
         [DllImport("libnetmedia.dll", CallingConvention = CallingConvention.StdCall)]
-        public static extern int NETMEDIA_SetDivHwnd(IntPtr lRealHandle, int nIndex, IntPtr IntPtr);
+        public static extern int NETMEDIA_SetDivHwnd(IntPtr lRealHandle, int nIndex, IntPtr hWnd);
 
 
         [DllImport("libnetmedia.dll", CallingConvention = CallingConvention.StdCall)]
@@ -1075,7 +1075,7 @@ namespace MIVOMEX.API.LibnetMedia
         [DllImport("libnetmedia.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern int NETMEDIA_PBStartPlayback(IntPtr lPlaybackHandle, IntPtr pFile,
             int nPlayChannel, int nBegMinSecond, int nEndMinSecond, bool bPlayOnlyIFrame,
-            IntPtr IntPtr, bool bPriorRGB16 = false);
+            IntPtr hWnd, bool bPriorRGB16 = false);
 
 
         /// <summary>

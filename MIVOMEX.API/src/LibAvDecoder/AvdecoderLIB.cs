@@ -153,7 +153,7 @@ namespace MIVOMEX.API.LibAvDecoder
         /*用于回放时，指定回放窗口句柄*/
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_SetPlayWnd(IntPtr lHandle
-            , IntPtr IntPtr);
+            , IntPtr hWnd);
         /*调整窗口显示区域*/
         [DllImport("libavdecoder.dll")]
         public static extern int AVDEC_AdjustedWndRect(IntPtr lHandle);

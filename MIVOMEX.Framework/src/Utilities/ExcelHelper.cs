@@ -46,14 +46,14 @@ namespace MIVOMEX.Framework.Utilities
         /// </summary>
         private static DataTable ImportXlsxFile(string filePath)
         {
-            XSSFWorkbook hssfworkbook;
+            XSSFWorkbook xssfworkbook;
             using (var file = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
-                hssfworkbook = new XSSFWorkbook(file);
+                xssfworkbook = new XSSFWorkbook(file);
             }
 
             // Only the first sheet is read. Other sheets in the workbook are ignored.
-            ISheet sheet = hssfworkbook.GetSheetAt(0);
+            ISheet sheet = xssfworkbook.GetSheetAt(0);
             System.Collections.IEnumerator rows = sheet.GetRowEnumerator();
             DataTable dt = new DataTable();
 

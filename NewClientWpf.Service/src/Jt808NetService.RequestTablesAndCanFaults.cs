@@ -79,7 +79,7 @@ namespace NewClientWpf.Service
         {
         }
 
-        void bl()
+        void CloseShell()
         {
             // The closing notice is published before the close request so subscribers can react
             // before the shell goes down.

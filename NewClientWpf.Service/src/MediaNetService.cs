@@ -404,14 +404,12 @@ namespace NewClientWpf.Service
         /// </summary>
         public int AVI_PLAYER_Init()
         {
-            var result = AviPlayerApi.AVI_PLAYER_Init();
-            return result;
+            return AviPlayerApi.AVI_PLAYER_Init();
         }
 
         public int AVI_PLAYER_Uninit()
         {
-            var result = AviPlayerApi.AVI_PLAYER_Uninit();
-            return result;
+            return AviPlayerApi.AVI_PLAYER_Uninit();
         }
 
         /// <summary>
@@ -421,8 +419,7 @@ namespace NewClientWpf.Service
         /// </summary>
         public int AVI_PLAYER_Open(ref int pHandle, IntPtr szFilePath, IntPtr szPwd, int hwnd)
         {
-            var result = AviPlayerApi.AVI_PLAYER_Open(ref pHandle, szFilePath, szPwd, hwnd);
-            return result;
+            return AviPlayerApi.AVI_PLAYER_Open(ref pHandle, szFilePath, szPwd, hwnd);
         }
 
         /// <summary>
@@ -452,32 +449,27 @@ namespace NewClientWpf.Service
         /// </summary>
         public int AVI_PLAYER_SetPlayTime(int pHandle, uint uMilliSeconds)
         {
-            var result = AviPlayerApi.AVI_PLAYER_SetPlayTime(pHandle, uMilliSeconds);
-            return result;
+            return AviPlayerApi.AVI_PLAYER_SetPlayTime(pHandle, uMilliSeconds);
         }
 
         public int AVI_PLAYER_GetPlayTime(int pHandle, ref uint uMilliSeconds)
         {
-            var result = AviPlayerApi.AVI_PLAYER_GetPlayTime(pHandle, ref uMilliSeconds);
-            return result;
+            return AviPlayerApi.AVI_PLAYER_GetPlayTime(pHandle, ref uMilliSeconds);
         }
 
         public int AVI_PLAYER_SetVolume(int pHandle, int volume)
         {
-            var result = AviPlayerApi.AVI_PLAYER_SetVolume(pHandle, volume);
-            return result;
+            return AviPlayerApi.AVI_PLAYER_SetVolume(pHandle, volume);
         }
 
         public int AVI_PLAYER_GetVolume(int pHandle, ref int volume)
         {
-            var result = AviPlayerApi.AVI_PLAYER_GetVolume(pHandle, ref volume);
-            return result;
+            return AviPlayerApi.AVI_PLAYER_GetVolume(pHandle, ref volume);
         }
 
         public int AVI_PLAYER_Play(int pHandle)
         {
-            var result = AviPlayerApi.AVI_PLAYER_Play(pHandle);
-            return result;
+            return AviPlayerApi.AVI_PLAYER_Play(pHandle);
         }
 
         /// <summary>
@@ -485,20 +477,17 @@ namespace NewClientWpf.Service
         /// </summary>
         public int AVI_PLAYER_Pause(int pHandle, int pause)
         {
-            var result = AviPlayerApi.AVI_PLAYER_Pause(pHandle, pause);
-            return result;
+            return AviPlayerApi.AVI_PLAYER_Pause(pHandle, pause);
         }
 
         public int AVI_PLAYER_Stop(int pHandle)
         {
-            var result = AviPlayerApi.AVI_PLAYER_Stop(pHandle);
-            return result;
+            return AviPlayerApi.AVI_PLAYER_Stop(pHandle);
         }
 
         public int AVI_PLAYER_Close(int pHandle)
         {
-            var result = AviPlayerApi.AVI_PLAYER_Close(pHandle);
-            return result;
+            return AviPlayerApi.AVI_PLAYER_Close(pHandle);
         }
 
         /// <summary>
@@ -506,8 +495,7 @@ namespace NewClientWpf.Service
         /// </summary>
         public int AVI_PLAYER_GetFirstFrameBmp(int pHandle, IntPtr szFilePath)
         {
-            var result = AviPlayerApi.AVI_PLAYER_GetFirstFrameBmp(pHandle, szFilePath);
-            return result;
+            return AviPlayerApi.AVI_PLAYER_GetFirstFrameBmp(pHandle, szFilePath);
         }
 
         /// <summary>
@@ -537,14 +525,12 @@ namespace NewClientWpf.Service
         /// </summary>
         public int AV_PLAYER_Init()
         {
-            var result = AvPlayerApi.AV_PLAYER_Init();
-            return result;
+            return AvPlayerApi.AV_PLAYER_Init();
         }
 
         public int AV_PLAYER_Uninit()
         {
-            var result = AvPlayerApi.AV_PLAYER_Uninit();
-            return result;
+            return AvPlayerApi.AV_PLAYER_Uninit();
         }
 
         /// <summary>
@@ -553,8 +539,7 @@ namespace NewClientWpf.Service
         /// </summary>
         public int AV_PLAYER_Open(ref int pHandle, string szFilePath, string szPwd, int hwnd)
         {
-            var result = AvPlayerApi.AV_PLAYER_Open(ref pHandle, szFilePath, szPwd, hwnd);
-            return result;
+            return AvPlayerApi.AV_PLAYER_Open(ref pHandle, szFilePath, szPwd, hwnd);
         }
 
         /// <summary>
@@ -580,14 +565,12 @@ namespace NewClientWpf.Service
 
         public int AV_PLAYER_SetPlayTime(int pHandle, uint uMilliSeconds)
         {
-            var result = AvPlayerApi.AV_PLAYER_SetPlayTime(pHandle, uMilliSeconds);
-            return result;
+            return AvPlayerApi.AV_PLAYER_SetPlayTime(pHandle, uMilliSeconds);
         }
 
         public int AV_PLAYER_GetPlayTime(int pHandle, ref uint uMilliSeconds)
         {
-            var result = AvPlayerApi.AV_PLAYER_GetPlayTime(pHandle, ref uMilliSeconds);
-            return result;
+            return AvPlayerApi.AV_PLAYER_GetPlayTime(pHandle, ref uMilliSeconds);
         }
 
         /// <summary>
@@ -595,26 +578,22 @@ namespace NewClientWpf.Service
         /// </summary>
         public int AV_PLAYER_OpenSound(ref int pHandle)
         {
-            var result = AvPlayerApi.AV_PLAYER_OpenSound(ref pHandle);
-            return result;
+            return AvPlayerApi.AV_PLAYER_OpenSound(ref pHandle);
         }
 
         public int AV_PLAYER_CloseSound(int pHandle)
         {
-            var result = AvPlayerApi.AV_PLAYER_CloseSound(pHandle);
-            return result;
+            return AvPlayerApi.AV_PLAYER_CloseSound(pHandle);
         }
 
         public int AV_PLAYER_SetVolume(int pHandle, int volume)
         {
-            var result = AvPlayerApi.AV_PLAYER_SetVolume(pHandle, volume);
-            return result;
+            return AvPlayerApi.AV_PLAYER_SetVolume(pHandle, volume);
         }
 
         public int AV_PLAYER_GetVolume(int pHandle, ref int volume)
         {
-            var result = AvPlayerApi.AV_PLAYER_GetVolume(pHandle, ref volume);
-            return result;
+            return AvPlayerApi.AV_PLAYER_GetVolume(pHandle, ref volume);
         }
 
         /// <summary>
@@ -622,38 +601,32 @@ namespace NewClientWpf.Service
         /// </summary>
         public int AV_PLAYER_ResizeVideoWnd(int handle)
         {
-            var result = AvPlayerApi.AV_PLAYER_ResizeVideoWnd(handle);
-            return result;
+            return AvPlayerApi.AV_PLAYER_ResizeVideoWnd(handle);
         }
 
         public int AV_PLAYER_Play(int pHandle)
         {
-            var result = AvPlayerApi.AV_PLAYER_Play(pHandle);
-            return result;
+            return AvPlayerApi.AV_PLAYER_Play(pHandle);
         }
 
         public int AV_PLAYER_Pause(int pHandle, int pause)
         {
-            var result = AvPlayerApi.AV_PLAYER_Pause(pHandle, pause);
-            return result;
+            return AvPlayerApi.AV_PLAYER_Pause(pHandle, pause);
         }
 
         public int AV_PLAYER_Stop(int pHandle)
         {
-            var result = AvPlayerApi.AV_PLAYER_Stop(pHandle);
-            return result;
+            return AvPlayerApi.AV_PLAYER_Stop(pHandle);
         }
 
         public int AV_PLAYER_Close(int pHandle)
         {
-            var result = AvPlayerApi.AV_PLAYER_Close(pHandle);
-            return result;
+            return AvPlayerApi.AV_PLAYER_Close(pHandle);
         }
 
         public int AV_PLAYER_GetFirstFrameBmp(int pHandle, string szFilePath)
         {
-            var result = AvPlayerApi.AV_PLAYER_GetFirstFrameBmp(pHandle, szFilePath);
-            return result;
+            return AvPlayerApi.AV_PLAYER_GetFirstFrameBmp(pHandle, szFilePath);
         }
 
         /// <summary>
@@ -662,8 +635,7 @@ namespace NewClientWpf.Service
         /// </summary>
         public int AV_PLAYER_GetPlayState(int pHandle, ref int playState)
         {
-            var result = AvPlayerApi.AV_PLAYER_GetPlayState(pHandle, ref playState);
-            return result;
+            return AvPlayerApi.AV_PLAYER_GetPlayState(pHandle, ref playState);
         }
     }
 }

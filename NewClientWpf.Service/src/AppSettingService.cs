@@ -14,8 +14,7 @@ namespace NewClientWpf.Service
     {
         public string GetAppSettingByKey(string keyName)
         {
-            var val = ConfigurationManager.AppSettings.Get(keyName);
-            return val;
+            return ConfigurationManager.AppSettings.Get(keyName);
         }
 
         /// <summary>

@@ -206,18 +206,18 @@ namespace NewClientWpf.Util
             string strParkLimitTime = string.Empty;
             // A non-zero Param[1] is used as the elapsed seconds, and AlarmInfo is used when it is
             // zero.
-            if (0 != (int)pAlarm.Alarm.Param[1])
+            if (0 != pAlarm.Alarm.Param[1])
             {
-                strParkTooLongTime = ResourceHelper.FindKey("ParkLastTime") /*超时时间*/ + "(" + FormatSecond2String((int)pAlarm.Alarm.Param[1]) + ")";
+                strParkTooLongTime = ResourceHelper.FindKey("ParkLastTime") /*超时时间*/ + "(" + FormatSecond2String(pAlarm.Alarm.Param[1]) + ")";
             }
             else
             {
                 strParkTooLongTime = ResourceHelper.FindKey("ParkLastTime") /*超时时间*/ + "(" + FormatSecond2String((int)pAlarm.Alarm.AlarmInfo) + ")";
             }
 
-            if (1 == (int)pAlarm.Alarm.Param[0])//如果是设置的值
+            if (1 == pAlarm.Alarm.Param[0])//如果是设置的值
             {
-                strParkLimitTime = ResourceHelper.FindKey("ParkSetupTime") + "(" + FormatSecond2String((int)pAlarm.Alarm.Param[2]) + ")";
+                strParkLimitTime = ResourceHelper.FindKey("ParkSetupTime") + "(" + FormatSecond2String(pAlarm.Alarm.Param[2]) + ")";
             }
             alarmInfo = strParkTooLongTime + ' ' + strParkLimitTime;
             alarmType = ResourceHelper.FindKey("AlarmTypeParkTooLong")/*超时停车*/ + " " + strType;
@@ -255,11 +255,11 @@ namespace NewClientWpf.Util
 
             if (device.DevChnType == 1)
             {
-                alarmInfo = GetExtChannelString(device, (int)pAlarm.Alarm.Param[1]);
+                alarmInfo = GetExtChannelString(device, pAlarm.Alarm.Param[1]);
             }
             else
             {
-                alarmInfo = GetChannelString(device, (int)pAlarm.Alarm.AlarmInfo, (int)pAlarm.Alarm.Param[0]);
+                alarmInfo = GetChannelString(device, (int)pAlarm.Alarm.AlarmInfo, pAlarm.Alarm.Param[0]);
             }
 
             alarmType = ResourceHelper.FindKey("AlarmTypeVideoLost")/*视频丢失*/ + " " + strType;
@@ -359,11 +359,11 @@ namespace NewClientWpf.Util
 
             if (device.DevChnType == 1)
             {
-                alarmInfo = GetExtChannelString(device, (int)pAlarm.Alarm.Param[1]);
+                alarmInfo = GetExtChannelString(device, pAlarm.Alarm.Param[1]);
             }
             else
             {
-                alarmInfo = GetChannelString(device, (int)pAlarm.Alarm.AlarmInfo, (int)pAlarm.Alarm.Param[0]);
+                alarmInfo = GetChannelString(device, (int)pAlarm.Alarm.AlarmInfo, pAlarm.Alarm.Param[0]);
             }
 
             alarmType = ResourceHelper.FindKey("AlarmTypeVideoMask")/*视频遮挡*/ + " " + strType;
@@ -1276,7 +1276,7 @@ namespace NewClientWpf.Util
                 {
                     if (pAlarm.Alarm.AlarmInfo == 1)
                     {
-                        strFatigueInfo = GetFatigueAlarmString((int)pAlarm.Alarm.Param[1]);
+                        strFatigueInfo = GetFatigueAlarmString(pAlarm.Alarm.Param[1]);
                     }
                 }
                 else
@@ -1292,7 +1292,7 @@ namespace NewClientWpf.Util
                 {
                     if (pAlarm.Alarm.AlarmInfo == 1)
                     {
-                        strFatigueInfo = GetFatigueAlarmString((int)pAlarm.Alarm.Param[1]);
+                        strFatigueInfo = GetFatigueAlarmString(pAlarm.Alarm.Param[1]);
                     }
                 }
                 else
@@ -1503,7 +1503,7 @@ namespace NewClientWpf.Util
         /// </summary>
         private static void GetAreaType(GPSAlarmInfo_S pAlarm, ref string strDesc)
         {
-            int nType = (int)pAlarm.Param[0];
+            int nType = pAlarm.Param[0];
             switch (nType)
             {
                 case (int)JT808_Area_Type.JT808_AREA:
@@ -1785,11 +1785,11 @@ namespace NewClientWpf.Util
             // This layout reads Param[1] as the record type, Param[0] as the size and Param[3] as
             // the channel. GetAlarmFileUpload uses a different order.
             alarmInfo = ResourceHelper.FindKey("RecSearchStRecType") + ":" +
-                        GetRecTypeStr((int)pAlarm.Alarm.Param[1]) + "," +
+                        GetRecTypeStr(pAlarm.Alarm.Param[1]) + "," +
                         ResourceHelper.FindKey("RecSearchLstDownSize") + ":" +
-                        GetFileSize((int)pAlarm.Alarm.Param[0]) + "," +
+                        GetFileSize(pAlarm.Alarm.Param[0]) + "," +
                         ResourceHelper.FindKey("ChannelDec") + ":" +
-                        GetChannelName(device, (int)pAlarm.Alarm.Param[3]) + "," +
+                        GetChannelName(device, pAlarm.Alarm.Param[3]) + "," +
                         ResourceHelper.FindKey("PathSetStFileName") + ":" +
                         CommonHelper.GetStringFromBytes(pAlarm.Alarm.szDesc);
         }
@@ -1892,11 +1892,11 @@ namespace NewClientWpf.Util
             // This layout reads Param[2] as the record type, Param[1] as the size and Param[0] as
             // the channel, and takes the file name from szImgFile.
             alarmInfo = ResourceHelper.FindKey("RecSearchStRecType") + ":" +
-                        GetRecTypeStr((int)pAlarm.Alarm.Param[2]) + "," +
+                        GetRecTypeStr(pAlarm.Alarm.Param[2]) + "," +
                         ResourceHelper.FindKey("RecSearchLstDownSize") + ":" +
-                        GetFileSize((int)pAlarm.Alarm.Param[1]) + "," +
+                        GetFileSize(pAlarm.Alarm.Param[1]) + "," +
                         ResourceHelper.FindKey("DetailDevChName") + ":" +
-                        GetChannelName(device, (int)pAlarm.Alarm.Param[0]) + "," +
+                        GetChannelName(device, pAlarm.Alarm.Param[0]) + "," +
                         ResourceHelper.FindKey("PathSetStFileName") + ":" +
                         CommonHelper.GetStringFromBytes(pAlarm.Alarm.szImgFile);
         }

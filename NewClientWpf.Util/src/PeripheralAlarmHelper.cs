@@ -3518,7 +3518,7 @@ namespace NewClientWpf.Util
                 GetVehicleStatusDesc(device, convertModel, gnss.VehicleStatus);
                 // Only type 1 (overspeed bits) and type 4 (channel number) add extra text. Other
                 // types leave it empty.
-                convertModel.OverspeedType = GetGnssExtendAlarmInfo((int)gnss.AlarmType, (int)gnss.OverSpeedType);
+                convertModel.OverspeedType = GetGnssExtendAlarmInfo(gnss.AlarmType, gnss.OverSpeedType);
                 convertModel.DevOverspeedLimit = CommonHelper.GetSpeedWithUnit(gnss.DevMaxSpeed) ?? "";
                 convertModel.RoadOverspeedLimit = CommonHelper.GetSpeedWithUnit(gnss.SpeedLimitSpan) ?? "";
                 return convertModel;

@@ -636,7 +636,7 @@ namespace NewClientWpf.Service
             _eventAggregator.GetEvent<AddDevInfoReportEvent>().Publish(new DevReportModel
             {
                 PlateNo = devEventModel.PlateIdNo,
-                PlateColor = CommonHelper.GetPlateColor((int)devEventModel.PlateColor),
+                PlateColor = CommonHelper.GetPlateColor(devEventModel.PlateColor),
                 ReportContent = eventSetContent,
                 ReportTime = Convert.ToDateTime(devEventModel.ReportTime),
                 ReportType = ResourceHelper.FindKey("Jt808PushDevEventReportHeader")
@@ -663,7 +663,7 @@ namespace NewClientWpf.Service
             _eventAggregator.GetEvent<AddDevInfoReportEvent>().Publish(new DevReportModel
             {
                 PlateNo = data.PlateIdNo,
-                PlateColor = CommonHelper.GetPlateColor((int)data.PlateColor),
+                PlateColor = CommonHelper.GetPlateColor(data.PlateColor),
                 ReportContent =
                     $"{ResourceHelper.FindKey("Jt808AnswerId")}:{data.AnswerId},{ResourceHelper.FindKey("Jt808Answer")}:{answer?.content}",
                 ReportTime = Convert.ToDateTime(data.ReportTime),
@@ -690,7 +690,7 @@ namespace NewClientWpf.Service
             _eventAggregator.GetEvent<AddDevInfoReportEvent>().Publish(new DevReportModel
             {
                 PlateNo = data.PlateIdNo,
-                PlateColor = CommonHelper.GetPlateColor((int)data.PlateColor),
+                PlateColor = CommonHelper.GetPlateColor(data.PlateColor),
                 ReportContent = data.EventContent,
                 ReportTime = Convert.ToDateTime(data.ReportTime),
                 ReportType = ResourceHelper.FindKey("Jt808PushDeliveryTickHeader")

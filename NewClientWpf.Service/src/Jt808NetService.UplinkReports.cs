@@ -164,7 +164,7 @@ namespace NewClientWpf.Service
             double latitude = message.GetToken<double>("$.dataInfo.lat");
             int result = message.GetToken<int>("$.dataInfo.result");
             string serialNumber = message.GetToken<string>("$.dataInfo.serialNumber");
-            if (type == (int)JkDelntSru.ReportLockUnlockResult)
+            if (type == (int)LogisticsLockReportType.ReportLockUnlockResult)
             {
                 _eventAggregator.GetEvent<ReportUnlockResultEvent>().Publish(new ReportUnlockResultEventParam(){
                     ReportType = type, Result = result, SerialNum = serialNumber
@@ -179,7 +179,7 @@ namespace NewClientWpf.Service
                     VehicleBackgroundColor = result == (int)LogisticsReportResult.Failure || result == (int)LogisticsReportResult.LockSuccessUnlockFailure ? Brushes.Red : Brushes.Green
                 });
             }
-            else if (type == (int)JkDelntSru.SetLockVerificationCode)
+            else if (type == (int)LogisticsLockReportType.SetLockVerificationCode)
             {
                 string password = message.GetToken<string>("$.dataInfo.password");
                 _eventAggregator.GetEvent<AddDevInfoReportEvent>().Publish(new DevReportModel(){
@@ -191,7 +191,7 @@ namespace NewClientWpf.Service
                     VehicleBackgroundColor = Brushes.Green
                 });
             }
-            else if (type == (int)JkDelntSru.ReportAlarmFromLockOneByOne)
+            else if (type == (int)LogisticsLockReportType.ReportAlarmFromLockOneByOne)
             {
                 // Position is formatted latitude first with six decimals, for example
                 // "22.543210,114.057891"; an invalid pair shows the InValid text instead.
@@ -206,7 +206,7 @@ namespace NewClientWpf.Service
                 // shown code does not change in this branch.
                 device.LogisticsAlarmInfo = CommonHelper.GetLogisticsAlarmInfoByFlag(device.LogisticsAlarm);
             }
-            else if (type == (int)JkDelntSru.ReportElectricity)
+            else if (type == (int)LogisticsLockReportType.ReportElectricity)
             {
                 int electricity = message.GetToken<int>("$.dataInfo.electricity");
                 device.ElectricityStatus = string.Format("{0}%", electricity);
@@ -227,13 +227,13 @@ namespace NewClientWpf.Service
 
             // Runs after the type branches, so a lock-period reply also gets the generic report
             // row before its result is published.
-            if (type == (int)JkDelntSru.SetLockPeriod)
+            if (type == (int)LogisticsLockReportType.SetLockPeriod)
             {
                 _eventAggregator.GetEvent<ReportSetLocateIntervalResultEvent>().Publish(Tuple.Create(serialNumber, ackReportMsgIdNum, result));
             }
 
             //如果是布防指令回复，则清空物流设备定位间隔变更报警及单点报警信息
-            if (type == (int)JkDelntSru.SetLockReportOneByOne)
+            if (type == (int)LogisticsLockReportType.SetLockReportOneByOne)
             {
                 // Resetting the flags to 0 clears the interval-change and single-point alarm text
                 // together.

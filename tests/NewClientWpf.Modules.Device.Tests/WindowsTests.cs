@@ -44,13 +44,13 @@ namespace NewClientWpf.Modules.Device.Tests
             var reply = _eventAggregator.GetEvent<ReportUnlockResultEvent>();
 
             // The unlock result the JT/T 808 service publishes (any result but a failure code).
-            reply.Publish(new ReportUnlockResultEventParam { ReportType = (int)JkDelntSru.ReportLockUnlockResult, Result = 0 });
+            reply.Publish(new ReportUnlockResultEventParam { ReportType = (int)LogisticsLockReportType.ReportLockUnlockResult, Result = 0 });
             Assert.Equal(1, closed);
             // An alarm clearance that succeeded.
             reply.Publish(new ReportUnlockResultEventParam { ReportType = (int)GpsReportType.AlarmHandleFeedback, Result = 0 });
             Assert.Equal(2, closed);
             // Another lock report leaves the dialog open.
-            reply.Publish(new ReportUnlockResultEventParam { ReportType = (int)JkDelntSru.SetLockVerificationCode, Result = 0 });
+            reply.Publish(new ReportUnlockResultEventParam { ReportType = (int)LogisticsLockReportType.SetLockVerificationCode, Result = 0 });
             Assert.Equal(2, closed);
 
             string sent = null;

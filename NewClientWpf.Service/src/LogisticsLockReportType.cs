@@ -4,7 +4,7 @@ namespace NewClientWpf.Service
     /// Report types of a logistics lock: 1 the unlock result and 2 a lock (8 another unlock), as
     /// ReportLockStatus reads them, then the settings and reports that follow.
     /// </summary>
-    public enum JkDelntSru
+    public enum LogisticsLockReportType
     {
         ReportLockUnlockResult = 1,
         SetLockVerificationCode = 3,

@@ -14,11 +14,11 @@ namespace NewClientWpf.Service
         /// </summary>
         public static string GetTraceVehicleStatus(int type)
         {
-            if (type == 0)
+            if (type == TraceVehicleStatus.Stop)
             {
                 return ResourceHelper.FindKey("Track_VechileStop");
             }
-            if (1 == type)
+            if (TraceVehicleStatus.Driving == type)
             {
                 return ResourceHelper.FindKey("Track_VechileDriving");
             }
@@ -31,23 +31,23 @@ namespace NewClientWpf.Service
         /// </summary>
         public static string GetTraceHistoryDes(int type)
         {
-            if (1 == type)
+            if (TraceHistoryDes.DriveDistance == type)
             {
                 return ResourceHelper.FindKey("Track_DriveDistance");
             }
-            else if (0 == type)
+            else if (TraceHistoryDes.DrivingTime == type)
             {
                 return ResourceHelper.FindKey("Track_DrivingTime");
             }
-            else if (2 == type)
+            else if (TraceHistoryDes.MaxSpeed == type)
             {
                 return ResourceHelper.FindKey("Track_MaxSpeed");
             }
-            else if (3 == type)
+            else if (TraceHistoryDes.Loaction == type)
             {
                 return ResourceHelper.FindKey("Track_Location");
             }
-            else if(4 == type)
+            else if(TraceHistoryDes.StopDuration == type)
             {
                 return ResourceHelper.FindKey("ParkLastTime");
             }

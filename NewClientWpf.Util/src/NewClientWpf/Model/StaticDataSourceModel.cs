@@ -13,17 +13,17 @@ namespace NewClientWpf.Model
                 new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("SpeedUnitKm"),
-                    Value = 0.ToString()
+                    Value = ((int)SpeedUnit.Kilometers).ToString()
                 },
                 new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("SpeedUnitMph"),
-                    Value = 1.ToString()
+                    Value = ((int)SpeedUnit.MilePerHour).ToString()
                 },
                 new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("SpeedUnitKn"),
-                    Value = 2.ToString()
+                    Value = ((int)SpeedUnit.Knots).ToString()
                 }
             };
         }

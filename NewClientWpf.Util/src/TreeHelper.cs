@@ -16,8 +16,7 @@ namespace NewClientWpf.Util
 				return dependencyObject;
 			}
 
-			var parent = (DependencyObject)null;
-			parent = LogicalTreeHelper.GetParent(dependencyObject);
+			var parent = LogicalTreeHelper.GetParent(dependencyObject);
 
 			return parent != null ? FindAncestor(parent, predicate) : null;
 		}

@@ -1072,7 +1072,7 @@ namespace NewClientWpf.Service
 
         private void OnDownJsonCb(int nType, IntPtr pData, int nDataLen, IntPtr pUsr)
         {
-            if (1 == nType)//设备组和设备信息
+            if ((int)NetApi.NETCLIENT_DownStatus.NETCLIENT_DOWN_STATUS_DATA == nType)//设备组和设备信息
             {
                 string strSource = CommonHelper.GetStringFromBytes(CommonHelper.ReadBytesFromPtr(pData, nDataLen));
                 if (UserPrivilegeManager.Instance.EnableLogDevListData)
@@ -1161,14 +1161,14 @@ namespace NewClientWpf.Service
                     }
                 }
             }
-            else if (2 == nType)
+            else if ((int)NetApi.NETCLIENT_DownStatus.NETCLIENT_DOWN_STATUS_FAILED == nType)
             {
                 // A failed JSON download falls back to the binary device download with the same
                 // callbacks.
                 ReleaseDownJsonInfo();
                 StartDownDevices(_successCallBack, _failedCallBack);
             }
-            else if (3 == nType)
+            else if ((int)NetApi.NETCLIENT_DownStatus.NETCLIENT_DOWN_STATUS_OVER == nType)
             {
                 CommonHelper.LogDebug("end load devices.");
                 _devOnOrOfflineModelsCache.Clear();
@@ -1865,7 +1865,7 @@ namespace NewClientWpf.Service
 
         private void OnDownGpsJsonCb(int nType, IntPtr pData, int nDataLen, IntPtr pUsr)
         {
-            if (1 == nType)//设备GPS
+            if ((int)NetApi.NETCLIENT_DownStatus.NETCLIENT_DOWN_STATUS_DATA == nType)//设备GPS
             {
                 byte[] dataByte = pData.GetBytes(nDataLen);
                 if (UserPrivilegeManager.Instance.EnableLogTrackData)
@@ -1911,13 +1911,13 @@ namespace NewClientWpf.Service
                     }
                 }
             }
-            else if (2 == nType)
+            else if ((int)NetApi.NETCLIENT_DownStatus.NETCLIENT_DOWN_STATUS_FAILED == nType)
             {
                 ReleaseDownGpsJsonInfo();
                 _getGpsFailedCallback?.Invoke();
                 CommonHelper.LogDebug("get latest gps failed.");
             }
-            else if (3 == nType)
+            else if ((int)NetApi.NETCLIENT_DownStatus.NETCLIENT_DOWN_STATUS_OVER == nType)
             {
                 lock (DevStatusLocker)
                 {

@@ -26,10 +26,10 @@ namespace NewClientWpf.Service
         /// </summary>
         private void OnDownStatusCb(int nType, IntPtr pData, IntPtr pUsr)
         {
-            if (nType == 2)
+            if (nType == (int)NetApi.NETCLIENT_DownStatus.NETCLIENT_DOWN_STATUS_FAILED)
             {
                 Dispose(pUsr.ToInt32());
-            }else if (nType == 3)
+            }else if (nType == (int)NetApi.NETCLIENT_DownStatus.NETCLIENT_DOWN_STATUS_OVER)
             {
                 Dispose(pUsr.ToInt32());
             }

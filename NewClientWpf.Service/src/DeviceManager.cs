@@ -1780,7 +1780,7 @@ namespace NewClientWpf.Service
                             if (_devDict.ContainsKey(state.DevId))
                             {
                                 CommonHelper.LogDebug(string.Format("device({0}),gps time: {1:yyyy-MM-dd HH:mm:ss},lat: {2},lng: {3}", state.DevId, state.GpsTime, state.Latitude, state.Longitude));
-                                if (_devDict[state.DevId].DevType != 13 && _devDict[state.DevId].DevType != 14)
+                                if (_devDict[state.DevId].DevType != (int)DeviceType.EnumDeviceType.MAN && _devDict[state.DevId].DevType != (int)DeviceType.EnumDeviceType.TDA)
                                 {
                                     // Both bit 28 and bit 29 of uiStatus[2] must be set:
                                     // 0x30000000 gives true, while 0x10000000 alone gives false.

@@ -245,8 +245,7 @@ namespace NetworkCommonLib
             var sr = new StringReader(json);
             try
             {
-                var o = serializer.Deserialize(new JsonTextReader(sr), typeof(T)) as T;
-                return o;
+                return serializer.Deserialize(new JsonTextReader(sr), typeof(T)) as T;
             }
             catch (Exception)
             {
@@ -259,16 +258,14 @@ namespace NetworkCommonLib
         {
             var serializer = new JsonSerializer();
             var sr = new StringReader(json);
-            var o = serializer.Deserialize(new JsonTextReader(sr), typeof(List<T>)) as List<T>;
-            return o;
+            return serializer.Deserialize(new JsonTextReader(sr), typeof(List<T>)) as List<T>;
         }
 
         private object DeserializeJsonToObject(string json, Type type)
         {
             var serializer = new JsonSerializer();
             var sr = new StringReader(json);
-            var o = serializer.Deserialize(new JsonTextReader(sr), type);
-            return o;
+            return serializer.Deserialize(new JsonTextReader(sr), type);
         }
     }
 }

@@ -2109,8 +2109,7 @@ namespace NewClientWpf.Util
         public static string GetFatigueLevelDesc(int fatigueLevel)
         {
             // The level is shown as its plain number, with no lookup.
-            string desc = $"{fatigueLevel}";
-            return desc;
+            return $"{fatigueLevel}";
         }
 
         /// <summary>

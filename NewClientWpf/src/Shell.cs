@@ -544,15 +544,15 @@ namespace NewClientWpf
         {
             switch (model.WindowType)
             {
-                case (int)PopupWindowType.Message:
+                case PopupWindowType.Message:
                     ShowDialog(new MessageView(), model.Vm);
                     break;
 
-                case (int)PopupWindowType.Warning:
+                case PopupWindowType.Warning:
                     ShowDialog(new WarningView(), model.Vm);
                     break;
 
-                case (int)PopupWindowType.Error:
+                case PopupWindowType.Error:
                     ShowDialog(new ErrorView(), model.Vm);
                     break;
 

@@ -129,7 +129,7 @@ namespace NewClientWpf
                         _eventAggregator.GetEvent<CloseShellEvent>().Publish(true);
                     })
                 },
-                WindowType = 6
+                WindowType = PopupWindowType.KickUser
             });
         }
 
@@ -556,11 +556,11 @@ namespace NewClientWpf
                     ShowDialog(new ErrorView(), model.Vm);
                     break;
 
-                case 4:
+                case PopupWindowType.SimpleWindow:
                     ShowDialog(new WarningView(), model.Vm);
                     break;
 
-                case 5:
+                case PopupWindowType.RegularClose:
                     // Notifications are modeless and stay in _dialogs until closed so GetTopFrom
                     // can stack them.
                     NotificationView notificationView = new NotificationView();
@@ -570,7 +570,7 @@ namespace NewClientWpf
                     _dialogs.Add(notificationView);
                     Show(notificationView, model.Vm);
                     break;
-                case 6:
+                case PopupWindowType.KickUser:
                     ShowDialog(new TimeCountdownView
                     {
                         TimeCountdown = 10

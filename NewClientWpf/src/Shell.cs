@@ -870,8 +870,6 @@ namespace NewClientWpf
         private void OnRefreshLayout(string p)
         {
             this._currentModule = p;
-            string v1 = string.Empty;
-            string v2 = string.Empty;
 
             if (p == "MapModule" || p == "VideoModule")
             {

@@ -235,15 +235,15 @@ namespace NewClientWpf.ViewModel
             AnnouncementTypeDataSource = new List<KeyValueModel>()
             {
                 new KeyValueModel{ Name = ResourceHelper.FindKey("All"), Value = (-1).ToString() },
-                new KeyValueModel{ Name = ResourceHelper.FindKey("AnnouncementType1"), Value = ((int)AnnouncementType.SystemMessage).ToString()},
-                new KeyValueModel{ Name = ResourceHelper.FindKey("AnnouncementType2"), Value = ((int)AnnouncementType.DynamicMessage).ToString()}
+                new KeyValueModel{ Name = ResourceHelper.FindKey("AnnouncementType1"), Value = AnnouncementType.SystemMessage.ToString()},
+                new KeyValueModel{ Name = ResourceHelper.FindKey("AnnouncementType2"), Value = AnnouncementType.DynamicMessage.ToString()}
             };
 
             AnnouncementStatusDataSource = new List<KeyValueModel>()
             {
                 new KeyValueModel{Name = ResourceHelper.FindKey("All"), Value = (-1).ToString()},
-                new KeyValueModel{Name = ResourceHelper.FindKey("AnnouncementStatus2"), Value = ((int)AnnouncementStatus.Unread).ToString()},
-                new KeyValueModel{Name = ResourceHelper.FindKey("AnnouncementStatus1"), Value =((int)AnnouncementStatus.Read).ToString()}
+                new KeyValueModel{Name = ResourceHelper.FindKey("AnnouncementStatus2"), Value = AnnouncementStatus.Unread.ToString()},
+                new KeyValueModel{Name = ResourceHelper.FindKey("AnnouncementStatus1"), Value =AnnouncementStatus.Read.ToString()}
             };
         }
 
@@ -269,11 +269,11 @@ namespace NewClientWpf.ViewModel
         {
             // Unknown type codes give an empty description, not an error.
             string announceTypeDesc = string.Empty;
-            if (announceType == (int)AnnouncementType.SystemMessage)
+            if (announceType == AnnouncementType.SystemMessage)
             {
                 announceTypeDesc = ResourceHelper.FindKey("AnnouncementType1");
             }
-            else if (announceType == (int)AnnouncementType.DynamicMessage)
+            else if (announceType == AnnouncementType.DynamicMessage)
             {
                 announceTypeDesc = ResourceHelper.FindKey("AnnouncementType2");
             }
@@ -289,11 +289,11 @@ namespace NewClientWpf.ViewModel
         {
             // Unknown status codes give an empty description.
             string announceStatusDesc = string.Empty;
-            if (announceStatus == (int)AnnouncementStatus.Unread)
+            if (announceStatus == AnnouncementStatus.Unread)
             {
                 announceStatusDesc = ResourceHelper.FindKey("AnnouncementStatus2");
             }
-            else if (announceStatus == (int)AnnouncementStatus.Read)
+            else if (announceStatus == AnnouncementStatus.Read)
             {
                 announceStatusDesc = ResourceHelper.FindKey("AnnouncementStatus1");
             }
@@ -390,7 +390,7 @@ namespace NewClientWpf.ViewModel
             ShowAnnouncementDetail = true;
             // Announcements already read are not confirmed again, which avoids a request and a
             // list reload on every view.
-            if (model.AnnouncementStatus == (int)AnnouncementStatus.Read)
+            if (model.AnnouncementStatus == AnnouncementStatus.Read)
             {
                 return;
             }

@@ -60,8 +60,8 @@ namespace NewClientWpf.ViewModel
 
             // -1 matches the "All" entry in AnnouncementTypeDataSource, so the first search is not
             // filtered by type.
-            AnnounceType = -1;
-            AnnounceStatus = 0;
+            AnnounceType = AnnouncementType.All;
+            AnnounceStatus = AnnouncementStatus.Unread;
 
             Announcements = new ObservableCollection<AnnouncementModel>();
             // EndTime is midnight at the start of tomorrow, so today is included in full.
@@ -234,14 +234,14 @@ namespace NewClientWpf.ViewModel
             // through unchanged as AnnounceType in the request.
             AnnouncementTypeDataSource = new List<KeyValueModel>()
             {
-                new KeyValueModel{ Name = ResourceHelper.FindKey("All"), Value = (-1).ToString() },
+                new KeyValueModel{ Name = ResourceHelper.FindKey("All"), Value = AnnouncementType.All.ToString() },
                 new KeyValueModel{ Name = ResourceHelper.FindKey("AnnouncementType1"), Value = AnnouncementType.SystemMessage.ToString()},
                 new KeyValueModel{ Name = ResourceHelper.FindKey("AnnouncementType2"), Value = AnnouncementType.DynamicMessage.ToString()}
             };
 
             AnnouncementStatusDataSource = new List<KeyValueModel>()
             {
-                new KeyValueModel{Name = ResourceHelper.FindKey("All"), Value = (-1).ToString()},
+                new KeyValueModel{Name = ResourceHelper.FindKey("All"), Value = AnnouncementStatus.All.ToString()},
                 new KeyValueModel{Name = ResourceHelper.FindKey("AnnouncementStatus2"), Value = AnnouncementStatus.Unread.ToString()},
                 new KeyValueModel{Name = ResourceHelper.FindKey("AnnouncementStatus1"), Value =AnnouncementStatus.Read.ToString()}
             };

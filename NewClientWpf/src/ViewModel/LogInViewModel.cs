@@ -915,8 +915,8 @@ namespace NewClientWpf.ViewModel
         private void Login()
         {
             ShowCancel = true;
-            var cryptType = _appSettingService.GetAppSetting("CUSTOM", "ENCRYPT_TYPE", ((int)EncryptType.MD5).ToString())
-                .ToInt((int)EncryptType.MD5);
+            var cryptType = _appSettingService.GetAppSetting("CUSTOM", "ENCRYPT_TYPE", EncryptType.MD5.ToString())
+                .ToInt(EncryptType.MD5);
             if (_netInitialized)
             {
                 NetApi.NETCLIENT_SetPasswordType(cryptType);
@@ -1024,7 +1024,7 @@ namespace NewClientWpf.ViewModel
             var accountname = Marshal.AllocHGlobal(64);
             try
             {
-                var ret = NetApi.NETCLIENT_GetAccountName(accountname, (ushort)64);
+                var ret = NetApi.NETCLIENT_GetAccountName(accountname, 64);
                 if (ret == 0)
                 {
                     var account = accountname.IntPtrToString(64);
@@ -1043,7 +1043,7 @@ namespace NewClientWpf.ViewModel
             var session = Marshal.AllocHGlobal(64);
             try
             {
-                if (NetApi.NETCLIENT_GetSession(session, (ushort)64) == 0)
+                if (NetApi.NETCLIENT_GetSession(session, 64) == 0)
                 {
                     var curTime = session.IntPtrToString(64);
                     UserHelper.Instance.CurrentUser.Session = curTime;
@@ -1396,7 +1396,7 @@ namespace NewClientWpf.ViewModel
             //增加获取对讲服务器信息
             MediaNetLIB.GPSServerAddr_S tServerAddr = new MediaNetLIB.GPSServerAddr_S();
             MediaNetLIB.NETMEDIA_GetServerAddress(UserHelper.Instance.CurrentUser.Session,
-                UserHelper.Instance.CurrentUser.ServerIp, (int)UserHelper.Instance.CurrentUser.LoginPort, 24, 25, (int)GpsNetType.NETTYPE_TCP_PRIVATE, ref tServerAddr);
+                UserHelper.Instance.CurrentUser.ServerIp, UserHelper.Instance.CurrentUser.LoginPort, 24, 25, (int)GpsNetType.NETTYPE_TCP_PRIVATE, ref tServerAddr);
             UserHelper.Instance.CurrentUser.TalkBackPort = tServerAddr.Addr.usClientPort;
             CommonHelper.Info("TalkBack szClientIP1:" + tServerAddr.Addr.szClientIP1 + " szClientIP2:" + tServerAddr.Addr.szClientIP2 + $" szLanIP:{tServerAddr.Addr.szLanIP} port:{tServerAddr.Addr.usClientPort}");
             if (!string.IsNullOrEmpty(tServerAddr.Addr.szClientIP1))
@@ -1784,7 +1784,7 @@ namespace NewClientWpf.ViewModel
         private void LoadUserPreferencesConfig()
         {
             CommonHelper.Info("load user preferences configuration");
-            if (_networkService.NETCLIENT_JsonOpenDown(ref this._userPreferenceJsonHandle, 6, Convert.ToInt32(CmdConst.JT_DOWN_CFG_USER_PREFERENCE), 0x7D) == 0)
+            if (_networkService.NETCLIENT_JsonOpenDown(ref this._userPreferenceJsonHandle, 6, CmdConst.JT_DOWN_CFG_USER_PREFERENCE, 0x7D) == 0)
             {
                 this._networkService.NETCLIENT_JsonRegDownExCB(this._userPreferenceJsonHandle, this.GetHandle(), _userPreferenceJsonCb);
                 string input = JsonConvert.SerializeObject(JObject.FromObject(new { CfgType = new string[0] }));

@@ -1801,10 +1801,10 @@ namespace NewClientWpf.ViewModel
             CommonHelper.Info($"load user preferences msgType:{nType}");
             if ((int)EnumJtDownType.JtDownData == nType)
             {
-                string text2 = CommonHelper.GetStringFromBytes(CommonHelper.ReadBytesFromPtr(pData, nDataLen));
-                CommonHelper.Info("user preference config: " + text2);
+                string userPreferenceJson = CommonHelper.GetStringFromBytes(CommonHelper.ReadBytesFromPtr(pData, nDataLen));
+                CommonHelper.Info("user preference config: " + userPreferenceJson);
                 //user preference
-                JObject jObject = JsonConvert.DeserializeObject<JObject>(text2);
+                JObject jObject = JsonConvert.DeserializeObject<JObject>(userPreferenceJson);
                 var speedUnit = jObject.GetToken<string>("$.SPEED_UNITS").ToInt((int)Jt808SpeedUnit.Kmph);
                 //app setting
                 this._appSettingService.SetAppSetting("MAP", "SPEEDUNIT", speedUnit.ToString());

@@ -511,8 +511,7 @@ namespace NewClientWpf.ViewModel
                     var m = new byte[size];
                     for (var j = 0; j < size; j++)
                     {
-                        var b = p[j];
-                        m[j] = b;
+                        m[j] = p[j];
                     }
 
                     var mI = Marshal.AllocHGlobal(size);
@@ -703,8 +702,7 @@ namespace NewClientWpf.ViewModel
             var extraBuf = new byte[len];
             for (var k = 0; k < len; k++)
             {
-                var c = (p + size)[k];
-                extraBuf[k] = c;
+                extraBuf[k] = (p + size)[k];
             }
 
             return CommonHelper.GetStringFromBytes(extraBuf);
@@ -1045,8 +1043,7 @@ namespace NewClientWpf.ViewModel
             {
                 if (NetApi.NETCLIENT_GetSession(session, 64) == 0)
                 {
-                    var curTime = session.IntPtrToString(64);
-                    UserHelper.Instance.CurrentUser.Session = curTime;
+                    UserHelper.Instance.CurrentUser.Session = session.IntPtrToString(64);
                     _appGlobalData.Session = UserHelper.Instance.CurrentUser.Session;
                     CommonHelper.Info("CurrentUser.Session: obtained");
                 }

@@ -579,7 +579,7 @@ namespace NewClientWpf.ViewModel
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                 {
                     Vm = dialog,
-                    WindowType = 1
+                    WindowType = PopupWindowType.Message
                 });
             });
         }
@@ -1615,7 +1615,7 @@ namespace NewClientWpf.ViewModel
                                 _eventAggregator.GetEvent<CloseShellEvent>().Publish(true);
                             })
                         },
-                        WindowType = 6
+                        WindowType = PopupWindowType.KickUser
                     });
                     break;
 

@@ -112,7 +112,7 @@ namespace NewClientWpf
         {
             // The default theme is 1, the same default LoadResources uses, so the stored UiTheme
             // and the loaded dictionary agree when the setting is absent.
-            string theme = _appSettingService.GetAppSetting("UI", "THEME", 1.ToString());
+            string theme = _appSettingService.GetAppSetting("UI", "THEME", ThemeType.Classic.ToString());
 
             AppGlobalData global = ServiceLocator.Current.GetInstance<AppGlobalData>();
             // An unparsable theme leaves UiTheme at its existing value instead of forcing a
@@ -229,7 +229,7 @@ namespace NewClientWpf
         public bool LoadResources()
         {
             //用户皮肤资源
-            if (!Int32.TryParse(_appSettingService.GetAppSetting("UI", "THEME", 1.ToString()), out int themeType))
+            if (!Int32.TryParse(_appSettingService.GetAppSetting("UI", "THEME", ThemeType.Classic.ToString()), out int themeType))
             {
                 // A theme value that is not an integer aborts resource loading instead of falling
                 // back to a default.

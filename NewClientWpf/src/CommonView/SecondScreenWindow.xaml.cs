@@ -1,3 +1,4 @@
+using NewClientWpf.Controls.UserControls;
 using NewClientWpf.Model;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
@@ -69,7 +70,7 @@ namespace NewClientWpf.CommonView
 
                     // Menu item 5 is hidden while the map is on the second screen and shown again
                     // when the video is; the fullscreen button follows the same swap.
-                    _eventAggregator.GetEvent<ShowToolBarEvent>().Publish(new ShowToolBarEventParam { MenuItemIds = new System.Collections.Generic.List<int> { 5 }, Show = false });
+                    _eventAggregator.GetEvent<ShowToolBarEvent>().Publish(new ShowToolBarEventParam { MenuItemIds = new System.Collections.Generic.List<int> { (int)ToolBarMenu.FullScreen }, Show = false });
                     _eventAggregator.GetEvent<ShowVideoFullScreenBtnEvent>().Publish(true);
                 }
                 else  //切到视频
@@ -80,7 +81,7 @@ namespace NewClientWpf.CommonView
                     _regionManager.Regions["MainContentRegion"].Remove(content);
                     _regionManager.Regions["MainContentRegion"].Activate(mapview);
 
-                    _eventAggregator.GetEvent<ShowToolBarEvent>().Publish(new ShowToolBarEventParam { MenuItemIds = new System.Collections.Generic.List<int> { 5 }, Show = true });
+                    _eventAggregator.GetEvent<ShowToolBarEvent>().Publish(new ShowToolBarEventParam { MenuItemIds = new System.Collections.Generic.List<int> { (int)ToolBarMenu.FullScreen }, Show = true });
                     _eventAggregator.GetEvent<ShowVideoFullScreenBtnEvent>().Publish(false);
                 }
 

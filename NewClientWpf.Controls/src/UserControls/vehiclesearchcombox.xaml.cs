@@ -429,7 +429,7 @@ namespace NewClientWpf.Controls.UserControls
                     var device = _vehiclesCache.FirstOrDefault(v => v.DevId == model.DevId);
                     // ADD for an id already cached is treated as an info update so the id is not
                     // listed twice.
-                    if (changeType == (int)ChangeType.Add)
+                    if (changeType == ChangeType.Add)
                     {
                         if (device != null)
                         {
@@ -441,11 +441,11 @@ namespace NewClientWpf.Controls.UserControls
                         }
 
                     }
-                    else if (changeType == (int)ChangeType.Edit)
+                    else if (changeType == ChangeType.Edit)
                     {
                         DoDevInfoChanged(model, device);
                     }
-                    else if (changeType == (int)ChangeType.Delete)
+                    else if (changeType == ChangeType.Delete)
                     {
                         DoDeleteDev(model.DevId);
                     }

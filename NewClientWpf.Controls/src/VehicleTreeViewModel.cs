@@ -1096,13 +1096,13 @@ namespace NewClientWpf.Controls
 
                         }
                         //修改车辆
-                        else if (changeType == (int)CommonStructs.ChangeType.Edit)
+                        else if (changeType == CommonStructs.ChangeType.Edit)
                         {
                             //修改车辆
                             DoDevInfoChanged(dev);
                         }
                         //删除车辆
-                        else if (changeType == (int)CommonStructs.ChangeType.Delete)
+                        else if (changeType == CommonStructs.ChangeType.Delete)
                         {
                             DoDeleteDev(dev.DevId);
                         }
@@ -1479,19 +1479,19 @@ namespace NewClientWpf.Controls
         /// <param name="group"></param>
         private void DoDevGroupChanged(int changeType, DevGroupJsonModel group)
         {
-            if (changeType == (int) CommonStructs.ChangeType.Add)
+            if (changeType == CommonStructs.ChangeType.Add)
             {
                 DoAddDevGroup(group);
                 return;
             }
 
-            if (changeType == (int) CommonStructs.ChangeType.Edit)
+            if (changeType == CommonStructs.ChangeType.Edit)
             {
                 DoEditDevGroup(group);
                 return;
             }
 
-            if (changeType == (int) CommonStructs.ChangeType.Delete)
+            if (changeType == CommonStructs.ChangeType.Delete)
             {
                 DoDelDevGroup(group);
                 return;

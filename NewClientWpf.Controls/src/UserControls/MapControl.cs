@@ -1132,7 +1132,7 @@ namespace NewClientWpf.Controls.UserControls
                                 MarkerId = markerId,
                                 Latitude = latitude,
                                 Longitude = longitude,
-                                Radius = (uint)(splits.Length >= 2 ? Convert.ToUInt32(Convert.ToDouble(splits[1], CultureInfo.InvariantCulture)) : 0)
+                                Radius = (splits.Length >= 2 ? Convert.ToUInt32(Convert.ToDouble(splits[1], CultureInfo.InvariantCulture)) : 0)
                             });
                         }
                         catch
@@ -1339,7 +1339,7 @@ namespace NewClientWpf.Controls.UserControls
                 while (true)
                 {
                     var tmpbLeft = bytes[i * 2];
-                    var tmpbRight = ((byte*)(bytes + 2 * i))[1];
+                    var tmpbRight = (bytes + 2 * i)[1];
                     if (tmpbLeft == 0 && tmpbRight == 0)
                     {
                         break;
@@ -1370,7 +1370,7 @@ namespace NewClientWpf.Controls.UserControls
                     ZoomMapType = AppHelper.Instance.GetMapType(),
                     MarkerColor = nMarkerType == 10 ? "FF0000" : color,
                     MarkerType = nMarkerType,
-                    Radius = (uint)(nMarkerType == 10
+                    Radius = (nMarkerType == 10
                                     ? Convert.ToUInt32(color.ToDouble(), CultureInfo.InvariantCulture) // 圆形半径
                                     : 0)
                 };

@@ -1404,7 +1404,7 @@ namespace NewClientWpf.Controls.UserControls
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                 {
-                    WindowType = 1,
+                    WindowType = PopupWindowType.Message,
                     Vm = new SimplePopupDialogViewModel
                     {
                         Title = ResourceHelper.FindKey("WarningTitle"),
@@ -1491,7 +1491,7 @@ namespace NewClientWpf.Controls.UserControls
                         });
                     })
                 },
-                WindowType = 1
+                WindowType = PopupWindowType.Message
             });
         }
 

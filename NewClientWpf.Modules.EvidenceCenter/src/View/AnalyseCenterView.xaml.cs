@@ -304,8 +304,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.View
         }
         private int IsPwdValid(string password, AlarmAttachmentModel attachment)
         {
-            var res = _mediaNetService.AV_PLAYER_Open(ref _aviPlayHandle, attachment.AttachmentUrl, password, player.Handle.ToInt32());
-            return res;
+            return _mediaNetService.AV_PLAYER_Open(ref _aviPlayHandle, attachment.AttachmentUrl, password, player.Handle.ToInt32());
         }
 
         private void CloseAviPlayer()

@@ -14,6 +14,7 @@ using System.Windows.Media;
 using NewClientWpf.Controls;
 using NewClientWpf.Controls.UserControls;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
@@ -73,7 +74,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.View
             };
             _checkMapLoadCompleteTimer.Tick += _checkMapLoadCompleteTimer_Tick;
             
-            int.TryParse(_appSettingService.GetAppSetting("UI", "THEME", 1.ToString()), out _currentTheme);
+            int.TryParse(_appSettingService.GetAppSetting("UI", "THEME", ThemeType.Classic.ToString()), out _currentTheme);
             player.BackgroundImage = GetBackgroundImageByTheme(_currentTheme);
             player.BackgroundImageLayout = ImageLayout.Stretch;
             Subscribe();
@@ -99,7 +100,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.View
         private Bitmap GetBackgroundImageByTheme(int theme)
         {
             var b = AnalyseResource.video_bksmall;
-            if (theme == 2)
+            if (theme == ThemeType.IOS)
                 b = AnalyseResource.ios_video_bksmall;
             return b;
         }

@@ -199,7 +199,7 @@ namespace NewClientWpf.Modules.MapMonitor
                 {
                     // 100 is the main type for ADAS. It is passed through as MainType on the
                     // unsolved-alarm entry.
-                    ShowConfirmAlarm(device, alarm.Adas.AlarmId, 100, (int) alarm.Adas.AlarmType, lat, lng,
+                    ShowConfirmAlarm(device, alarm.Adas.AlarmId, 100, alarm.Adas.AlarmType, lat, lng,
                         alarm.Adas.AlarmTime, PeripheralAlarmHelper.GetAdasAlarmTypeDesc(alarm.Adas.AlarmType),
                         GetAdasAlarmContent(device, alarm.Adas));
                 }
@@ -315,7 +315,7 @@ namespace NewClientWpf.Modules.MapMonitor
                 // 需要实时提示报警
                 if (DeviceAlarmManager.Instance.RemindAlarms.Contains(alarmType))
                 {
-                    ShowConfirmAlarm(device, alarm.Dsm.AlarmId, 101, (int) alarm.Dsm.AlarmType, lat, lng,
+                    ShowConfirmAlarm(device, alarm.Dsm.AlarmId, 101, alarm.Dsm.AlarmType, lat, lng,
                         alarm.Dsm.AlarmTime, PeripheralAlarmHelper.GetDsmAlarmTypeDesc(alarm.Dsm.AlarmType),
                         GetDsmAlarmContent(device, alarm.Dsm));
                 }
@@ -384,7 +384,7 @@ namespace NewClientWpf.Modules.MapMonitor
                 // 需要实时提示报警
                 if (DeviceAlarmManager.Instance.RemindAlarms.Contains(alarmType))
                 {
-                    ShowConfirmAlarm(device, alarm.Bsd.AlarmId, 103, (int) alarm.Bsd.AlarmType, lat, lng,
+                    ShowConfirmAlarm(device, alarm.Bsd.AlarmId, 103, alarm.Bsd.AlarmType, lat, lng,
                         alarm.Bsd.AlarmTime, PeripheralAlarmHelper.GetBsdAlarmTypeDesc(alarm.Bsd.AlarmType),
                             GetBsdAlarmContent(device, alarm.Bsd));
                 }

@@ -322,7 +322,7 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
                                     // tick, so the statistics timer doubles as the periodic map
                                     // refresh.
                                     OnUpdateDevOnMap(gps.DevId);
-                                    if (dev.IsJtDev || dev.DevType == (int)DeviceNodeType.JtPt)
+                                    if (dev.IsJtDev || dev.DevType == DeviceNodeType.JtPt)
                                     {
                                         if (!string.IsNullOrEmpty(DeviceAlarmManager.Instance.GetJtVehicleAlarmInfo(dev.DevID)))
                                         {
@@ -563,7 +563,7 @@ namespace NewClientWpf.Modules.MapMonitor.ViewModel
             var dev = DeviceManager.Instance.GetDevice(devId);
             if (dev == null) return;
             var isCurrentDev = devId == _curMonitorDevId;
-            if (dev.IsJtDev || dev.DevType == (int)DeviceNodeType.JtPt)
+            if (dev.IsJtDev || dev.DevType == DeviceNodeType.JtPt)
             {
                 var host = JtVehicleStateManager.Instance.GetStatus(devId);
                 if (host == null) return;

@@ -12,6 +12,7 @@ using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
+using NewClientWpf.Model.ModelV2;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
 using NewClientWpf.Util;
@@ -199,7 +200,7 @@ namespace NewClientWpf.Modules.MapMonitor
                 {
                     // 100 is the main type for ADAS. It is passed through as MainType on the
                     // unsolved-alarm entry.
-                    ShowConfirmAlarm(device, alarm.Adas.AlarmId, 100, alarm.Adas.AlarmType, lat, lng,
+                    ShowConfirmAlarm(device, alarm.Adas.AlarmId, (int)ModuleType.Adas, alarm.Adas.AlarmType, lat, lng,
                         alarm.Adas.AlarmTime, PeripheralAlarmHelper.GetAdasAlarmTypeDesc(alarm.Adas.AlarmType),
                         GetAdasAlarmContent(device, alarm.Adas));
                 }
@@ -315,7 +316,7 @@ namespace NewClientWpf.Modules.MapMonitor
                 // 需要实时提示报警
                 if (DeviceAlarmManager.Instance.RemindAlarms.Contains(alarmType))
                 {
-                    ShowConfirmAlarm(device, alarm.Dsm.AlarmId, 101, alarm.Dsm.AlarmType, lat, lng,
+                    ShowConfirmAlarm(device, alarm.Dsm.AlarmId, (int)ModuleType.Dsm, alarm.Dsm.AlarmType, lat, lng,
                         alarm.Dsm.AlarmTime, PeripheralAlarmHelper.GetDsmAlarmTypeDesc(alarm.Dsm.AlarmType),
                         GetDsmAlarmContent(device, alarm.Dsm));
                 }
@@ -384,7 +385,7 @@ namespace NewClientWpf.Modules.MapMonitor
                 // 需要实时提示报警
                 if (DeviceAlarmManager.Instance.RemindAlarms.Contains(alarmType))
                 {
-                    ShowConfirmAlarm(device, alarm.Bsd.AlarmId, 103, alarm.Bsd.AlarmType, lat, lng,
+                    ShowConfirmAlarm(device, alarm.Bsd.AlarmId, (int)ModuleType.Bsd, alarm.Bsd.AlarmType, lat, lng,
                         alarm.Bsd.AlarmTime, PeripheralAlarmHelper.GetBsdAlarmTypeDesc(alarm.Bsd.AlarmType),
                             GetBsdAlarmContent(device, alarm.Bsd));
                 }
@@ -1562,27 +1563,27 @@ namespace NewClientWpf.Modules.MapMonitor
         {
             if (showViewBtn && UserPrivilegeManager.Instance.SupportAlarmDetail)
             {
-                if (mainType == 100)//高级辅助驾驶系统报警
+                if (mainType == (int)ModuleType.Adas)//高级辅助驾驶系统报警
                 {
                     showViewBtn = UserPrivilegeManager.Instance.HasPermission("5401");
                 }
-                else if (mainType == 101)//驾驶员状态监控系统报警
+                else if (mainType == (int)ModuleType.Dsm)//驾驶员状态监控系统报警
                 {
                     showViewBtn = UserPrivilegeManager.Instance.HasPermission("5501");
                 }
-                else if (mainType == 103)//盲区监测系统报警
+                else if (mainType == (int)ModuleType.Bsd)//盲区监测系统报警
                 {
                     showViewBtn = UserPrivilegeManager.Instance.HasPermission("8501");
                 }
-                else if (mainType == 201)
+                else if (mainType == (int)ModuleType.IllegalReporting)
                 {
                     showViewBtn = UserPrivilegeManager.Instance.HasPermission("8801");
                 }
-                else if (mainType == 200)
+                else if (mainType == (int)ModuleType.FaceRecognition)
                 {
                     showViewBtn = UserPrivilegeManager.Instance.HasPermission("4801");
                 }
-                else if (mainType == 112)
+                else if (mainType == (int)ModuleType.FiercelyDrive)
                 {
                     showViewBtn = UserPrivilegeManager.Instance.HasPermission("8701");
                 }
@@ -1651,38 +1652,38 @@ namespace NewClientWpf.Modules.MapMonitor
         {
             var type = string.Empty;
             var peripheralAlarmType = data.AlarmType;
-            if (mainType == 100)
+            if (mainType == (int)ModuleType.Adas)
             {
                 type = PeripheralAlarmHelper.GetAdasAlarmTypeDesc(data.AlarmType);
                 peripheralAlarmType = data.AlarmType + 0x6400;
             }
-            else if (mainType == 101)
+            else if (mainType == (int)ModuleType.Dsm)
             {
                 type = PeripheralAlarmHelper.GetDsmAlarmTypeDesc(data.AlarmType);
                 peripheralAlarmType = data.AlarmType + 0x6500;
             }
-            else if (mainType == 201)
+            else if (mainType == (int)ModuleType.IllegalReporting)
             {
                 type = PeripheralAlarmHelper.GetIllagalReportAlarmType(data.AlarmType);
             }
-            else if (mainType == 200)
+            else if (mainType == (int)ModuleType.FaceRecognition)
             {
                 type = PeripheralAlarmHelper.GetFaceRecognitionAlarmType(data.AlarmType);
             }
-            else if (mainType == 103)
+            else if (mainType == (int)ModuleType.Bsd)
             {
                 type = PeripheralAlarmHelper.GetBsdAlarmTypeDesc(data.AlarmType);
                 peripheralAlarmType = data.AlarmType + 0x6700;
             }
-            else if (mainType == 113)
+            else if (mainType == (int)ModuleType.Gnss)
             {
                 type = PeripheralAlarmHelper.GetGnssAlarmTypeDesc(data.AlarmType);
             }
-            else if (mainType == 104)
+            else if (mainType == (int)ModuleType.Monitor)
             {
                 type = PeripheralAlarmHelper.GetMonitorAlarmTypeDesc(data.AlarmType);
             }
-            else if (mainType == 1)
+            else if (mainType == (int)ModuleType.Jt808)
             {
                 type = PeripheralAlarmHelper.GetJt808AlarmTypeDesc(data.AlarmType);
             }

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Xaml.Behaviors;
+using NewClientWpf.Model.ModelV2;
 using NewClientWpf.Modules.EvidenceCenter.ViewModel;
 
 namespace NewClientWpf.Modules.EvidenceCenter.Behavior
@@ -147,7 +148,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
                 // A MainType with no branch keeps the baseline, and column 4 and columns 14 to 17
                 // then keep whatever the previous selection left. MainType 113 touches neither of
                 // them either.
-                if (vm.MainType == 100)
+                if (vm.MainType == (int)ModuleType.Adas)
                 {
                     ShowOrHideFaceRecognition(Visibility.Collapsed);
                     _dataGridColumns[4].Visibility = Visibility.Visible; // 坐席
@@ -177,7 +178,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
                             : Visibility.Collapsed;
                     _dataGridColumns[11].Visibility = Visibility.Collapsed;
                 }
-                else if (vm.MainType == 101)
+                else if (vm.MainType == (int)ModuleType.Dsm)
                 {
                     ShowOrHideFaceRecognition(Visibility.Collapsed);
                     _dataGridColumns[4].Visibility = Visibility.Visible; // 坐席
@@ -193,7 +194,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
                     _dataGridColumns[11].Visibility =
                         vm.AlarmType == 1 ? Visibility.Visible : Visibility.Collapsed;
                 }
-                else if (vm.MainType == 200)
+                else if (vm.MainType == (int)ModuleType.FaceRecognition)
                 {
                     // Only this category shows columns 14 to 17, and it hides columns 4, 12 and 13
                     // instead.
@@ -209,13 +210,13 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
                     _dataGridColumns[10].Visibility = Visibility.Collapsed;
                     _dataGridColumns[11].Visibility = Visibility.Collapsed;
                 }
-                else if (vm.MainType == 201)
+                else if (vm.MainType == (int)ModuleType.IllegalReporting)
                 {
                     ShowOrHideFaceRecognition(Visibility.Collapsed);
                     _dataGridColumns[4].Visibility = Visibility.Visible; // 坐席
                     _dataGridColumns[10].Visibility = Visibility.Collapsed;
                 }
-                else if (vm.MainType == 103)
+                else if (vm.MainType == (int)ModuleType.Bsd)
                 {
                     ShowOrHideFaceRecognition(Visibility.Collapsed);
                     _dataGridColumns[4].Visibility = Visibility.Collapsed; // 坐席
@@ -226,7 +227,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
                     _dataGridColumns[8].Visibility = Visibility.Collapsed;
                     _dataGridColumns[9].Visibility = Visibility.Collapsed;
                 }
-                else if (vm.MainType == 113)
+                else if (vm.MainType == (int)ModuleType.Gnss)
                 {
                     // AlarmType 1 shows columns 18, 19 and 20. AlarmType 4 shows only 18.
                     _dataGridColumns[18].Visibility = vm.AlarmType == 1 ||
@@ -240,7 +241,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
                         ? Visibility.Visible
                         : Visibility.Collapsed;
                 }
-                else if (vm.MainType == 104 || vm.MainType == 1)
+                else if (vm.MainType == (int)ModuleType.Monitor || vm.MainType == (int)ModuleType.Jt808)
                 {
                     ShowOrHideFaceRecognition(Visibility.Collapsed);
                     _dataGridColumns[4].Visibility = Visibility.Visible; // 坐席
@@ -251,7 +252,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
                     _dataGridColumns[8].Visibility = Visibility.Collapsed;
                     _dataGridColumns[9].Visibility = Visibility.Collapsed;
                 }
-                else if (vm.MainType == 112)
+                else if (vm.MainType == (int)ModuleType.FiercelyDrive)
                 {
                     ShowOrHideFaceRecognition(Visibility.Collapsed);
                     _dataGridColumns[12].Visibility = Visibility.Visible;
@@ -280,7 +281,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
                     _dataGridColumns[8].Visibility = Visibility.Collapsed;
                     _dataGridColumns[9].Visibility = Visibility.Collapsed;
                 }
-                else if (vm.MainType == 203)
+                else if (vm.MainType == (int)ModuleType.HealthMonitoring)
                 {
                     ShowOrHideFaceRecognition(Visibility.Collapsed);
                     _dataGridColumns[12].Visibility = Visibility.Visible;
@@ -330,7 +331,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
                     _dataGridColumns[42].Visibility =
                         vm.AlarmType == 4 ? Visibility.Visible : Visibility.Collapsed;
                 }
-                else if (vm.MainType == 115)
+                else if (vm.MainType == (int)ModuleType.HeightLimit)
                 {
                     ShowOrHideFaceRecognition(Visibility.Collapsed);
                     _dataGridColumns[12].Visibility = Visibility.Visible;
@@ -341,7 +342,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
                         ? Visibility.Visible
                         : Visibility.Collapsed;
                 }
-                else if (vm.MainType == 114)
+                else if (vm.MainType == (int)ModuleType.WeightLimit)
                 {
                     ShowOrHideFaceRecognition(Visibility.Collapsed);
                     _dataGridColumns[12].Visibility = Visibility.Visible;
@@ -355,7 +356,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
                         ? Visibility.Visible
                         : Visibility.Collapsed;
                 }
-                else if (vm.MainType == 204)
+                else if (vm.MainType == (int)ModuleType.Key_word)
                 {
                     ShowOrHideFaceRecognition(Visibility.Collapsed);
                     _dataGridColumns[12].Visibility = Visibility.Visible;

@@ -1604,7 +1604,7 @@ namespace NewClientWpf.Modules.MapMonitor
             var popupModel = new PopupWindowModel
             {
                 Vm = vm,
-                WindowType = 5,
+                WindowType = PopupWindowType.RegularClose,
             };
 
             // A popup with a detail action also requires the attachment-notify permission. A plain
@@ -1639,7 +1639,7 @@ namespace NewClientWpf.Modules.MapMonitor
             _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
             {
                 Vm = vm,
-                WindowType = 5,
+                WindowType = PopupWindowType.RegularClose,
             });
         }
 

@@ -2347,7 +2347,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.ViewModel
                          HandleAlarm(new List<PeripheralAlarmModel> { alarm }, 2, string.Empty);
                      })
                 },
-                WindowType = 1,
+                WindowType = PopupWindowType.Message,
             });
         }
 
@@ -2373,7 +2373,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.ViewModel
                         HandleAlarm(selectRecords, 2, string.Empty);
                     })
                 },
-                WindowType = 1,
+                WindowType = PopupWindowType.Message,
             });
         }
 
@@ -2398,7 +2398,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.ViewModel
                         HandleAlarm(new List<PeripheralAlarmModel> { alarm }, 3, "not alarm");
                     })
                 },
-                WindowType = 1,
+                WindowType = PopupWindowType.Message,
             });
         }
 
@@ -2452,7 +2452,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.ViewModel
                         HandleAlarm(selectRecords, 3, string.Empty);
                     })
                 },
-                WindowType = 1,
+                WindowType = PopupWindowType.Message,
             });
         }
 

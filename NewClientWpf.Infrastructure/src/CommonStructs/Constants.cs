@@ -265,7 +265,6 @@ namespace NewClientWpf.Infrastructure.CommonStructs
         /// 线路
         /// </summary>
         public const int Line = 5;
-        public const int Rect = Rectangle;
     }
     /// <summary>
     /// 端口状态

@@ -171,7 +171,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                  new KeyValueModel
                 {
                     Name = ResourceHelper.FindKey("SetAreaLineRectHeader"),
-                    Value = AreaType.Rect.ToString()
+                    Value = AreaType.Rectangle.ToString()
                 },
                   new KeyValueModel
                 {

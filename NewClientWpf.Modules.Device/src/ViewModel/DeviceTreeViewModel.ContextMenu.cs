@@ -89,7 +89,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 {
                     // When the device model is missing, e is left unhandled, so the channel menu
                     // opens without being updated.
-                    var device = DeviceManager.Instance.GetDevice(((DeviceNode)devNode).NodeId);
+                    var device = DeviceManager.Instance.GetDevice(devNode.NodeId);
                     if (device != null)
                     {
                         // Only online devices (IOnline == 1) get a channel menu. Offline ones are
@@ -116,7 +116,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                                     {
                                         if (i.Name == "transparentData")
                                         {
-                                            i.Visibility = ((DeviceNode)devNode).IsJtDev ? Visibility.Collapsed : Visibility.Visible;
+                                            i.Visibility = devNode.IsJtDev ? Visibility.Collapsed : Visibility.Visible;
                                         }
 
                                         else if (i.Name == "setCoveredArea")
@@ -166,7 +166,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             ResourceHelper.SetResourceByKey("MenuAudioHeader", currentstate ? "MenuStopAudioHeader" : "MenuStartAudioHeader");
             // Every child is cast to ChannelNode. The result is null when no channel has a live
             // view playing, and the all-record header then offers "start".
-            var list = ((DeviceNode)vehicleNode).ChildNodes.ToList().Find(x => ((ChannelNode)x).IsPlayView);   //当前车辆节点是否打开了实时视频
+            var list = vehicleNode.ChildNodes.ToList().Find(x => ((ChannelNode)x).IsPlayView);   //当前车辆节点是否打开了实时视频
             IsOPenAllRec = list != null ? true : false;
             ResourceHelper.SetResourceByKey("MenuStartAllRecordHeader", IsOPenAllRec ? "MenuStopAllRecordHeader" : "MenuStartAllRecord");
             Console.WriteLine(IsOPenAllRec);
@@ -632,7 +632,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             hasShowBsd = false;
 
             if (channelNode == null) return;
-            var vehicleNode = ((DeviceNode)channelNode).ParentNode;
+            var vehicleNode = channelNode.ParentNode;
             var devId = ((VehicleNode)vehicleNode).DevId;
             // The device model is cached and refetched only when the selected channel belongs to a
             // different DevId.
@@ -708,14 +708,14 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
             // Vehicles need an exact name match. Only when none matches are groups searched, by
             // substring, and the first hit is taken.
-            var device = VehicleDevices.FirstOrDefault(v => ((DeviceNode)v).NodeName == vehicleNo);
+            var device = VehicleDevices.FirstOrDefault(v => v.NodeName == vehicleNo);
             if (device == null)
             {
                 var group = VehicleGroups.FirstOrDefault(v => v.NodeName.Contains(vehicleNo));
                 if (group != null)
                 {
                     List<DeviceNode> parents = new List<DeviceNode>();
-                    var parentNode = ((DeviceNode)group).ParentNode;
+                    var parentNode = group.ParentNode;
                     // The ancestor chain is collected so SelectItem can expand the path down to
                     // the target node.
                     TreeViewHelper.GetParentNode(parentNode, parents);
@@ -725,7 +725,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             else
             {
                 List<DeviceNode> parents = new List<DeviceNode>();
-                var parentNode = ((DeviceNode)device).ParentNode;
+                var parentNode = device.ParentNode;
                 TreeViewHelper.GetParentNode(parentNode, parents);
                 TreeViewHelper.SelectItem(tree, device, parents);
             }

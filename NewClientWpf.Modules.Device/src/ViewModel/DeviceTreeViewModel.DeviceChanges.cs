@@ -573,7 +573,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
 		{
 			if(devNode.NodeType == DeviceNodeType.Channel)
 			{
-				CloseRec((ChannelNode)(object)devNode);
+				CloseRec((ChannelNode)devNode);
 			}
 			else if(devNode.NodeType == DeviceNodeType.Device)
 			{
@@ -584,7 +584,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
 				}
 				foreach(var channelNode in devNode.ChildNodes)
 				{
-					CloseRec((ChannelNode)(object)channelNode);
+					CloseRec((ChannelNode)channelNode);
 				}
 			}
 			else if(devNode.NodeType == DeviceNodeType.Group || devNode.NodeType == DeviceNodeType.ChildGroup || devNode.NodeType == DeviceNodeType.Root)

@@ -101,7 +101,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                             {
                                 if (CommonHelper.IsValidPosition(Status.Longitude, Status.Latitude) || CommonHelper.IsValidPosition(Status.LastValidLongitude, Status.LastValidLatitude))
                                 {
-                                    UpdateVehicleJsonParam ivmsp = DeviceManager.Instance.GetUpdateVehicleParam(Status, (VehicleNode)null);
+                                    UpdateVehicleJsonParam ivmsp = DeviceManager.Instance.GetUpdateVehicleParam(Status, null);
                                     _eventAggregator.GetEvent<UpdateVehicleEvent>().Publish(ivmsp);
                                     _eventAggregator.GetEvent<SetCurrentVehicleEvent>().Publish(item);
                                 }

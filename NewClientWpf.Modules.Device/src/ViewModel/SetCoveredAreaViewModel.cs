@@ -231,7 +231,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     StopSnapshot();
                     Task.Run(() =>
                     {
-                        LoadCoveredAreaSetting(((DeviceNode)Channel).ParentNode.NodeId, (int)Channel.ChannelIndex);
+                        LoadCoveredAreaSetting(Channel.ParentNode.NodeId, (int)Channel.ChannelIndex);
                     });
                     break;
                 // These messages leave the snapshot session and the file open.
@@ -493,7 +493,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // order rectList is read back in. A box from (10,20) to (110,80) becomes
             // [10,20,110,80]. An empty Areas saves an empty list.
             var areas = Areas.Select(a => new double[] { a.TopLeftX, a.TopLeftY, a.BottomRightX, a.BottomRightY }).ToList();
-            SetCoveredAreaSetting(new List<string>{((DeviceNode)this.Channel).ParentNode.NodeId}, (int)Channel.ChannelIndex, Enable, areas.ToArray());
+            SetCoveredAreaSetting(new List<string>{this.Channel.ParentNode.NodeId}, (int)Channel.ChannelIndex, Enable, areas.ToArray());
         }
 
         private void OnSaveToMulti()

@@ -550,7 +550,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
         {
             FUNMCMsgCB funmcMsgCb = MotionDetectionMsgCallback;
             Ls_funmcMsgCb.Add(funmcMsgCb);
-            var result = _networkService.MCReadMotionParam(((DeviceNode)CurrentChannel).ParentNode.NodeId, (int)CurrentChannel.ChannelIndex,
+            var result = _networkService.MCReadMotionParam(CurrentChannel.ParentNode.NodeId, (int)CurrentChannel.ChannelIndex,
                 this.GetHandle(), funmcMsgCb, ref _motionDetectHandle);
             if (result != 0)
             {

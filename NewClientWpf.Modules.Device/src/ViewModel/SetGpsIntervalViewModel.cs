@@ -263,7 +263,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         var dataArr =
                             jObject.GetToken<JArray>(".devInfos")?.ToList().First(d => d.GetToken<string>("$.devIDNO") == DevId);
                         if (dataArr == null) return;
-                        var gpsInterval = (int)dataArr.GetToken<int>("$.mdvrInfo.gpsInterval");
+                        var gpsInterval = dataArr.GetToken<int>("$.mdvrInfo.gpsInterval");
                         if (gpsInterval == 0) return;
 
                         DispatcherHelper.CheckBeginInvokeOnUI(() =>

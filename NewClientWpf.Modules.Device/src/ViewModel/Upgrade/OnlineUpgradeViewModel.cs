@@ -367,7 +367,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                 // and module type below are written afterwards so that the fill cannot overwrite
                 // them.
                 NetApi.NETCLIENT_GetDevUpgradeFileInfo(FilePath, ref gpsDevUpgrade);
-                upgradeType = (int)gpsDevUpgrade.nDevType;
+                upgradeType = gpsDevUpgrade.nDevType;
                 gpsDevUpgrade.nFileLength = Convert.ToInt32(fileInfo.Length);
                 gpsDevUpgrade.szVersion = SourceBuffer;
                 gpsDevUpgrade.nDevType = type;
@@ -395,7 +395,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                 fileNameThan48 = true;
 
                 NetApi.NETCLIENT_GetDevUpgradeFileInfoEx(FilePath, ref gPSDEVUpgradeFileEx_S);
-                upgradeType = (int)gPSDEVUpgradeFileEx_S.nDevType;
+                upgradeType = gPSDEVUpgradeFileEx_S.nDevType;
                 fileMd5 = GetMd5(FilePath);
 
                 gPSDEVUpgradeFileEx_S.nDevType = type;

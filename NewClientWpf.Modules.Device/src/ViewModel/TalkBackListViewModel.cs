@@ -217,57 +217,57 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
             switch (ErrorCode)
             {
-                case 0:
+                case TalkBackErrorCode.SUCCESS:
                     retMsg = "TalkBack_Success";
                     break;
 
-                case 1:
+                case TalkBackErrorCode.FAILED:
                     retMsg = "TalkBack_Failed";
                     break;
 
-                case 3:
+                case TalkBackErrorCode.ERR_NEWMEMORY:
                     retMsg = "TalkBack_Err_NewMemory";
                     break;
-                case 4:
+                case TalkBackErrorCode.ERR_PARAM:
                     retMsg = "TalkBack_Err_Param";
                     break;
-                case 5:
+                case TalkBackErrorCode.ERR_SVR_DB:
                     retMsg = "TalkBack_Err_SvrDB";
                     break;
-                case 6:
+                case TalkBackErrorCode.ERR_TIME_OUT:
                     retMsg = "TalkBack_Err_TimeOut";
                     break;
-                case 7:
+                case TalkBackErrorCode.ERR_SESSION_INVALID:
                     retMsg = "TalkBack_Err_SessionInvalid";
                     break;
-                case 8:
+                case TalkBackErrorCode.ERR_REQUEST_INFO_FAILED:
                     retMsg = "TalkBack_Err_RequestInfoFailed";
                     break;
-                case 9:
+                case TalkBackErrorCode.ERR_GROUP_NAME_CONFLICT:
                     retMsg = "TalkBack_Err_GroupNameConflict";
                     break;
-                case 10:
+                case TalkBackErrorCode.ERR_DEV_CNT_SUCCESS:
                     retMsg = "TalkBack_Err_DevCntSuccess";
                     break;
-                case 11:
+                case TalkBackErrorCode.ERR_DEV_CNT_FAILED:
                     retMsg = "TalkBack_Err_DevCntFailed";
                     break;
-                case 12:
+                case TalkBackErrorCode.ERR_DEV_DIS_ONLINE:
                     retMsg = "TalkBack_Err_DevDisOnlin";
                     break;
-                case 13:
+                case TalkBackErrorCode.ERR_DEV_FINISHED:
                     retMsg = "TalkBack_Err_DevFinished";
                     break;
-                case 14:
+                case TalkBackErrorCode.ERR_INTERCOM_NOW:
                     retMsg = "TalkBack_Err_InterComNow";
                     break;
-                case 21:
+                case TalkBackErrorCode.ERR_LOGIN_REPEATED:
                     retMsg = "TalkBack_Err_LoginRepeate";
                     break;
-                case 22:
+                case TalkBackErrorCode.ERR_LOGIN_KICKED:
                     retMsg = "TalkBack_Err_LoginKicked";
                     break;
-                case 23:
+                case TalkBackErrorCode.ERR_LOGIN_CLIENT_FULL:
                     retMsg = "TalkBack_Err_LoginClientFull";
                     break;
             }
@@ -294,12 +294,12 @@ namespace NewClientWpf.Modules.Device.ViewModel
                  var response = JsonHelper.DeserializeJsonToObject<TalkBackResultModel>(p);
                  // Only replies with Replyid 1 are treated as the login answer; any other reply id
                  // leaves actionResult uninvoked, so the caller's callback never fires for it.
-                 if (response.Status != 0 && response.Replyid == 1)
+                 if (response.Status != TalkBackErrorCode.SUCCESS && response.Replyid == ReplyType.Userlogin)
                  {
                      actionResult?.Invoke(false);
                      return;
                  }
-                 if (response.Status == 0 && response.Replyid == 1)
+                 if (response.Status == TalkBackErrorCode.SUCCESS && response.Replyid == ReplyType.Userlogin)
                  {
                      actionResult?.Invoke(true);
                  }
@@ -323,7 +323,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 var response = JsonHelper.DeserializeJsonToObject<TalkBackGroupResultModel>(p);
                 // Replyid 8 marks the group-list reply; any other reply on this callback is
                 // ignored and TalkBackGroups stays as it was.
-                if (response.Replyid == 8)
+                if (response.Replyid == ReplyType.Getgroupinfo)
                 {
                     // TalkBackGroups is bound to the view, so it is cleared and refilled only on
                     // the UI dispatcher.
@@ -552,7 +552,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             {
                 var response = JsonHelper.DeserializeJsonToObject<TalkBackResultModel>(p);
                 // Replyid 7 is the modifygroup answer; children are only changed when Status is 0.
-                if (response.Replyid == 7)
+                if (response.Replyid == ReplyType.Modifygroup)
                 {
                     DispatcherHelper.CheckBeginInvokeOnUI(() =>
                     {
@@ -564,7 +564,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         {
                             ShowMsg(response.Status, ResourceHelper.FindKey("TalkBack_RemoveGroupDev"), response.Message);
                         }
-                        if (response.Status == 0)
+                        if (response.Status == TalkBackErrorCode.SUCCESS)
                         {
                             List<DeviceModel> addInfo = new List<DeviceModel>();
                             // This splits the changed ids the same way as the group load. A single
@@ -687,10 +687,10 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 var response = JsonHelper.DeserializeJsonToObject<CreateGroupResultModel>(p);
                 // Replyid 5 is the creategroup answer. ShowMsg is called from the socket thread
                 // here, while the list update below goes through the dispatcher.
-                if (response.Replyid == 5)
+                if (response.Replyid == ReplyType.Creategroup)
                 {
                     ShowMsg(response.Status, ResourceHelper.FindKey("TalkBack_CreatGroup"), response.Message);
-                    if (response.Status == 0)
+                    if (response.Status == TalkBackErrorCode.SUCCESS)
                     {
                         DispatcherHelper.CheckBeginInvokeOnUI(() =>
                         {
@@ -889,7 +889,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             _talkbackService.WebSocketRequest(model, (p) =>
             {
                 var response = JsonHelper.DeserializeJsonToObject<DeleteGroupResultModel>(p);
-                if (response.Replyid == 6)
+                if (response.Replyid == ReplyType.Deletegroup)
                 {
                     ShowMsg(response.Status, ResourceHelper.FindKey("TalkBack_DeleteGroup"), response.Message);
                 }
@@ -931,7 +931,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 _talkbackService.WebSocketRequest(model, (p) =>
                 {
                     var response = JsonHelper.DeserializeJsonToObject<DeleteGroupResultModel>(p);
-                    if (response.Replyid == 6)
+                    if (response.Replyid == ReplyType.Deletegroup)
                     {
                         ShowMsg(response.Status, ResourceHelper.FindKey("TalkBack_DeleteGroup"), response.Message);
                     }
@@ -979,7 +979,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     // this callback is treated as the start result.
                     DispatcherHelper.CheckBeginInvokeOnUI(() =>
                     {
-                        if (response.Status == 0)
+                        if (response.Status == TalkBackErrorCode.SUCCESS)
                         {
                             // On the first start, the talking state is set later by HasMicPhone,
                             // once capture reports whether a microphone exists. On later starts,
@@ -1090,7 +1090,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 _talkbackService.WebSocketRequest(model, (p) =>
                 {
                     var response = JsonHelper.DeserializeJsonToObject<TalkBackResultModel>(p);
-                    if (response.Replyid == 10)
+                    if (response.Replyid == ReplyType.Stopintercom)
                     {
                         DispatcherHelper.CheckBeginInvokeOnUI(() =>
                         {
@@ -1101,7 +1101,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                             // Local state is cleared only after the server confirms the stop.
                             // Capture and playback are stopped on worker tasks so that the
                             // dispatcher is not blocked by DirectSound.
-                            if (response.Status == 0)
+                            if (response.Status == TalkBackErrorCode.SUCCESS)
                             {
                                 groupModel.TalkBackDes = string.Empty;
                                 groupModel.IsTalking = false;
@@ -1217,7 +1217,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     {
                         var response = JsonHelper.DeserializeJsonToObject<HeartBeatResultModel>(p);
                         // Only a failed heartbeat is shown; a successful one stays silent.
-                        if (response.Status != 0)
+                        if (response.Status != TalkBackErrorCode.SUCCESS)
                         {
                             DispatcherHelper.CheckBeginInvokeOnUI(() =>
                             {
@@ -1245,10 +1245,10 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 _talkbackService.WebSocketRequest(model, (p) =>
                 {
                     var response = JsonHelper.DeserializeJsonToObject<OpenDevicesResultModel>(p);
-                    if (response.Replyid == 11)
+                    if (response.Replyid == ReplyType.Opendevices)
                     {
                         ShowMsg(response.Status, ResourceHelper.FindKey("TalkBack_OpenDevice"), response.Message);
-                        if (response.Status == 0)
+                        if (response.Status == TalkBackErrorCode.SUCCESS)
                         {
                             DispatcherHelper.CheckBeginInvokeOnUI(() =>
                             {
@@ -1256,7 +1256,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                                 CurrTalkGroupModel.TalkBackDes = ResourceHelper.FindKey("TalkBack_Talking");
                             });
                         }
-                        else if (response.Status == 14)
+                        else if (response.Status == TalkBackErrorCode.ERR_INTERCOM_NOW)
                         {
                             var groupId = response.Intercomid;
                             DispatcherHelper.CheckBeginInvokeOnUI(() =>
@@ -1358,13 +1358,13 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
         private void CloseDevices()
         {
-            MuteOperDev(1);
+            MuteOperDev(MuteDevType.Close);
 
         }
 
         private void Mutedevices()
         {
-            MuteOperDev(0);
+            MuteOperDev(MuteDevType.Mute);
         }
 
         /// <summary>
@@ -1379,27 +1379,27 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 _talkbackService.WebSocketRequest(model, (p) =>
                 {
                     var response = JsonHelper.DeserializeJsonToObject<MutedevicesResultModel>(p);
-                    if (response.Replyid == 12)
+                    if (response.Replyid == ReplyType.Mutedevices)
                     {
                         DispatcherHelper.CheckBeginInvokeOnUI(() =>
                         {
-                            if (operType == 0)
+                            if (operType == MuteDevType.Mute)
                             {
                                 ShowMsg(response.Status, ResourceHelper.FindKey("TalkBack_MuteDevice"), response.Message);
                             }
-                            else if (operType == 1)
+                            else if (operType == MuteDevType.Close)
                             {
                                 ShowMsg(response.Status, ResourceHelper.FindKey("TalkBack_CloseDevice"), response.Message);
                             }
 
-                            if (response.Status == 0)
+                            if (response.Status == TalkBackErrorCode.SUCCESS)
                             {
                                 CurrTalkGroupModel.IsTalking = false;
-                                if (operType == 0)
+                                if (operType == MuteDevType.Mute)
                                 {
                                     CurrTalkGroupModel.TalkBackDes = ResourceHelper.FindKey("TalkBack_Muting");
                                 }
-                                else if (operType == 1)
+                                else if (operType == MuteDevType.Close)
                                 {
                                     CurrTalkGroupModel.TalkBackDes = ResourceHelper.FindKey("TalkBack_HasClosed");
                                 }
@@ -1506,7 +1506,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         Devidnos = string.Join(",", lsDev),
                         Session = UserHelper.Instance.CurrentUser.Session,
                         Groupid = data.GroupId,
-                        Opertype = 1
+                        Opertype = GroupOperator.Add
                     });
                 }
                 else
@@ -1518,7 +1518,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         Devidnos = string.Join(",", lsDev),
                         Session = UserHelper.Instance.CurrentUser.Session,
                         Groupid = data.GroupId,
-                        Opertype = 2
+                        Opertype = GroupOperator.Remove
                     });
                 }
                 #endregion

@@ -463,12 +463,12 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
         private void OnSendEditToDev(DevFenceModel fenceModel)
         {
-            OnSendToDev(fenceModel, 1);
+            OnSendToDev(fenceModel, FenceOptType.Edit);
         }
 
         private void OnSendAddToDev(DevFenceModel fenceModel)
         {
-            OnSendToDev(fenceModel, 0);
+            OnSendToDev(fenceModel, FenceOptType.Add);
         }
 
         private void OnSendDeleteToDev(DevFenceModel fenceModel)
@@ -477,7 +477,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // goes out alone; otherwise the checked rows are sent as they stand. lsDelFence is
             // built afterwards and always holds the clicked row, which is removed from
             // DevFenceData once the terminal confirms.
-            OnSendToDev(fenceModel, 2);
+            OnSendToDev(fenceModel, FenceOptType.Delete);
             fenceModel.IsChecked = true;
             lsDelFence.Clear();
             //删除列表
@@ -495,7 +495,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
         }
         private void OnSendOverwriteToDev(DevFenceModel fenceModel)
         {
-            OnSendToDev(fenceModel, 3);
+            OnSendToDev(fenceModel, FenceOptType.OverWrite);
         }
 
         /// <summary>
@@ -537,7 +537,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             foreach (DevFenceModel item in lsFence)
             {
                 // Rectangle data is read as two points, index 0 and index 1, with no length check.
-                if (item.iFenceType == 2)   //矩形
+                if (item.iFenceType == FenceType.Rectangle)   //矩形
                 {
                     MarkerModel fence = FenceHelper.Instance.GetFence(Convert.ToUInt32(item.Id));
                     string latitude = fence.Latitude;
@@ -572,7 +572,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         Area_prop = new BB_AREA_PROP_S() { Id=item.Id}
                     });
                 }
-                else if (item.iFenceType == 4)  //线路
+                else if (item.iFenceType == FenceType.Line)  //线路
                 {
                     MarkerModel fence = FenceHelper.Instance.GetFence(Convert.ToUInt32(item.Id));
                     string latitude = fence.Latitude;
@@ -620,7 +620,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     }
 
                 }
-                else if (item.iFenceType == 10)  //圆形
+                else if (item.iFenceType == FenceType.Circle)  //圆形
                 {
                     MarkerModel fence = FenceHelper.Instance.GetFence(item.Id);
                     string latitude = fence.Latitude;
@@ -658,7 +658,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     }
 
                 }
-                else if (item.iFenceType == 3)  //多边形
+                else if (item.iFenceType == FenceType.Polygon)  //多边形
                 {
                     MarkerModel fence = FenceHelper.Instance.GetFence(Convert.ToUInt32(item.Id));
                     // vertex_arrlen counts the points in the stored string before conversion.
@@ -767,7 +767,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // 30 replaces the terminal's whole fence set and 31 covers any add, edit or delete.
             // FUNMsgCB makes the same choice again from CurrFenceOptType when it schedules the
             // task.
-            if (type == 3) //覆盖终端
+            if (type == FenceOptType.OverWrite) //覆盖终端
                 pFileInfo.nFileType = 30;
             else
                 pFileInfo.nFileType = 31; //其它增删
@@ -784,7 +784,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             OfflineUpgradeUp(strFilePath, pFileInfo, devices[0].NodeId.ToString());
             // Set after the upload starts; FUNDownDataCBPLSet reads it on success to drop the
             // deleted rows from the list.
-            isSendDelete = type == 2;
+            isSendDelete = type == FenceOptType.Delete;
         }
         private void OnSendToDev(DevFenceModel fenceModel, int type)
         {
@@ -794,7 +794,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             CommonHelper.IsOnwerMap = false;
             // Delete goes straight to the current device without asking. Other operations open the
             // device selector and send from its callback.
-            if (type == 2)
+            if (type == FenceOptType.Delete)
             {
                 List<DeviceNode> devices = new List<DeviceNode>();
                 if (CurrDev != null)
@@ -914,7 +914,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     // The task file type must match the nFileType written into the upload header
                     // in ProcessSendFence: 30 for overwrite (opt type 3), 31 for add, edit and
                     // delete.
-                    if (CurrFenceOptType == 3)
+                    if (CurrFenceOptType == FenceOptType.OverWrite)
                         BatchSetTask(lsGpsDev.ToArray(), (uint)lsSelectDev.Count(), nFileID, 30);
                     else
                         BatchSetTask(lsGpsDev.ToArray(), (uint)lsSelectDev.Count(), nFileID, 31);
@@ -1200,11 +1200,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
         public string GetOperator(int type)
         {
             // Codes are 0 add, 1 edit and 2 delete; any other code returns an empty string.
-            if (type == 0)
+            if (type == FenceOptType.Add)
                 return ResourceHelper.FindKey("Ftp_AddNew");
-            else if (type == 1)
+            else if (type == FenceOptType.Edit)
                 return ResourceHelper.FindKey("DriverIdentity_Edit");
-            else if (type==2)
+            else if (type==FenceOptType.Delete)
                 return ResourceHelper.FindKey("Delete");
             return string.Empty;
         }

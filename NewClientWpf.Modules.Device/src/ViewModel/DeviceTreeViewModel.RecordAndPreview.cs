@@ -243,11 +243,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // normal input; m_bInputHead is shared, so this happens only once across all channels.
             if (!m_bInputHead)
             {
-                if (1 == nFrameType)
+                if (GPS_FRM_TYPE_HEAD == nFrameType)
                 {
                     if (para != 0)
                     {
-                        RecCtrlApiLib.RECCTRL_InputRecData(para, pFrameBuf, nFrameLen, 1, (ulong)0);
+                        RecCtrlApiLib.RECCTRL_InputRecData(para, pFrameBuf, nFrameLen, GPS_FRM_TYPE_HEAD, (ulong)0);
                     }
                     m_bInputHead = true;
                 }

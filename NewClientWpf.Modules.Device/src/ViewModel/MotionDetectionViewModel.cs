@@ -284,7 +284,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 if (result != 0)
                 {
                     SnapshotStatusTip = string.Format(ResourceHelper.FindKey("SetMotionDetectionFailedTip"),
-                        ErrorHelper.GetErrorString(result, 10000));
+                        ErrorHelper.GetErrorString(result, ErrorComponent.COMPONENT_OPERATE));
                 }
             }));
             
@@ -399,7 +399,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 DispatcherHelper.CheckBeginInvokeOnUI(new Action(() =>
                 {
                     SnapshotStatusTip = string.Format(ResourceHelper.FindKey("SetMotionDetectionFailedTip"),
-                        ErrorHelper.GetErrorString(result.nResult, 10000));
+                        ErrorHelper.GetErrorString(result.nResult, ErrorComponent.COMPONENT_OPERATE));
                 }));
             }
             StopMotionDetection();
@@ -439,7 +439,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 DispatcherHelper.CheckBeginInvokeOnUI(new Action(() =>
                 {
                     SnapshotStatusTip = string.Format(ResourceHelper.FindKey("MotionDetectionFailedTip"),
-                        ErrorHelper.GetErrorString(result.nResult, 10000));
+                        ErrorHelper.GetErrorString(result.nResult, ErrorComponent.COMPONENT_OPERATE));
                 }));
             }
             // Released on every path, so a second read or a save can open a new handle.
@@ -555,7 +555,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             if (result != 0)
             {
                 SnapshotStatusTip = string.Format(ResourceHelper.FindKey("MotionDetectionFailedTip"),
-                    ErrorHelper.GetErrorString(result, 10000));
+                    ErrorHelper.GetErrorString(result, ErrorComponent.COMPONENT_OPERATE));
             }
         }
 

@@ -169,7 +169,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         _eventAggregator.GetEvent<ScrollToEndEvent>().Publish(string.Empty);
                     });
                 }
-                CommonHelper.LogDebug(string.Format("send text failed,error code({0}),nMsgType({1}),error msg({2})", cMsg.nResult, cMsg.nMsgType, ErrorHelper.GetErrorString(cMsg.nResult, 10000)));
+                CommonHelper.LogDebug(string.Format("send text failed,error code({0}),nMsgType({1}),error msg({2})", cMsg.nResult, cMsg.nMsgType, ErrorHelper.GetErrorString(cMsg.nResult, ErrorComponent.COMPONENT_OPERATE)));
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
                     // The failure tip pops up only for a single-device send; with several devices

@@ -761,7 +761,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     ShowSaveFailedTip();
                     // The error text is set after the tip so the dialog stays open showing the
                     // server's reason.
-                    ErrorMsg = ErrorHelper.GetErrorString(addResult.nResult, 10000);
+                    ErrorMsg = ErrorHelper.GetErrorString(addResult.nResult, ErrorComponent.COMPONENT_OPERATE);
                 });
             }
         }

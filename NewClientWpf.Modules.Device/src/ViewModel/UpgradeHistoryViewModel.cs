@@ -321,7 +321,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 ShowBusyLoading(false);
                 // On an error nDataLen carries an error code, not a length, and is turned into a
                 // message.
-                ShowTip(ErrorHelper.GetErrorString(nDataLen, 10000));
+                ShowTip(ErrorHelper.GetErrorString(nDataLen, ErrorComponent.COMPONENT_OPERATE));
                 return;
             }
             if (nType == 1)

@@ -364,7 +364,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         DispatcherHelper.CheckBeginInvokeOnUI(() =>
                         {
                             StopUpload();
-                            ErrorMessage = ErrorHelper.GetErrorString(nParam, 10000);
+                            ErrorMessage = ErrorHelper.GetErrorString(nParam, ErrorComponent.COMPONENT_OPERATE);
                         });
                     }
                     break;
@@ -433,7 +433,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 StopOfflineUpload();
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
-                    ErrorMessage = ErrorHelper.GetErrorString(nParam, 10000);
+                    ErrorMessage = ErrorHelper.GetErrorString(nParam, ErrorComponent.COMPONENT_OPERATE);
                 });
             }
             else if (nMsg == (int)EMessage.MSG_ULComplete)

@@ -138,7 +138,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
         {
             // A nonzero return means no handle was opened, so the callback is never registered and
             // nothing needs releasing.
-            if(_networkService.NETCLIENT_JsonOpenDown(ref _jsonDownHandle, 2, 114, 115) != 0)
+            if(_networkService.NETCLIENT_JsonOpenDown(ref _jsonDownHandle, (int)NetMediaType.NET_HS_MEDIA_TYPE_CMD, 114, 115) != 0)
             {
                 SendResult(false);
                 return;

@@ -289,7 +289,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
         {
             // A result of 0 means the session opened. The request lists one device and one
             // channel.
-            if (0 == _networkService.NETCLIENT_JsonOpenDown(ref _jsonDownHandle, 2, 112, 113))
+            if (0 == _networkService.NETCLIENT_JsonOpenDown(ref _jsonDownHandle, (int)NetMediaType.NET_HS_MEDIA_TYPE_CMD, 112, 113))
             {
                 var aa = new { devids = new List<string> { devId }, channelId = chn };
                 var pReq = JsonConvert.SerializeObject(aa);
@@ -388,7 +388,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             {
                 IsBusy = true;
             });
-            if (0 == _networkService.NETCLIENT_JsonOpenDown(ref _jsonSetHandle, 2, 104, 105))
+            if (0 == _networkService.NETCLIENT_JsonOpenDown(ref _jsonSetHandle, (int)NetMediaType.NET_HS_MEDIA_TYPE_CMD, 104, 105))
             {
                 // Enable becomes a bool: any value above 0 is saved as enabled.
                 var aa = new { devids = devIds, channelId = chn, isEnable = enable > 0, rectList = areas };

@@ -90,7 +90,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
                                     currUploadRet.Result = jobject.GetToken<int>("$.code");
 
-                                    if (currUploadRet.Result == 200)
+                                    if (currUploadRet.Result == HttpResponseCode.Ok)
                                     {
                                         currUploadRet.SvrFilePath = jobject.GetToken<string>("$.data.imgUrl");
                                         currUploadRet.SvrFileName = jobject.GetToken<string>("$.data.newFileName");
@@ -169,7 +169,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                                 var jobject = JsonConvert.DeserializeObject<JObject>(responseString);
                                 currUploadRet.Result = jobject.GetToken<int>("$.code");
 
-                                if (currUploadRet.Result == 200)
+                                if (currUploadRet.Result == HttpResponseCode.Ok)
                                 {
                                     currUploadRet.SvrFilePath = jobject.GetToken<string>("$.data.imgUrl");
                                     currUploadRet.SvrFileName = jobject.GetToken<string>("$.data.newFileName");
@@ -266,7 +266,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         return result;
                     }
 
-                    if (loginUser.GetToken<int>("$.code") == 200)
+                    if (loginUser.GetToken<int>("$.code") == HttpResponseCode.Ok)
                     {
                         var tokenHead = loginUser.GetToken<string>("$.data.tokenHead");
                         CurrToken = loginUser.GetToken<string>("$.data.token");
@@ -309,7 +309,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
                     result = jobject.GetToken<int>("$.code");
                         
-                    if (result == 200)
+                    if (result == HttpResponseCode.Ok)
                     {
                         if (null != OnActionResult)
                             OnActionResult(true, string.Empty);
@@ -374,7 +374,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
                     result = jobject.GetToken<int>("$.code");
                         
-                    if (result == 200)
+                    if (result == HttpResponseCode.Ok)
                     {
                         if (null != OnActionResult)
                             OnActionResult(true, fileName, isLast);

@@ -259,7 +259,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         return false;
                     }
                     var responseCode = reciveData.GetToken<int>("$.code");
-                    if (responseCode == 200)
+                    if (responseCode == HttpResponseCode.Ok)
                     {
                         var tokenHead = reciveData.GetToken<string>("$.data.tokenHead");
                         var token = reciveData.GetToken<string>("$.data.token");

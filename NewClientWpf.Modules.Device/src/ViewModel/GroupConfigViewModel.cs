@@ -143,8 +143,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             });
             ReturnGroupCmd = new DelegateCommand(() =>
             {
-                var flag = CheckRemove();
-                if (!flag)
+                if (!CheckRemove())
                 {
                     return;
                 }

@@ -218,8 +218,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         var vehicleState = JtVehicleStateManager.Instance.GetStatus(p.devIdno);
                         if (vehicleState != null)
                         {
-                            string temp1 = data.DriverName;
-                            vehicleState.DrivingInfo = temp1 + " " + ResourceHelper.FindKey("Jt808_RollCall_Vehicle_DriveContinuityTime") + "(" + continueSum.ToString() + ") ";
+                            vehicleState.DrivingInfo = data.DriverName + " " + ResourceHelper.FindKey("Jt808_RollCall_Vehicle_DriveContinuityTime") + "(" + continueSum.ToString() + ") ";
                         }
                         // The update and current-vehicle events are published whenever the payload
                         // is a CumulativeDriveModel, even if the second status lookup returns

@@ -300,8 +300,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
             DateTime now = DateTime.Now;
             now = now.AddDays(-7d);
             BeginTime = Convert.ToDateTime(now.ToString("yyyy-MM-dd 00:00:00"));
-            DateTime now2 = DateTime.Now;
-            EndTime = Convert.ToDateTime(now2.ToString("yyyy-MM-dd 23:59:59"));
+            EndTime = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd 23:59:59"));
             VersionName = "";
         }
        

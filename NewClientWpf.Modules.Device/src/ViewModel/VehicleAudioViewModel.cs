@@ -6,7 +6,7 @@ using NewClientWpf.Infrastructure.Interfaces;
 using Newtonsoft.Json;
 using Prism.Commands;
 using Prism.Events;
-using JoyCommand = System.Windows.Input.ICommand;
+using System.Windows.Input;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -133,11 +133,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
         #region Public Commands
 
-        public JoyCommand StartAudioCommand { get; private set; }
+        public ICommand StartAudioCommand { get; private set; }
 
-        public JoyCommand StopAudioCommand { get; private set; }
+        public ICommand StopAudioCommand { get; private set; }
 
-        public JoyCommand SetAudioTypeCommand { get; private set; }
+        public ICommand SetAudioTypeCommand { get; private set; }
 
         #endregion Public Commands
 

@@ -386,18 +386,18 @@ namespace NewClientWpf.Modules.Device.ViewModel
             {
                 // The temporaries start as the original values, so whatever ConverBackGps leaves
                 // untouched keeps its unconverted coordinate.
-                var tgps0 = startLat;
-                var tlut0 = startLng;
+                var fixedStartLat = startLat;
+                var fixedStartLng = startLng;
 
-                var tgps3 = endLat;
-                var tlut3 = endLng;
+                var fixedEndLat = endLat;
+                var fixedEndLng = endLng;
                 var mapType = AppHelper.Instance.GetMapType();
-                PositionToAddressHelper.ConverBackGps(mapType, startLng, startLat, ref tlut0, ref tgps0);
-                PositionToAddressHelper.ConverBackGps(mapType, endLng, endLat, ref tlut3, ref tgps3);
-                startLat = tgps0;
-                startLng = tlut0;
-                endLat = tgps3;
-                endLng = tlut3;
+                PositionToAddressHelper.ConverBackGps(mapType, startLng, startLat, ref fixedStartLng, ref fixedStartLat);
+                PositionToAddressHelper.ConverBackGps(mapType, endLng, endLat, ref fixedEndLng, ref fixedEndLat);
+                startLat = fixedStartLat;
+                startLng = fixedStartLng;
+                endLat = fixedEndLat;
+                endLng = fixedEndLng;
             }
 
             SearchVehicles(startLng, endLng, startLat, endLat, beginTime, endTime);

@@ -378,13 +378,13 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     string strappPath = Path.Combine(System.Windows.Forms.Application.StartupPath, @"DataAnalysis\DrivingRecorderDataAnalysis.exe");
                     if (File.Exists(strappPath))
                     {
-                        ProcessStartInfo kk = new ProcessStartInfo
+                        ProcessStartInfo startInfo = new ProcessStartInfo
                         {
                             FileName = strappPath,
                             Arguments = "",
                             WindowStyle = ProcessWindowStyle.Normal
                         };
-                        Process.Start(kk);
+                        Process.Start(startInfo);
                     }
                 }
                 catch (Exception e)

@@ -436,10 +436,10 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
         private void OnUploadFile()
         {
-            FileUpload gsf = new FileUpload(CurrentSelectedDevice.NodeName);
+            FileUpload fileUpload = new FileUpload(CurrentSelectedDevice.NodeName);
             // The upload window is modeless, unlike the dialogs above, so several can be open at
             // once.
-            gsf.Show();
+            fileUpload.Show();
         }
 
         private void OnSetWifiDownloadTask()

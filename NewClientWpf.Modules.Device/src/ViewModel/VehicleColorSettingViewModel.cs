@@ -171,13 +171,13 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // Defaults start at the midpoint of the ranges in force when the event arrives, e.g.
             // (255 + 0) / 2 = 127.5, truncated to 127, and (128 + -127) / 2 = 0.5, truncated to 0.
             // MsgCallback replaces these with the values read back once the read succeeds.
-            var c = (int)((Range1Max + Range1Min) / 2);
-            var ra = (int)((Range2Max + Range2Min) / 2);
-            _defaultContrast = ra;
-            _defaultTone = ra;
-            _defaultBrightness = c;
-            _defaultExposure = c;
-            _defaultSaturate = c;
+            var range1Middle = (int)((Range1Max + Range1Min) / 2);
+            var range2Middle = (int)((Range2Max + Range2Min) / 2);
+            _defaultContrast = range2Middle;
+            _defaultTone = range2Middle;
+            _defaultBrightness = range1Middle;
+            _defaultExposure = range1Middle;
+            _defaultSaturate = range1Middle;
             // The read is asynchronous: a zero return only means the request was sent, and the
             // values arrive in MsgCallback.
             if (_networkService.MCGetVideoColor(_currentDevId, _chn, this.GetHandle(), _msgCallback, ref _videoColorHandle) != 0)

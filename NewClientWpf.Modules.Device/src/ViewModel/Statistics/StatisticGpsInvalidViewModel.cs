@@ -418,12 +418,12 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         {
             if (isJtDev)
             {
-                var st1 = JtVehicleStateManager.Instance.GetStatus(dev.DevID);
-                if (st1 == null) return true;
+                var jtState = JtVehicleStateManager.Instance.GetStatus(dev.DevID);
+                if (jtState == null) return true;
 
                 // Both the GNSS flag and the coordinate range must pass for a JT position to count
                 // as valid.
-                return st1.IsGnssValid && CommonHelper.IsValidPosition(st1.Longitude, st1.Latitude);
+                return jtState.IsGnssValid && CommonHelper.IsValidPosition(jtState.Longitude, jtState.Latitude);
             }
             if (dev.IsTboxDev())
                 return dev.ExtVehiGps.GpsValid;

@@ -201,9 +201,9 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
             // shared device objects unchanged.
             DeviceManager.Instance.Devices.Where(d => d.IOnline == 1 && _devIds.Contains(d.DevID) && IsAccOff(d.DevID, d.IsJtDev)).ToList().ForEach((d) =>
             {
-                var d2 = new DeviceModel();
-                d2.MemberClone(d);
-                devices.Add(d2);
+                var deviceCopy = new DeviceModel();
+                deviceCopy.MemberClone(d);
+                devices.Add(deviceCopy);
             });
             devices.ForEach(device =>
             {

@@ -321,7 +321,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 // failure callback raise count, and the final tip is shown when count reaches
                 // devs.Count.
                 devs.ToList().ForEach(d => {
-                    var request1 = new AreaSearchSingleVehicleRequestModel()
+                    var vehicleRequest = new AreaSearchSingleVehicleRequestModel()
                     {
                         Cmd = "getTrace",
                         DevIdno = d.ToString(),
@@ -334,8 +334,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         MaxLat = Math.Max(minLat, maxLat)
                     };
                     // Each per-device request gets its own Crc32 value, drawn from a fresh Guid.
-                    request1.Crc32 = Crc32Helper.Instance.GetCRC32Str(Guid.NewGuid().ToString());
-                    _jt808NetService.WebSocketRequest(request1, (str) =>
+                    vehicleRequest.Crc32 = Crc32Helper.Instance.GetCRC32Str(Guid.NewGuid().ToString());
+                    _jt808NetService.WebSocketRequest(vehicleRequest, (str) =>
                     {
                         count++;
                         AreaSearchSingleVehicleResponseModel response = JsonHelper.DeserializeJsonToObject<AreaSearchSingleVehicleResponseModel>(str);

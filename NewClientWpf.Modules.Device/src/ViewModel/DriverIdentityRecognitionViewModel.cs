@@ -1393,7 +1393,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 sendCmd = "xiangSendDriverInfoLibrary";
             }
 
-            var model1 = new SendDriverInfoLibraryModel
+            var libraryModel = new SendDriverInfoLibraryModel
             {
                 Cmd = sendCmd,
                 Count = driverInfos.Count,
@@ -1403,7 +1403,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 PictureAttr = 1
             };
 
-            jt808.WebSocketRequest(model1, data =>
+            jt808.WebSocketRequest(libraryModel, data =>
             {
                 CommonHelper.LogDebug(" Send BlackList:" + data);
                 var rlt = JsonConvert.DeserializeObject<DriverInfoLibraryItemSendResult>(data);
@@ -1488,7 +1488,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 sendCmd = "xiangSendDriverInfoLibrary";
             }
 
-            var model1 = new SendDriverInfoLibraryModel
+            var libraryModel = new SendDriverInfoLibraryModel
             {
                 Cmd = sendCmd,
                 Count = driverInfos.Count,
@@ -1497,7 +1497,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 DriverInfo = driverInfos
             };
 
-            jt808.WebSocketRequest(model1, data =>
+            jt808.WebSocketRequest(libraryModel, data =>
             {
                 CommonHelper.LogDebug(data);
                 var rlt = JsonConvert.DeserializeObject<DriverInfoLibraryItemSendResult>(data);

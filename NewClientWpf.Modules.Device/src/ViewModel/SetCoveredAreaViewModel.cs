@@ -291,8 +291,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // channel.
             if (0 == _networkService.NETCLIENT_JsonOpenDown(ref _jsonDownHandle, (int)NetMediaType.NET_HS_MEDIA_TYPE_CMD, 112, 113))
             {
-                var aa = new { devids = new List<string> { devId }, channelId = chn };
-                var pReq = JsonConvert.SerializeObject(aa);
+                var request = new { devids = new List<string> { devId }, channelId = chn };
+                var pReq = JsonConvert.SerializeObject(request);
                 _networkService.NETCLIENT_JsonSetDownReq(_jsonDownHandle, pReq, pReq.Length);
 
                 NETCLIENT_JsonRegDownExCB(_jsonDownHandle, this.GetHandle(), _funDownStatusCb);
@@ -391,8 +391,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
             if (0 == _networkService.NETCLIENT_JsonOpenDown(ref _jsonSetHandle, (int)NetMediaType.NET_HS_MEDIA_TYPE_CMD, 104, 105))
             {
                 // Enable becomes a bool: any value above 0 is saved as enabled.
-                var aa = new { devids = devIds, channelId = chn, isEnable = enable > 0, rectList = areas };
-                var config = JsonConvert.SerializeObject(aa);
+                var setting = new { devids = devIds, channelId = chn, isEnable = enable > 0, rectList = areas };
+                var config = JsonConvert.SerializeObject(setting);
                 CommonHelper.Info($"Set Covered Area:{config}");
                 _networkService.NETCLIENT_JsonSetDownReq(_jsonSetHandle, config, config.Length);
 

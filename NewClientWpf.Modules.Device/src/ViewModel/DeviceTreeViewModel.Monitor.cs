@@ -83,12 +83,12 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         }
                         else if (vNode.DevType == 13 || vNode.DevType == 14)
                         {
-                            // item2 is looked up by DevId, not NodeId, and is not null-checked
+                            // extDevice is looked up by DevId, not NodeId, and is not null-checked
                             // before its ExtVehiGps is read.
-                            DeviceModel item2 = DeviceManager.Instance.GetDevice(vNode.DevId);
-                            if (CommonHelper.IsValidPosition(item2.ExtVehiGps.LastValidLng, item2.ExtVehiGps.LastValidLat) || CommonHelper.IsValidPosition(item2.ExtVehiGps.LastValidLng, item2.ExtVehiGps.LastValidLat))
+                            DeviceModel extDevice = DeviceManager.Instance.GetDevice(vNode.DevId);
+                            if (CommonHelper.IsValidPosition(extDevice.ExtVehiGps.LastValidLng, extDevice.ExtVehiGps.LastValidLat) || CommonHelper.IsValidPosition(extDevice.ExtVehiGps.LastValidLng, extDevice.ExtVehiGps.LastValidLat))
                             {
-                                UpdateVehicleJsonParam rp = DeviceManager.Instance.GetExtUpdateVehicleParam(item2);
+                                UpdateVehicleJsonParam rp = DeviceManager.Instance.GetExtUpdateVehicleParam(extDevice);
                                 _eventAggregator.GetEvent<UpdateVehicleEvent>().Publish(rp);
                                 _eventAggregator.GetEvent<SetCurrentVehicleEvent>().Publish(item);
                             }

@@ -964,13 +964,13 @@ namespace NewClientWpf.Modules.Device.ViewModel
         {
             // Type 2 is treated as failure and type 3 as success; both end the save, so the
             // unmanaged buffers are freed here. Other types leave them allocated.
-            if (2 == nType)
+            if ((int)LocationAction_e.LOCATION_INFOR_Failure == nType)
             {
                 ReleasePtr();
                 DispatcherHelper.CheckBeginInvokeOnUI(SaveNextPendingMarker);
                 ShowTip(ResourceHelper.FindKey("EditFenceFailedTip"));
             }
-            else if (3 == nType)
+            else if ((int)ServerOption_e.MO_CMD_S_SUCCESS == nType)
             {
                 ReleasePtr();
                 DispatcherHelper.CheckBeginInvokeOnUI(SaveNextPendingMarker);

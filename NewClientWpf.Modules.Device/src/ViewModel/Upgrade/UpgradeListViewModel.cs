@@ -945,15 +945,15 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
         /// </summary>
         private void OnFunDownDataCbDel(int nType, IntPtr pData, IntPtr pUsr)
         {
-            if (nType == 2)
+            if (nType == NetApi.OFFLINE_TASK_MSG_CB_TYPE_ERR)
             {
                 ShowTip(ResourceHelper.FindKey("OfflineDelTaskFail"));
             }
-            else if (nType == 1)
+            else if (nType == NetApi.OFFLINE_TASK_MSG_CB_TYPE_PROGRESS)
             {
                 
             }
-            else if (nType == 3)
+            else if (nType == NetApi.OFFLINE_TASK_MSG_CB_TYPE_COMPLETE)
             {
                 ShowTip(ResourceHelper.FindKey("OfflineDelTaskSuccess"));
                 OnSearch();

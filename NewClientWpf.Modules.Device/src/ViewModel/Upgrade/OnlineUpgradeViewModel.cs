@@ -289,7 +289,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                 {
-                    WindowType = (int)PopupWindowType.Information,
+                    WindowType = PopupWindowType.Information,
                     Vm = new SimplePopupDialogViewModel { Title = ResourceHelper.FindKey("VideoSysTip"), Message = ResourceHelper.FindKey("OnLineFileEmpty") }
                 });
                 return;
@@ -301,7 +301,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                 {
-                    WindowType = (int)PopupWindowType.Information,
+                    WindowType = PopupWindowType.Information,
                     Vm = new SimplePopupDialogViewModel { Title = ResourceHelper.FindKey("VideoSysTip"), Message = ResourceHelper.FindKey("OnLineFileLong") }
                 });
                 return;
@@ -312,7 +312,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                 {
-                    WindowType = (int)PopupWindowType.Information,
+                    WindowType = PopupWindowType.Information,
                     Vm = new SimplePopupDialogViewModel { Title = ResourceHelper.FindKey("VideoSysTip"), Message = ResourceHelper.FindKey("OnLineNumLong") }
                 });
                 return;

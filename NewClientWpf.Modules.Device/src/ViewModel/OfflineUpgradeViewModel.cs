@@ -290,7 +290,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                 {
-                    WindowType = 3,
+                    WindowType = PopupWindowType.Error,
                     Vm = new SimplePopupDialogViewModel
                     {
                         Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -335,7 +335,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     case 2:
                         _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                         {
-                            WindowType = 3,
+                            WindowType = PopupWindowType.Error,
                             Vm = new SimplePopupDialogViewModel
                             {
                                 Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -403,7 +403,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     case 2:
                         _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                         {
-                            WindowType = 3,
+                            WindowType = PopupWindowType.Error,
                             Vm = new SimplePopupDialogViewModel
                             {
                                 Title = ResourceHelper.FindKey("VideoSysTip"),

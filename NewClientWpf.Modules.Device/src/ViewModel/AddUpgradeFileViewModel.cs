@@ -169,7 +169,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 {
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                     {
-                        WindowType = 3,
+                        WindowType = PopupWindowType.Error,
                         Vm = new SimplePopupDialogViewModel
                         {
                             Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -183,7 +183,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 {
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                     {
-                        WindowType = 3,
+                        WindowType = PopupWindowType.Error,
                         Vm = new SimplePopupDialogViewModel
                         {
                             Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -205,7 +205,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 {
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                     {
-                        WindowType = 3,
+                        WindowType = PopupWindowType.Error,
                         Vm = new SimplePopupDialogViewModel
                         {
                             Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -231,7 +231,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 {
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                     {
-                        WindowType = 3,
+                        WindowType = PopupWindowType.Error,
                         Vm = new SimplePopupDialogViewModel
                         {
                             Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -291,7 +291,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 {
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                     {
-                        WindowType = 3,
+                        WindowType = PopupWindowType.Error,
                         Vm = new SimplePopupDialogViewModel
                         {
                             Title = ResourceHelper.FindKey("VideoSysTip"),

@@ -237,7 +237,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                 {
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
                     {
-                        WindowType = 3,
+                        WindowType = PopupWindowType.Error,
                         Vm = new SimplePopupDialogViewModel()
                         {
                             Title = ResourceHelper.FindKey("VideoSysTip"),

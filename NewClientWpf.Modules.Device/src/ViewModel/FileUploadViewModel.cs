@@ -56,11 +56,11 @@ namespace NewClientWpf.Modules.Device.ViewModel {
             SureCommand = new DelegateCommand(() =>
             {
                 if (string.IsNullOrEmpty(Version)) {
-                    _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel() { WindowType = 3, Vm = new SimplePopupDialogViewModel() { Message = ResourceHelper.FindKey("OffUpNumEmpty") } });
+                    _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel() { WindowType = PopupWindowType.Error, Vm = new SimplePopupDialogViewModel() { Message = ResourceHelper.FindKey("OffUpNumEmpty") } });
                     return;
                 }
                 if (string.IsNullOrEmpty(DownAddress)) {
-                    _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel() { WindowType = 3, Vm = new SimplePopupDialogViewModel() { Message = ResourceHelper.FindKey("OffUpFileEmpty") } });
+                    _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel() { WindowType = PopupWindowType.Error, Vm = new SimplePopupDialogViewModel() { Message = ResourceHelper.FindKey("OffUpFileEmpty") } });
                     return;
                 }
                 if (VehicleTreeVm.SelectedNodes == null || VehicleTreeVm.SelectedNodes.Count == 0) {

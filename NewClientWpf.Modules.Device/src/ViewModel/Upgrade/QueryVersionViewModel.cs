@@ -352,7 +352,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                         BatchSetTask(devs, (uint)count, int.Parse(CurrOfflineUpgradeFile.FileID), CurrOfflineUpgradeFile.FileType, Convert.ToInt32(SelectLevel.Value));
                     })),
                 },
-                WindowType = 1,
+                WindowType = PopupWindowType.Message,
 
             });
         }

@@ -314,7 +314,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             }
         }
 
-        private void ShowWarning(string msgContent = null, ICommand afterAction = null, int windowType = 1)
+        private void ShowWarning(string msgContent = null, ICommand afterAction = null, int windowType = PopupWindowType.Message)
         {
             _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
             {

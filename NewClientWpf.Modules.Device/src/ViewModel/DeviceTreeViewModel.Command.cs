@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.Model;
 using NewClientWpf.Modules.Device.View.AiParamConfig;
@@ -338,7 +339,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 {
                     // Control command codes used in this file: 1 cut fuel, 2 restore fuel, 3 cut
                     // power, 4 restore power, 5 restart, 15 clear mileage, 18 clear alarm.
-                    SendControlCmd(18, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
+                    SendControlCmd(GpsCtrlType.GPS_CTRL_TYPE_CLEAR_ALARM, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
                 }
             }
         }
@@ -348,7 +349,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
         /// </summary>
         private void OnClearMileage()
         {
-            SendControlCmd(15, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
+            SendControlCmd(GpsCtrlType.GPS_CTRL_TYPE_MILEAGE_CLEARED, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
         }
 
         // 恢复出厂设置
@@ -375,7 +376,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             _eventAggregator.GetEvent<ShowAuthorityWindowEvent>()
                 .Publish(new AuthorityEventParam
                 {
-                    WindowTitle = GetCtrlTypeName(6) ?? string.Empty,
+                    WindowTitle = GetCtrlTypeName(GpsCtrlType.GPS_CTRL_TYPE_RESET) ?? string.Empty,
                     Callback = (p) =>
                     {
                         // The reset command (control type 6) is sent to each device in turn, using
@@ -383,12 +384,12 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         // and does not stop the rest.
                         devices.ForEach(v =>
                         {
-                            int errCode = _networkService.SendCtrl(v.NodeId, 6, UserHelper.Instance.CurrentUser.UserName, UserHelper.Instance.CurrentUsrPwd);
+                            int errCode = _networkService.SendCtrl(v.NodeId, GpsCtrlType.GPS_CTRL_TYPE_RESET, UserHelper.Instance.CurrentUser.UserName, UserHelper.Instance.CurrentUsrPwd);
                             if (errCode == 0)
                             {
                                 // Only successful resets go to the user operation log; failures
                                 // appear only in the debug log.
-                                _userLogService.WriteLog(2, 3, v.NodeId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, v.NodeName + " " + GetCtrlTypeName(6),
+                                _userLogService.WriteLog(2, 3, v.NodeId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, v.NodeName + " " + GetCtrlTypeName(GpsCtrlType.GPS_CTRL_TYPE_RESET),
                                     _appGlobalData.PcLoginUsrName, null);
                                 CommonHelper.LogDebug($"send cmd success, devId({v.NodeId}),ctrltype({6}).");
                             }
@@ -405,31 +406,31 @@ namespace NewClientWpf.Modules.Device.ViewModel
         // 重启设备
         private void OnRestartDevice()
         {
-            SendControlCmd(5, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
+            SendControlCmd(GpsCtrlType.GPS_CTRL_TYPE_REBOOT, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
         }
 
         //恢复供电
         private void OnRecoverPower()
         {
-            SendControlCmd(4, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
+            SendControlCmd(GpsCtrlType.GPS_CTRL_TYPE_ELEC_RESTORE, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
         }
 
         //断油电
         private void OnCutPower()
         {
-            SendControlCmd(3, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
+            SendControlCmd(GpsCtrlType.GPS_CTRL_TYPE_ELEC_STOP, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
         }
 
         //恢复供油
         private void OnRecoverFuel()
         {
-            SendControlCmd(2, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
+            SendControlCmd(GpsCtrlType.GPS_CTRL_TYPE_OIL_RESTORE, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
         }
 
         //断油
         private void OnCutFuel()
         {
-            SendControlCmd(1, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
+            SendControlCmd(GpsCtrlType.GPS_CTRL_TYPE_OIL_STOP, CurrentSelectedDevice.NodeName, CurrentSelectedDevice.NodeId);
         }
 
         // 开始全部录像

@@ -1,6 +1,7 @@
 using NewClientWpf.Controls;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
@@ -264,7 +265,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     CommonHelper.LogDebug($"send cmd success, devId({devId}),ctrltype({ctrlType}).");
                     // Only a successful clear-alarm command (type 18) also clears the vehicle's
                     // alarm info locally.
-                    if (ctrlType == 18)
+                    if (ctrlType == GpsCtrlType.GPS_CTRL_TYPE_CLEAR_ALARM)
                     {
                         // The clear-alarm event is published from a worker task rather than from
                         // inside the authority callback.
@@ -295,45 +296,45 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // title becomes "-" followed by the device name.
             switch (cmdType)
             {
-                case 1:
+                case GpsCtrlType.GPS_CTRL_TYPE_OIL_STOP:
                     menuName = ResourceHelper.FindKey("MenuCutFuelHeader");
                     break;
-                case 2:
+                case GpsCtrlType.GPS_CTRL_TYPE_OIL_RESTORE:
                     menuName = ResourceHelper.FindKey("MenuRecoverFuelHeader");
                     break;
-                case 3:
+                case GpsCtrlType.GPS_CTRL_TYPE_ELEC_STOP:
                     menuName = ResourceHelper.FindKey("MenuCutPowerHeader");
                     break;
-                case 4:
+                case GpsCtrlType.GPS_CTRL_TYPE_ELEC_RESTORE:
                     menuName = ResourceHelper.FindKey("MenuRecoverPowerHeader");
                     break;
-                case 5:
+                case GpsCtrlType.GPS_CTRL_TYPE_REBOOT:
                     menuName = ResourceHelper.FindKey("MenuRestartDeviceHeader");
                     break;
-                case 6:
+                case GpsCtrlType.GPS_CTRL_TYPE_RESET:
                     menuName = ResourceHelper.FindKey("MenuResetDeviceHeader");
                     break;
-                case 15:
+                case GpsCtrlType.GPS_CTRL_TYPE_MILEAGE_CLEARED:
                     menuName = ResourceHelper.FindKey("MenuClearMileageHeader");
                     break;
-                case 18:
+                case GpsCtrlType.GPS_CTRL_TYPE_CLEAR_ALARM:
                     menuName = ResourceHelper.FindKey("MenuClearAlarmHeader");
                     break;
-                case 14:
+                case GpsCtrlType.GPS_CTRL_TYPE_FORMAT_HDD:
                     // The disk-format variants differ only by the resource pair and the trailing 1
                     // or 2 in the text.
                     menuName = $"{ResourceHelper.FindKey("FormatHardHardDiskSDCard")}{ResourceHelper.FindKey("FormatHardHardDisk")}1";
                     break;
-                case 65550:
+                case GpsCtrlType.GPS_CTRL_TYPE_FORMAT_HDD2:
                     menuName = $"{ResourceHelper.FindKey("FormatHardHardDiskSDCard")}{ResourceHelper.FindKey("FormatHardHardDisk")}2";
                     break;
-                case 16908302:
+                case GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard1:
                     menuName = $"{ResourceHelper.FindKey("FormatHardHardDiskSDCard")}{ResourceHelper.FindKey("FormatSDCard")}1";
                     break;
-                case 33751054:
+                case GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard2:
                     menuName = $"{ResourceHelper.FindKey("FormatHardHardDiskSDCard")}{ResourceHelper.FindKey("FormatSDCard")}2";
                     break;
-                case 983310:
+                case GpsCtrlType.GPS_CTRL_TYPE_FORMAT_DiskBack1:
                     menuName = $"{ResourceHelper.FindKey("FormatHardHardDiskSDCard")}{ResourceHelper.FindKey("RecordDiskBack")}1";
                     break;
                 default:
@@ -452,43 +453,43 @@ namespace NewClientWpf.Modules.Device.ViewModel
             string menuName = string.Empty;
             switch (cmdType)
             {
-                case 1:
+                case GpsCtrlType.GPS_CTRL_TYPE_OIL_STOP:
                     menuName = ResourceHelper.FindKey("MenuCutFuelHeader");
                     break;
-                case 2:
+                case GpsCtrlType.GPS_CTRL_TYPE_OIL_RESTORE:
                     menuName = ResourceHelper.FindKey("MenuRecoverFuelHeader");
                     break;
-                case 3:
+                case GpsCtrlType.GPS_CTRL_TYPE_ELEC_STOP:
                     menuName = ResourceHelper.FindKey("MenuCutPowerHeader");
                     break;
-                case 4:
+                case GpsCtrlType.GPS_CTRL_TYPE_ELEC_RESTORE:
                     menuName = ResourceHelper.FindKey("MenuRecoverPowerHeader");
                     break;
-                case 5:
+                case GpsCtrlType.GPS_CTRL_TYPE_REBOOT:
                     menuName = ResourceHelper.FindKey("MenuRestartDeviceHeader");
                     break;
-                case 6:
+                case GpsCtrlType.GPS_CTRL_TYPE_RESET:
                     menuName = ResourceHelper.FindKey("MenuResetDeviceHeader");
                     break;
-                case 15:
+                case GpsCtrlType.GPS_CTRL_TYPE_MILEAGE_CLEARED:
                     menuName = ResourceHelper.FindKey("MenuClearMileageHeader");
                     break;
-                case 18:
+                case GpsCtrlType.GPS_CTRL_TYPE_CLEAR_ALARM:
                     menuName = ResourceHelper.FindKey("MenuClearAlarmHeader");
                     break;
-                case 14:
+                case GpsCtrlType.GPS_CTRL_TYPE_FORMAT_HDD:
                     menuName = $"{ResourceHelper.FindKey("FormatHardHardDiskSDCard")}{ResourceHelper.FindKey("FormatHardHardDisk")}1";
                     break;
-                case 65550:
+                case GpsCtrlType.GPS_CTRL_TYPE_FORMAT_HDD2:
                     menuName = $"{ResourceHelper.FindKey("FormatHardHardDiskSDCard")}{ResourceHelper.FindKey("FormatHardHardDisk")}2";
                     break;
-                case 16908302:
+                case GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard1:
                     menuName = $"{ResourceHelper.FindKey("FormatHardHardDiskSDCard")}{ResourceHelper.FindKey("FormatSDCard")}1";
                     break;
-                case 33751054:
+                case GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard2:
                     menuName = $"{ResourceHelper.FindKey("FormatHardHardDiskSDCard")}{ResourceHelper.FindKey("FormatSDCard")}2";
                     break;
-                case 983310:
+                case GpsCtrlType.GPS_CTRL_TYPE_FORMAT_DiskBack1:
                     menuName = $"{ResourceHelper.FindKey("FormatHardHardDiskSDCard")}{ResourceHelper.FindKey("RecordDiskBack")}1";
                     break;
                 default:

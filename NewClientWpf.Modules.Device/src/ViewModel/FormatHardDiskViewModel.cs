@@ -1,6 +1,7 @@
 using CommonServiceLocator;
 using NewClientWpf.Apis;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.ViewModel.AiParamConfig;
@@ -33,7 +34,7 @@ namespace NewClientWpf.Modules.Device.ViewModel {
             set {
                 Set(() => SelectValue, ref _SelectValue, value);
                 string devPwdSwitch = _appSettingService.GetAppSetting("FUNCTION", "FORMAT_BACKUP_DISK_PWD", "0");
-                if (value == 983310.ToString() && devPwdSwitch == "1") {
+                if (value == GpsCtrlType.GPS_CTRL_TYPE_FORMAT_DiskBack1.ToString() && devPwdSwitch == "1") {
                     PwdTip = ResourceHelper.FindKey("FormatHardDiskPwd");
                     return;
                 }
@@ -120,10 +121,10 @@ namespace NewClientWpf.Modules.Device.ViewModel {
                                 VehicleStatusHelper.GetDiskType(type);
                                 if (type == 2 || type == 3) {
                                     hdIndex++;
-                                    DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("Format_HardDisk") + hdIndex, Value = (hdIndex == 1 ? 14 : 65550).ToString() });
+                                    DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("Format_HardDisk") + hdIndex, Value = (hdIndex == 1 ? GpsCtrlType.GPS_CTRL_TYPE_FORMAT_HDD : GpsCtrlType.GPS_CTRL_TYPE_FORMAT_HDD2).ToString() });
                                 } else if (type == 1) {
                                     ssdindex++;
-                                    DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + ssdindex, Value = (ssdindex == 1 ? 16908302 : 33751054).ToString() });
+                                    DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + ssdindex, Value = (ssdindex == 1 ? GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard1 : GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard2).ToString() });
                                 }
                             }
                         }
@@ -133,19 +134,19 @@ namespace NewClientWpf.Modules.Device.ViewModel {
                             //单个硬盘
                             foreach (string hd in lsSingleHD) {
                                 if (terminalModel.Contains(hd)) {
-                                    DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("Format_HardDisk") + "1", Value = 14.ToString() });
-                                    DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "1", Value = 16908302.ToString() });
+                                    DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("Format_HardDisk") + "1", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_HDD.ToString() });
+                                    DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "1", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard1.ToString() });
                                     return;
                                 }
                             }
 
-                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("Format_HardDisk") + "1", Value = 14.ToString() });
-                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "1", Value = 16908302.ToString() });
-                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "2", Value = 33751054.ToString() });
+                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("Format_HardDisk") + "1", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_HDD.ToString() });
+                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "1", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard1.ToString() });
+                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "2", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard2.ToString() });
                         } else if (deviceModel.DiskType == 1) {
                             //SD卡
-                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "1", Value = 16908302.ToString() });
-                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "2", Value = 33751054.ToString() });
+                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "1", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard1.ToString() });
+                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "2", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard2.ToString() });
                         }
                     }
                 }
@@ -155,19 +156,19 @@ namespace NewClientWpf.Modules.Device.ViewModel {
                     int backDevType = (diskExt & 4095) >> 9;//备用设备
 
                     if (diskType > 0) {
-                        DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("Format_HardDisk") + "1", Value = 14.ToString() });
+                        DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("Format_HardDisk") + "1", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_HDD.ToString() });
                         if (diskType == 2 || ((diskType & 0xF) >> 1) == 1) {
-                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("Format_HardDisk") + "2", Value = 65550.ToString() });
+                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("Format_HardDisk") + "2", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_HDD2.ToString() });
                         }
                     }
                     if (sdType > 0) {
-                        DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "1", Value = 16908302.ToString() });
+                        DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "1", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard1.ToString() });
                         if (((sdType & 0xF) >> 1) == 1) {
-                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "2", Value = 33751054.ToString() });
+                            DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("FormatSDCard") + "2", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_SDCard2.ToString() });
                         }
                     }
                     if(backDevType > 0 && _appSettingService.GetAppSetting("FUNCTION", "FORMAT_BACKUP_DISK", "0") == "1") {
-                        DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("RecordDiskBack") + "1", Value = 983310.ToString() });
+                        DiskData.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("RecordDiskBack") + "1", Value = GpsCtrlType.GPS_CTRL_TYPE_FORMAT_DiskBack1.ToString() });
                     }
                 }
             });
@@ -188,7 +189,7 @@ namespace NewClientWpf.Modules.Device.ViewModel {
             }
             string psSwitch = _appSettingService.GetAppSetting("FUNCTION", "FORMAT_BACKUP_DISK", "0");
             string devPwdSwitch = _appSettingService.GetAppSetting("FUNCTION", "FORMAT_BACKUP_DISK_PWD", "0");
-            if(selectKey == 983310 && psSwitch == "1" && devPwdSwitch == "1")
+            if(selectKey == GpsCtrlType.GPS_CTRL_TYPE_FORMAT_DiskBack1 && psSwitch == "1" && devPwdSwitch == "1")
             {
                 if (Pwd != NameDateKey())
                 {

@@ -17,6 +17,7 @@ using NewClientWpf.Controls;
 using NewClientWpf.Data;
 using NewClientWpf.DTO;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.PubStubEvents;
@@ -387,7 +388,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             var result = pMsg.IntPtrToStruct<GPSMCMsg_S>();
             if (result.nResult == 0)
             {
-                _userLogService.WriteLog(2, 8, (CurrentChannel as DeviceNode)?.ParentNode?.NodeId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, ResourceHelper.FindKey("MotionDetectionEnable")+ $@":{CurrentData.Enable}," + ResourceHelper.FindKey("MotionDetectionSensitive") + $@":{CurrentData.Sensitive}", _appGlobalData.PcLoginUsrName, CurrentChannel?.ChannelIndex.ToString());
+                _userLogService.WriteLog(UserLogDef.USRLOG_MAIN_TYPE_DEVICE_CTRL, UserLogDef.USRLOG_DEV_CTRL_SUB_TYPE_SET_MOTION, (CurrentChannel as DeviceNode)?.ParentNode?.NodeId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, ResourceHelper.FindKey("MotionDetectionEnable")+ $@":{CurrentData.Enable}," + ResourceHelper.FindKey("MotionDetectionSensitive") + $@":{CurrentData.Sensitive}", _appGlobalData.PcLoginUsrName, CurrentChannel?.ChannelIndex.ToString());
                 DispatcherHelper.CheckBeginInvokeOnUI(new Action(() =>
                     {
                         SnapshotStatusTip = ResourceHelper.FindKey("SetMotionDetectionSucessTip");
@@ -424,7 +425,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     // The view re-reads the values and checks the cells of the mask.
                     DispatcherHelper.CheckBeginInvokeOnUI(new Action(() => RaisePropertyChanged(() => CurrentData)));
 
-                    _userLogService.WriteLog(2, 7, (CurrentChannel as DeviceNode)?.ParentNode?.NodeId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, ResourceHelper.FindKey("MotionDetectionEnable") + $@":{CurrentData.Enable}," + ResourceHelper.FindKey("MotionDetectionSensitive") + $@":{CurrentData.Sensitive}", _appGlobalData.PcLoginUsrName, CurrentChannel?.ChannelIndex.ToString());
+                    _userLogService.WriteLog(UserLogDef.USRLOG_MAIN_TYPE_DEVICE_CTRL, UserLogDef.USRLOG_DEV_CTRL_SUB_TYPE_READ_MOTION, (CurrentChannel as DeviceNode)?.ParentNode?.NodeId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, ResourceHelper.FindKey("MotionDetectionEnable") + $@":{CurrentData.Enable}," + ResourceHelper.FindKey("MotionDetectionSensitive") + $@":{CurrentData.Sensitive}", _appGlobalData.PcLoginUsrName, CurrentChannel?.ChannelIndex.ToString());
                     SnapShot(new SnapShotParamModel
                     {
                         ChannelIndex = (int)CurrentChannel.ChannelIndex,

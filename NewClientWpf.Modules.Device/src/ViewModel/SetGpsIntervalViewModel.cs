@@ -1,6 +1,7 @@
 using NewClientWpf.Apis;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
@@ -183,7 +184,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 if (single)
                 {
                     var device = DeviceManager.Instance.GetDevice(DevId);
-                    _userLogService.WriteLog(2, 6, DevId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, string.Format("[{0}]{1} {2}s", device?.DevName,
+                    _userLogService.WriteLog(UserLogDef.USRLOG_MAIN_TYPE_DEVICE_CTRL, UserLogDef.USRLOG_DEV_CTRL_SUB_TYP_SET_GPSINTERVAL, DevId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, string.Format("[{0}]{1} {2}s", device?.DevName,
                         ResourceHelper.FindKey("MenuSetGpsReportIntervalTitle"), GpsInterval), _appGlobalData.PcLoginUsrName);
                 }
             }

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using NewClientWpf.Apis;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Device.Model;
@@ -153,7 +154,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 _hasSend = true;
                 // This runs on the callback thread while the history update is queued to the UI,
                 // so SendText may already be empty when logged.
-                _userLogService.WriteLog(2, 1, devId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, SendText, _appGlobalData.PcLoginUsrName, null);
+                _userLogService.WriteLog(UserLogDef.USRLOG_MAIN_TYPE_DEVICE_CTRL, UserLogDef.USRLOG_DEV_CTRL_SUB_TYPE_SEND_TEXT, devId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, SendText, _appGlobalData.PcLoginUsrName, null);
             }
             else
             {

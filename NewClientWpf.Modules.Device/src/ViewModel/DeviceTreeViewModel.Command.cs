@@ -389,7 +389,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                             {
                                 // Only successful resets go to the user operation log; failures
                                 // appear only in the debug log.
-                                _userLogService.WriteLog(2, 3, v.NodeId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, v.NodeName + " " + GetCtrlTypeName(GpsCtrlType.GPS_CTRL_TYPE_RESET),
+                                _userLogService.WriteLog(UserLogDef.USRLOG_MAIN_TYPE_DEVICE_CTRL, UserLogDef.USRLOG_DEV_CTRL_SUB_TYPE_SEND_CTRL, v.NodeId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, v.NodeName + " " + GetCtrlTypeName(GpsCtrlType.GPS_CTRL_TYPE_RESET),
                                     _appGlobalData.PcLoginUsrName, null);
                                 CommonHelper.LogDebug($"send cmd success, devId({v.NodeId}),ctrltype({6}).");
                             }

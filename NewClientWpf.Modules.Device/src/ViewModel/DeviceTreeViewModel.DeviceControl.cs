@@ -260,7 +260,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                    UserHelper.Instance.CurrentUser.UserName, UserHelper.Instance.CurrentUsrPwd);
                 if (errorCode == 0)
                 {
-                    _userLogService.WriteLog(2, 3, devId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr,
+                    _userLogService.WriteLog(UserLogDef.USRLOG_MAIN_TYPE_DEVICE_CTRL, UserLogDef.USRLOG_DEV_CTRL_SUB_TYPE_SEND_CTRL, devId, _appGlobalData.LocalAddr, _appGlobalData.MacAddr,
                        devName + " " + GetCtrlTypeName(ctrlType), _appGlobalData.PcLoginUsrName, null);
                     CommonHelper.LogDebug($"send cmd success, devId({devId}),ctrltype({ctrlType}).");
                     // Only a successful clear-alarm command (type 18) also clears the vehicle's

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using NewClientWpf.Apis;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
@@ -806,7 +807,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                         MarkerColor = _jsonModel.MarkerColor,
                         IsChecked = true
                     };
-                    _userLogService.WriteLog(UserLogType.操作类型, 8, string.Format("{0}", markerModel.MarkerId),
+                    _userLogService.WriteLog(UserLogType.操作类型, UserLogDef.USRLOG_LOGIN_SUB_TYPE_ADD_MAP_LINE, string.Format("{0}", markerModel.MarkerId),
                         _appGlobalData.LocalAddr, _appGlobalData.MacAddr, "", _appGlobalData.PcLoginUsrName, markerModel.MarkerName);
                     _eventAggregator.GetEvent<NotifyAddMarkerToCacheEvent>().Publish(_jsonModel);
                     _eventAggregator.GetEvent<AddMarkerToMyMap>().Publish(markerModel);

@@ -18,6 +18,7 @@ using NewClientWpf.Apis;
 using NewClientWpf.Data;
 using NewClientWpf.DTO;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
@@ -1117,8 +1118,8 @@ namespace NewClientWpf.Modules.Device.ViewModel
             {
                 //添加日志
                 _userLogService.WriteLog(
-                        1,
-                        9,
+                        UserLogDef.USRLOG_MAIN_TYPE_LOGIN,
+                        UserLogDef.USRLOG_LOGIN_SUB_TYPE_DEL_MAP_MARKER,
                         String.Format("{0}", _deletingItem.MarkerId),
                         _appGlobalData.LocalAddr,
                         _appGlobalData.MacAddr,

@@ -9,6 +9,7 @@ using System.Text;
 using System.Windows;
 using CommonServiceLocator;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Model;
 using NewClientWpf.Apis;
 using NewClientWpf.Data;
@@ -104,18 +105,18 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
         {
             LstModeuls = new List<KeyValueModel>()
             {
-                new KeyValueModel(){Name=ResourceHelper.FindKey("OffUpMasterMode"), Value=2.ToString()},
-                new KeyValueModel(){Name=ResourceHelper.FindKey("OffUpMasterSingle"),Value=4.ToString()},
-                new KeyValueModel(){Name="APK",Value=7.ToString()},
-                new KeyValueModel(){Name=ResourceHelper.FindKey("OnlineUpgradeAnroid"), Value=8.ToString()},
-                new KeyValueModel(){Name=ResourceHelper.FindKey("OnlineUpgradeAIModul"), Value=200.ToString()}
+                new KeyValueModel(){Name=ResourceHelper.FindKey("OffUpMasterMode"), Value=ConstDef.GPS_OLF_TYPE_UPGRADE.ToString()},
+                new KeyValueModel(){Name=ResourceHelper.FindKey("OffUpMasterSingle"),Value=ConstDef.GPS_OLF_TYPE_UPGRADE_SCM.ToString()},
+                new KeyValueModel(){Name="APK",Value=ConstDef.GPS_OLF_TYPE_UPGRADE_APK.ToString()},
+                new KeyValueModel(){Name=ResourceHelper.FindKey("OnlineUpgradeAnroid"), Value=ConstDef.GPS_OLF_TYPE_UPGRADE_ANDROID_SYSTEM.ToString()},
+                new KeyValueModel(){Name=ResourceHelper.FindKey("OnlineUpgradeAIModul"), Value=ConstDef.GPS_OLF_TYPE_UPGRADE_AIMODULE.ToString()}
             };
             SelectModel = LstModeuls[0];
             // The map file type is added only in this mode, and it goes after the first entry that
             // was already selected.
             if (OfflineUpgradeViewModel.IsChuanBiao)
             {
-                LstModeuls.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("OnlineUpgradeMapFile"), Value = 10.ToString() });
+                LstModeuls.Add(new KeyValueModel() { Name = ResourceHelper.FindKey("OnlineUpgradeMapFile"), Value = ConstDef.GPS_OLF_TYPE_UPGRADE_MAPFILE.ToString() });
             }
         }
 
@@ -129,7 +130,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
             var ext = Path.GetExtension(path);
             if (filename.ToLower().StartsWith("aimodule") && ext.ToLower() == ".crc")
             {
-                SelectModel = LstModeuls.Find(x => x.Value == 200.ToString());
+                SelectModel = LstModeuls.Find(x => x.Value == ConstDef.GPS_OLF_TYPE_UPGRADE_AIMODULE.ToString());
                 // Splitting on '_' gives these results: "AIModule_A_V1_0.crc" becomes "V1_0",
                 // "aimodule_a_v2.crc" becomes "v2", and "aimodule_v3.crc" becomes "v3". Any other
                 // part count leaves VersionNum unchanged.
@@ -150,7 +151,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
             }
             else if (filename.ToLower().StartsWith("dvr-") && ext.ToLower() == ".crc")
             {
-                SelectModel = LstModeuls.Find(x => x.Value == 2.ToString());
+                SelectModel = LstModeuls.Find(x => x.Value == ConstDef.GPS_OLF_TYPE_UPGRADE.ToString());
                 var arr = filename.Split('-');
                 if (arr.Length > 1)
                 {
@@ -162,11 +163,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
             }
             else if (ext.ToLower() == ".apk")
             {
-                SelectModel = LstModeuls.Find(x => x.Value == 7.ToString());
+                SelectModel = LstModeuls.Find(x => x.Value == ConstDef.GPS_OLF_TYPE_UPGRADE_APK.ToString());
             }
             else if (ext.ToLower() == ".bin")
             {
-                SelectModel = LstModeuls.Find(x => x.Value == 4.ToString());
+                SelectModel = LstModeuls.Find(x => x.Value == ConstDef.GPS_OLF_TYPE_UPGRADE_SCM.ToString());
                 var arr = filename.Split('-');
                 if (arr.Length > 1)
                 {

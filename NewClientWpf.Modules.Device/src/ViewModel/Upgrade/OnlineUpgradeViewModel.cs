@@ -8,6 +8,7 @@ using System.Windows.Input;
 using NewClientWpf.Apis;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.JsonModel;
@@ -226,11 +227,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
         {
             UpgradeModuleDataSource = new List<KeyValue>
             {
-                new KeyValue {Name = ResourceHelper.FindKey("OnlineUpgradeMainModule"), Value = 2.ToString()},
-                new KeyValue {Name = ResourceHelper.FindKey("OnlineUpgradeMCUModule"), Value = 4.ToString()},
-                new KeyValue {Name = "APK", Value = 7.ToString()},
-                new KeyValue {Name = ResourceHelper.FindKey("OnlineUpgradeAnroid"), Value = 8.ToString()},
-                new KeyValue {Name = ResourceHelper.FindKey("OnlineUpgradeAIModul"), Value = 200.ToString()},
+                new KeyValue {Name = ResourceHelper.FindKey("OnlineUpgradeMainModule"), Value = ConstDef.GPS_OLF_TYPE_UPGRADE.ToString()},
+                new KeyValue {Name = ResourceHelper.FindKey("OnlineUpgradeMCUModule"), Value = ConstDef.GPS_OLF_TYPE_UPGRADE_SCM.ToString()},
+                new KeyValue {Name = "APK", Value = ConstDef.GPS_OLF_TYPE_UPGRADE_APK.ToString()},
+                new KeyValue {Name = ResourceHelper.FindKey("OnlineUpgradeAnroid"), Value = ConstDef.GPS_OLF_TYPE_UPGRADE_ANDROID_SYSTEM.ToString()},
+                new KeyValue {Name = ResourceHelper.FindKey("OnlineUpgradeAIModul"), Value = ConstDef.GPS_OLF_TYPE_UPGRADE_AIMODULE.ToString()},
             };
             // Defaults to the main module until CheckModule or the user picks another one.
             SelectModel = UpgradeModuleDataSource[0];
@@ -252,27 +253,27 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
             // unchanged.
             if (name.ToLower().StartsWith("aimodule") && ext.ToLower() == ".crc")
             {
-                SelectModel = UpgradeModuleDataSource.Find(x => x.Value == 200.ToString());
+                SelectModel = UpgradeModuleDataSource.Find(x => x.Value == ConstDef.GPS_OLF_TYPE_UPGRADE_AIMODULE.ToString());
                 return;
             }
             if (name.ToLower().StartsWith("dvr-") && ext.ToLower() == ".crc")
             {
-                SelectModel = UpgradeModuleDataSource.Find(x => x.Value == 2.ToString());
+                SelectModel = UpgradeModuleDataSource.Find(x => x.Value == ConstDef.GPS_OLF_TYPE_UPGRADE.ToString());
                 return;
             }
             if (ext.ToLower() == ".apk")
             {
-                SelectModel = UpgradeModuleDataSource.Find(x => x.Value == 7.ToString());
+                SelectModel = UpgradeModuleDataSource.Find(x => x.Value == ConstDef.GPS_OLF_TYPE_UPGRADE_APK.ToString());
                 return;
             }
             if (ext.ToLower() == ".zip")
             {
-                SelectModel = UpgradeModuleDataSource.Find(x => x.Value == 8.ToString());
+                SelectModel = UpgradeModuleDataSource.Find(x => x.Value == ConstDef.GPS_OLF_TYPE_UPGRADE_ANDROID_SYSTEM.ToString());
                 return;
             }
             if (ext.ToLower() == ".bin")
             {
-                SelectModel = UpgradeModuleDataSource.Find(x => x.Value == 4.ToString());
+                SelectModel = UpgradeModuleDataSource.Find(x => x.Value == ConstDef.GPS_OLF_TYPE_UPGRADE_SCM.ToString());
                 return;
             }
         }

@@ -5,6 +5,7 @@ using static NewClientWpf.Apis.NetApi;
 using NewClientWpf.Controls;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Modules.Device.Model.OfflineUpgrade;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Util;
@@ -133,11 +134,11 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
             this.upgradeType = file.FileType;
             // FileType 2 fills only the main-board filter and 200 fills only the AI filter. Any
             // other type leaves both empty.
-            if (file.FileType == 2)
+            if (file.FileType == ConstDef.GPS_OLF_TYPE_UPGRADE)
             {
                 MainModuleVersion = file.VersionNum;
             }
-            else if (file.FileType == 200)
+            else if (file.FileType == ConstDef.GPS_OLF_TYPE_UPGRADE_AIMODULE)
             {
                 AIModuleVersion = file.VersionNum;
             }

@@ -709,35 +709,35 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                         file.VersionNum = content[1].Replace("\0", "");
                         file.UploadTime = fileInfo.dtUploaded.ToDt().GetLongStr();
                         string type = string.Empty;
-                        if (fileInfo.FileInfo.nFileType == 8)
+                        if (fileInfo.FileInfo.nFileType == ConstDef.GPS_OLF_TYPE_UPGRADE_ANDROID_SYSTEM)
                         {
                             type = ResourceHelper.FindKey("OnlineUpgradeAnroid");
                         }
-                        else if (fileInfo.FileInfo.nFileType == 7)
+                        else if (fileInfo.FileInfo.nFileType == ConstDef.GPS_OLF_TYPE_UPGRADE_APK)
                         {
                             type = "APK";
                         }
-                        else if (fileInfo.FileInfo.nFileType == 2)
+                        else if (fileInfo.FileInfo.nFileType == ConstDef.GPS_OLF_TYPE_UPGRADE)
                         {
                             type = ResourceHelper.FindKey("OnlineUpgradeMainModule");
                         }
-                        else if (fileInfo.FileInfo.nFileType == 4)
+                        else if (fileInfo.FileInfo.nFileType == ConstDef.GPS_OLF_TYPE_UPGRADE_SCM)
                         {
                             type = ResourceHelper.FindKey("OnlineUpgradeMCUModule");
                         }
                         //$add 8210910 地图文件显示为 地图
-                        else if (fileInfo.FileInfo.nFileType == 10)
+                        else if (fileInfo.FileInfo.nFileType == ConstDef.GPS_OLF_TYPE_UPGRADE_MAPFILE)
                         {
                             type = ResourceHelper.FindKey("OnlineUpgradeMapFile");
                         }
                         //$add 8212845 AI模块显示为 AI模块
-                        else if (fileInfo.FileInfo.nFileType == 200)
+                        else if (fileInfo.FileInfo.nFileType == ConstDef.GPS_OLF_TYPE_UPGRADE_AIMODULE)
                         {
                             type = ResourceHelper.FindKey("OnlineUpgradeAIModul");
                         }
                         file.UpgradeType = type;
                         //$add 8212845改文件格式不要显示在列表
-                        if(file.FileType!=3)
+                        if(file.FileType!=ConstDef.GPS_OLF_TYPE_DEV_CONF)
                         files.Add(file);
                     }
                 });

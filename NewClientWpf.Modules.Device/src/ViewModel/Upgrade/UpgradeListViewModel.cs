@@ -837,14 +837,14 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                     }
                     else if (IsUpgrading)
                     {
-                        if (task.iTaskStatus == 1)
+                        if (task.iTaskStatus == ConstDef.GPS_DEV_FILE_TASK_STATUS_ING)
                         {
                             UpgradeTasks.Add(task);
                         }
                     }
                     else if (IsUpgradeComplete)
                     {
-                        if (task.iTaskStatus == 2)
+                        if (task.iTaskStatus == ConstDef.GPS_DEV_FILE_TASK_STATUS_SUCCESS)
                         {
                             UpgradeTasks.Add(task);
                         }
@@ -852,7 +852,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                     else if (IsUpgradeFailed)
                     {
                         // "Failed" means any status other than 0, 1 or 2.
-                        if (task.iTaskStatus != 0 && task.iTaskStatus != 2 && task.iTaskStatus != 1)
+                        if (task.iTaskStatus != ConstDef.GPS_DEV_FILE_TASK_STATUS_CREATE && task.iTaskStatus != ConstDef.GPS_DEV_FILE_TASK_STATUS_SUCCESS && task.iTaskStatus != ConstDef.GPS_DEV_FILE_TASK_STATUS_ING)
                         {
                             UpgradeTasks.Add(task);
                         }
@@ -861,7 +861,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                     {
                         // "Not completed" means every status except 2, including 0, upgrading and
                         // failed.
-                        if (task.iTaskStatus != 2)
+                        if (task.iTaskStatus != ConstDef.GPS_DEV_FILE_TASK_STATUS_SUCCESS)
                         {
                             UpgradeTasks.Add(task);
                         }
@@ -1004,8 +1004,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
 
                     // Only status 0 or 1 counts as unfinished. Every other status, including
                     // failures, counts as finished, and OnSelectAll will not check those tasks.
-                    task.IsFinished = t.TaskStatus == 0 ||
-                                      t.TaskStatus == 1
+                    task.IsFinished = t.TaskStatus == ConstDef.GPS_DEV_FILE_TASK_STATUS_CREATE ||
+                                      t.TaskStatus == ConstDef.GPS_DEV_FILE_TASK_STATUS_ING
                         ? false
                         : true;
 
@@ -1027,14 +1027,14 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
                     if (TaskCount > 0)
                     {
                         int TaskCompleteCount = UpgradeTasks.ToList().FindAll(
-                            x => x.iTaskStatus == 2).Count;
+                            x => x.iTaskStatus == ConstDef.GPS_DEV_FILE_TASK_STATUS_SUCCESS).Count;
                         int TaskUpgradingCount = UpgradeTasks.ToList().FindAll(
-                            x => x.iTaskStatus == 1).Count;
+                            x => x.iTaskStatus == ConstDef.GPS_DEV_FILE_TASK_STATUS_ING).Count;
                         // "Not complete" is every status except 2, so it includes upgrading tasks.
                         // Complete plus not complete always equals TaskCount, and upgrading is a
                         // subset of not complete.
                         int TaskNotCompleteCount = UpgradeTasks.ToList()
-                            .FindAll(x => x.iTaskStatus != 2).Count;
+                            .FindAll(x => x.iTaskStatus != ConstDef.GPS_DEV_FILE_TASK_STATUS_SUCCESS).Count;
                         TaskComplete = string.Format(@"{0} ({1}%)", TaskCompleteCount,
                             TaskCompleteCount * 100 / TaskCount);
                         TaskUpgrading = string.Format(@"{0} ({1}%)", TaskUpgradingCount,

@@ -768,9 +768,9 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // FUNMsgCB makes the same choice again from CurrFenceOptType when it schedules the
             // task.
             if (type == FenceOptType.OverWrite) //覆盖终端
-                pFileInfo.nFileType = 30;
+                pFileInfo.nFileType = ConstDef.GPS_OFL_TYPE_FENCE_JSON_CONF;
             else
-                pFileInfo.nFileType = 31; //其它增删
+                pFileInfo.nFileType = ConstDef.GPS_OFL_TYPE_FENCE_JSON_MODIFY_CONF; //其它增删
             pFileInfo.szMd5 = new byte[40];
             pFileInfo.szParam = new byte[116];
             // szParam carries "name,time", which is 19 + 1 + 14 = 34 bytes inside the 116-byte
@@ -915,9 +915,9 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     // in ProcessSendFence: 30 for overwrite (opt type 3), 31 for add, edit and
                     // delete.
                     if (CurrFenceOptType == FenceOptType.OverWrite)
-                        BatchSetTask(lsGpsDev.ToArray(), (uint)lsSelectDev.Count(), nFileID, 30);
+                        BatchSetTask(lsGpsDev.ToArray(), (uint)lsSelectDev.Count(), nFileID, ConstDef.GPS_OFL_TYPE_FENCE_JSON_CONF);
                     else
-                        BatchSetTask(lsGpsDev.ToArray(), (uint)lsSelectDev.Count(), nFileID, 31);
+                        BatchSetTask(lsGpsDev.ToArray(), (uint)lsSelectDev.Count(), nFileID, ConstDef.GPS_OFL_TYPE_FENCE_JSON_MODIFY_CONF);
 
 
 

@@ -396,7 +396,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             // once.
             ParamSetHelper.Instance.OnGetParam-= OnGetPar;
             ParamSetHelper.Instance.OnGetParam+= OnGetPar;
-            ParamSetHelper.Instance.GetAiParameter(devId, 104);
+            ParamSetHelper.Instance.GetAiParameter(devId, ConstDef.GPS_OFL_TYPE_FENCE_JSON);
         }
 
         private void OnGetPar(bool isSueeess, string par)

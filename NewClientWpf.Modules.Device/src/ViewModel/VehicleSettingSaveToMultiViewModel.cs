@@ -1,4 +1,5 @@
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Service;
@@ -242,7 +243,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 szFileName = new byte[64],
                 szParam = new byte[116],
                 szMd5 = new byte[40],
-                nFileType = 3
+                nFileType = ConstDef.GPS_OLF_TYPE_DEV_CONF
             };
             string strFileName = Path.GetFileName(cfgFilePath);
             if (string.IsNullOrEmpty(strFileName))

@@ -243,8 +243,7 @@ namespace NewClientWpf.Modules.Manage
         private string GetLang()
         {
             // Falls back to "en" when CONFIG/LANG is not set.
-            string dwLang = _appSettingService.GetAppSetting("CONFIG", "LANG", "en");
-            return dwLang;
+            return _appSettingService.GetAppSetting("CONFIG", "LANG", "en");
         }
         
 

@@ -71,10 +71,10 @@ namespace NewClientWpf.Modules.Manage
 
         private void DeactivateViews()
         {
-            object deviceListView = RegionHelper.GetView(_regionManager, "MaxMainRegion", "ManageView");
-            if (deviceListView != null)
+            object view = RegionHelper.GetView(_regionManager, "MaxMainRegion", "ManageView");
+            if (view != null)
             {
-                _regionManager.Regions["MaxMainRegion"].Deactivate(deviceListView);
+                _regionManager.Regions["MaxMainRegion"].Deactivate(view);
             }
 
         }

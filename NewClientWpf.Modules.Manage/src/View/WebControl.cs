@@ -19,9 +19,9 @@ namespace NewClientWpf.Modules.Manage.View
         /// <summary>
         /// Passing true hides the button.
         /// </summary>
-        public  void SetBtnHide(bool visible)
+        public  void SetBtnHide(bool hide)
         {
-            DispatcherHelper.CheckBeginInvokeOnUI(() => btnBack.Visible = !visible);
+            DispatcherHelper.CheckBeginInvokeOnUI(() => btnBack.Visible = !hide);
         }
 
         private void WebControl_SizeChanged(object sender, EventArgs e)

@@ -16,7 +16,7 @@ namespace NewClientWpf.Modules.Manage.View
     public partial class ManageView : UserControl
     {
         [Import]
-        private CefWebBrowserManager _cefWebBrowserManager = null as CefWebBrowserManager;
+        private CefWebBrowserManager _cefWebBrowserManager = null;
 
         [Import]
         public ManageViewModel Vm

@@ -34,7 +34,7 @@ namespace NewClientWpf.Modules.Manage.View
         /// <summary>
         /// Counts Loaded events; only the second one opens WebUrl, and later ones do nothing.
         /// </summary>
-        private int isFirstLoad = 1;
+        private int loadedCount = 1;
         public ManageView()
         {
             InitializeComponent();
@@ -58,12 +58,12 @@ namespace NewClientWpf.Modules.Manage.View
         private void ManageView_Loaded(object sender, RoutedEventArgs e)
         {
             
-            if (isFirstLoad==2)
+            if (loadedCount==2)
             {
                 OnOpenUrl?.Invoke();
                 OpenUrl(WebUrl, true);
             }
-            isFirstLoad++;
+            loadedCount++;
         }
         void SetBtnVisual(string url)
         {

@@ -110,7 +110,7 @@ namespace NewClientWpf.Modules.Map.View
         {
            
             PositionManager.Instance.Initialize(this.map.GetMapHandle());
-            AppHelper.Instance.MapMainWindowHandle = ((System.Windows.Forms.Control)this.map).Handle.ToInt32();
+            AppHelper.Instance.MapMainWindowHandle = this.map.Handle.ToInt32();
 
             CommonHelper.LogDebug("hide map tool menus");
             // A fixed set of built-in menu items is hidden first. OnControlMapToolBar then shows

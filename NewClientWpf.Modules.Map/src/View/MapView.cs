@@ -449,11 +449,11 @@ namespace NewClientWpf.Modules.Map.View
 
         private void OnControlMapToolBar(bool showToolBar)
         {
-            bool  supportPoint = IsSupport("6142", "monitor.marker.add.point");
-            bool supportCircle = IsSupport("6142", "monitor.marker.add.circle");
-            bool  supportRectangle = IsSupport("6142", "monitor.marker.add.rectangle");
-            bool supportPolygon= IsSupport("6142", "monitor.marker.add.polygon");
-            bool supportLine = IsSupport("6142", "monitor.marker.add.line");
+            bool  supportPoint = IsSupport(PermissionCode.AddFence, "monitor.marker.add.point");
+            bool supportCircle = IsSupport(PermissionCode.AddFence, "monitor.marker.add.circle");
+            bool  supportRectangle = IsSupport(PermissionCode.AddFence, "monitor.marker.add.rectangle");
+            bool supportPolygon= IsSupport(PermissionCode.AddFence, "monitor.marker.add.polygon");
+            bool supportLine = IsSupport(PermissionCode.AddFence, "monitor.marker.add.line");
             bool supportCenter = IsSupport("monitor.mapTool.center");
 
             bool supportSearch = IsSupport("monitor.mapTool.vehiSearch");

@@ -64,7 +64,7 @@ namespace NewClientWpf.Modules.Map
                     // region before it joins the side bar.
                     _regionManager.Regions["MainContentRegion"].Remove(videoView);
                     _regionManager.Regions["RightSideBarRegion"].Add(videoView, "VideoView");
-                    _eventAggregator.GetEvent<RefreshVideoLayoutEvent>().Publish(1);
+                    _eventAggregator.GetEvent<RefreshVideoLayoutEvent>().Publish((int)ViewLocationEnum.FullScreen);
                 }
             }
 
@@ -209,7 +209,7 @@ namespace NewClientWpf.Modules.Map
                         videoView = RegionHelper.GetView("VideoView");
                     }
                     _regionManager.Regions["RightSideBarRegion"].Add(videoView, "VideoView");
-                    _eventAggregator.GetEvent<RefreshVideoLayoutEvent>().Publish(1);
+                    _eventAggregator.GetEvent<RefreshVideoLayoutEvent>().Publish((int)ViewLocationEnum.FullScreen);
                 }
             }
         }

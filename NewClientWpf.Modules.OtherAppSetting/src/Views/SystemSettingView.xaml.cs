@@ -1,3 +1,4 @@
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Service;
 using NewClientWpf.Modules.OtherAppSetting.ViewModels;
 using NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting;
@@ -25,9 +26,9 @@ namespace NewClientWpf.Modules.OtherAppSetting.Views
         {
             // Order decides the fallback selection: alarm link, alarm shield, system, record.
             var tmp = new List<RadioButton>();
-            alarmLink.Visibility = UserPrivilegeManager.Instance.HasPermission("661", "config.alarmLink") ? Visibility.Visible : Visibility.Collapsed;
+            alarmLink.Visibility = UserPrivilegeManager.Instance.HasPermission(PermissionCode.AlarmLink, "config.alarmLink") ? Visibility.Visible : Visibility.Collapsed;
             tmp.Add(alarmLink);
-            alarmShield.Visibility = UserPrivilegeManager.Instance.HasPermission("662", "config.alarmShield") ? Visibility.Visible : Visibility.Collapsed;
+            alarmShield.Visibility = UserPrivilegeManager.Instance.HasPermission(PermissionCode.AlarmShield, "config.alarmShield") ? Visibility.Visible : Visibility.Collapsed;
             tmp.Add(alarmShield);
             // A group header and its host hide only when both of its options are denied.
             if (alarmLink.Visibility == Visibility.Collapsed && alarmShield.Visibility == Visibility.Collapsed)
@@ -35,9 +36,9 @@ namespace NewClientWpf.Modules.OtherAppSetting.Views
                 alarmTxt.Visibility = Visibility.Collapsed;
                 alarmHost.Visibility = Visibility.Collapsed;
             }
-            sysSetting.Visibility = UserPrivilegeManager.Instance.HasPermission("663", "config.sysConfig") ? Visibility.Visible : Visibility.Collapsed;
+            sysSetting.Visibility = UserPrivilegeManager.Instance.HasPermission(PermissionCode.SysParamSet, "config.sysConfig") ? Visibility.Visible : Visibility.Collapsed;
             tmp.Add(sysSetting); 
-            recordSetting.Visibility = UserPrivilegeManager.Instance.HasPermission("664", "config.recordConfig") ? Visibility.Visible : Visibility.Collapsed;
+            recordSetting.Visibility = UserPrivilegeManager.Instance.HasPermission(PermissionCode.RecordSet, "config.recordConfig") ? Visibility.Visible : Visibility.Collapsed;
             tmp.Add(recordSetting);
             if (sysSetting.Visibility == Visibility.Collapsed && recordSetting.Visibility == Visibility.Collapsed)
             {

@@ -94,7 +94,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 InitialDirectory = "c:\\",
                 FilterIndex = 1,
                 RestoreDirectory = true,
-                Filter = (string) ResourceHelper.FindKey("PngFileSelectFilter")
+                Filter = ResourceHelper.FindKey("PngFileSelectFilter")
             };
 
             if (ofDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -111,7 +111,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 InitialDirectory = "c:\\",
                 FilterIndex = 1,
                 RestoreDirectory = true,
-                Filter = (string) ResourceHelper.FindKey("PngFileSelectFilter")
+                Filter = ResourceHelper.FindKey("PngFileSelectFilter")
             };
 
             if (ofDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -142,7 +142,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 }
                 else
                 {
-                    _eventAggregator.GetEvent<ShowTipEvent>().Publish(new TipWindowViewModel(){Message = (string)ResourceHelper.FindKey("InvalidPngSizeTip"),ShowConfirm = true});
+                    _eventAggregator.GetEvent<ShowTipEvent>().Publish(new TipWindowViewModel(){Message = ResourceHelper.FindKey("InvalidPngSizeTip"),ShowConfirm = true});
                 }
             }
         }
@@ -165,8 +165,8 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
         {
             LogoLocationDataSource = new List<KeyValueModel>()
             {
-                new KeyValueModel(){Name = (string)ResourceHelper.FindKey("ClientLogoLeftHeader"),Value = ((int)LogoLocationEnum.Left).ToString()},
-                new KeyValueModel(){Name = (string)ResourceHelper.FindKey("ClientLogoRightHeader"),Value = ((int)LogoLocationEnum.Right).ToString()}
+                new KeyValueModel(){Name = ResourceHelper.FindKey("ClientLogoLeftHeader"),Value = ((int)LogoLocationEnum.Left).ToString()},
+                new KeyValueModel(){Name = ResourceHelper.FindKey("ClientLogoRightHeader"),Value = ((int)LogoLocationEnum.Right).ToString()}
             };
         }
 
@@ -175,7 +175,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
         {
             // Starts as the success text; the catch swaps in the failure text, and the tip is
             // shown in either case.
-            var messageTip = (string) ResourceHelper.FindKey("SaveSuccess");
+            var messageTip = ResourceHelper.FindKey("SaveSuccess");
             try
             {
                 var configFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "app.ini");

@@ -55,14 +55,14 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
             var mC = pMsg.IntPtrToStruct<GPSMCMsg_S>();
             if (mC.nResult == 0)
             {
-                _userLogService.WriteLog((int)UserLogTypeEnum.Edit, (int)LogChildType.ModifyPwd, string.Empty, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, (string)ResourceHelper.FindKey("ModifyPwdHeader") ?? "", _appGlobalData.PcLoginUsrName, null);
+                _userLogService.WriteLog((int)UserLogTypeEnum.Edit, (int)LogChildType.ModifyPwd, string.Empty, _appGlobalData.LocalAddr, _appGlobalData.MacAddr, ResourceHelper.FindKey("ModifyPwdHeader") ?? "", _appGlobalData.PcLoginUsrName, null);
                 // Both buttons publish SwitchUserEvent, so after a successful change the user must
                 // sign in again with the new password.
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
                 {
                     Vm = new SimplePopupDialogViewModel(){ 
-                        Title = (string)ResourceHelper.FindKey("UserInfoTipTitle"),
-                        Message = (string)ResourceHelper.FindKey("ChangePwdTip"),
+                        Title = ResourceHelper.FindKey("UserInfoTipTitle"),
+                        Message = ResourceHelper.FindKey("ChangePwdTip"),
                         NeedRestart = true,
                        CancelCommand = new DelegateCommand(()=>
                         {
@@ -79,7 +79,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
             else
             {
                 // ErrorMsg is bound to the view, so it is set on the UI thread.
-                DispatcherHelper.CheckBeginInvokeOnUI(()=>ErrorMsg = (string)ResourceHelper.FindKey("ModifyPwdFailed"));
+                DispatcherHelper.CheckBeginInvokeOnUI(()=>ErrorMsg = ResourceHelper.FindKey("ModifyPwdFailed"));
             }
 
             // The handle is released and zeroed on the UI thread after either outcome, so it is
@@ -106,13 +106,13 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
             // rejected without a network call.
             if (!CurrentData.OldPwd.Equals(UserHelper.Instance.CurrentUsrPwd))
             {
-                ErrorMsg = (string) ResourceHelper.FindKey("PwdError");
+                ErrorMsg = ResourceHelper.FindKey("PwdError");
                 return;
             }
 
             if (!CurrentData.NewPwd.Equals(CurrentData.ConfirmPwd))
             {
-                ErrorMsg = (string) ResourceHelper.FindKey("InconsistencyPassword");
+                ErrorMsg = ResourceHelper.FindKey("InconsistencyPassword");
                 return;
             }
 
@@ -122,7 +122,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
             var result = _networkService.ChangeUsrPwd(CurrentData.OldPwd, CurrentData.NewPwd, this.GetHandle(), funmcMsgCb, ref _lpHandle);
             if (result!=(int)TcpManageStatusCodeEnum.Success)
             {
-                ErrorMsg = (string) ResourceHelper.FindKey("ModifyPwdFailed");
+                ErrorMsg = ResourceHelper.FindKey("ModifyPwdFailed");
             }
         }
     }

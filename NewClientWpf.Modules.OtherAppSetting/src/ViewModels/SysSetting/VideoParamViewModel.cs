@@ -262,7 +262,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
 			{
 				_eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
 				{
-					WindowType = (int)WindowType.SimplePopupDialog,
+					WindowType = WindowType.SimplePopupDialog,
 					Vm = new SimplePopupDialogViewModel
 					{
 						Title = ResourceHelper.FindKey("MessageTitle"),
@@ -306,7 +306,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
 				ServiceLocator.Current.GetInstance<IEventAggregator>()
 				.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
 				{
-					WindowType = (int)WindowType.SimplePopupDialog,
+					WindowType = WindowType.SimplePopupDialog,
 					Vm = new SimplePopupDialogViewModel
 					{
 						Title = ResourceHelper.FindKey("VideoSysTip"),

@@ -12,6 +12,7 @@ using Prism.Commands;
 using Prism.Events;
 
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.PubStubEvents;
@@ -35,7 +36,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
         public SysParamViewModel()
         {
             BlockName = ResourceHelper.FindKey("SysParamHeader");
-            BlockType = 1;
+            BlockType = SysSettingBlockType.Sys;
             // These values are shown until OnLoaded replaces them with the stored settings.
             CurrentData = new SysParamModel()
             {

@@ -354,7 +354,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
             {
                 this._eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                 {
-                    WindowType = 3,
+                    WindowType = PopupWindowType.Error,
                     Vm = new SimplePopupDialogViewModel
                     {
                         Title = ResourceHelper.FindKey("MessageTitle"),

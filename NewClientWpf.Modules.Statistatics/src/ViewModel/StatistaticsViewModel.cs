@@ -306,7 +306,7 @@ namespace NewClientWpf.Modules.Statistatics.ViewModel
         {
             // Type 1 carries a JSON chunk; types 2 and 3 both end the download and free the handle
             // for the next tick.
-            if (1 == nType)
+            if ((int)NetApi.NETCLIENT_DownStatus.NETCLIENT_DOWN_STATUS_DATA == nType)
             {
                 using (var ms = new MemoryStream(pData.GetBytes(nDataLen)))
                 {
@@ -354,11 +354,11 @@ namespace NewClientWpf.Modules.Statistatics.ViewModel
                     }
                 }
             }
-            else if (2 == nType)
+            else if ((int)NetApi.NETCLIENT_DownStatus.NETCLIENT_DOWN_STATUS_FAILED == nType)
             {
                 ReleaseDownGpsJsonInfo();
             }
-            else if (3 == nType)
+            else if ((int)NetApi.NETCLIENT_DownStatus.NETCLIENT_DOWN_STATUS_OVER == nType)
             {
                 ReleaseDownGpsJsonInfo();
             }

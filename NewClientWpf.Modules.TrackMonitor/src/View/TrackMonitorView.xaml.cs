@@ -84,23 +84,23 @@ namespace NewClientWpf.Modules.TrackMonitor.View
                 var level = _currentLevel;
                 switch (_currentLevel)
                 {
-                    case 5 * 60:
+                    case Level_1:
                         // The smallest level stays put, so enlarging never goes below 5 min.
                         level = Level_1;
                         break;
-                    case 10 * 60:
+                    case Level_2:
                         level = Level_1;
                         break;
-                    case 30 * 60:
+                    case Level_3:
                         level = Level_2;
                         break;
-                    case 60 * 60:
+                    case Level_4:
                         level = Level_3;
                         break;
-                    case 2 * 60 * 60:
+                    case Level_5:
                         level = Level_4;
                         break;
-                    case 3 * 60 * 60:
+                    case Level_6:
                         level = Level_5;
                         break;
                 }
@@ -114,22 +114,22 @@ namespace NewClientWpf.Modules.TrackMonitor.View
                 var level = _currentLevel;
                 switch (_currentLevel)
                 {
-                    case 5 * 60:
+                    case Level_1:
                         level = Level_2;
                         break;
-                    case 10 * 60:
+                    case Level_2:
                         level = Level_3;
                         break;
-                    case 30 * 60:
+                    case Level_3:
                         level = Level_4;
                         break;
-                    case 60 * 60:
+                    case Level_4:
                         level = Level_5;
                         break;
-                    case 2 * 60 * 60:
+                    case Level_5:
                         level = Level_6;
                         break;
-                    case 3 * 60 * 60:
+                    case Level_6:
                         // The largest level stays put, so shrinking never goes above 3 h.
                         level = Level_6;
                         break;
@@ -219,7 +219,7 @@ namespace NewClientWpf.Modules.TrackMonitor.View
         #region RefreshChart Axis
 
         private void RefreshChartAxis(DateTime startTime, DateTime endTime, List<TrackModel> points,
-            int level = 60*60)
+            int level = Level.Default)
         {
             //  x axis
             myLineChart.Xmin = (startTime - new DateTime(1970, 1, 1)).TotalSeconds;

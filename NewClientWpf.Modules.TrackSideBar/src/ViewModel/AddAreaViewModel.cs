@@ -491,7 +491,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
 
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
                     {
-                        WindowType = (int) PopupWindowType.SimpleType,
+                        WindowType = PopupWindowType.SimpleType,
                         Vm = new SimplePopupDialogViewModel()
                         {
                             Title = ResourceHelper.FindKey("MessageTitle"),

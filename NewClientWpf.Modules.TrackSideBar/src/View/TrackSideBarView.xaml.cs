@@ -67,8 +67,7 @@ namespace NewClientWpf.Modules.TrackSideBar.View
             // marshalled to the dispatcher.
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
-                bool is6142 = UserPrivilegeManager.Instance.HasPermission("6142", "monitor.marker.add.line");
-                if (is6142)
+                if (UserPrivilegeManager.Instance.HasPermission("6142", "monitor.marker.add.line"))
                 {
                     addLineMarker.Visibility = Visibility.Visible;
                 }
@@ -81,8 +80,7 @@ namespace NewClientWpf.Modules.TrackSideBar.View
 
 
                 //导出轨迹
-                bool is631 = UserPrivilegeManager.Instance.HasPermission("631", "track.exportTrack");
-                if (is631)
+                if (UserPrivilegeManager.Instance.HasPermission("631", "track.exportTrack"))
                 {
                     exportTrack.Visibility = Visibility.Visible;
                 }

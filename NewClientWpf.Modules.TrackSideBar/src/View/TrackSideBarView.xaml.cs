@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using log4net;
 using Microsoft.Win32;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Modules.TrackSideBar.ViewModel;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
@@ -67,7 +68,7 @@ namespace NewClientWpf.Modules.TrackSideBar.View
             // marshalled to the dispatcher.
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
-                if (UserPrivilegeManager.Instance.HasPermission("6142", "monitor.marker.add.line"))
+                if (UserPrivilegeManager.Instance.HasPermission(PermissionCode.AddFence, "monitor.marker.add.line"))
                 {
                     addLineMarker.Visibility = Visibility.Visible;
                 }
@@ -80,7 +81,7 @@ namespace NewClientWpf.Modules.TrackSideBar.View
 
 
                 //导出轨迹
-                if (UserPrivilegeManager.Instance.HasPermission("631", "track.exportTrack"))
+                if (UserPrivilegeManager.Instance.HasPermission(PermissionCode.Track, "track.exportTrack"))
                 {
                     exportTrack.Visibility = Visibility.Visible;
                 }

@@ -957,7 +957,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
             // Fuel is in hundredths, so 4250 becomes 42.5. HDOP below uses the same scale: 120
             // becomes 1.2.
             model.Fuel = data.Gps.uiYouLiang / 100.0;
-            ((AddrDetailBaseModel)model).Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") : model.Latitude + "," + model.Longitude;
+            model.Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") : model.Latitude + "," + model.Longitude;
             model.Spd = CommonHelper.GetSpeedWithUnitAndDirection(data.Gps.uiSpeed, speedUnit, data.Gps.uiHangXiang);
             // The first figure is the distance accumulated in this search (nLichengCount); the
             // second is the device's own odometer.
@@ -1444,7 +1444,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                 DevIdno = CurrentData.DevId,
                 Date = DateTimeHelper.GetDateStr(CurrentData.SelectDate)
             };
-            ((RequestBaseModel)request).Crc32 = NewClientWpf.Util.Crc32Helper.Instance.GetCRC32Str(System.Guid.NewGuid().ToString());
+            request.Crc32 = NewClientWpf.Util.Crc32Helper.Instance.GetCRC32Str(System.Guid.NewGuid().ToString());
             _jt808NetService.WebSocketRequest(request, (str) =>
             {
                 int speedUnit = AppHelper.Instance.GetSpeedUnit();
@@ -1600,7 +1600,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                     IsCompress = isCompress ? 1 : 0,
                     TimeInterval = CurrentData.ParkTime
                 };
-                ((RequestBaseModel)request).Crc32 = NewClientWpf.Util.Crc32Helper.Instance.GetCRC32Str(System.Guid.NewGuid().ToString());
+                request.Crc32 = NewClientWpf.Util.Crc32Helper.Instance.GetCRC32Str(System.Guid.NewGuid().ToString());
                 _jt808NetService.WebSocketRequest(request, (str) =>
                 {
                     // The timer is stopped before the reply is parsed, so a long parse of a large
@@ -1895,11 +1895,11 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                         var jtStatus = VehicleStatusHelper.GetJtVehicleStatusFromTraceModel(traceModel, device, isParking, model.ParkingTime, speedUnit, isMileageValid);
                         //依据报警信息设置车辆状态
                         model.VehicleStatus = DeviceManager.Instance.GetTrackVehicleStatusIcon(isParking, model.AlarmInfo, model.ParkingTime, jtStatus.IsAccNormal, model.IsGpsValid);
-                        ((AddrDetailBaseModel)model).Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
+                        model.Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
                             string.Format("{0:f6},{1:f6}", traceModel.Loc.Lat, traceModel.Loc.Lng);
                         jtStatus.Longitude = model.LongitudeOrigin;
                         jtStatus.Latitude = model.LatitudeOrigin;
-                        jtStatus.Location = ((AddrDetailBaseModel)model).Location;
+                        jtStatus.Location = model.Location;
                         //处理OBD数据
                         var obdModel = _obdDataRecords.FindLast(r => r.ReportTime <= model.GpsTime);
                         if (obdModel != null)
@@ -1938,7 +1938,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                     }
                     else if (traceModel.IvmsStatus != null)
                     {
-                        ((AddrDetailBaseModel)model).Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
+                        model.Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
                             model.Latitude + "," + model.Longitude;
 
                         uint[] allStatusValues = new uint[]
@@ -1995,7 +1995,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                     }
                     else if (traceModel.TaxiStatus != null)
                     {
-                        ((AddrDetailBaseModel)model).Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
+                        model.Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
                             model.Latitude + "," + model.Longitude;
                         model.GnssSatelliteCount = traceModel.GnssSatelliteCount;
                         model.GnssHdop = traceModel.GnssHdop;
@@ -2018,7 +2018,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                     }
                     else if (traceModel.SerialNumber.IsNotNullAndEmpty())
                     {
-                        ((AddrDetailBaseModel)model).Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
+                        model.Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
                             string.Format("{0:f6},{1:f6}", traceModel.Loc.Lat, traceModel.Loc.Lng);
                         model.AlarmInfo = CommonHelper.GetLogisticsAlarmInfo(traceModel.OperType, traceModel.WarnType);
                         model.VehicleStatus = model.AlarmInfo.IsNotNullAndEmpty() ? 3 : 0;
@@ -2190,11 +2190,11 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                             var jtStatus = VehicleStatusHelper.GetJtVehicleStatusFromTraceModel(traceModel, device, isParking, model.ParkingTime, speedUnit, isMileageValid);
                             //依据报警信息设置车辆状态
                             model.VehicleStatus = DeviceManager.Instance.GetTrackVehicleStatusIcon(isParking, model.AlarmInfo, model.ParkingTime, jtStatus.IsAccNormal, model.IsGpsValid);
-                            ((AddrDetailBaseModel)model).Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
+                            model.Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
                                 string.Format("{0:f6},{1:f6}", traceModel.Loc.Lat, traceModel.Loc.Lng);
                             jtStatus.Longitude = model.LongitudeOrigin;
                             jtStatus.Latitude = model.LatitudeOrigin;
-                            jtStatus.Location = ((AddrDetailBaseModel)model).Location;
+                            jtStatus.Location = model.Location;
                             model.Status = VehicleStatusHelper.GetTrackMapVehicleStatus(jtStatus, device);
                             model.MonitorStatus = model.Status;
                             model.JtStatus = jtStatus;
@@ -2208,7 +2208,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                         }
                         else if (traceModel.IvmsStatus != null)
                         {
-                            ((AddrDetailBaseModel)model).Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
+                            model.Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
                                 model.Latitude + "," + model.Longitude;
 
                             uint[] allStatusValues = new uint[]
@@ -2247,7 +2247,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                         }
                         else if (traceModel.TaxiStatus != null)
                         {
-                            ((AddrDetailBaseModel)model).Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
+                            model.Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
                                 model.Latitude + "," + model.Longitude;
                             model.GnssSatelliteCount = traceModel.GnssSatelliteCount;
                             model.GnssHdop = traceModel.GnssHdop;
@@ -2262,7 +2262,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                         }
                         else if (traceModel.SerialNumber.IsNotNullAndEmpty())
                         {
-                            ((AddrDetailBaseModel)model).Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
+                            model.Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
                                 string.Format("{0:f6},{1:f6}", traceModel.Loc.Lat, traceModel.Loc.Lng);
                             model.AlarmInfo = CommonHelper.GetLogisticsAlarmInfo(traceModel.OperType, traceModel.WarnType);
                             model.VehicleStatus = model.AlarmInfo.IsNotNullAndEmpty() ? 3 : 0;
@@ -2463,7 +2463,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                         model.Id = device.nID;
                         model.VehicleIconIndex = device.VehicleIcon;
                         model.VehicleNo = device.DevName;
-                        ((AddrDetailBaseModel)model).Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
+                        model.Location = model.IsDriftGps ? ResourceHelper.FindKey("InValid") :
                                 model.Latitude + "," + model.Longitude;
 
                         model.GnssSatelliteCount = data.Satellite;
@@ -3355,11 +3355,11 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
             _jt808NetService.WebSocketRequest(request, (jsonData) =>
             {
                 var model = JsonHelper.DeserializeJsonToObject<GetAlarmResultListResultModel>(jsonData);
-                if (model == null || ((ResponseBaseModel)model).Crc32 != crc32)
+                if (model == null || model.Crc32 != crc32)
                 {
                     return;
                 }
-                if (((ResponseBaseModel)model).ErrorCode == 0 && model.TotalCount > 0)
+                if (model.ErrorCode == 0 && model.TotalCount > 0)
                 {
                     var alarms = new List<PeripheralAlarmModel>();
                     model.Datas?.ForEach(d =>

@@ -12,6 +12,7 @@ using static NewClientWpf.Apis.MediaNetLIB;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
+using NewClientWpf.Model.Enums;
 using NewClientWpf.Modules.Record.ViewModel;
 using NewClientWpf.Modules.Record.WinformCtl;
 using NewClientWpf.PubStubEvents;
@@ -256,7 +257,7 @@ namespace NewClientWpf.Modules.Record.View
         private void SetVoice(int num)
         {
             // CodeValue is num times 10, so SetVoice(5) sends 50.
-            DataObj obj = new DataObj() { Module = 3, Code = 15, CodeValue = num * 10 };
+            DataObj obj = new DataObj() { Module = (int)DataModule.RecordPlay, Code = (int)DataCode.VoiceFor, CodeValue = num * 10 };
             iEventAggregator.GetEvent<DataEvent>().Publish(obj);
         }
 

@@ -15,6 +15,7 @@ using System.Windows.Forms;
 using CommonServiceLocator;
 using NewClientWpf.Data;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Model.Enums;
@@ -829,7 +830,7 @@ namespace NewClientWpf.Modules.Record.WinformCtl
         private bool HasRightsViewPrivacyChannels(DeviceModel dev, int chIdx)
         {
             return !dev.PrivacyChannels.ChannelEnable(chIdx, false)
-                   || UserPrivilegeManager.Instance.HasPermission("151")
+                   || UserPrivilegeManager.Instance.HasPermission(PermissionCode.PrivacyChannel)
                    || UserPrivilegeManager.Instance.UsrLevel == 0;
         }
 

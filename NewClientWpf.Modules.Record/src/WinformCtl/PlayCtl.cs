@@ -1222,11 +1222,9 @@ namespace NewClientWpf.Modules.Record.WinformCtl
                     CommonHelper.FixGps(avFileGps.dbJingDu, avFileGps.dbWeiDu, ref avFileGps.dbJingDu, ref avFileGps.dbWeiDu);
                 }
 
-                var refreshEvt = iEventAggregator.GetEvent<RecordUpdateVehiclesEvent>();
-
                 // MoveDirection uses integer division by 100, so an angle of 9050 gives 90. The
                 // raw angle is read even when there is no valid fix.
-                refreshEvt.Publish(new UpdateVehicleJsonParam()
+                iEventAggregator.GetEvent<RecordUpdateVehiclesEvent>().Publish(new UpdateVehicleJsonParam()
                 {
                     DevName = CurrDeviceModel.DevName,
                     ChNum = CurrDeviceModel.ChannelNum,
@@ -1488,9 +1486,7 @@ namespace NewClientWpf.Modules.Record.WinformCtl
                 return;
             }
 
-            var delEvt = iEventAggregator.GetEvent<RecordDeleteVehicleEvent>();
-            var idNo = CurrDeviceModel.nID;
-            delEvt.Publish(idNo);
+            iEventAggregator.GetEvent<RecordDeleteVehicleEvent>().Publish(CurrDeviceModel.nID);
         }
         /// <summary>停止当前播放
         /// </summary>

@@ -517,8 +517,7 @@ namespace NewClientWpf.Modules.Record.ViewModel
 
                 dataEve.Code = (int)playDataEnum;
                 
-                var ea = this.iEventAggregator.GetEvent<NewClientWpf.PubStubEvents.DataEvent>();
-                ea.Publish(dataEve);
+                this.iEventAggregator.GetEvent<NewClientWpf.PubStubEvents.DataEvent>().Publish(dataEve);
             });
             
             this.SlowPlayCommand = new DelegateCommand(() =>

@@ -664,10 +664,9 @@ namespace NewClientWpf.Modules.Record.View
                 {
                     var rect = child as Rectangle;
                     var idx = int.Parse(rect.Tag.ToString());
-                    var brush = idx <= num
+                    rect.Fill = idx <= num
                         ? ResourceHelper.GetResource("voiceIndicator") as SolidColorBrush
                         : ResourceHelper.GetResource("voiceIndicatorNormal") as SolidColorBrush;
-                    rect.Fill = brush;
                 }
             }
             if (DoExecute)

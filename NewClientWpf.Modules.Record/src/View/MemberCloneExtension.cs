@@ -9,28 +9,28 @@ namespace NewClientWpf.Modules.Record.View
         /// <summary>
         /// 属性克隆
         /// </summary>
-        public static void MemberClone<T>(this T source, T target)
+        public static void MemberClone<T>(this T target, T source)
         {
-            var ttype = target.GetType();
+            var stype = source.GetType();
 
-            PropertyInfo[] tps = ttype.GetProperties();
+            PropertyInfo[] sps = stype.GetProperties();
 
-            foreach (var item in tps)
+            foreach (var item in sps)
             {
                 if (!item.CanWrite || item.GetIndexParameters().Length > 0)
                     continue;
                 try
                 {
-                    // Values are read from target and written onto source. A property of target's
-                    // runtime type that source lacks throws here; get-only ones and indexers are skipped.
-                    item.SetValue(source, item.GetValue(target));
+                    // Values are read from source and written onto target. A property of source's
+                    // runtime type that target lacks throws here; get-only ones and indexers are skipped.
+                    item.SetValue(target, item.GetValue(source));
                 }
                 catch (Exception ex)
                 {
                     // The first failure stops the loop, and properties already copied stay
                     // changed. Only the inner message is kept.
-                    throw new Exception("MemberClone failed,src type(" + source.GetType().FullName +
-                                        "),dest type(" + ttype.FullName + "),error message: " + ex.Message);
+                    throw new Exception("MemberClone failed,src type(" + target.GetType().FullName +
+                                        "),dest type(" + stype.FullName + "),error message: " + ex.Message);
                 }
             }
         }
@@ -38,39 +38,39 @@ namespace NewClientWpf.Modules.Record.View
         /// <summary>
         /// 属性克隆
         /// </summary>
-        public static void DiffMemberClone<TSource,TTarget>(this TSource source, TTarget target)
+        public static void DiffMemberClone<TTarget,TSource>(this TTarget target, TSource source)
         {
-            var ttype = target.GetType();
-
             var stype = source.GetType();
 
-            PropertyInfo[] tps = ttype.GetProperties();
+            var ttype = target.GetType();
 
-            var sPropDic = new Dictionary<string,PropertyInfo>();
+            PropertyInfo[] sps = stype.GetProperties();
 
-            foreach (PropertyInfo stp in stype.GetProperties())
+            var tPropDic = new Dictionary<string,PropertyInfo>();
+
+            foreach (PropertyInfo ttp in ttype.GetProperties())
             {
                 // A name declared twice, such as a property hidden with new, keeps the first one
                 // found.
-                if(!sPropDic.ContainsKey(stp.Name))
-                    sPropDic.Add(stp.Name,stp);
+                if(!tPropDic.ContainsKey(ttp.Name))
+                    tPropDic.Add(ttp.Name,ttp);
             }
 
-            foreach (var propertyInfo in tps)
+            foreach (var propertyInfo in sps)
             {
                 try
                 {
-                    if (sPropDic.ContainsKey(propertyInfo.Name) && sPropDic[propertyInfo.Name].CanWrite)
+                    if (tPropDic.ContainsKey(propertyInfo.Name) && tPropDic[propertyInfo.Name].CanWrite)
                     {
                         // Names match but types may not. A mismatch throws and is wrapped below.
-                        sPropDic[propertyInfo.Name].SetValue(source, propertyInfo.GetValue(target,null),null);
+                        tPropDic[propertyInfo.Name].SetValue(target, propertyInfo.GetValue(source,null),null);
                     }
 
                 }
                 catch (Exception ex)
                 {
-                    throw new Exception("DiffMemberClone failed,src type(" + stype.FullName +
-                                        "),dest type(" + ttype.FullName + "),error message: " + ex.Message);
+                    throw new Exception("DiffMemberClone failed,src type(" + ttype.FullName +
+                                        "),dest type(" + stype.FullName + "),error message: " + ex.Message);
                 }
             }
         }

@@ -1200,13 +1200,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                     }
                     else
                     {
-                        short searchLocationType = locationType;
-                        var dark = deviceModel.DevID;
-                        var chn = ChannelIndex;
-                        var tYear = DtTime.Year;
-                        var tMonth = DtTime.Month;
-                        var tDay = DtTime.Day;
-                        ServerSearch(searchLocationType, dark, chn, tYear, tMonth, tDay, beginSec, endSec, recType, fileType, isJtDev);
+                        ServerSearch(locationType, deviceModel.DevID, ChannelIndex, DtTime.Year, DtTime.Month, DtTime.Day, beginSec, endSec, recType, fileType, isJtDev);
                     }
 
                 }

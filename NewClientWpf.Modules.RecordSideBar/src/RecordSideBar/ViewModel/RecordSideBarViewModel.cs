@@ -2949,11 +2949,11 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             if (RecTalkbackIsCk)
             {
                 locationType = (int)SEARCH_LOCATION.SEARCH_LOCATION_REMOTESERVER;
-                mediaService.SFOpenSrchFileEx(ref searchHandel, devID, locationType, (int)fileType, (int)STREAM_TYPE.MEDIA_STREAM_TYPE_RECLINKRECORD);
+                mediaService.SFOpenSrchFileEx(ref searchHandel, devID, locationType, fileType, (int)STREAM_TYPE.MEDIA_STREAM_TYPE_RECLINKRECORD);
             }
             else
             {
-                mediaService.SFOpenSrchFile(ref searchHandel, devID, locationType, (int)fileType);
+                mediaService.SFOpenSrchFile(ref searchHandel, devID, locationType, fileType);
             }
 
             // The message and file delegates are held in fields so they stay reachable for the
@@ -3036,7 +3036,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                     for (int i = 0; i < 64; i++)
                     {
                         ulong option = 0;
-                        option = (ulong)((ulong)1 << i);
+                        option = (ulong)1 << i;
                         if (CurrStandardOptionViewModel.LsSlectAlermType.Exists(x => x == i))
                         {
                             alarmFlag |= option;

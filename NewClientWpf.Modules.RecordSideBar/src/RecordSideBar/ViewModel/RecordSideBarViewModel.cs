@@ -6,6 +6,7 @@ using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
+using NewClientWpf.Model.Events.PayloadEvents;
 using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Modules.Device.MyWindow;
 using NewClientWpf.PubStubEvents;
@@ -1508,7 +1509,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             {
                 // Only module 19 opens the FTP task dialog. This view model itself publishes
                 // DataEvent with module 1, which this filter ignores.
-                if (data.Module == 19)
+                if (data.Module == (int)DataEventEnum.CustomAddFTPTask)
                 {
                     atv = new AddFtpTaskDevView();
                     // Module 19 payloads must carry a VideoFileModel, otherwise this cast throws.
@@ -2209,8 +2210,8 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                     }
                     _eventAggregator.GetEvent<DataEvent>().Publish(new DataObj()
                     {
-                        Module = 1,
-                        Code = 1,
+                        Module = (int)DataEventEnum.UI,
+                        Code = (int)UIDataEnum.视频树View_加载视频结束,
                         CodeValue = tmpFileType,
                         Obj = obcVFile,
                         ExtendObj = obcGpsFile,
@@ -2328,8 +2329,8 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                     short tmpFileType = (int)FILE_CONDITION.FILE_TYPE_LOG;
                     _eventAggregator.GetEvent<DataEvent>().Publish(new DataObj()
                     {
-                        Module = 1,
-                        Code = 1,
+                        Module = (int)DataEventEnum.UI,
+                        Code = (int)UIDataEnum.视频树View_加载视频结束,
                         CodeValue = tmpFileType,
                         Obj = obcVFile,
                         ExtendObj = obcGpsFile,
@@ -2893,8 +2894,8 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                     this.isSearchDat = false;
                     _eventAggregator.GetEvent<DataEvent>().Publish(new DataObj()
                     {
-                        Module = 1,
-                        Code = 1,
+                        Module = (int)DataEventEnum.UI,
+                        Code = (int)UIDataEnum.视频树View_加载视频结束,
                         CodeValue = tmpFileType,
                         Obj = obcVFile,
                         ExtendObj = obcGpsFile_Dat,
@@ -2904,8 +2905,8 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 {
                     _eventAggregator.GetEvent<DataEvent>().Publish(new DataObj()
                     {
-                        Module = 1,
-                        Code = 1,
+                        Module = (int)DataEventEnum.UI,
+                        Code = (int)UIDataEnum.视频树View_加载视频结束,
                         CodeValue = tmpFileType,
                         Obj = obcVFile,
                         ExtendObj = obcGpsFile,

@@ -769,7 +769,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
                 {
-                    WindowType = 1,
+                    WindowType = PopupWindowType.Message,
                     Vm = new SimplePopupDialogViewModel()
                     {
                         Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -802,7 +802,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
                 {
-                    WindowType = 3,
+                    WindowType = PopupWindowType.Error,
                     Vm = new SimplePopupDialogViewModel()
                     {
                         Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -875,7 +875,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 {
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
                     {
-                        WindowType = 3,
+                        WindowType = PopupWindowType.Error,
                         Vm = new SimplePopupDialogViewModel()
                         {
                             Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -2926,7 +2926,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 this.HideBusyLoading();
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel()
                 {
-                    WindowType = 3,
+                    WindowType = PopupWindowType.Error,
                     Vm = new SimplePopupDialogViewModel()
                     {
                         Title = ResourceHelper.FindKey("VideoSysTip"),

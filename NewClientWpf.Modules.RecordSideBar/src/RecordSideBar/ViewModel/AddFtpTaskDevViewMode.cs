@@ -68,7 +68,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                     if (a.LsSlectAlermType != null && a.LsSlectAlermType.Count > 0)
                     {
                         ulong lluType = 0;
-                        for (int i = 0; i < 64; i++)
+                        for (int i = 0; i < StandardOptionViewModel.AlarmBitCount; i++)
                         {
                             ulong lluMask = 0;
                             lluMask = 1UL << i;

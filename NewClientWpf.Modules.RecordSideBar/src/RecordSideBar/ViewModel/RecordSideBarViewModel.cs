@@ -3034,7 +3034,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 {
                     // Each selected alarm index i sets bit i of the 64-bit flag. Selecting 0 and 3
                     // gives 0b1001, which is 9. Only indexes 0 to 63 count.
-                    for (int i = 0; i < 64; i++)
+                    for (int i = 0; i < StandardOptionViewModel.AlarmBitCount; i++)
                     {
                         ulong option = 0;
                         option = (ulong)1 << i;

@@ -1106,7 +1106,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 // dropped.
                 if (CurrStandardOptionViewModel.LsSlectAlermType != null && CurrStandardOptionViewModel.LsSlectAlermType.Count > 0)
                 {
-                    for (int i = 0; i < 64; i++)
+                    for (int i = 0; i < StandardOptionViewModel.AlarmBitCount; i++)
                     {
                         ulong alarm = 0x0;
                         // Shift a ulong rather than an int, so bits 32 to 63 are reachable. An int

@@ -1112,7 +1112,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                         // Shift a ulong rather than an int, so bits 32 to 63 are reachable. An int
                         // 1 would have its shift count masked to five bits and repeat the low 32.
                         alarm = (ulong)1 << i;
-                        if (CurrStandardOptionViewModel.LsSlectAlermType.Exists(x => x == (int)i))
+                        if (CurrStandardOptionViewModel.LsSlectAlermType.Exists(x => x == i))
                         {
                             alarmSign += alarm;
                         }

@@ -22,6 +22,7 @@ using NewClientWpf.Infrastructure;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
+using NewClientWpf.Model.Events.PayloadEvents;
 using NewClientWpf.Modules.Device.MyWindow;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
@@ -477,7 +478,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             _eventAggregator.GetEvent<DataEvent>().Subscribe(data => {
                 // Module 19 asks to add an FTP task for a result row. Obj must be a
                 // VedioFileModel.
-                if (data.Module == 19)
+                if (data.Module == (int)DataEventEnum.CustomAddFTPTask)
                 {
                     atv = new AddFtpTaskDevView();
                     VedioFileModel videoObj = data.Obj as VedioFileModel;
@@ -740,8 +741,8 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                     }
                     _eventAggregator.GetEvent<DataEvent>().Publish(new DataObj
                     {
-                        Module = 1,
-                        Code = 1,
+                        Module = (int)DataEventEnum.UI,
+                        Code = (int)UIDataEnum.视频树View_加载视频结束,
                         CodeValue = codeValue,
                         Obj = obcVFile,
                         ExtendObj = obcGpsFile
@@ -815,8 +816,8 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                     short codeValue = 4;
                     _eventAggregator.GetEvent<DataEvent>().Publish(new DataObj
                     {
-                        Module = 1,
-                        Code = 1,
+                        Module = (int)DataEventEnum.UI,
+                        Code = (int)UIDataEnum.视频树View_加载视频结束,
                         CodeValue = codeValue,
                         Obj = obcVFile,
                         ExtendObj = obcGpsFile
@@ -1016,8 +1017,8 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 HideBusyLoading();
                 _eventAggregator.GetEvent<DataEvent>().Publish(new DataObj
                 {
-                    Module = 1,
-                    Code = 1,
+                    Module = (int)DataEventEnum.UI,
+                    Code = (int)UIDataEnum.视频树View_加载视频结束,
                     CodeValue = fileType,
                     Obj = obcVFile,
                     ExtendObj = obcGpsFile

@@ -300,7 +300,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                 {
-                    WindowType = 1,
+                    WindowType = PopupWindowType.Message,
                     Vm = new SimplePopupDialogViewModel
                     {
                         Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -323,7 +323,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             {
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                 {
-                    WindowType = 3,
+                    WindowType = PopupWindowType.Error,
                     Vm = new SimplePopupDialogViewModel
                     {
                         Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -384,7 +384,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 {
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                     {
-                        WindowType = 3,
+                        WindowType = PopupWindowType.Error,
                         Vm = new SimplePopupDialogViewModel
                         {
                             Title = ResourceHelper.FindKey("VideoSysTip"),
@@ -1033,7 +1033,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 HideBusyLoading();
                 _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                 {
-                    WindowType = 3,
+                    WindowType = PopupWindowType.Error,
                     Vm = new SimplePopupDialogViewModel
                     {
                         Title = ResourceHelper.FindKey("VideoSysTip"),

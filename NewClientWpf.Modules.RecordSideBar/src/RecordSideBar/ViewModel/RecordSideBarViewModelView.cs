@@ -530,7 +530,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                         int status = 0;
                         // 0 means the request was accepted. The dialog is only hidden here; it is
                         // closed when a success response comes back.
-                        if (mediaService.SFMCAddFtpTask1078(ref item, hand, mFUNDownDataCB, ref status, 1, 1) == 0)
+                        if (mediaService.SFMCAddFtpTask1078(ref item, hand, mFUNDownDataCB, ref status, 1, 1) == (int)MEDIA_NET_ERROR.MEDIA_NET_ERR_SUCCESS)
                         {
                             atv.Hide();
                         }
@@ -545,7 +545,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
         private void SaveFtpTaskRes(int ntype, IntPtr intpDate, IntPtr intpUser)
         {
             // Only type 1 carries the add-job response.
-            if (ntype != 1)
+            if (ntype != (int)UserCommand.CommandType.SFM_CMD_FTP_DOWNLOAD_JOB_ADD)
             {
                 return;
             }
@@ -623,7 +623,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 ShowChannels = true,
                 SelectBothDeviceAndChannel = true,
                 DefSelectDev = defSelectDev,
-                FilterDevType = 11,
+                FilterDevType = (int)DEVICE_TYPES.DEV_HDVR,
                 Callback = nodes =>
                 {
                     DeviceNode node = nodes.FirstOrDefault();

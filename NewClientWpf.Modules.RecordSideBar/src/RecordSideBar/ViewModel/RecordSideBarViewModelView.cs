@@ -690,7 +690,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             // Results from the last search are dropped before any branch runs.
             obcGpsFile.Clear();
             obcVFile.Clear();
-            if (fileType == 1)
+            if (fileType == (int)FILE_CONDITION.FILE_TYPE_GENERAL)
             {
                 IsBusy = false;
                 string imgPath = _appSettingService.GetAppSetting("CONFIG", "IMGPATH", "");
@@ -730,14 +730,14 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 }
                 if (obcVFile.Any())
                 {
-                    short codeValue = 1;
+                    short codeValue = (int)FILE_CONDITION.FILE_TYPE_GENERAL;
                     if (RecrodIsCk)
                     {
-                        codeValue = 2;
+                        codeValue = (int)FILE_CONDITION.FILE_TYPE_RECORD;
                     }
                     else if (LogIsCk)
                     {
-                        codeValue = 4;
+                        codeValue = (int)FILE_CONDITION.FILE_TYPE_LOG;
                     }
                     _eventAggregator.GetEvent<DataEvent>().Publish(new DataObj
                     {
@@ -749,7 +749,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                     });
                 }
             }
-            else if (fileType == 2)
+            else if (fileType == (int)FILE_CONDITION.FILE_TYPE_RECORD)
             {
                 IRecCtrlService recCtrlService = ServiceLocator.Current.GetInstance<IRecCtrlService>();
                 // A running local search is stopped before its handle is reopened.
@@ -768,11 +768,11 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 recCtrlService.SetLocalSearchDataCB(localHandel, this.GetHandle(), dataCallback);
                 recCtrlService.StartLocalSearch(localHandel, devID, chn, year, month, day, beginSec, endSec, recType);
             }
-            else if (fileType == 4)
+            else if (fileType == (int)FILE_CONDITION.FILE_TYPE_LOG)
             {
                 IsBusy = false;
                 string logPath = _appSettingService.GetAppSetting("CONFIG", "IMGPATH", "");
-                if (fileType == 4)
+                if (fileType == (int)FILE_CONDITION.FILE_TYPE_LOG)
                 {
                     // Logs come from the newest download folder, not the picture path.
                     logPath = GetLogDownDir();
@@ -813,7 +813,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 }
                 if (obcVFile.Any())
                 {
-                    short codeValue = 4;
+                    short codeValue = (int)FILE_CONDITION.FILE_TYPE_LOG;
                     _eventAggregator.GetEvent<DataEvent>().Publish(new DataObj
                     {
                         Module = (int)DataEventEnum.UI,
@@ -1003,14 +1003,14 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
         {
             // Recomputed from the checkboxes at callback time, so the code sent with the results
             // follows the boxes as they are now.
-            short fileType = 1;
+            short fileType = (int)FILE_CONDITION.FILE_TYPE_GENERAL;
             if (RecrodIsCk)
             {
-                fileType = 2;
+                fileType = (int)FILE_CONDITION.FILE_TYPE_RECORD;
             }
             else if (LogIsCk)
             {
-                fileType = 4;
+                fileType = (int)FILE_CONDITION.FILE_TYPE_LOG;
             }
             if (nMsg == 3 || nMsg == 0)
             {

@@ -282,8 +282,8 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
             // becomes 1970-01-02 01:00:00.
             if (maxSec>= spanSecond)
             {
-                spanDay =(int)( maxSec / spanSecond);//天数差
-                spanSecondTemp = (int)(maxSec % spanSecond);//相同时间下的时间差值
+                spanDay = maxSec / spanSecond;//天数差
+                spanSecondTemp = maxSec % spanSecond;//相同时间下的时间差值
                 maxTimespan = new TimeSpan(0, 0, spanSecondTemp);
             }
             

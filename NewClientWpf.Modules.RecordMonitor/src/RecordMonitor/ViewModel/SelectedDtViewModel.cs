@@ -333,8 +333,8 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                 // day part is kept: 1970-01-02 01:00:00 sends 90000. A second is 10,000,000 ticks.
                 TimeSpan timespan = new TimeSpan(TimeBegin.Hour, TimeBegin.Minute, TimeBegin.Second);
                 TimeSpan maxtimespan = TimeEnd - new DateTime(1970, 1, 1);
-                iMinVal = (int)(timespan.Ticks / 10000000);
-                iMaxVal = (int)(maxtimespan.Ticks / 10000000);
+                iMinVal = (int)(timespan.Ticks / TimeSpan.TicksPerSecond);
+                iMaxVal = (int)(maxtimespan.Ticks / TimeSpan.TicksPerSecond);
                 // The caller must assign SelectVideoFile before confirming, because it is
                 // dereferenced here.
                 SelectVideoFile.IsDownLoadMp4 = IsMp4Format;

@@ -354,9 +354,9 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
         {
             if (IsCheckAdd300S)
             {
-                string mkdir = ConfigHelper.GetAppConfig(ConfigHelper.RecordDownInAdvanceSec);
+                string value = ConfigHelper.GetAppConfig(ConfigHelper.RecordDownInAdvanceSec);
                 // The setting is read again on every validation, with the same 300-second default.
-                downInAdvancSec = string.IsNullOrEmpty(mkdir) ? 300 : Convert.ToInt32(mkdir);
+                downInAdvancSec = string.IsNullOrEmpty(value) ? 300 : Convert.ToInt32(value);
                 // Widening lets begin fall up to downInAdvancSec before MinDatetime and end go up
                 // to that much after MaxDateTime. With a minimum of 10:00:00 and 300 s, 09:55:00
                 // passes and 09:54:59 fails.

@@ -425,8 +425,8 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
             {
                 // A due time of -1 disables each timer. Handling on the publisher thread stops
                 // them before shutdown goes on.
-                _downTaskTimer?.Change(-1, int.MaxValue);
-                _checkOfflieTimer?.Change(-1, int.MaxValue);
+                _downTaskTimer?.Change(Timeout.Infinite, int.MaxValue);
+                _checkOfflieTimer?.Change(Timeout.Infinite, int.MaxValue);
             }, ThreadOption.PublisherThread);
         }
 

@@ -20,6 +20,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
     using static NewClientWpf.Apis.MediaNetLIB;
     using NewClientWpf.Data;
     using NewClientWpf.Infrastructure;
+    using NewClientWpf.Infrastructure.CommonStructs;
     using NewClientWpf.Infrastructure.Interfaces;
     using NewClientWpf.Model;
     using NewClientWpf.Model.Events.PayloadEvents;
@@ -1432,7 +1433,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
         private bool HasRightsViewPrivacyChannels(DeviceModel dev, int chIdx)
         {
             return !dev.PrivacyChannels.ChannelEnable(chIdx) ||
-                   UserPrivilegeManager.Instance.HasPermission("151") ||
+                   UserPrivilegeManager.Instance.HasPermission(PermissionCode.PrivacyChannel) ||
                    UserPrivilegeManager.Instance.UsrLevel == 0;
         }
 

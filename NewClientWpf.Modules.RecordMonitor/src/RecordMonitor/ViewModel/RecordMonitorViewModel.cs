@@ -1239,7 +1239,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
 
                         if (denyFileList.Count > 0)
                         {
-                            this.ShowPopup(1, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRDownloaded"));
+                            this.ShowPopup(PopupWindowType.Message, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRDownloaded"));
                         }
 
                         // When no checked row was permitted, the flow returns and SelectDownEvent
@@ -1528,7 +1528,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
 
             // Yes stops the download, removes the row and deletes the file. No stops it and
             // removes the row but keeps the file.
-            this.ShowPopup(4, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRSameDelFile"), yesOrNo: true, confirmCommand: new DelegateCommand(() =>
+            this.ShowPopup(PopupWindowType.SimpleWindow, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRSameDelFile"), yesOrNo: true, confirmCommand: new DelegateCommand(() =>
             {
                 try
                 {
@@ -1834,12 +1834,12 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
             else if (_fileType == Gn6466CTable.PICTURE_FILE_TYPE)
             {
                 // 图片
-                this.ShowPopup(1, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRImgPlay"));
+                this.ShowPopup(PopupWindowType.Message, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRImgPlay"));
             }
             else if (_fileType == Gn6466CTable.LOGINFO_FILE_TYPE)
             {
                 // 日志文件
-                this.ShowPopup(1, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRLogPlay"));
+                this.ShowPopup(PopupWindowType.Message, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRLogPlay"));
             }
         }
 
@@ -1995,12 +1995,12 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
             else if (_fileType == Gn6466CTable.PICTURE_FILE_TYPE)
             {
                 // 图片
-                this.ShowPopup(1, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRImgPlay"));
+                this.ShowPopup(PopupWindowType.Message, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRImgPlay"));
             }
             else if (_fileType == Gn6466CTable.LOGINFO_FILE_TYPE)
             {
                 // 日志文件
-                this.ShowPopup(1, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRLogPlay"));
+                this.ShowPopup(PopupWindowType.Message, ResourceHelper.FindKey("VideoSysTip"), ResourceHelper.FindKey("RecordRLogPlay"));
             }
         }
 
@@ -2405,7 +2405,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                         StopDownFile(downVedioFile, msg: failMsg);
 
                         string message = ResourceHelper.FindKey("RecordREqName") + ":" + currentDev.VechileNo + "\n" + ResourceHelper.FindKey("RecordRFile") + ":" + downVedioFile.FilePath;
-                        this.ShowPopup(5, failMsg, message); //弹出下载失败提示
+                        this.ShowPopup(PopupWindowType.RegularClose, failMsg, message); //弹出下载失败提示
 
                         // The error code is stored last. The retry timer reads it together with
                         // the fail status to decide whether to restart this entry.
@@ -2433,7 +2433,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                         downVedioFile.DownLoadErrorCode = 0;
 
                         string mesg = ResourceHelper.FindKey("RecordREqName") + ":" + currentDev.VechileNo + "\n" + ResourceHelper.FindKey("RecordRFile") + ":" + downVedioFile.FilePath;
-                        this.ShowPopup(5, ResourceHelper.FindKey("RecordRDownSuc") , mesg);
+                        this.ShowPopup(PopupWindowType.RegularClose, ResourceHelper.FindKey("RecordRDownSuc") , mesg);
 
                         //下载dat文件 ，获取文件大小
                         if (downVedioFile.GpSFile.GetType() == typeof(GPSFileDat_S))
@@ -2965,7 +2965,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                             downVedioFile.iStatus = (int)MessageCallbackStatus.DownloadFinish;
                             downVedioFile.DeleteRecordVisual = true;
                             downVedioFile.DownPercent = "100%";
-                            this.ShowPopup(5, ResourceHelper.FindKey("RecordRDownSuc"), message); //弹出下载成功提示
+                            this.ShowPopup(PopupWindowType.RegularClose, ResourceHelper.FindKey("RecordRDownSuc"), message); //弹出下载成功提示
 
                         });
                         // Closes the handle with the success wording. The map entry is removed so

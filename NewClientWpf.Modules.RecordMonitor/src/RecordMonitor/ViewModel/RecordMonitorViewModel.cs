@@ -2608,7 +2608,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                 }
                 IntPtr intPtr = CommonHelper.GetStructPtr<GPSFile_S>(gpsFile);
                 downVideoFile.DownType = ResourceHelper.FindKey("RecordLVideo");
-                downVideoFile.DownTypeInt = (int)Gn6466CTable.MEDIA_FILE_TYPE;
+                downVideoFile.DownTypeInt = Gn6466CTable.MEDIA_FILE_TYPE;
                 downVideoFile.FilePath = Path.GetFullPath(downPath);
                 var filePath = Path.GetDirectoryName(downPath);
                 if (!Directory.Exists(filePath))
@@ -2752,7 +2752,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                         nSvrID = gpsFile.nSvrID,
                     });
                     downVideoFile.DownType = ResourceHelper.FindKey("RecordLVideo");
-                    downVideoFile.DownTypeInt = (int)Gn6466CTable.MEDIA_FILE_TYPE;
+                    downVideoFile.DownTypeInt = Gn6466CTable.MEDIA_FILE_TYPE;
                     downVideoFile.FilePath = Path.GetFullPath(downPath);
                     var filePath = Path.GetDirectoryName(downPath);
                     if (!Directory.Exists(filePath))
@@ -2851,7 +2851,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                     }
                     IntPtr intPtr = CommonHelper.GetStructPtr<GPSFileDat_S>(gpsFile);
                     downVideoFile.DownType = ResourceHelper.FindKey("RecordLVideo");
-                    downVideoFile.DownTypeInt = (int)Gn6466CTable.MEDIA_FILE_TYPE;
+                    downVideoFile.DownTypeInt = Gn6466CTable.MEDIA_FILE_TYPE;
                     downVideoFile.FilePath = Path.GetFullPath(downPath);
                     var filePath = Path.GetDirectoryName(downPath);
                     if (!Directory.Exists(filePath))

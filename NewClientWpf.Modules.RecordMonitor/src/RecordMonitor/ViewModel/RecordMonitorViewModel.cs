@@ -2146,19 +2146,19 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                     || (fName?.EndsWith(".png") == true)
                     )
                 {
-                    videofile.DownTypeInt = 1;
+                    videofile.DownTypeInt = Gn6466CTable.PICTURE_FILE_TYPE;
                 }
                 else if ((fName?.EndsWith(".json") == true) || (fName?.EndsWith(".txt") == true)
                                                             || (fName?.EndsWith(".rar") == true) || (fName?.EndsWith(".xml") == true)
                                                             || (fName?.EndsWith(".nmea") == true) || (fName?.EndsWith(".bak") == true)
                                                             || !fName.Contains("."))
                 {
-                    videofile.DownTypeInt = 4;
+                    videofile.DownTypeInt = Gn6466CTable.LOGINFO_FILE_TYPE;
                 }
 
                 // Audio opens in the built-in media view before the privacy check, which applies
                 // to video only.
-                if (videofile.DownTypeInt == 2 || fName.EndsWith(".wav"))
+                if (videofile.DownTypeInt == Gn6466CTable.MEDIA_FILE_TYPE || fName.EndsWith(".wav"))
                 {
                     if (fName.EndsWith(".wav"))
                     {
@@ -2221,12 +2221,12 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                         }
                     }
                 }
-                else if (videofile.DownTypeInt == 1)
+                else if (videofile.DownTypeInt == Gn6466CTable.PICTURE_FILE_TYPE)
                 {
                     if (System.IO.File.Exists(videofile.FilePath))
                     {
                         var file = Path.GetFileName(videofile.FilePath);
-                        var type = videofile.DownTypeInt == 2 ? MediaType.Video : MediaType.Picture;
+                        var type = videofile.DownTypeInt == Gn6466CTable.MEDIA_FILE_TYPE ? MediaType.Video : MediaType.Picture;
                         _eventAggregator.GetEvent<ShowMediaViewEvent>()
                             .Publish(new MediaViewModel
                             {
@@ -2236,7 +2236,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                             });
                     }
                 }
-                else if (videofile.DownTypeInt == 4)
+                else if (videofile.DownTypeInt == Gn6466CTable.LOGINFO_FILE_TYPE)
                 {
                     Process.Start(@"notepad.exe", videofile.FilePath);
                 }

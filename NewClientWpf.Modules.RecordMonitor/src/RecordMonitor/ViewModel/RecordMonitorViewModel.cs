@@ -2814,7 +2814,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                     mediaService.PBSetPlayMsgCallBack(downVideoFile.DownHnadle, intPtr, callBack);
                     // Play type 29 is set on the handle after the message callback is attached and
                     // before the dat download is started.
-                    MediaNetLIB.NETMEDIA_PBSetPlayType(downVideoFile.DownHnadle, 29);
+                    MediaNetLIB.NETMEDIA_PBSetPlayType(downVideoFile.DownHnadle, (int)GPSPlayTpyeEnum.StoreServerDatPlayBack);
                     // Unlike PBStartDown, this call gets the range as milliseconds from midnight.
                     // Example: 3660–3720 s is passed as 3660000 and 3720000. The struct behind
                     // intPtr already carries the same begin and end seconds.

@@ -151,7 +151,7 @@ namespace NewClientWpf.Modules.Video.WinformCtl
 
             // This runs after the decoder handle is opened, because SetStreamMode does nothing
             // while the handle is 0.
-            SetStreamMode(2);
+            SetStreamMode((uint)VideoMode.Realtime);
 
             if (isJt == true)
             {

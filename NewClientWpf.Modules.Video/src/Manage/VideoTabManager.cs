@@ -28,7 +28,7 @@ namespace NewClientWpf.Modules.Video.Manage {
         public static readonly VideoTabManager Instance = new VideoTabManager();
 
         private static long NoResponseTick = 0;
-        private static bool Deactivated = false;
+        private static bool IsActivated = false;
 
         /// <summary>
         /// 96 DPI is the 100% baseline, so 144 DPI gives 1.5. The value is re-read on every access.
@@ -243,7 +243,7 @@ namespace NewClientWpf.Modules.Video.Manage {
         /// <param name="e"></param>
         private void Current_Deactivated(object sender, EventArgs e) {
             NoResponseTick = 0;
-            Deactivated = false;
+            IsActivated = false;
         }
 
         /// <summary>
@@ -251,7 +251,7 @@ namespace NewClientWpf.Modules.Video.Manage {
         /// </summary>
         /// <param name="sender"></param>
         private void Current_Activated(object sender, EventArgs e) {
-            Deactivated = true;
+            IsActivated = true;
         }
 
     }

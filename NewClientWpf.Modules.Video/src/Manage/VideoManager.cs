@@ -290,7 +290,7 @@ namespace NewClientWpf.Modules.Video.Manage
             // taken. Going through the indexer creates any missing window on the way.
             int index = -1;
             int abIndex = 0;
-            if (VideoParaHelper.ViewLocation == 1)
+            if (VideoParaHelper.ViewLocation == (int)ViewLocationEnum.FullScreen)
             {
                 // In this view location only four windows from beginIndex are checked, and
                 // endIndex is ignored.

@@ -375,7 +375,7 @@ namespace NewClientWpf.Modules.Video.Manage
                 {
                     _eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                     {
-                        WindowType = 3,
+                        WindowType = PopupWindowType.Error,
                         Vm =
                             new SimplePopupDialogViewModel()
                             {
@@ -1082,7 +1082,7 @@ namespace NewClientWpf.Modules.Video.Manage
                 {
                     this._eventAggregator.GetEvent<ShowPopupEvent>().Publish(new PopupWindowModel
                     {
-                        WindowType = 4,
+                        WindowType = PopupWindowType.SimpleWindow,
                         Vm =
                             new SimplePopupDialogViewModel()
                             {

@@ -487,7 +487,7 @@ namespace NewClientWpf.Modules.Video.View
                 {
                     // Capture and Stop are offered only when the selected cell's status equals 0.
                     // Nothing is offered when no cell is selected (-1).
-                    if (currentVideoInfo[current].playCtl._playStatu == 0)
+                    if (currentVideoInfo[current].playCtl._playStatu == PlayStatuEnum.Play)
                     {
                         ClientCapture.Foreground = _colorBlue;
                         Capture.Foreground = _colorBlue;
@@ -519,7 +519,7 @@ namespace NewClientWpf.Modules.Video.View
                 #region Stop
                 if (current != -1)
                 {
-                    Stop.Foreground = (currentVideoInfo[current].playCtl._playStatu == 0) ? _colorBlue : _colorGray;
+                    Stop.Foreground = (currentVideoInfo[current].playCtl._playStatu == PlayStatuEnum.Play) ? _colorBlue : _colorGray;
                 }
                 else
                 {

@@ -1,3 +1,4 @@
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Video.Event;
@@ -1415,7 +1416,7 @@ namespace NewClientWpf.Modules.Video.View
         {
             // The permission is checked each time the menu opens, so a change in privileges
             // applies without reloading.
-            var pu = UserPrivilegeManager.Instance.HasPermission("625", "monitor.menus.snapshot");
+            var pu = UserPrivilegeManager.Instance.HasPermission(PermissionCode.Snapshot, "monitor.menus.snapshot");
 
             ClientCapture.Visibility = pu ? Visibility.Visible : Visibility.Collapsed;
         }

@@ -1467,13 +1467,13 @@ namespace NewClientWpf.Modules.Video.View
         {
             // The value is stored on the manager before being published, so both hold the same
             // mode.
-            VideoTabManager.Instance.VideoStreamMode = 2;
+            VideoTabManager.Instance.VideoStreamMode = (int)VideoMode.Realtime;
             _eventAggregator.GetEvent<SetStreamModeEvent>().Publish(VideoTabManager.Instance.VideoStreamMode);
         }
 
         private void RbSmooth_OnChecked(object sender, RoutedEventArgs e)
         {
-            VideoTabManager.Instance.VideoStreamMode = 3;
+            VideoTabManager.Instance.VideoStreamMode = (int)VideoMode.Flunet;
             _eventAggregator.GetEvent<SetStreamModeEvent>().Publish(VideoTabManager.Instance.VideoStreamMode);
         }
     }

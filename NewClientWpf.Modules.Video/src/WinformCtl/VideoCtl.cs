@@ -13,6 +13,7 @@ using System.Timers;
 using NewClientWpf.Apis;
 using NewClientWpf.Controls;
 using NewClientWpf.Infrastructure;
+using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
 using NewClientWpf.Modules.Video.Event;
@@ -455,7 +456,7 @@ namespace NewClientWpf.Modules.Video.WinformCtl
             // The channel can be viewed if it is not flagged as a privacy channel, if the user
             // holds permission "151", or if the user's level is 0.
             return !device.PrivacyChannels.ChannelEnable(channel, false)
-                   || UserPrivilegeManager.Instance.HasPermission("151")
+                   || UserPrivilegeManager.Instance.HasPermission(PermissionCode.PrivacyChannel)
                    || UserPrivilegeManager.Instance.UsrLevel == 0;
         }
 
@@ -720,7 +721,7 @@ namespace NewClientWpf.Modules.Video.WinformCtl
 
             // The record item appears only for users with this permission. Once added it stays,
             // and its text follows _isRecoding.
-            if (UserPrivilegeManager.Instance.HasPermission("627", "monitor.menus.record"))
+            if (UserPrivilegeManager.Instance.HasPermission(PermissionCode.Recording, "monitor.menus.record"))
             {
                 if (!contextMenuStrip.Items.Contains(videoRecordMenu))
                 {

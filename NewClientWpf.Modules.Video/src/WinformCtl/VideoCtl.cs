@@ -1234,7 +1234,7 @@ namespace NewClientWpf.Modules.Video.WinformCtl
         /// </summary>
         private void VideoCtl_DoubleClick(object sender, EventArgs e)
         {
-            if (VideoParaHelper.ViewLocation != 1)
+            if (VideoParaHelper.ViewLocation != (int)ViewLocationEnum.FullScreen)
             {
                 _eventAggregator.GetEvent<FullScreenEvent>().Publish(new FullScreenModel { Index = Index });
             }

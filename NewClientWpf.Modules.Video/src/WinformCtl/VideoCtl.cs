@@ -1716,8 +1716,7 @@ namespace NewClientWpf.Modules.Video.WinformCtl
 
         private bool SaveAspectRatio(int aspectRatio)
         {
-            var result = _appSettingService.SetAppSetting("VIDEO", "AspectRatio", aspectRatio.ToString());
-            return result;
+            return _appSettingService.SetAppSetting("VIDEO", "AspectRatio", aspectRatio.ToString());
         }
 
        

@@ -1257,7 +1257,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                 var row = dt.NewRow();
                 row[0] = playload.TrackPoints[i].RowIndex;
                 row[1] = playload.TrackPoints[i].GpsTime.ToString("yyyy-MM-dd HH:mm:ss");
-                row[2] = ((AddrDetailBaseModel)playload.TrackPoints[i]).Location;
+                row[2] = playload.TrackPoints[i].Location;
                 row[3] = playload.TrackPoints[i].Desc;
                 row[4] = playload.TrackPoints[i].MonitorStatus;
                 row[5] = playload.TrackPoints[i].AlarmInfo;

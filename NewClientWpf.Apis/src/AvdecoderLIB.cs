@@ -60,7 +60,7 @@ namespace NewClientWpf.Apis
         public static extern int AVDEC_ClosePlayHandle(int lpHandle);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_SetPlayWnd")]
-        public static extern int AVDEC_SetPlayWnd(int lHandle, IntPtr IntPtr);
+        public static extern int AVDEC_SetPlayWnd(int lHandle, IntPtr hWnd);
 
         [DllImport("libavdecoder.dll", EntryPoint = "AVDEC_AdjustedWndRect")]
         public static extern int AVDEC_AdjustedWndRect(int lHandle);

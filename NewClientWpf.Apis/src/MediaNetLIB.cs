@@ -530,7 +530,7 @@ namespace NewClientWpf.Apis
 
         //打开实时监控，客户端熟受数据
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_StartRealPlay")]
-        public static extern int NETMEDIA_StartRealPlay(int lRealHandle, IntPtr IntPtr, bool bPriorRGB16 = false);//显示所需窗口的句柄
+        public static extern int NETMEDIA_StartRealPlay(int lRealHandle, IntPtr hWnd, bool bPriorRGB16 = false);//显示所需窗口的句柄
         //停止实时监控，客户端不再收取数据
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_StopRealPlay")]
         public static extern int NETMEDIA_StopRealPlay(int lRealHandle);
@@ -540,7 +540,7 @@ namespace NewClientWpf.Apis
         /// below.
         /// </summary>
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_StartView")]
-        public static extern int NETMEDIA_StartView(int lRealHandle, IntPtr IntPtr, bool bPriorRGB16 = false);//显示所需窗口的句柄
+        public static extern int NETMEDIA_StartView(int lRealHandle, IntPtr hWnd, bool bPriorRGB16 = false);//显示所需窗口的句柄
         //停止实时监控，客户端不再收取数据
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_StopView")]
         public static extern int NETMEDIA_StopView(int lRealHandle);
@@ -592,9 +592,9 @@ namespace NewClientWpf.Apis
         /// </summary>
         /// <param name="lRealHandle">实时监控句柄</param>
         /// <param name="nIndex">窗口序列号</param>
-        /// <param name="IntPtr">指定一个窗口的句柄</param>
+        /// <param name="hWnd">指定一个窗口的句柄</param>
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_SetDivHwnd")]
-        public static extern int NETMEDIA_SetDivHwnd(int lRealHandle, int nIndex, IntPtr IntPtr);
+        public static extern int NETMEDIA_SetDivHwnd(int lRealHandle, int nIndex, IntPtr hWnd);
         /// <summary>
         /// 设置每窗口的视频是否播放
         /// </summary>
@@ -1317,10 +1317,10 @@ namespace NewClientWpf.Apis
         /// <param name="nBegMinSecond">文件播放开始时间  在H264等格式文件不需要指定通道</param>
         /// <param name="nEndMinSecond">文件播放截至时间  在H264等格式文件不需要指定通道</param>
         /// <param name="bPlayOnlyIFrame">只播放关键帧</param>
-        /// <param name="IntPtr">窗口句柄，用于播放RGB格式图片的窗口句柄； 如果发送回去的视频是YUV格式，直接用IntPtr播放是灰图的话请传入其他窗口的句柄</param>
+        /// <param name="hWnd">窗口句柄，用于播放RGB格式图片的窗口句柄； 如果发送回去的视频是YUV格式，直接用IntPtr播放是灰图的话请传入其他窗口的句柄</param>
         /// <param name="bPriorRGB16">该窗口数据是否优先转为16位RGB格式，适用于窗口绘图速度较慢情形。目前只支持YUV格式</param>
         [DllImport("libnetmedia.dll", EntryPoint = "NETMEDIA_PBStartPlayback")]
-        public static extern int NETMEDIA_PBStartPlayback(int lPlaybackHandle, IntPtr pFile, int nPlayChannel, int nBegMinSecond, int nEndMinSecond, bool bPlayOnlyIFrame, IntPtr IntPtr, bool bPriorRGB16 = false);
+        public static extern int NETMEDIA_PBStartPlayback(int lPlaybackHandle, IntPtr pFile, int nPlayChannel, int nBegMinSecond, int nEndMinSecond, bool bPlayOnlyIFrame, IntPtr hWnd, bool bPriorRGB16 = false);
         /// <summary>
         /// This is the same as NETMEDIA_PBStartPlayback plus an explicit receive buffer of 2097152
         /// bytes by default.

@@ -90,5 +90,18 @@ namespace MIVOMEX.ParamSet.Tests
             fuel.LoadParams(ParamBlockHelper.GetBlockBody(text, "Fuelset"));
             Assert.Equal(string.Empty, fuel.FormatParams());
         }
+
+        [Fact]
+        public void SaveAllWritesAlarmLevelsToo()
+        {
+            // The level is added by hand, as LoadParams looks its alias up in the WPF resources.
+            var speed = new SpeedAlarmModel();
+            speed.LoadParams("SpeedRatio = 100");
+            var low = new SpeedAlarmItemModel { ParamName = "Low" };
+            low.LoadParams("LowisOpen = 1,LowisRecord = 0,LowAlarmValue = 80");
+            speed.AlarmItems.Add(low);
+            Assert.Equal("[SpdSet]" + Environment.NewLine + "SpeedRatio = 100,LowisOpen = 1,LowisRecord = 0,LowAlarmValue = 80\r\n",
+                speed.FormatParams(saveAllParams: true));
+        }
     }
 }

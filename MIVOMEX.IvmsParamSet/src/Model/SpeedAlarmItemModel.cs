@@ -128,8 +128,8 @@ namespace MIVOMEX.ParamSet.Model
 
         /// <summary>
         /// Returns "key = value," pairs with no section header; SpeedAlarmModel places them inside
-        /// its SpdSet section. Both flags go unused here and FormatParams always compares against
-        /// saved text.
+        /// its SpdSet section. saveToMulti goes unused here; without saveAllParams only values that
+        /// differ from the saved text are written.
         /// </summary>
         public string FormatParams(bool saveToMulti = false, bool saveAllParams = false)
         {

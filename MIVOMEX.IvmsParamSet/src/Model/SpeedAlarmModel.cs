@@ -241,11 +241,10 @@ namespace MIVOMEX.ParamSet.Model
                 if (kv.Key == "SpdSet")
                 {
                     // Child items all belong to SpdSet, so their pairs are appended after this
-                    // model's SpdSet pairs. The call uses default flags, so only changed child
-                    // values are written even when saveAllParams is true.
+                    // model's SpdSet pairs, under the same flags.
                     AlarmItems.ForEach((p) =>
                     {
-                        sb.Append(p.FormatParams());
+                        sb.Append(p.FormatParams(saveToMulti, saveAllParams));
                     });
                 }
                 // Drops the last character of the section. With pairs, that is the trailing comma.

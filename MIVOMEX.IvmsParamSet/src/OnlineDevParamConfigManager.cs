@@ -84,12 +84,12 @@ namespace MIVOMEX.ParamSet
                 // flag is cleared so the queue moves on.
                 if (NETCLIENT_ULOpenSetDevCfg(ref _promoteHandle, device.DevId, device.SvrId, device.SvrFilePath) == 0)
                 {
-                    NETCLIENT_ULStartSetDevCfg(_promoteHandle);
-                    // The callback is attached after the start call and reports progress through
-                    // OnSetParamCfgMsg.
+                    // The callback is attached before the start call, so no end message is missed,
+                    // and reports progress through OnSetParamCfgMsg.
                     var callback = new FUNMsgCB(OnSetParamCfgMsg);
                     _callBacks.Add(callback);
                     NETCLIENT_ULSetSetDCfgMsgCB(_promoteHandle, this.GetHandle(), callback);
+                    NETCLIENT_ULStartSetDevCfg(_promoteHandle);
                 }
                 else
                 {

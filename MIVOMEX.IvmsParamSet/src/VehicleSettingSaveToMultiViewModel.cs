@@ -443,11 +443,11 @@ namespace MIVOMEX.ParamSet
         private void StartDoOnlineUpload(string filePath)
         {
             NetApi.NETCLIENT_ULOpenDevParamFile(ref _paramFileHandle, filePath);
-            NetApi.NETCLIENT_ULStartUpload(_paramFileHandle);
             // The delegate is stored in a static field before registration so the garbage
             // collector cannot reclaim it while the native upload still calls it.
             _onlineUploadFUnMsgCb = OnRevUploadParamMsg;
             NetApi.NETCLIENT_ULSetUploadMsgCB(_paramFileHandle, this.GetHandle(), _onlineUploadFUnMsgCb);
+            NetApi.NETCLIENT_ULStartUpload(_paramFileHandle);
         }
 
         /// <summary>

@@ -88,8 +88,8 @@ namespace MIVOMEX.ParamSet.Controls
                 }
                 else
                 {
-                    numeric._hasAssigned = true;
                     numeric.Value = value;
+                    numeric._hasAssigned = true;
                 }
             }
         }

@@ -37,6 +37,11 @@ namespace NetworkCommonLib
         private static readonly Dictionary<int, int> _socketsHandles =
             new Dictionary<int, int>();
 
+        /// <summary>
+        /// Guards the three maps, which the receive threads and the callers' threads share.
+        /// </summary>
+        private static readonly object _mapsLock = new object();
+
         private TcpServerHelper()
         {
             _clientConnectionItems = new Dictionary<int, Socket>();
@@ -107,15 +112,18 @@ namespace NetworkCommonLib
                     // The first EmbedMap binds the token and the handle. Later EmbedMaps with an
                     // already known token or handle keep the first binding.
                     if (message.MsgType == CommandType.EmbedMap)
-                    {
-                        if(!_clientConnectionItems.ContainsKey(message.Token))
-                            _clientConnectionItems.Add(message.Token,clientSocket);
-                        if(!_socketsHandles.ContainsKey(clientSocket.Handle.ToInt32()))
-                            _socketsHandles.Add(clientSocket.Handle.ToInt32(),message.Token);
-                    }
-                    // The callback runs on this connection's receive thread, and an exception it
-                    // throws closes the socket.
-                    if (_callBacks.ContainsKey(message.Token)) _callBacks[message.Token].Invoke(message);
+                        lock (_mapsLock)
+                        {
+                            if(!_clientConnectionItems.ContainsKey(message.Token))
+                                _clientConnectionItems.Add(message.Token,clientSocket);
+                            if(!_socketsHandles.ContainsKey(clientSocket.Handle.ToInt32()))
+                                _socketsHandles.Add(clientSocket.Handle.ToInt32(),message.Token);
+                        }
+                    // The callback runs on this connection's receive thread, outside the lock, and
+                    // an exception it throws closes the socket.
+                    Action<NetMessage> callBack;
+                    lock (_mapsLock) _callBacks.TryGetValue(message.Token, out callBack);
+                    callBack?.Invoke(message);
                 }
                 catch (Exception)
                 {
@@ -149,11 +157,12 @@ namespace NetworkCommonLib
         /// </summary>
         private void CloseSocket(int handle)
         {
-            if (_socketsHandles.ContainsKey(handle))
-            {
-                _clientConnectionItems.Remove(_socketsHandles[handle]);
-                _socketsHandles.Remove(handle);
-            }
+            lock (_mapsLock)
+                if (_socketsHandles.ContainsKey(handle))
+                {
+                    _clientConnectionItems.Remove(_socketsHandles[handle]);
+                    _socketsHandles.Remove(handle);
+                }
         }
         /// <summary>
         /// The key is matched against NetMessage.Token. Registering the same key again replaces the
@@ -161,14 +170,15 @@ namespace NetworkCommonLib
         /// </summary>
         public void RegisterReceiveDataHander(int port, Action<NetMessage> callBack)
         {
-            if (!_callBacks.ContainsKey(port))
-            {
-                _callBacks.Add(port, callBack);
-            }
-            else
-            {
-                _callBacks[port] = callBack;
-            }
+            lock (_mapsLock)
+                if (!_callBacks.ContainsKey(port))
+                {
+                    _callBacks.Add(port, callBack);
+                }
+                else
+                {
+                    _callBacks[port] = callBack;
+                }
         }
 
         /// <summary>
@@ -179,14 +189,16 @@ namespace NetworkCommonLib
         {
             if (message == null)
                 return;
-            if (_clientConnectionItems.ContainsKey(message.Token))
+            Socket socket;
+            lock (_mapsLock) _clientConnectionItems.TryGetValue(message.Token, out socket);
+            if (socket != null)
             {
                 var msg = SerializeObject(message);
                 if (!string.IsNullOrEmpty(msg))
                     try
                     {
                         var bytes = Encoding.UTF8.GetBytes(msg);
-                        _clientConnectionItems[message.Token].Send(bytes);
+                        socket.Send(bytes);
                     }
                     catch (Exception)
                     {
@@ -213,14 +225,15 @@ namespace NetworkCommonLib
         /// </summary>
         public void Close()
         {
-            _clientConnectionItems.Values.ToList().ForEach(s => { s.Close(); });
+            lock (_mapsLock) _clientConnectionItems.Values.ToList().ForEach(s => { s.Close(); });
             _server?.Close();
         }
 
         public void RemoveSocket(int token)
         {
             // An unknown token yields the default pair, so CloseSocket is called with handle 0.
-            var item = _socketsHandles.FirstOrDefault(s=>s.Value==token);
+            KeyValuePair<int, int> item;
+            lock (_mapsLock) item = _socketsHandles.FirstOrDefault(s=>s.Value==token);
             CloseSocket(item.Key);
         }
         private string SerializeObject(object o)

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -111,6 +113,42 @@ namespace NetworkCommonLib.Tests
                 Send(client, new NetMessage { Token = token, MsgType = CommandType.ShowToolBar });
                 Assert.Equal(CommandType.ShowToolBar, Next(received).MsgType);
             }
+        }
+
+        /// <summary>
+        /// Handlers registered from several threads at once are all kept, and each gets the
+        /// messages for its token.
+        /// </summary>
+        [Fact]
+        public void HandlersRegisteredAtOnceAreAllKept()
+        {
+            const int count = 2000;
+            var first = Interlocked.Add(ref _nextToken, count) - count + 1;
+            var received = new BlockingCollection<NetMessage>();
+            var errors = new ConcurrentQueue<Exception>();
+            var start = new Barrier(8);
+            var threads = Enumerable.Range(0, 8).Select(t => new Thread(() =>
+            {
+                start.SignalAndWait();
+                try
+                {
+                    for (var i = t; i < count; i += 8)
+                        TcpServerHelper.Instance.RegisterReceiveDataHander(first + i, received.Add);
+                }
+                catch (Exception e)
+                {
+                    errors.Enqueue(e);
+                }
+            })).ToList();
+            threads.ForEach(t => t.Start());
+            threads.ForEach(t => t.Join());
+            Assert.Empty(errors);
+            using (var client = Connect())
+                for (var i = 0; i < count; i++)
+                {
+                    Send(client, new NetMessage { Token = first + i, MsgType = CommandType.ShowToolBar });
+                    Assert.Equal(first + i, Next(received).Token);
+                }
         }
 
         /// <summary>

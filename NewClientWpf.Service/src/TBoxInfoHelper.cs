@@ -713,12 +713,13 @@ namespace NewClientWpf.Service
         /// <summary>
         /// Shared scaling rule: the value is data × precision + offset, unless data equals the
         /// sentinel. For example, Speed 6400 × 0.00390625 gives 25km/h, and 0xFFFF gives the
-        /// invalid text. The sentinel check runs on the raw value, before any scaling.
+        /// invalid text. The sentinel check runs on the raw value read as unsigned, before any
+        /// scaling, so a 32-bit field's all-ones value (-1 in the int) matches 0xFFFFFFFF.
         /// </summary>
         public static string ConvertData(int data, int offset, double precision, string unit, long invalidValue)
         {
             string desc;
-            if (data == invalidValue)
+            if ((uint)data == invalidValue)
             {
                 desc = ResourceHelper.FindKey(ResKey.InValid);
             }

@@ -382,8 +382,10 @@ namespace MIVOMEX.DevUpgrade.ViewModel
             RecordCount = string.Empty;
             DevAiInfoDataSource.Clear();
 
-            // Opens a fresh query handle on every search and overwrites the field; the handle from
-            // a prior search is only released by its end or error callback, or on unload.
+            // A prior search still running is stopped and its handle closed here (this runs on the
+            // UI thread, so at once), so its end callback cannot release the new handle or add its
+            // rows to this search. Each search then opens a fresh query handle.
+            ReleaseDevHardwareHandle();
             NetApi.NETCLIENT_OpenDevHardWareInfo(ref _devHardwareHandle, MatchState, AiModuleVersion,
                 MainModuleVersion);
 

@@ -858,7 +858,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
         }
 
         /// <summary>
-        /// Deletes a preset: sends command 8 with PresetPoint as the param.
+        /// Deletes a preset: sends command 23 with PresetPoint as the param.
         /// </summary>
         private void OnDelete()
         {
@@ -868,7 +868,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                 return;
             }
             if (IsMdvrGpsTracker(_currentDevId)) return;
-            this.SendPtzCtrlCmd(_currentDevId, 8, Spd, PresetPoint);
+            this.SendPtzCtrlCmd(_currentDevId, 23, Spd, PresetPoint);
         }
 
         #endregion

@@ -145,6 +145,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     if (data.ChIndex >= sourceNode.ChannelNum) {
                         return;
                     }
+                    // The close timer needs a positive interval, so a RecordTime of zero or less
+                    // starts no recording.
+                    if (data.RecordTime <= 0) {
+                        return;
+                    }
 
                     ChannelNode tempNode;
                     // ChildNodes is searched by ChannelIndex, because disabled channels get no
@@ -164,8 +169,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
                             LsRecTimer.Add(closeTimer);
                             StartRecord(tempNode, true);
                             // RecordTime is in seconds and Interval is in milliseconds, so a
-                            // RecordTime of 10 gives 10000 ms. With a RecordTime of zero or less,
-                            // Interval rejects the value before Start is reached.
+                            // RecordTime of 10 gives 10000 ms.
                             closeTimer.Interval = data.RecordTime * 1000;
                             closeTimer.AutoReset = false;
                             // System.Timers.Timer raises Elapsed on a thread-pool thread, not on

@@ -150,8 +150,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         }
         /// <summary>
         /// async void so the base override can start it; _isLoading drops a second call made while
-        /// a load is running, and it is cleared inside the worker, and here as well when the
-        /// worker throws.
+        /// a load is running, and it is cleared when the load ends, whether or not it succeeds.
         /// </summary>
         public override async void OnLoaded()
         {
@@ -249,7 +248,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     GpsStatus = device.GPSStatu
                 });
             });
-            _isLoading = false;
         }
         /// <summary>
         /// Fills the display fields of a non-JT device; with no state the clone keeps its copied

@@ -246,7 +246,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     GpsStatus = device.GPSStatu
                 });
             });
-            _isLoading = false;
         }
         private static void GetDevInfo(VehicleStateModel vehicleState, DeviceModel device, int speedUnit, string alarmInfo)
         {

@@ -266,7 +266,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     GpsStatus = device.GPSStatu
                 });
             });
-            _isLoading = false;
         }
 
         private static void GetJtDevInfo(JtVehicleStateModel jtStatus, DeviceModel device, string alarmInfo)

@@ -194,7 +194,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     Remark = VehicleStatusHelper.GetArrearAlarm(device)
                 });
             });
-            _isLoading = false;
         }
 
         private static void GetJtDevInfo(JtVehicleStateModel jtStatus, DeviceModel device, string alarmInfo)

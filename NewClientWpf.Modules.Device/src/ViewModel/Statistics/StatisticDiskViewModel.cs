@@ -350,8 +350,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     GpsStatus = device.GPSStatu
                 });
             });
-
-            _isLoading = false;
         }
 
         /// <summary>

@@ -235,8 +235,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         /// </summary>
         public override async void OnLoaded()
         {
-            // Guards against a second load while one is running; the flag is cleared at the end of
-            // LoadGpsInvalidVehicles, or below when it throws.
+            // Guards against a second load while one is running; the flag is cleared once the rows
+            // are shown, whether or not the scan throws.
             if (_isLoading)
             {
                 return;
@@ -265,6 +265,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
             // so a later load can run.
             GpsInvalidDataSource.AddRange(_gpsInvalidVehicles);
 
+            _isLoading = false;
             IsBusy = false;
             ExportDesc = $"{ResourceHelper.FindKey("Export")}({GpsInvalidDataSource.Count})";
         }
@@ -339,8 +340,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     GpsStatus = device.GPSStatu
                 });
             });
-
-            _isLoading = false;
         }
 
         private static void GetJtDevInfo(JtVehicleStateModel jtStatus, DeviceModel device, string alarmInfo)

@@ -289,9 +289,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     MainRecordState = mainRecord
                 });
             });
-            // Clearing _isLoading here, on the worker thread, lets a new load begin. Because
-            // OnLoaded awaits the task, any OnFilter that runs later still sees a complete list.
-            _isLoading = false;
         }
 
         /// <summary>

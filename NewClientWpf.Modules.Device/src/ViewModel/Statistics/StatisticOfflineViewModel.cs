@@ -168,7 +168,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         public async override void OnLoaded()
         {
             // A second OnLoaded while a load is still running returns at once. The flag is cleared
-            // at the end of LoadOfflineVehicles, or below when it throws.
+            // below when the load ends, whether or not it succeeds.
             if (_isLoading) { return; }
             _isLoading = true;
             IsBusy = true;
@@ -257,7 +257,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     GpsStatus = device.GPSStatu,
                 });
             });
-            _isLoading = false;
         }
 
         private static void GetJtDevInfo(JtVehicleStateModel jtStatus, DeviceModel device, string alarmInfo)

@@ -154,8 +154,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
         }
 
         /// <summary>
-        /// A second load is ignored while one is still running. The flag is cleared at the end of
-        /// LoadVideoLostVehicles, or here when that method throws.
+        /// A second load is ignored while one is still running. The flag is cleared here when the
+        /// load ends, whether or not it succeeds.
         /// </summary>
         public override async void OnLoaded()
         {
@@ -249,7 +249,6 @@ namespace NewClientWpf.Modules.Device.ViewModel.Statistics
                     GpsStatus = device.GPSStatu
                 });
             });
-            _isLoading = false;
         }
 
         private static void GetDevInfo(VehicleStateModel vehicleState, DeviceModel device, int speedUnit,

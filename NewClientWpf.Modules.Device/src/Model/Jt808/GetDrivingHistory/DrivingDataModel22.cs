@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using NewClientWpf.Model;
 
 namespace NewClientWpf.Modules.Device.Model.Jt808.GetDrivingHistory
@@ -36,5 +37,6 @@ namespace NewClientWpf.Modules.Device.Model.Jt808.GetDrivingHistory
 		public DateModel Signal15Data { get; set; }
 		public string Signal16 { get; set; }
 		public DateModel Signal16Data { get; set; }
+		public List<DrivingDataModel22Detail> Details { get; set; } = new List<DrivingDataModel22Detail>();
 	}
 }

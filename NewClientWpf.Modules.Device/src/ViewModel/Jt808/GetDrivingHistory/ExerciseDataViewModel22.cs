@@ -802,7 +802,7 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808.GetDrivingHistory
                             itemTime);
                         dataItem.Speed = item2.GetToken<string>("$.speed");
                         dataItem.Signal = item2.GetToken<string>("$.signal");
-
+                        dataModel.Details.Add(dataItem);
                     }
                 }
 

@@ -168,8 +168,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.Jt808
                 iJt808NetService.WebSocketRequest(model, (data) =>
                 {
                     CommonResultModel result = JsonConvert.DeserializeObject<CommonResultModel>(data);
-                    // The success tip is fixed text; nothing from the reply is shown.
-                    eventAggregator.GetEvent<ShowTipEvent>().Publish(new TipWindowViewModel() { Message = ResourceHelper.FindKey("Jt808_PopUp_SendSuccess") });
+                    // Only status 0 counts as success; the tips are fixed text.
+                    eventAggregator.GetEvent<ShowTipEvent>().Publish(new TipWindowViewModel() { Message = ResourceHelper.FindKey(result != null && result.ErrorCode == 0 ? "Jt808_PopUp_SendSuccess" : "Jt808_PopUp_SendFail") });
                 }, () =>
                 {
                     eventAggregator.GetEvent<ShowTipEvent>().Publish(new TipWindowViewModel() { Message = ResourceHelper.FindKey("Jt808_PopUp_SendFail") });

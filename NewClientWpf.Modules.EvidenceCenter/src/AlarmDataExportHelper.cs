@@ -81,10 +81,10 @@ namespace NewClientWpf.Modules.EvidenceCenter
         };
 
         /// <summary>
-        /// Fills exportData with every page of the query and returns false only when the login is
-        /// rejected. A failed connect, send or receive throws out of this method. Row cells are
-        /// written by column position, so exportData is expected to arrive without columns.
-        /// pageSize must be non-zero because it is used as a divisor.
+        /// Fills exportData with every page of the query and returns false when the login is
+        /// rejected or a page fails three times in a row. A failed connect, send or receive throws
+        /// out of this method. Row cells are written by column position, so exportData is expected
+        /// to arrive without columns. pageSize must be non-zero because it is used as a divisor.
         /// </summary>
         public static async Task<bool> ExportPagedData(string devIds, 
             DateTime startTime, DateTime endTime, int mainType, 
@@ -115,6 +115,7 @@ namespace NewClientWpf.Modules.EvidenceCenter
                 // pages, so the table gets its columns but no rows.
                 int pageNum = total / pageSize + (total % pageSize == 0 ? 0 : 1);
                 CommonHelper.LogDebug(string.Format("export data total page num: {0}", pageNum));
+                int failedTries = 0;
                 for (int i = 0; i < pageNum; i++)
                 {
                     bool bRet = true;
@@ -132,6 +133,7 @@ namespace NewClientWpf.Modules.EvidenceCenter
                     }
                     if (bRet)
                     {
+                        failedTries = 0;
                         // Progress is a fraction between 0 and 1 of the pages done. With 3 pages
                         // it reports about 0.333, 0.667 and then 1.0.
                         reportProgressAction?.Invoke((i + 1) * 1.0f / pageNum);
@@ -140,7 +142,12 @@ namespace NewClientWpf.Modules.EvidenceCenter
                     {
                         // Undoes the loop increment, so the same page index is requested again.
                         // The loop moves on only after that page succeeds, and progress is not
-                        // reported for the failed attempt.
+                        // reported for the failed attempt. A page that fails three times in a row
+                        // fails the export.
+                        if (++failedTries >= 3)
+                        {
+                            return false;
+                        }
                         --i;
                     }
                 }

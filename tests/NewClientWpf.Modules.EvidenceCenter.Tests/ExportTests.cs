@@ -74,6 +74,25 @@ namespace NewClientWpf.Modules.EvidenceCenter.Tests
             Assert.Equal(new[] { 0.333, 0.667, 1.0 }, progress.Select(p => Math.Round(p, 3)));
         }
 
+        /// <summary>
+        /// A page whose reply cannot be read is asked for three times in all, and then the export
+        /// fails instead of asking for it on and on.
+        /// </summary>
+        [Fact]
+        public void APageThatKeepsFailingFailsTheExport()
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                _alarmServer.PageReplies.Enqueue("not json");
+            }
+
+            var export = AlarmDataExportHelper.ExportPagedData("'A1'", DateTime.Today, DateTime.Now, 56, 0, 0, 250, 100, new DataTable(), p => { });
+
+            Assert.True(export.Wait(TimeSpan.FromSeconds(20)));
+            Assert.False(export.Result);
+            Assert.Equal(new[] { 1, 1, 1 }, _alarmServer.Requests.Skip(1).Select(p => (int)p["page"]));
+        }
+
         [Fact]
         public void ARejectedLoginAsksForNoPage()
         {

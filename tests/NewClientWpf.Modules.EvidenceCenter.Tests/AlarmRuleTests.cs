@@ -31,6 +31,21 @@ namespace NewClientWpf.Modules.EvidenceCenter.Tests
         }
 
         /// <summary>
+        /// An alarm brought again with another description and position is still the same alarm
+        /// and is exported once.
+        /// </summary>
+        [Fact]
+        public void AnAlarmDifferingOnlyInOtherFieldsIsExportedOnce()
+        {
+            var first = new PeripheralAlarmModel { ProcessId = 11, AlarmId = 5, MainType = 100, AlarmTypeId = 2, MainTypeDesc = "ADAS", Lat = 22.5 };
+            var again = new PeripheralAlarmModel { ProcessId = 11, AlarmId = 5, MainType = 100, AlarmTypeId = 2, MainTypeDesc = "DSM", Lat = 23.1 };
+
+            var kept = new[] { first, again }.Distinct(new PeripheralAlarmComparer()).ToList();
+
+            Assert.Same(first, Assert.Single(kept));
+        }
+
+        /// <summary>
         /// A 64-byte record of an alarm's track file, read as the analysis reads it (marshalled to
         /// AlarmTrackData_S), gives the block numbers, position, speed and time in host units; the
         /// map point is signed south and west by the status bits.

@@ -30,30 +30,12 @@ namespace NewClientWpf.Modules.EvidenceCenter.Behavior
 
         public int GetHashCode(PeripheralAlarmModel obj)
         {
-            // Fields fold in one at a time: the running value is multiplied by 397, then XORed
-            // with the next field's hash, and null reference fields add 0. With ProcessId hash 1
-            // and AlarmId hash 2, the first step gives 397 ^ 2 = 399.
-            return (((((((((((((((((((((((((((((((((((((((((obj.ProcessId.GetHashCode() * 397) ^ obj.AlarmId.GetHashCode()) * 397) 
-                ^ (obj.NuleicAcidResult != null ? obj.NuleicAcidResult.GetHashCode() : 0)) * 397)
-                ^ (obj.NuleicAcidPeriod != null ? obj.NuleicAcidPeriod.GetHashCode() : 0)) * 397)
-                ^ (int)obj.NuleicAcidHour) * 397)
-                ^ (obj.NuleicAcidTime != null ? obj.NuleicAcidTime.GetHashCode() : 0)) * 397)
-                ^ (obj.VaccinationStatus != null ? obj.VaccinationStatus.GetHashCode() : 0)) * 397)
-                ^ (obj.LastVaccinationDate != null ? obj.LastVaccinationDate.GetHashCode() : 0)) * 397)
-                ^ (obj.HealthCodeGenerateTime != null ? obj.HealthCodeGenerateTime.GetHashCode() : 0)) * 397)
-                ^ (obj.HealthCodeScanTime != null ? obj.HealthCodeScanTime.GetHashCode() : 0)) * 397)
-                ^ (obj.ReportResult != null ? obj.ReportResult.GetHashCode() : 0)) * 397)
-                ^ obj.Level) * 397)
-                ^ obj.SubType) * 397)
-                ^ obj.SrcAlarmType) * 397)
-                ^ obj.IsSouthLat.GetHashCode()) * 397)
-                ^ obj.IsWestLng.GetHashCode()) * 397)
-                ^ obj.Lat.GetHashCode()) * 397)
-                ^ obj.Lng.GetHashCode()) * 397)
-                ^ (obj.HandleStatusDesc != null ? obj.HandleStatusDesc.GetHashCode() : 0)) * 397) 
-                ^ (obj.MainTypeDesc != null ? obj.MainTypeDesc.GetHashCode() : 0)) * 397)
-                ^ (obj.ExtraInfo != null ? obj.ExtraInfo.GetHashCode() : 0)) * 397) 
-                ^ (obj.VehicleBackgroundColor != null ? obj.VehicleBackgroundColor.GetHashCode() : 0);
+            // Only the fields that Equals compares fold in, one at a time: the running value is
+            // multiplied by 397, then XORed with the next field's hash. With ProcessId hash 1 and
+            // AlarmId hash 2, the first step gives 397 ^ 2 = 399.
+            return (((((obj.ProcessId.GetHashCode() * 397) ^ obj.AlarmId.GetHashCode()) * 397)
+                ^ obj.MainType) * 397)
+                ^ obj.AlarmTypeId.GetHashCode();
         }
     }
 }

@@ -801,7 +801,7 @@ namespace NewClientWpf.Modules.EvidenceCenter.ViewModel
                 if (SrcData.SrcAlarmType == (byte)IdentityInfoSubType.NotMatched ||
                     SrcData.SrcAlarmType == (byte)IdentityInfoSubType.Matched)
                 {
-                    if (SrcData.SrcAlarmType == (byte)IdentityInfoSubType.NotMatched)
+                    if (SrcData.SrcAlarmType == (byte)IdentityInfoSubType.Matched)
                     {
                         ShowDriverMatchFailed = false;
                         ShowDriverMatchSuc = true;

@@ -82,6 +82,22 @@ namespace NewClientWpf.Modules.TrackSideBar.Tests
         }
 
         [Fact]
+        public void Parse_SkipsAShortFirstRmcAndTheTextAfterIt()
+        {
+            var min = DateTime.MaxValue;
+            var max = DateTime.MinValue;
+            var items = Parse(ref min, ref max,
+                "$GPRMC,010203.000,A,3345",
+                "$GPTXT,01,01,02,ANTSTATUS=OK",
+                "$GPRMC,010204.000,A,3345.0000,S,07030.0000,W,10.0,90.0,010124,,,A");
+
+            var fix = Assert.Single(items);
+            Assert.Null(fix.ANTStatus);
+            Assert.Equal(new DateTime(2024, 1, 1, 1, 2, 4), min);
+            Assert.Equal(new DateTime(2024, 1, 1, 1, 2, 4), max);
+        }
+
+        [Fact]
         public void Fields_ReadTheSameInACommaDecimalLocale_AndFractionIsPartOfSecond()
         {
             var culture = Thread.CurrentThread.CurrentCulture;

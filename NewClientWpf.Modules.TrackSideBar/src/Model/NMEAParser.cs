@@ -86,9 +86,10 @@ namespace NewClientWpf.Modules.TrackSideBar.Model
                         hasData = true;
                         // Every RMC line starts a new record, so a GGA followed by RMC yields two
                         // records, not one merged record.
-                        ParseGNRMCLine(sLine, Items, ref strLastGpsTime, ref gnss);
-                        // gnss is non-null only if the RMC line had at least 10 fields; a shorter
-                        // first RMC line leaves it null and this throws.
+                        // An RMC line with fewer than 10 fields adds no record and leaves the
+                        // time range alone.
+                        if (!ParseGNRMCLine(sLine, Items, ref strLastGpsTime, ref gnss))
+                            continue;
                         if (gnss.GPSTime > dtMax)
                             dtMax = gnss.GPSTime;
                         if (gnss.GPSTime < dtMin)
@@ -100,9 +101,10 @@ namespace NewClientWpf.Modules.TrackSideBar.Model
                     }
                     else
                     {
-                        // A TXT or GLL line only counts right after GGA/RMC data, and it clears
-                        // hasData, so only the first one after a fix completes the record.
-                        if (hasData && sLine.IndexOf("$GPTXT") >= 0)
+                        // A TXT or GLL line only counts right after GGA/RMC data and once a record
+                        // exists, and it clears hasData, so only the first one after a fix
+                        // completes the record.
+                        if (hasData && gnss != null && sLine.IndexOf("$GPTXT") >= 0)
                         {
                             ParseGPTXTCLine(sLine, gnss);
                             // Index is 1-based and equals the record count at that moment, which
@@ -110,7 +112,7 @@ namespace NewClientWpf.Modules.TrackSideBar.Model
                             gnss.Index = Items.Count + 1;
                             hasData = false;
                         }
-                        else if (hasData && sLine.IndexOf("$GNGLL") >= 0)
+                        else if (hasData && gnss != null && sLine.IndexOf("$GNGLL") >= 0)
                         {
                             gnss.Index = Items.Count + 1;
                             gnss.ANTStatus = " - ";

@@ -1007,7 +1007,7 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                         var realFile1 = (GPSFileDat_S)model.GpSFile;
                         if (ConfigHelper.GetAppConfig(ConfigHelper.CustomType) == CustomFunctionType.TSG_daltario.ToString())
                         {
-                            string fileName = FormatDownFilePath((GPSFile_S)model.GpSFile, (int)realFile1.uiBegintime, (int)realFile1.uiEndtime);
+                            string fileName = FormatDownDatFilePath(realFile1, (int)realFile1.uiBegintime, (int)realFile1.uiEndtime);
                             // When the whole dat file is requested, the name becomes .avi.
                             // ForMatAVi_MP4 then applies the entry's MP4 or AVI choice.
                             if (model.AllSeconds == realFile1.uiEndtime - realFile1.uiBegintime && model.FileName.ToLower().EndsWith(".dat"))

@@ -86,9 +86,10 @@ namespace NewClientWpf.Modules.TrackSideBar.Model
                         hasData = true;
                         // Every RMC line starts a new record, so a GGA followed by RMC yields two
                         // records, not one merged record.
-                        // An RMC line with fewer than 10 fields adds no record and leaves the
-                        // time range alone.
-                        if (!ParseGNRMCLine(sLine, Items, ref strLastGpsTime, ref gnss))
+                        ParseGNRMCLine(sLine, Items, ref strLastGpsTime, ref gnss);
+                        // gnss is non-null only if a record exists; a shorter first RMC line
+                        // (fewer than 10 fields) leaves it null and the line is skipped.
+                        if (gnss == null)
                             continue;
                         if (gnss.GPSTime > dtMax)
                             dtMax = gnss.GPSTime;

@@ -192,6 +192,14 @@ namespace NewClientWpf.Modules.Device.ViewModel.Upgrade
         {
             RecordCount = string.Empty;
             DevUpgradeData.Clear();
+            // A prior search still running is stopped and closed first, so its end callback
+            // cannot close the new handle.
+            if (searchHandle > 0)
+            {
+                NetApi.NETCLIENT_StopDevHardWareInfo(searchHandle);
+                NetApi.NETCLIENT_CloseDevHardWareInfo(searchHandle);
+                searchHandle = 0;
+            }
             // searchHandle comes back by ref. If it is 0 the open failed: no callback is
             // registered and IsBusy stays false.
             NetApi.NETCLIENT_OpenDevHardWareInfo(ref searchHandle, Convert.ToInt32(SelectModel.Value), AIModuleVersion, MainModuleVersion);

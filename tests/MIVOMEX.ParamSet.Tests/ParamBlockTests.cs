@@ -76,6 +76,19 @@ namespace MIVOMEX.ParamSet.Tests
         }
 
         [Fact]
+        public void WifiPasswordsWithEqualsLoadAndStay()
+        {
+            var wifi = new WifiSetModel();
+            wifi.LoadParams("isOpen = 1,ModuleType = 0,Pwd = ab=cd1234,EncryptSw 0 = 1,AuthMode 0 = 3,Encrypt 0 = 1," +
+                "IntSSID 0 = Home,Pwd 0 = p=ss,IpAddr 0 = ,SubNet 0 = ,GateWay 0 = ,DHCPSwitch 0 = 1");
+            Assert.Equal("ab=cd1234", wifi.Pwd);
+            Assert.Equal("p=ss", wifi.Wifis[0].Pwd);
+            // Another edit writes only itself, not the passwords as emptied.
+            wifi.isOpen = "0";
+            Assert.Equal("[WifiSet]" + Environment.NewLine + "isOpen = 0\r\n", wifi.FormatParams());
+        }
+
+        [Fact]
         public void RepeatedOrEmptyEntriesStillLoad()
         {
             const string text = "[BaseSetup]\r\nm_SpeedPercent = 10,m_OpenCarSpeed = 1\r\n" +

@@ -138,9 +138,10 @@ namespace MIVOMEX.ParamSet.Model
             var keyValues = new Dictionary<string, string>();
             sections.ForEach(s =>
             {
-                // A piece with no '=' becomes a key with an empty value. A piece with two or more
-                // '=' is skipped. A key that repeats makes Dictionary.Add throw.
-                var kv = s.Split('=');
+                // A piece with no '=' becomes a key with an empty value. Only the first '=' splits
+                // key from value, so a value containing '=' loads whole. A key that repeats makes
+                // Dictionary.Add throw.
+                var kv = s.Split(new[] { '=' }, 2);
                 if (kv.Length == 1)
                     keyValues.Add(kv.First().Trim(), "");
                 else if (kv.Length == 2)

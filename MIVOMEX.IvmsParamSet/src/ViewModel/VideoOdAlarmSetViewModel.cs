@@ -75,9 +75,9 @@ namespace MIVOMEX.ParamSet.ViewModel
 		#region 重写父类
         public override void LoadParams(string cfgStr)
         {
-            // The TTS option shows only when the user holds the "config.hideCameraBlockedTTS"
+            // The TTS option is hidden when the user holds the "config.hideCameraBlockedTTS"
             // permission. This is checked again on every load, before the data is read.
-            ShowTts = UserPrivilegeManager.Instance.HasXmlPermission("config.hideCameraBlockedTTS");
+            ShowTts = !UserPrivilegeManager.Instance.HasXmlPermission("config.hideCameraBlockedTTS");
             CurrentData?.LoadParams(cfgStr);
         }
 

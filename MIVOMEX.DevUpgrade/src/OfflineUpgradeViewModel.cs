@@ -240,6 +240,10 @@ namespace MIVOMEX.DevUpgrade
 
         private void SetTasks(GPSDeviceIDNO_S[] devs, UpgradeFileViewModel file, bool withLevel, int level)
         {
+            // A prior assignment still waiting for its result is released first, so its callback
+            // cannot release the new handle.
+            if (_setTaskHandle != IntPtr.Zero)
+                NetApi.NETCLIENT_CMDReleaseHandle(_setTaskHandle);
             _setTaskHandle = IntPtr.Zero;
             var ret = withLevel
                 ? NetApi.NETCLIENT_MCSetMulDevOflTaskAndLevel(devs, (uint)devs.Length, file.FileId, file.FileType, level, this.GetHandle(), _setTaskCb, ref _setTaskHandle)

@@ -214,13 +214,16 @@ namespace MIVOMEX.DevUpgrade.ViewModel
         /// </summary>
         private void BatchSetTask(GPSDeviceIDNO_S[] pDevice, uint nDevCount, int nFileId, int nFileType, int level)
         {
+            // A prior batch still waiting for its end or timeout is released here (this runs on the
+            // UI thread, so at once), so its callback cannot release the new handle.
+            ReleaseSetMultiTaskAndLevelHandle();
             NetApi.NETCLIENT_MCSetMulDevOflTaskAndLevel(pDevice, nDevCount, nFileId, nFileType, level, this.GetHandle(),
                 _funDownDataCb, ref _setMultiTaskAndLevelHandle);
         }
 
         /// <summary>
         /// Only end and timeout are terminal; other types are logged and ignored, and the handle
-        /// stays open until one of these arrives or the view unloads.
+        /// stays open until one of these arrives, the next batch is set or the view unloads.
         /// </summary>
         private void OnFunDownDataCb(int nType, IntPtr pData, IntPtr pUsr)
         {

@@ -95,17 +95,30 @@ namespace NetworkCommonLib
         {
             var clientSocket = socketclientpara as Socket;
             if (clientSocket == null) return;
-            // 20 MB buffer per connection. Each Receive must deliver one whole JSON message; text
-            // that does not parse is dropped.
+            // 20 MB buffer per connection. The map program writes its JSON messages one after
+            // another with nothing between them, so a Receive can deliver part of a message or
+            // several: the text is kept across reads and cut into whole JSON objects, which are
+            // handled one by one. Text that does not parse is dropped.
             var receiveBytes = new byte[20 * 1024 * 1024];
+            var decoder = Encoding.UTF8.GetDecoder();
+            var receiveText = string.Empty;
+            var receiveMessages = new Queue<string>();
             while (true)
                 try
                 {
-                    var receiveNumber = clientSocket.Receive(receiveBytes);
-                    // Zero bytes means the peer closed the connection; it is ended as a failed
-                    // receive is, below.
-                    if (receiveNumber == 0) throw new SocketException((int)SocketError.ConnectionReset);
-                    var receiveMessage = Encoding.UTF8.GetString(receiveBytes, 0, receiveNumber);
+                    if (receiveMessages.Count == 0)
+                    {
+                        var receiveNumber = clientSocket.Receive(receiveBytes);
+                        // Zero bytes means the peer closed the connection; it is ended as a failed
+                        // receive is, below.
+                        if (receiveNumber == 0) throw new SocketException((int)SocketError.ConnectionReset);
+                        // The decoder keeps a character whose bytes are split between two reads.
+                        var receiveChars = new char[decoder.GetCharCount(receiveBytes, 0, receiveNumber)];
+                        decoder.GetChars(receiveBytes, 0, receiveNumber, receiveChars, 0);
+                        receiveText = TakeJsonObjects(receiveText + new string(receiveChars), receiveMessages);
+                        continue;
+                    }
+                    var receiveMessage = receiveMessages.Dequeue();
                     var message= DeserializeJsonToObject<NetMessage>(receiveMessage);
                     if(message==null)
                         continue;
@@ -136,6 +149,37 @@ namespace NetworkCommonLib
                     CloseSocket(socketId);
                     break;
                 }
+        }
+
+        /// <summary>
+        /// Moves each whole JSON object of text into messages, in order, and returns the start of
+        /// an object that has not come in whole yet. Text outside an object is dropped; braces
+        /// inside a string do not count.
+        /// </summary>
+        private static string TakeJsonObjects(string text, Queue<string> messages)
+        {
+            var depth = 0;
+            var start = 0;
+            var inString = false;
+            for (var i = 0; i < text.Length; i++)
+            {
+                var c = text[i];
+                if (inString)
+                {
+                    if (c == '\\') i++;
+                    else if (c == '"') inString = false;
+                }
+                else if (c == '"') inString = depth > 0;
+                else if (c == '{')
+                {
+                    if (depth++ == 0) start = i;
+                }
+                else if (c == '}' && depth > 0)
+                {
+                    if (--depth == 0) messages.Enqueue(text.Substring(start, i + 1 - start));
+                }
+            }
+            return depth > 0 ? text.Substring(start) : string.Empty;
         }
 
         private void NotifyClientEmbed(int token)

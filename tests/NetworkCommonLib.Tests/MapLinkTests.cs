@@ -116,6 +116,32 @@ namespace NetworkCommonLib.Tests
         }
 
         /// <summary>
+        /// The map program writes its messages back to back, so one read can hold a whole message
+        /// and the start of the next, whose rest, cut inside a character, comes in a later read.
+        /// </summary>
+        [Fact]
+        public void MessagesJoinedOrSplitByTheStreamAreEachHandled()
+        {
+            var token = Interlocked.Increment(ref _nextToken);
+            var received = Register(token);
+            using (var client = Embed(token, received))
+            {
+                var first = JsonConvert.SerializeObject(new NetMessage { Token = token, MsgType = CommandType.ShowToolBar });
+                var second = JsonConvert.SerializeObject(new NetMessage { Token = token, MsgType = CommandType.SaveUserMapSetting, Data = "{\"city\":\"\u5e7f\u5dde\"}" });
+                var bytes = Encoding.UTF8.GetBytes(first + second);
+                var cut = Encoding.UTF8.GetByteCount(first + second.Substring(0, second.IndexOf('\u5e7f'))) + 1;
+                client.GetStream().Write(bytes, 0, cut);
+                Thread.Sleep(200);
+                client.GetStream().Write(bytes, cut, bytes.Length - cut);
+
+                Assert.Equal(CommandType.ShowToolBar, Next(received).MsgType);
+                var setting = Next(received);
+                Assert.Equal(CommandType.SaveUserMapSetting, setting.MsgType);
+                Assert.Equal("{\"city\":\"\u5e7f\u5dde\"}", setting.Data);
+            }
+        }
+
+        /// <summary>
         /// Handlers registered from several threads at once are all kept, and each gets the
         /// messages for its token.
         /// </summary>

@@ -86,6 +86,13 @@ namespace NetworkCommonLib
                 var thread = new Thread(OnReceiveClientData) {IsBackground = true};
                 thread.Start(client);
             }
+            catch (SocketException)
+            {
+                // Only this client's accept failed, e.g. it reset before the accept completed, so
+                // the next one is waited for. After Close the exception is an
+                // ObjectDisposedException, which ends accepting below.
+                _server.BeginAccept(Accept, _server);
+            }
             catch (Exception)
             {
             }

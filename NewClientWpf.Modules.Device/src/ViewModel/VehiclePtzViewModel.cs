@@ -706,7 +706,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             if (IsMdvrGpsTracker(_currentDevId)) return;
             if (_isJt)
             {
-                this.SendJtPtzCtrlCmd(_currentDevId, 0, 0, Spd, 1, 0, 0, 0, 1, () =>
+                this.SendJtPtzCtrlCmd(_currentDevId, 5, 0, Spd, 1, 0, 0, 0, 1, () =>
                 {
                     _userLogService.WriteLog((int)LogType.OperateDevice, (int)OperateDevice.DevPtzControl, _currentDevId,
                                              _appGlobalData.LocalAddr, _appGlobalData.MacAddr,

@@ -6,6 +6,7 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
+using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Modules.Device.ViewModel;
 using NewClientWpf.PubStubEvents;
 using NewClientWpf.Service;
@@ -61,6 +62,27 @@ namespace NewClientWpf.Modules.Device.Tests
             vm.DeleteCommand.Execute(null);
             // Arguments of MCSendPtz: device, channel, command, speed, param.
             Assert.Equal(new[] { "2,22,5", "2,21,5", "2,23,5" }, network.Calls.Select(a => a[1] + "," + a[2] + "," + a[4]));
+        }
+
+        [Fact]
+        public void JtLensButtonsSendTheControlCodeOfTheirOwnAction()
+        {
+            DeviceManager.Instance.AddDevice(new DeviceModel { DevID = "ptz-jt-1", ChannelNum = 4, DevType = 1, IOnline = 1, IsJtDev = true });
+            var jt808 = new Recorder(typeof(IJt808NetService));
+            var events = new EventAggregator();
+            var vm = new VehiclePtzViewModel((IJt808NetService)jt808.GetTransparentProxy(), events,
+                (INetworkService)new Recorder(typeof(INetworkService)).GetTransparentProxy(),
+                (IUserLogService)new Recorder(typeof(IUserLogService)).GetTransparentProxy(), new AppGlobalData());
+            events.GetEvent<ShowPtzStatusEvent>().Publish(new SetPtzParam { DevId = "ptz-jt-1", Chn = 2 });
+
+            vm.FocalUpCommand.Execute(null);
+            vm.FocalDownCommand.Execute(null);
+            vm.FocalBackCommand.Execute(null);
+            vm.FocalFrontCommand.Execute(null);
+            vm.ApertureUpCommand.Execute(null);
+            vm.ApertureDownCommand.Execute(null);
+            // Control codes: 1 focus, 5 zoom, 2 aperture.
+            Assert.Equal(new[] { 1, 1, 5, 5, 2, 2 }, jt808.Calls.Select(a => ((SetDevPtzRequest)a[0]).PtzParams.CtrlCode));
         }
 
         /// <summary>Keeps the arguments of each call on the interface and returns 0 where a value is returned.</summary>

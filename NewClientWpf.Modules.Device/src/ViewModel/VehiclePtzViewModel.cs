@@ -728,7 +728,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             if (IsMdvrGpsTracker(_currentDevId)) return;
             if (_isJt)
             {
-                this.SendJtPtzCtrlCmd(_currentDevId, 0, 0, Spd, 0, 0, 0, 0, 0, () =>
+                this.SendJtPtzCtrlCmd(_currentDevId, 2, 0, Spd, 0, 0, 0, 0, 0, () =>
                 {
                     _userLogService.WriteLog((int)LogType.OperateDevice, (int)OperateDevice.DevPtzControl, _currentDevId,
                                              _appGlobalData.LocalAddr, _appGlobalData.MacAddr,
@@ -750,7 +750,7 @@ namespace NewClientWpf.Modules.Device.ViewModel
             if (IsMdvrGpsTracker(_currentDevId)) return;
             if (_isJt)
             {
-                this.SendJtPtzCtrlCmd(_currentDevId, 1, 0, Spd, 0, 1, 0, 0, 0, () =>
+                this.SendJtPtzCtrlCmd(_currentDevId, 2, 0, Spd, 0, 1, 0, 0, 0, () =>
                 {
                     _userLogService.WriteLog((int)LogType.OperateDevice, (int)OperateDevice.DevPtzControl, _currentDevId,
                                              _appGlobalData.LocalAddr, _appGlobalData.MacAddr,

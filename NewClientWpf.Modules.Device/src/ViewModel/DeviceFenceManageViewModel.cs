@@ -473,12 +473,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
 
         private void OnSendDeleteToDev(DevFenceModel fenceModel)
         {
-            // The send runs before the clicked row is marked. With no row checked the clicked row
-            // goes out alone; otherwise the checked rows are sent as they stand. lsDelFence is
-            // built afterwards and always holds the clicked row, which is removed from
+            // The clicked row is marked before the send, so it goes out with the checked rows.
+            // lsDelFence is built afterwards from the same rows, which are removed from
             // DevFenceData once the terminal confirms.
-            OnSendToDev(fenceModel, FenceOptType.Delete);
             fenceModel.IsChecked = true;
+            OnSendToDev(fenceModel, FenceOptType.Delete);
             lsDelFence.Clear();
             //删除列表
             foreach (DevFenceModel item in DevFenceData)

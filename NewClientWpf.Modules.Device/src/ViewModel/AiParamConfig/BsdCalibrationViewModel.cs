@@ -313,8 +313,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 
         /// <summary>
         /// Saves the current edit to every chosen device in one call. The ids are joined with
-        /// commas and passed with onLine false, which selects the AiParameter send in the
-        /// plain-model path of SaveToDev.
+        /// commas and passed with onLine false, which selects the AiParameter send in
+        /// SaveToDev.
         /// </summary>
         private void SaveToMultiDevice(List<DeviceNode> devices)
         {
@@ -335,8 +335,8 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
         /// <summary>
         /// Converts the edited screen values back to device pixels and rejects the save if any
         /// point leaves its bounds. It then sends only the keys whose printed value differs from
-        /// the read snapshot. devId and onLine are used only by the plain-model sends; the HongRuan
-        /// send always goes to currDevId as a calibration write.
+        /// the read snapshot. devId and onLine choose between the multi-device AiParameter send
+        /// and the single calibration write.
         /// </summary>
         private void SaveToDev(string devId, bool onLine = true)
         {
@@ -561,9 +561,17 @@ namespace NewClientWpf.Modules.Device.ViewModel.AiParamConfig
 
                         }
                         string ls = "{" + string.Join(",", lssend) + "}";
-                        // Always sent to currDevId as a calibration write, even from the
-                        // multi-device save. No model filter runs on this path.
-                        ParamSetHelper.Instance.SetAiParameter(currDevId, ls, (byte)DeviceParaType.AiCalibration, true);
+                        // A multi-device save goes out as AiParameter to the comma-joined devId
+                        // list; a single save goes to currDevId as AiCalibration. No model filter
+                        // runs on this path.
+                        if (!onLine)
+                        {
+                            ParamSetHelper.Instance.SetAiParameter(devId, ls, (byte)DeviceParaType.AiParameter, onLine);
+                        }
+                        else
+                        {
+                            ParamSetHelper.Instance.SetAiParameter(currDevId, ls, (byte)DeviceParaType.AiCalibration, true);
+                        }
                     }
                 }
                 else

@@ -1713,7 +1713,7 @@ namespace NewClientWpf.Controls
                         srcNode.ChildNodes.Add(new ChannelNode()
                         {
                             ChannelIndex = (uint)i,
-                            NodeName = newNode.ChannelNames[i],
+                            NodeName = CommonHelper.GetChannelName(newNode.ChannelNames, i),
                             NodeId = srcNode.NodeId,
                             NodeType = CommonStructs.DeviceNodeType.Channel,
                             NodeIcon = "pack://application:,,,/NewClientWpf.Resource;component/Resource/Img/Map/channel_1.png"

@@ -368,11 +368,11 @@ namespace NewClientWpf.Modules.Device.ViewModel
                     // New channels start at the old count. Going from 4 to 8 adds indices 4
                     // through 7, which relies on ChildNodes being ordered by index with no gaps.
                     for (var i = srcNode.ChannelNum; i < newNode.ChannelNum; i++) {
-                        // This indexes ChannelNames directly, so when channels are added it must
-                        // hold at least ChannelNum entries.
+                        // As in the name loop below, a channel past the end of ChannelNames
+                        // gets no name from it; a new one takes the default "CH{n}".
                         srcNode.ChildNodes.Add(new ChannelNode {
                             ChannelIndex = (uint)i,
-                            NodeName = newNode.ChannelNames[i],
+                            NodeName = CommonHelper.GetChannelName(newNode.ChannelNames, i),
                             NodeId = srcNode.NodeId,
                             NodeType = DeviceNodeType.Channel,
                             NodeIcon = "pack://application:,,,/NewClientWpf.Resource;component/Resource/Img/Map/channel_1.png",

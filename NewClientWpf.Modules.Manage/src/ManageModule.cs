@@ -127,7 +127,8 @@ namespace NewClientWpf.Modules.Manage
         /// <summary>
         /// Calls OnGetWebType with true when the server's webVersion.do reply contains
         /// "webVersion". A failed or cancelled download makes no call from the completion handler.
-        /// Only the 5 second fallback then reports false.
+        /// Only the 5 second fallback then reports false. Whichever of reply and fallback comes
+        /// first makes the only call.
         /// </summary>
         private void IsNewWeb(Action<bool> OnGetWebType)
         {
@@ -137,14 +138,15 @@ namespace NewClientWpf.Modules.Manage
                 {
                     string webUrl = GetWebUrl();
                     WebClient wc = new WebClient();
-                  
+                    int called = 0;
                     string urlVersion = webUrl + "clients/webVersion.do";
                     wc.DownloadStringCompleted +=
                         (sender1, e1) =>
                         {
                             if (e1.Error != null || e1.Cancelled) return;
                             webVersionStr = e1.Result;
-                            OnGetWebType(webVersionStr.Contains("webVersion"));
+                            if (Interlocked.Exchange(ref called, 1) == 0)
+                                OnGetWebType(webVersionStr.Contains("webVersion"));
                             _eventAggregator.GetEvent<AddClientLogEvent>().Publish(new ClientLog
                             {
                                 Content = "Get web version " + urlVersion + " " + webVersionStr
@@ -152,14 +154,15 @@ namespace NewClientWpf.Modules.Manage
                         };
                     wc.DownloadStringAsync(new Uri(urlVersion));
                     // Fallback for a slow or failing request. If no reply is cached after 5
-                    // seconds, false is reported on the UI thread. If the reply arrives after
-                    // that, the callback runs a second time, now with the real result.
+                    // seconds, false is reported on the UI thread. A reply after that is only
+                    // cached, for the next check.
                     Task t = Task.Run(() => {
                         Thread.Sleep(5000);
                         if (webVersionStr == string.Empty)
                         {
                             DispatcherHelper.CheckBeginInvokeOnUI(() => {
-                                OnGetWebType(false);
+                                if (Interlocked.Exchange(ref called, 1) == 0)
+                                    OnGetWebType(false);
                             });                           
                         }
                     })

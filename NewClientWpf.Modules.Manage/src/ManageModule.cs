@@ -107,19 +107,21 @@ namespace NewClientWpf.Modules.Manage
                 RegionHelper.ActivateView(_regionManager, "MaxMainRegion", "ManageView");
             }, true);
 
-            // OnReportQuery sets url inside a callback that may run later. On the first call the
-            // view can receive the previous url, or null.
+            // OnReportQuery builds the url inside a callback that may run later, and hands it on
+            // to the view from there.
             _eventAggregator.GetEvent<LoadReportThroughWebBrouseEvent>().Subscribe(p =>
             {
                 if (p != "ManageModule")
                 {
                     return;
                 }
-                OnReportQuery();
-                if (manageView!=null)
+                OnReportQuery(true, u =>
                 {
-                    manageView.WebUrl = url;
-                }
+                    if (manageView!=null)
+                    {
+                        manageView.WebUrl = u;
+                    }
+                });
             });
           
         }
@@ -186,9 +188,9 @@ namespace NewClientWpf.Modules.Manage
 
         /// <summary>
         /// The open flag chooses between launching the default browser and only computing url for
-        /// the embedded view.
+        /// the embedded view. onUrl, if given, gets the url once it is built.
         /// </summary>
-        private void OnReportQuery(bool open=true)
+        private void OnReportQuery(bool open=true, Action<string> onUrl=null)
         {
             string webUrl = GetWebUrl();
 
@@ -228,6 +230,7 @@ namespace NewClientWpf.Modules.Manage
 
                     }
                     url = webUrl;
+                    onUrl?.Invoke(webUrl);
                     // Only the part before '?' is logged, so the session token stays out of the
                     // log.
                     CommonHelper.Info("jump to web:\r\n" + webUrl.Split('?')[0]);

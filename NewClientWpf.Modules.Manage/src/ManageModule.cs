@@ -289,8 +289,7 @@ namespace NewClientWpf.Modules.Manage
             // address as IpPort.
             manageView.OnOpenUrl += () =>
             {
-                OnReportQuery(false);
-                manageView.WebUrl = url;
+                OnReportQuery(false, u => manageView.WebUrl = u);
                 manageView.IpPort = GetWebUrl();
             };
         }

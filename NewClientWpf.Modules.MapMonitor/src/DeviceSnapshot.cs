@@ -212,18 +212,18 @@ namespace NewClientWpf.Modules.MapMonitor
         {
             switch (nMsg)
             {
-                // This message ends the snapshot successfully; CallBackFinish keeps a repeated
-                // message from reporting and closing twice.
+                // This message ends the snapshot successfully; CallBackFinish, set by whichever end
+                // comes first, keeps a repeated message, or one after an error or timeout, from
+                // reporting and closing again.
                 case -12:
                     {
                         _snapshotTimer?.Stop();
-                        if (CallBackFinish) return;
+                        if (System.Threading.Interlocked.Exchange(ref CallBackFinish, 1) == 1) return;
                         AddClientLog(_tipPrefix + " finished snapshot...");
                         AddSysEvent(_tipPrefix + ResourceHelper.FindKey("SnapshotSuccessTip"));
                         _snapShotFile?.Close();
                         NotifySnapshotMonitor(true);
                         StopSnapshot();
-                        CallBackFinish = true;
                         break;
                     }
                 // These messages are ignored; any other code is treated as a failure.
@@ -244,10 +244,12 @@ namespace NewClientWpf.Modules.MapMonitor
 
         /// <summary>
         /// A failed snapshot's file is closed before it is deleted so no empty or partial image is
-        /// left in the folder.
+        /// left in the folder. Only the first end of a snapshot runs; a repeated error or a
+        /// timeout after it does nothing.
         /// </summary>
         private void EndSnapshot()
         {
+            if (System.Threading.Interlocked.Exchange(ref CallBackFinish, 1) == 1) return;
             AddClientLog(_tipPrefix + " snapshot failed...");
             AddSysEvent(_tipPrefix + ResourceHelper.FindKey("SnapshotFailedTip"));
             _snapShotFile?.Close();
@@ -367,7 +369,7 @@ namespace NewClientWpf.Modules.MapMonitor
 
         private string _snapShotFilePath = string.Empty;
 
-        private bool CallBackFinish;
+        private int CallBackFinish;
         private string _tipPrefix = string.Empty;
 
         private System.Collections.Generic.List<FUNDataCB> Ls_snapShotDataCallback = new System.Collections.Generic.List<FUNDataCB>();

@@ -399,9 +399,9 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
             {
                 try
                 {
-                    // Only the event type is passed on. What is played for that type is decided by
-                    // EventSoundHelper.
-                    EventSoundHelper.Instance.PlaySound(type);
+                    // The file selected for the event is played, not the fixed file that
+                    // EventSoundHelper picks by event type.
+                    new System.Media.SoundPlayer(Path.Combine(path, keyValueModel.Name)).Play();
                 }
                 catch
                 {

@@ -567,8 +567,10 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 // ShowTipMessage, so the user sees no tip at all.
                 if (WavDataSource.Count == 0) return;
 
-                // One item per event type, seven in all. The main-link and backup-link entries
-                // reuse LinkOn.wav and LinkOff.wav, the same files as device online and offline.
+                // One item per event type, seven in all. SoundName, which loading and playback
+                // read, is the file selected for the event; with none selected it stays the
+                // default, and the main-link and backup-link entries reuse LinkOn.wav and
+                // LinkOff.wav, the same files as device online and offline.
                 List<EventSoundItem> lsEventSound = new List<EventSoundItem>();
 
                 #region 系统
@@ -577,7 +579,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 {
                     EvenType = SoundType.DevOnLine,
                     IsEnablePlay = DevOnLineChecked,
-                    SoundName = "LinkOn.wav",
+                    SoundName = DevOnLineVoice?.Name ?? "LinkOn.wav",
                     SoundValue = "LinkOn.wav",
                     SoundPath = Path.Combine(EventSoundHelper.Instance.SoundPath, "LinkOn.wav"),
                     IsEnablePlayTxt = DevOnLineTxtChecked,
@@ -589,7 +591,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 {
                     EvenType = SoundType.DevOffLine,
                     IsEnablePlay = DevOffLineChecked,
-                    SoundName = "LinkOff.wav",
+                    SoundName = DevOffLineVoice?.Name ?? "LinkOff.wav",
                     SoundValue = "LinkOff.wav",
                     SoundPath = Path.Combine(EventSoundHelper.Instance.SoundPath, "LinkOff.wav"),
                     IsEnablePlayTxt = DevOffLineTxtChecked,
@@ -601,7 +603,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 {
                     EvenType = SoundType.ExceptionOffLine,
                     IsEnablePlay = ExceptionOffLineChecked,
-                    SoundName = "ExptionOffLine.wav",
+                    SoundName = ExceptionOffLineVoice?.Name ?? "ExptionOffLine.wav",
                     SoundValue = "ExptionOffLine.wav",
                     SoundPath = Path.Combine(EventSoundHelper.Instance.SoundPath, "ExptionOffLine.wav"),
                     IsEnablePlayTxt = ExceptionOffLineTxtChecked,
@@ -613,7 +615,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 {
                     EvenType = SoundType.MainLinkConnection,
                     IsEnablePlay = MainLinkConnectionChecked,
-                    SoundName = "LinkOn.wav",
+                    SoundName = MainLinkConnectionVoice?.Name ?? "LinkOn.wav",
                     SoundValue = "LinkOn.wav",
                     SoundPath = Path.Combine(EventSoundHelper.Instance.SoundPath, "LinkOn.wav"),
                     IsEnablePlayTxt = MainLinkConnectionTxtChecked,
@@ -625,7 +627,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 {
                     EvenType = SoundType.MainLinkDiscon,
                     IsEnablePlay = MainLinkDisconChecked,
-                    SoundName = "LinkOff.wav",
+                    SoundName = MainLinkDisconVoice?.Name ?? "LinkOff.wav",
                     SoundValue = "LinkOff.wav",
                     SoundPath = Path.Combine(EventSoundHelper.Instance.SoundPath, "LinkOff.wav"),
                     IsEnablePlayTxt = MainLinkDisconTxtChecked,
@@ -636,7 +638,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 {
                     EvenType = SoundType.ViceLinkConnection,
                     IsEnablePlay = ViceLinkConnectionChecked,
-                    SoundName = "LinkOn.wav",
+                    SoundName = ViceLinkConnectionVoice?.Name ?? "LinkOn.wav",
                     SoundValue = "LinkOn.wav",
                     SoundPath = Path.Combine(EventSoundHelper.Instance.SoundPath, "LinkOn.wav"),
                     IsEnablePlayTxt = ViceLinkConnectionTxtChecked,
@@ -647,7 +649,7 @@ namespace NewClientWpf.Modules.OtherAppSetting.ViewModels.SysSetting
                 {
                     EvenType = SoundType.ViceLinkDiscon,
                     IsEnablePlay = ViceLinkDisconChecked,
-                    SoundName = "LinkOff.wav",
+                    SoundName = ViceLinkDisconVoice?.Name ?? "LinkOff.wav",
                     SoundValue = "LinkOff.wav",
                     SoundPath = Path.Combine(EventSoundHelper.Instance.SoundPath, "LinkOff.wav"),
                     IsEnablePlayTxt = ViceLinkDisconTxtChecked,

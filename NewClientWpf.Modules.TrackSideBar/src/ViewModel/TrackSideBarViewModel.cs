@@ -3355,7 +3355,13 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
             _jt808NetService.WebSocketRequest(request, (jsonData) =>
             {
                 var model = JsonHelper.DeserializeJsonToObject<GetAlarmResultListResultModel>(jsonData);
-                if (model == null || model.Crc32 != crc32)
+                if (model == null)
+                {
+                    // A reply that does not deserialize holds no alarms, but the search proceeds.
+                    afterAction.Invoke();
+                    return;
+                }
+                if (model.Crc32 != crc32)
                 {
                     return;
                 }
@@ -3417,6 +3423,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                 var json = JsonConvert.DeserializeObject<JObject>(jsonData);
                 if (json == null)
                 {
+                    afterAction.Invoke();
                     return;
                 }
                 var status = json.GetToken<int>("$.status");
@@ -3425,6 +3432,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                     var dataList = json.GetToken<JArray>("$.data");
                     if (dataList == null)
                     {
+                        afterAction.Invoke();
                         return;
                     }
                     var obdData = new List<TrackObdModel>();

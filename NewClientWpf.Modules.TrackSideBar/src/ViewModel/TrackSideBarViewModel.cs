@@ -1198,17 +1198,24 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                 IsBusy = true;
                 //读取文件
                 string ext = System.IO.Path.GetExtension(fileDialog.FileName);
+                bool loaded = false;
                 // Files chosen through the "all files" filter with another extension load nothing,
                 // and the view stays cleared.
                 if (ext.Equals(".track", StringComparison.OrdinalIgnoreCase))
                 {
                     // Both loaders finish all their work before returning a completed task. The
                     // load therefore runs on the UI thread, and this await does not yield.
-                    await LoadJsonTrackFile(fileDialog.FileName);
+                    loaded = await LoadJsonTrackFile(fileDialog.FileName);
                 }
                 else if (ext.Equals(".nmea", StringComparison.OrdinalIgnoreCase))
                 {
-                    await LoadNmeaTrackFile(fileDialog.FileName);
+                    loaded = await LoadNmeaTrackFile(fileDialog.FileName);
+                }
+                // A loaded track re-enables searching in its loader; a failed, empty or skipped
+                // load does it here.
+                if (!loaded)
+                {
+                    StopSearchTrack();
                 }
                 // IsBusy is reset here so that a failed load also clears the busy state.
                 // LoadingText goes back to the search text used by later searches.

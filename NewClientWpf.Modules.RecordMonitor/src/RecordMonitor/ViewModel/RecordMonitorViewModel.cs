@@ -2691,13 +2691,19 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                 // Both offsets are milliseconds from the start of the source file, not from
                 // midnight. Example: the file begins at 3600 s and the range is 3660–3720 s, so
                 // the library receives 60000 and 120000.
-                if (mediaService.PBStartDown(downVideoFile.DownHnadle, intPtr, gpsFile.nChn, (beginTime - gpsFile.uiBegintime) * 1000, (endTime - gpsFile.uiBegintime) * 1000,isIplay, downPath, true) != 0)
+                int ret = mediaService.PBStartDown(downVideoFile.DownHnadle, intPtr, gpsFile.nChn, (beginTime - gpsFile.uiBegintime) * 1000, (endTime - gpsFile.uiBegintime) * 1000,isIplay, downPath, true);
+                if (ret != 0)
 
                 {
                     // On a failed start the handle is closed and cleared. The queue entry added
-                    // above stays in ObcDownVFile.
+                    // above stays in ObcDownVFile, marked failed so it holds no download slot.
                     mediaService.PBClosePlayback(downVideoFile.DownHnadle);
                     downVideoFile.DownHnadle = 0;
+                    downVideoFile.iStatus = (int)MessageCallbackStatus.DownloadFail;
+                    downVideoFile.DownLoadErrorCode = ret;
+                    downVideoFile.Status = ResourceHelper.FindKey("RecordRDownFail") + " (" + ErrorHelper.GetErrorString(ret) + ")";
+                    downVideoFile.StartDownloadVisual = true;
+                    downVideoFile.StopDownloadVisual = false;
                     return;
                 }
                 downVideoFile.Status = ResourceHelper.FindKey("RecordRDownlonding");
@@ -2818,10 +2824,16 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                     // Unlike PBStartDown, this call gets the range as milliseconds from midnight.
                     // Example: 3660–3720 s is passed as 3660000 and 3720000. The struct behind
                     // intPtr already carries the same begin and end seconds.
-                    if (mediaService.PBStartDownDat(downVideoFile.DownHnadle, intPtr, gpsFile.nChn, (beginTime) * 1000,(endTime) * 1000, isIplay, downPath, true) != 0)
+                    int ret = mediaService.PBStartDownDat(downVideoFile.DownHnadle, intPtr, gpsFile.nChn, (beginTime) * 1000,(endTime) * 1000, isIplay, downPath, true);
+                    if (ret != 0)
                     {
                         mediaService.PBClosePlayback(downVideoFile.DownHnadle);
                         downVideoFile.DownHnadle = 0;
+                        downVideoFile.iStatus = (int)MessageCallbackStatus.DownloadFail;
+                        downVideoFile.DownLoadErrorCode = ret;
+                        downVideoFile.Status = ResourceHelper.FindKey("RecordRDownFail") + " (" + ErrorHelper.GetErrorString(ret) + ")";
+                        downVideoFile.StartDownloadVisual = true;
+                        downVideoFile.StopDownloadVisual = false;
                         return;
                     }
                     downVideoFile.Status = ResourceHelper.FindKey("RecordRDownlonding");
@@ -2913,11 +2925,17 @@ namespace NewClientWpf.Modules.RecordMonitor.ViewModel
                     mediaService.PBSetPlayMsgCallBack(downVideoFile.DownHnadle, intPtr, callBack);
                     // Same file-relative millisecond offsets as the GPSFile_S branch, with the dat
                     // begin time cast to int.
-                    if (mediaService.PBStartDown(downVideoFile.DownHnadle, intPtr, gpsFile.nChn, (beginTime - (int)gpsFile.uiBegintime) * 1000, (endTime - (int)gpsFile.uiBegintime) * 1000, isIplay, downPath, true) != 0)
+                    int ret = mediaService.PBStartDown(downVideoFile.DownHnadle, intPtr, gpsFile.nChn, (beginTime - (int)gpsFile.uiBegintime) * 1000, (endTime - (int)gpsFile.uiBegintime) * 1000, isIplay, downPath, true);
+                    if (ret != 0)
 
                     {
                         mediaService.PBClosePlayback(downVideoFile.DownHnadle);
                         downVideoFile.DownHnadle = 0;
+                        downVideoFile.iStatus = (int)MessageCallbackStatus.DownloadFail;
+                        downVideoFile.DownLoadErrorCode = ret;
+                        downVideoFile.Status = ResourceHelper.FindKey("RecordRDownFail") + " (" + ErrorHelper.GetErrorString(ret) + ")";
+                        downVideoFile.StartDownloadVisual = true;
+                        downVideoFile.StopDownloadVisual = false;
                         return;
                     }
                     downVideoFile.Status = ResourceHelper.FindKey("RecordRDownlonding");

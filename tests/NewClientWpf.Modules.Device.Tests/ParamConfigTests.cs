@@ -76,6 +76,16 @@ namespace NewClientWpf.Modules.Device.Tests
         }
 
         [Fact]
+        public void WifiPasswordsHoldingEqualsLoadWhole()
+        {
+            var model = new WifiSetModel();
+            model.LoadParams("isOpen = 1,Pwd = ab=cd,EncryptSw 0 = 1,IntSSID 0 = Home,Pwd 0 = p=ss");
+
+            Assert.Equal("ab=cd", model.Pwd);
+            Assert.Equal("p=ss", model.Wifis[0].Pwd);
+        }
+
+        [Fact]
         public void BlockPageKeepsHeadersAndWritesAlarmChannelAndCountTogether()
         {
             var model = new RecordGeneralModel();

@@ -120,9 +120,9 @@ namespace NewClientWpf.Modules.Device.Model.ParamConfig
 
             splits.ForEach(s =>
             {
-                // Entries with more than one '=' are dropped, so a value containing '=' does not
-                // load. A repeated key makes Add throw.
-                var items = s.Split('=');
+                // Only the first '=' splits key from value, so a value containing '=' loads whole.
+                // A repeated key makes Add throw.
+                var items = s.Split(new[] { '=' }, 2);
 
                 if (items.Length == 1)
                 {

@@ -139,9 +139,9 @@ namespace NewClientWpf.Modules.Device.Model.ParamConfig
             var keyValues = new Dictionary<string, string>();
             paramList.ForEach(s =>
             {
-                // An entry with no '=' gets an empty value. An entry with more than one '=' is
-                // skipped.
-                var item = s.Split('=');
+                // An entry with no '=' gets an empty value. Only the first '=' splits key from
+                // value, so a value containing '=' loads whole.
+                var item = s.Split(new[] { '=' }, 2);
                 if (item.Length == 1)
                 {
                     keyValues.Add(item.First().Trim(), ""); ;

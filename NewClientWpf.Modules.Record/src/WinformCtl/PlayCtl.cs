@@ -962,13 +962,13 @@ namespace NewClientWpf.Modules.Record.WinformCtl
                     SetVol((ushort)_iVolume);
                 }
             }
-            // For devices that are not Jt devices, or are Car devices, the start is applied by a
-            // seek after opening. playTime is made relative to the file start and turned into ms:
-            // 3660 with uiBegintime 3600 gives 60,000. The one-second sleep blocks the calling
-            // thread before the seek.
+            // For devices that are neither Jt nor Car devices, the start is applied by a seek
+            // after opening (Jt and Car devices got it at start). playTime is made relative to the
+            // file start and turned into ms: 3660 with uiBegintime 3600 gives 60,000. The
+            // one-second sleep blocks the calling thread before the seek.
             if (playTime != 0)
             {
-                if (!CommonHelper.IsJtDev(CurrDeviceModel.DevType) || CurrDeviceModel.DevType == (int)DeviceTypeEnum.Car)
+                if (!CommonHelper.IsJtDev(CurrDeviceModel.DevType) && CurrDeviceModel.DevType != (int)DeviceTypeEnum.Car)
                 {
                     Thread.Sleep(1000);
                     playTime = (playTime - (int)file.uiBegintime) * 1000;
@@ -1069,7 +1069,7 @@ namespace NewClientWpf.Modules.Record.WinformCtl
 
             if (playTime != 0)
             {
-                if (!CommonHelper.IsJtDev(CurrDeviceModel.DevType) || CurrDeviceModel.DevType == (int)DeviceTypeEnum.Car)
+                if (!CommonHelper.IsJtDev(CurrDeviceModel.DevType) && CurrDeviceModel.DevType != (int)DeviceTypeEnum.Car)
                 {
                     Thread.Sleep(1000);
                     playTime = (playTime - file.uiBegintime) * 1000;

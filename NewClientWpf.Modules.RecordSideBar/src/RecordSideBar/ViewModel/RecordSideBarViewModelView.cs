@@ -919,9 +919,14 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 {
                     return false;
                 }
-                // Matches only files whose name holds both "CH" and "-" and whose timestamp falls
-                // inside the full begin and end DateTime, bounds included. beginSec and endSec are
-                // not used here.
+                if (chn != -1 && name.Split('-')[0] != "CH" + (chn + 1))
+                {
+                    return false;
+                }
+                // Matches only files whose name holds both "CH" and "-", whose name starts with
+                // "CH{chn+1}-" unless chn is -1 (all channels), and whose timestamp falls inside
+                // the full begin and end DateTime, bounds included. beginSec and endSec are not
+                // used here.
                 DateTime? time = GetDateTimeFromSnapshotPath(file);
                 if (!time.HasValue)
                 {

@@ -1980,7 +1980,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                         model.Status = VehicleStatusHelper.GetIvmsTrackMapVehicleStatus(device, traceModel, allStatusValues, model.IsGpsValid, model);
                         model.HasHdop = traceModel.HasHdop;
                         model.HdopInfo = VehicleStatusHelper.GetTrackHdopInfo(traceModel);
-                        var temperatureSensorStatus = VehicleStatusHelper.GetTemperatureSensorStatus(new short[]
+                        var temperatureSensorStatus = VehicleStatusHelper.GetTemperatureSensorStatus(traceModel.IvmsTemperatureSensors == null ? null : new short[]
                         {
                             traceModel.IvmsTemperatureSensors.Sensor0,
                             traceModel.IvmsTemperatureSensors.Sensor1,
@@ -2239,7 +2239,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                             model.Status = VehicleStatusHelper.GetIvmsTrackMapVehicleStatus(device, traceModel, allStatusValues, model.IsGpsValid, model);
                             model.HasHdop = traceModel.HasHdop;
                             model.HdopInfo = VehicleStatusHelper.GetTrackHdopInfo(traceModel);
-                            var temperatureSensorStatus = VehicleStatusHelper.GetTemperatureSensorStatus(new short[]
+                            var temperatureSensorStatus = VehicleStatusHelper.GetTemperatureSensorStatus(traceModel.IvmsTemperatureSensors == null ? null : new short[]
                             {
                                 traceModel.IvmsTemperatureSensors.Sensor0,
                                 traceModel.IvmsTemperatureSensors.Sensor1,

@@ -6,6 +6,7 @@ using CommonServiceLocator;
 using NewClientWpf.Infrastructure.CommonStructs;
 using NewClientWpf.Infrastructure.Interfaces;
 using NewClientWpf.Model;
+using NewClientWpf.Model.JsonModel;
 using NewClientWpf.Modules.TrackSideBar.ViewModel;
 using NewClientWpf.Service;
 using Prism.Events;
@@ -48,6 +49,30 @@ namespace NewClientWpf.Modules.TrackSideBar.Tests
             _server.Reply("{\"errorCode\":0,\"total\":1,\"data\":[{\"processId\":-1,\"devIdno\":\"10001\"}]}");
 
             Assert.True(ran());
+        }
+
+        [Fact]
+        public void TrackWithoutOdometer_SumsTheDistanceBetweenPoints()
+        {
+            var reply = new[] { 39.900, 39.909, 39.918 }.Select((lat, i) => new TraceModel
+            {
+                Loc = new Locate { Lat = lat, Lng = 116.3 },
+                Datetime = new DateTime(2024, 3, 15, 8, i, 0).ToString("yyyy-MM-dd HH:mm:ss"),
+            }).ToList();
+            var calcMileage = typeof(TrackSideBarViewModel).GetMethod("CalcMileage", BindingFlags.NonPublic | BindingFlags.Instance, null,
+                new[] { typeof(TrackModel), typeof(List<TraceModel>), typeof(List<TrackModel>), typeof(TraceModel) }, null);
+
+            // As AddTrackModels does: each point's mileage is worked out before it joins the kept list.
+            var kept = new List<TrackModel>();
+            foreach (var record in reply)
+            {
+                var point = new TrackModel { LatitudeOrigin = record.Loc.Lat, LongitudeOrigin = record.Loc.Lng, MileageOrigin = record.Mileage };
+                calcMileage.Invoke(_vm, new object[] { point, reply, kept, record });
+                kept.Add(point);
+            }
+
+            // 0.009 degrees of latitude is about 1 km, so the two steps come to about 2 km.
+            Assert.Equal(2.0, kept.Last().MileageSum, 1);
         }
 
         private Func<bool> Query(string method)
@@ -98,6 +123,7 @@ namespace NewClientWpf.Modules.TrackSideBar.Tests
             {
                 if (serviceType == typeof(IJt808NetService)) return _server;
                 if (serviceType == typeof(AppGlobalData)) return _globalData;
+                if (serviceType == typeof(IAppSettingService)) return new AppSettingService();
                 return null;
             }
 

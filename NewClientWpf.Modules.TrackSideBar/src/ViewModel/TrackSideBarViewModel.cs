@@ -3054,12 +3054,13 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
         /// <summary>
         /// Sets MileageSum from the previous kept point in datas. The first point has no
         /// predecessor and keeps its default. In distance mode the step is the great-circle
-        /// distance; otherwise it is the odometer difference, which must pass IsValidMileage.
+        /// distance in km; otherwise it is the odometer difference, which must pass
+        /// IsValidMileage.
         /// </summary>
         private void CalcMileage(TrackModel trace, List<TraceModel> trackDatas, List<TrackModel> datas, TraceModel gpsData)
         {
             //处理gps设备，没有里程时的计算
-            if (trackDatas.Count == 1 && trackDatas[0].Mileage == 0 && gpsData.Mileage == 0)
+            if (datas.Count == 1 && datas[0].MileageOrigin == 0 && gpsData.Mileage == 0)
             {
                 _isGpsLiCheng = true;
             }
@@ -3072,7 +3073,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                     if (_isGpsLiCheng)
                     {
                         double differ = GetDistance(gpsData.Loc.Lat, gpsData.Loc.Lng, prevTrack.LatitudeOrigin, prevTrack.LongitudeOrigin);
-                        trace.MileageSum = (uint)Math.Abs(differ) + datas[prevIndex].MileageSum;
+                        trace.MileageSum = (uint)Math.Abs(differ) / 1000.0 + datas[prevIndex].MileageSum;
                     }
                     else if (gpsData.Mileage < prevTrack.MileageOrigin)
                     {

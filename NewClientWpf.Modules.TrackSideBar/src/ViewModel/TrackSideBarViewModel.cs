@@ -571,7 +571,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
             {
                 string builderLatitude = string.Empty;
                 string builderLongitude = string.Empty;
-                if (record.Locations == null)
+                if (record.Locations == null || record.Locations.Count == 0)
                 {
                     return;
                 }

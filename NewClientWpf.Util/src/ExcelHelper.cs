@@ -303,7 +303,15 @@ namespace NewClientWpf.Util
                     for (int shc = 0; shc <= sheetCount - 1; shc++)
                     {
 
-                        ISheet sheet = book.CreateSheet(string.Format("{0} {1}", dt.TableName, shc + 1)); //sheet命名
+                        string sheetName = string.Format("{0} {1}", dt.TableName, shc + 1);
+                        // NPOI keeps only the first 31 characters of a name and refuses one that an
+                        // earlier sheet already holds, as when two tables share a name; such a sheet
+                        // is named "Sheet" and its place in the workbook instead.
+                        if (book.GetSheetIndex(sheetName.Substring(0, Math.Min(sheetName.Length, 31))) >= 0)
+                        {
+                            sheetName = "Sheet" + (book.NumberOfSheets + 1);
+                        }
+                        ISheet sheet = book.CreateSheet(sheetName); //sheet命名
                         //创建行
                         IRow rowHeader = sheet.CreateRow(0);
                         for (int k = 0; k < dt.Columns.Count; k++)

@@ -8,6 +8,7 @@ using NewClientWpf.Data;
 using NewClientWpf.Model;
 using NewClientWpf.Util;
 using NewClientWpf.Util.Extensions;
+using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
 using Xunit;
 
@@ -35,6 +36,31 @@ namespace NewClientWpf.Foundation.Tests
                 Assert.Equal("60.5", read.Rows[1][1]);
                 Assert.Equal("", read.Rows[2][1]);
                 Assert.False(ExcelHelper.ExportExcel(dt.Clone(), file + "2"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ExcelExportOfTwoTablesWithTheSameNameKeepsBoth()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xls");
+            var first = new DataTable("JT driving data collect data type 22");
+            first.Columns.Add("Plate");
+            first.Rows.Add("粤B12345");
+            var second = first.Clone();
+            second.Rows.Add("粤B67890");
+            try
+            {
+                Assert.True(ExcelHelper.ExportExcel(new List<DataTable> { first, second }, file));
+                using (var fs = File.OpenRead(file))
+                {
+                    var book = new HSSFWorkbook(fs);
+                    Assert.Equal(2, book.NumberOfSheets);
+                    Assert.Equal("粤B67890", book.GetSheetAt(1).GetRow(1).GetCell(0).StringCellValue);
+                }
             }
             finally
             {

@@ -78,7 +78,7 @@ namespace NewClientWpf.Modules.TrackSideBar.Tests
             Assert.Equal(" - ", fix.ANTStatus);
             Assert.Equal(new DateTime(2024, 1, 1, 1, 2, 3), max);
             Assert.Equal(DateTime.MinValue, NMEAParser.ParseDateTime("0101", "010203.000"));
-            Assert.Equal(DateTime.MinValue, NMEAParser.ParseDateTime("010124", "010203"));
+            Assert.Equal(DateTime.MinValue, NMEAParser.ParseDateTime("010124", ""));
         }
 
         [Fact]
@@ -95,6 +95,18 @@ namespace NewClientWpf.Modules.TrackSideBar.Tests
             Assert.Null(fix.ANTStatus);
             Assert.Equal(new DateTime(2024, 1, 1, 1, 2, 4), min);
             Assert.Equal(new DateTime(2024, 1, 1, 1, 2, 4), max);
+        }
+
+        [Fact]
+        public void Parse_ReadsTheTimeOfAnRmcWithoutFraction()
+        {
+            var min = DateTime.MaxValue;
+            var max = DateTime.MinValue;
+            Parse(ref min, ref max,
+                "$GPRMC,010203,A,3345.0000,S,07030.0000,W,10.0,90.0,010124,,,A");
+
+            Assert.Equal(new DateTime(2024, 1, 1, 1, 2, 3), min);
+            Assert.Equal(new DateTime(2024, 1, 1, 1, 2, 3), max);
         }
 
         [Fact]

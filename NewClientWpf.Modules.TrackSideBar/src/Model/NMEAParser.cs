@@ -200,8 +200,8 @@ namespace NewClientWpf.Modules.TrackSideBar.Model
         }
 
         /// <summary>
-        /// A date of 150324 with time 134137.000 gives 2024-03-15 13:41:37.000. Years are always
-        /// taken as 2000 to 2099.
+        /// A date of 150324 with time 134137.000 gives 2024-03-15 13:41:37.000, and a time without
+        /// a fraction, 134137, gives whole seconds. Years are always taken as 2000 to 2099.
         /// </summary>
         public static DateTime ParseDateTime(string strDate, string strTime)
         {
@@ -214,14 +214,14 @@ namespace NewClientWpf.Modules.TrackSideBar.Model
 
             DateTime dtResult = DateTime.MinValue;
 
-            string[] values = strTime.Split('.'); // 134137.000
-            if (values.Length != 2)
+            string[] values = strTime.Split('.'); // 134137.000 or 134137
+            if (values.Length > 2 || values[0].Length == 0)
                 return dtResult;
             int nHour = StrToIntDef(values[0].Substring(0, 2));
             int nMinute = StrToIntDef(values[0].Substring(2, 2));
             int nSecond = StrToIntDef(values[0].Substring(4, 2));
             // The fraction is in parts of a second: ".5" is 500 ms and ".25" is 250 ms.
-            int nMSecond = StrToIntDef(values[1].PadRight(3, '0').Substring(0, 3));
+            int nMSecond = values.Length == 2 ? StrToIntDef(values[1].PadRight(3, '0').Substring(0, 3)) : 0;
 
             // Out-of-range parts such as month 0 from a bad field make the DateTime constructor
             // throw.

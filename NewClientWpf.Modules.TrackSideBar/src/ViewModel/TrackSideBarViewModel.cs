@@ -1705,8 +1705,9 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
         }
 
         /// <summary>
-        /// MileageSum is built as a running total by CalcMileage(TrackModel, …), so the largest
-        /// value is the total over the points given. An empty list leaves Mileage unchanged.
+        /// MileageSum is built as a running total by CalcMileage(TrackModel, …) or the NMEA import,
+        /// so the largest value is the total over the points given. An empty list leaves Mileage
+        /// unchanged.
         /// </summary>
         private void CalcMileage(List<TrackModel> trackPoints)
         {
@@ -2459,6 +2460,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
                     model.VehiDirection = CommonHelper.GetVehicleDirection((int)data.Angle);
                     model.Speed = CommonHelper.ConvertBySpeedUnit(data.Speed, speedUnit);
                     model.MileageOrigin = mileage;
+                    model.MileageSum = mileage;
                     model.Mileage = CommonHelper.GetMileageWithUnit(mileage, speedUnit);
                     model.Fuel = 0;
                     model.Spd = CommonHelper.GetSpeedWithUnitAndDirection((uint)(data.Speed * 10), speedUnit, (uint)data.Angle);

@@ -1183,6 +1183,7 @@ namespace NewClientWpf.Modules.TrackSideBar.ViewModel
             {
                 // UI处理
                 LoadingText = ResourceHelper.FindKey("IsLoading");
+                _isGpsLiCheng = false;
                 Mileage = "0";
                 OnStopPlayTrack();
                 ProgressValue = 0;

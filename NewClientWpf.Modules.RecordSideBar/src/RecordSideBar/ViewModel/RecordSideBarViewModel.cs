@@ -2834,8 +2834,8 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
             videoFileModel.Chnanel = channelIndex;
 
             // For all channels, the channel name is the file-name prefix before the first '-'. For
-            // a single channel, the prefix must contain "CH" and, as a substring, the one-based
-            // channel number, or the file is dropped.
+            // a single channel, the prefix must contain "CH" and, once "CH" is removed, be the
+            // one-based channel number, or the file is dropped.
             if (channelIndex == -1 && videoFileModel.FileName.Contains("CH") && videoFileModel.FileName.Contains("-"))
             {
                 if (videoFileModel.FileName.Contains("\\"))
@@ -2852,7 +2852,7 @@ namespace NewClientWpf.Modules.RecordSideBar.ViewModel
                 var tmpStr = Path.GetFileName(videoFileModel.FileName).Split('-')[0];
                 if (tmpStr.Contains("CH"))
                 {
-                    if (tmpStr.Replace("CH", String.Empty).Contains((channelIndex + 1).ToString()))
+                    if (tmpStr.Replace("CH", String.Empty) == (channelIndex + 1).ToString())
                     {
                         videoFileModel.ChnanelName = string.Format("CH{0}", channelIndex + 1);
                     }

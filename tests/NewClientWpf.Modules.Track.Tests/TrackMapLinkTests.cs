@@ -43,7 +43,8 @@ namespace NewClientWpf.Modules.Track.Tests
                 var host = JsonConvert.DeserializeObject<HostModel>(program.Session.Data);
                 Assert.Equal(map.Handle.ToInt32(), host.HostHandle);
                 Assert.Equal(640, host.HostWidth);
-                Assert.True(map.IsMapLoadComplete());
+                // The flag is set on the receive thread just after the answer is sent.
+                Assert.True(SpinWait.SpinUntil(map.IsMapLoadComplete, 5000));
 
                 events.GetEvent<TrackResizeMapEvent>().Publish(new ResizeMapModel { HostHandle = 7, NewWidth = 800, NewHeight = 600 });
                 var resize = program.Next();
